@@ -1,0 +1,132 @@
+using System.Windows.Forms;
+using Zalnetra.Core;
+
+namespace Zalnetra.CommandLine {
+	/// <summary>
+	/// Each flow gets the current state as an int, and ChangeState returns the state to use next.
+	/// </summary>
+	abstract class ToolHandler {
+
+		public abstract string getExecutable(int state);
+		public abstract string getExecutableArguements(int state);
+		public abstract int ChangeState(int state);
+		public abstract void ParseConsoleLine(int state, string filename, string line);
+		public abstract void Canceled();
+		public abstract void Finished();
+
+	}
+
+	class ToolSession {
+		private ZalnetraGui m_zalnetraGUI;
+		private ZalnetraCore m_zalnetra;
+		private ToolItem m_toolItem;
+		private ShellProcess.ProcessRunner m_process;
+		private ToolHandler m_toolFlow;
+		public ToolSession(ZalnetraGui zalnetraGUI, ZalnetraCore zalnetra, ToolItem toolItem)
+		{
+			this.m_zalnetraGUI = zalnetraGUI;
+			this.m_zalnetra = zalnetra;
+			this.m_toolItem = toolItem;
+			// With a null tool item, or a name that loads no flow, the session keeps null fields.
+			// Methods that use the flow or the process then throw NullReferenceException.
+			if (m_toolItem == null) return;
+			// The flow is loaded before the process runner exists, so the factory must not use the
+			// runner while constructing.
+			this.m_toolFlow = ToolFlows.ToolFlowFactory.LoadToolFlow(m_toolItem.getName(), this);
+			if (m_toolFlow == null) return;
+			this.m_process = new ShellProcess.ProcessRunner(this);
+		}
+
+		public ZalnetraGui GetGui(){
+			return this.m_zalnetraGUI;
+		}
+
+		public void Log(string fileSelectionLine)
+		{
+			m_zalnetraGUI.LogDebug(fileSelectionLine);
+		}
+
+		public void ShowStatus(string fileSelectionLine)
+		{
+			m_zalnetraGUI.ShowStatus(fileSelectionLine);
+		}
+
+		public void ReportError(string fileSelectionLine)
+		{
+			m_zalnetraGUI.ReportError(fileSelectionLine);
+		}
+
+		public void ReportWarning(string fileSelectionLine)
+		{
+			m_zalnetraGUI.ReportError(fileSelectionLine);
+		}
+
+		public void ShowMessage(string col1, string col2, string col3, string col4)
+		{
+			m_zalnetraGUI.ShowMessage(col1, col2, col3, col4);
+		}
+
+		public string GetExecutable(int state){
+			return this.m_toolFlow.getExecutable(state);
+		}
+
+		public string GetExecutableArguments(int state){
+			return this.m_toolFlow.getExecutableArguements(state);
+		}
+
+		public void Initialize() {
+		}
+
+		public bool IsReady() {
+			return this.m_zalnetra.IsSingleFileConversion();
+		}
+
+		public string GetWorkFolder() {
+			return this.m_zalnetra.GetWorkFolder();
+		}
+
+		public ToolItem GetToolItem(){
+			return this.m_toolItem;
+		}
+
+		public void ParseConsoleLine(int state, string filename, string line){
+			this.m_toolFlow.ParseConsoleLine(state, filename, line);
+		}
+
+		public int ChangeState(int state) {
+			return this.m_toolFlow.ChangeState(state);
+		}
+
+		/// <summary>
+		/// The state is passed to the process runner as the state whose console output handling is
+		/// turned on.
+		/// </summary>
+		public void SetProgress(int state){
+			this.m_process.setOutputHandlingOn(state);
+		}
+
+		public void Start(){
+			this.m_process.ExecuteCommand();
+		}
+
+		public void Cancel(){
+			this.m_toolFlow.Canceled();
+		}
+
+		public void Finish(){
+			this.m_toolFlow.Finished();
+		}
+
+		public void WriteLine(string fileSelectionLine) {
+			this.m_process.ShellExecute(fileSelectionLine);
+		}
+
+		public string GetGuiVersion() {
+			return this.m_zalnetraGUI.GetVersion();
+		}
+
+		public void AddQueueItem(string fileFullpath, string videoFormat, string fileDestination, string fileProgress, string fileStatus, string fileSize, string fileSubtitle) {
+			this.m_zalnetraGUI.AddQueueItem(fileFullpath,videoFormat,fileDestination,fileProgress,fileStatus,fileSize,fileSubtitle);
+		}
+	}
+}

@@ -1,0 +1,122 @@
+using System;
+using Zalnetra.CommandLine;
+
+namespace Zalnetra.ShellProcess
+{
+    /// <summary>
+    /// Runs a session's commands one at a time, starting the next when the current process exits.
+    /// Command numbers start at 1; a step value of 0 means the session is finished and -1 means
+    /// nothing further is started.
+    /// </summary>
+    class ConversionRunner
+    {
+        private int currentCommand;
+        private CommandLineRunner commandLineSession;
+        private ConversionProcess shell;
+
+        public ConversionRunner(CommandLineRunner commandLineSession)
+        {
+            currentCommand = 1;
+            this.commandLineSession = commandLineSession;
+            // The first command starts straight away from the constructor.
+            runProcessHandler();
+        }
+
+        private void runProcessHandler()
+        {
+            string applicationPath = "";
+            string arguments = "";
+
+            applicationPath = commandLineSession.d6769a300c1a1842(currentCommand);
+            arguments = commandLineSession.cao(currentCommand);
+            commandLineSession.cal("EXEC: " + applicationPath + " " + arguments + Environment.NewLine);
+
+            // A new process object is made for each step, replacing the previous one, so Stop and
+            // SendInput always act on the latest step only.
+            shell = new ConversionProcess(commandLineSession.d1c1ca7fdeda25bd().b32016f28bc90e58());
+            shell.a39af5a82860a9a3 = applicationPath;
+            shell.cbf = arguments;
+            shell.c6f44b0fac42607a = commandLineSession.c947938e63138cb8();
+
+            // Both output events go to the same handler, so the two streams reach the session
+            // interleaved in arrival order.
+            shell.e9eab3a3ccd86a35 += new ShellProcessEventHandler(shell_StandardOutputData);
+            shell.ccr += new ShellProcessEventHandler(shell_StandardOutputData);
+            shell.cco += new EventHandler(shell_Exited);
+            shell.ccp += new EventHandler(shell_TimeOut);
+
+            shell.bwl();
+        }
+
+        public void Stop()
+        {
+            if(shell == null)
+                return;
+            shell.Cancel();
+        }
+
+        public void SendInput(string to)
+        {
+            if (shell == null)
+                return;
+            shell.cbk(to);
+        }
+
+        /// <summary>
+        /// A step value of -1 changes nothing further, 0 finishes the session, and any other value
+        /// runs that command.
+        /// </summary>
+        public void SetCurrentStep(int qualityPos)
+        {
+            currentCommand = commandLineSession.car(qualityPos);
+            if (currentCommand != -1)
+            {
+                if (currentCommand == 0)
+                    updateDone();
+                else
+                    runProcessHandler();
+            }
+        }
+
+        private void shell_StandardOutputData(object sender, ProcessOutputEventArgs e)
+        {
+            commandLineSession.cak(e.f9ad6fb78355fe13);
+            commandLineSession.caq(currentCommand, shell.a39af5a82860a9a3,e.f9ad6fb78355fe13);
+        }
+
+        private void shell_Exited(object sender, EventArgs e)
+        {
+            // On exit the next step comes from the session. The same three-way rule as in
+            // SetCurrentStep applies; with -1 no new process starts and the runner stays idle.
+            currentCommand = commandLineSession.car(currentCommand);
+            if (currentCommand != -1)
+            {
+                if (currentCommand == 0)
+                    updateDone();
+                else
+                    runProcessHandler();
+            }
+        }
+        
+        private void shell_TimeOut(object sender, EventArgs e)
+        {
+            // A timeout sets the step to 0 before notifying the session, so no later command is
+            // started from this run.
+            currentCommand = 0;
+            commandLineSession.d674415062c2b55f();
+            commandLineSession.bc13914359462815();   
+        }
+
+
+
+        private void updateDone()
+        {
+            // Step 0 marks the session as finished.
+            currentCommand = 0;
+            commandLineSession.cat();
+            commandLineSession.bc13914359462815();
+            
+        }
+
+    }
+}
