@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using System.Collections;
-using MSVTagger;
 using System.Resources;
 using System.Runtime.InteropServices;
 using Zalnetra.Conversion;
@@ -30,7 +29,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 	/// 0 ends the job. All fields start at -1 so "never reported" can be told apart from "reported
 	/// but unreadable" (0).
 	/// </summary>
-	class WiiEncoderFlow: EncoderFlow
+	class WiiEncoderFlow: EncoderBase
 	{ 
 		private const String DeviceName = "Wii";
 		private const String VideoCodecMjpeg = "MJPEG";
@@ -238,7 +237,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 			try
 			{
 				job.ShowInfo("DELETE: " + file);
-				ShellProcess.FileDeleter.Delete(file);
+				ShellProcess.FileDeleter.DeleteFile(file);
 			}
 			catch(Exception e)
 			{
@@ -254,7 +253,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 				try
 				{
 					job.ShowInfo("DELETE: " + scriptFile);
-					ShellProcess.FileDeleter.Delete(scriptFile);
+					ShellProcess.FileDeleter.DeleteFile(scriptFile);
 				}
 				catch(Exception e)
 				{
@@ -273,7 +272,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 				try
 				{
 					job.ShowInfo("DELETE: " + scriptFile);
-					ShellProcess.FileDeleter.Delete(scriptFile);
+					ShellProcess.FileDeleter.DeleteFile(scriptFile);
 				}
 				catch(Exception e)
 				{
@@ -1002,7 +1001,7 @@ namespace Zalnetra.CommandLine.ToolFlows.Tools
 {
 	class MediaInfoToolFlow: ConsoleJob
 	{
-		private CommandLineRunner runner;
+		private ToolSession runner;
 		
 		private FileToolItem toolItem;
 		
@@ -1012,7 +1011,7 @@ namespace Zalnetra.CommandLine.ToolFlows.Tools
 		
 		private bool runPending;
 
-		public MediaInfoToolFlow(CommandLineRunner session)
+		public MediaInfoToolFlow(ToolSession session)
 		{
 			this.runner = session;
 			this.toolItem = (FileToolItem)session.GetToolItem();

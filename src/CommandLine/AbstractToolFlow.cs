@@ -17,12 +17,12 @@ namespace Zalnetra.CommandLine {
 	}
 
 	class ToolSession {
-		private ZalnetraGui m_zalnetraGUI;
-		private ZalnetraCore m_zalnetra;
-		private ToolItem m_toolItem;
-		private ShellProcess.ProcessRunner m_process;
+		private ConversionBridge m_zalnetraGUI;
+		private AppController m_zalnetra;
+		private CommandLineItem m_toolItem;
+		private ShellProcess.ConversionRunner m_process;
 		private ToolHandler m_toolFlow;
-		public ToolSession(ZalnetraGui zalnetraGUI, ZalnetraCore zalnetra, ToolItem toolItem)
+		public ToolSession(ConversionBridge zalnetraGUI, AppController zalnetra, CommandLineItem toolItem)
 		{
 			this.m_zalnetraGUI = zalnetraGUI;
 			this.m_zalnetra = zalnetra;
@@ -34,10 +34,10 @@ namespace Zalnetra.CommandLine {
 			// runner while constructing.
 			this.m_toolFlow = ToolFlows.ToolFlowFactory.LoadToolFlow(m_toolItem.getName(), this);
 			if (m_toolFlow == null) return;
-			this.m_process = new ShellProcess.ProcessRunner(this);
+			this.m_process = new ShellProcess.ConversionRunner(this);
 		}
 
-		public ZalnetraGui GetGui(){
+		public ConversionBridge GetGui(){
 			return this.m_zalnetraGUI;
 		}
 
@@ -85,7 +85,7 @@ namespace Zalnetra.CommandLine {
 			return this.m_zalnetra.GetWorkFolder();
 		}
 
-		public ToolItem GetToolItem(){
+		public CommandLineItem GetToolItem(){
 			return this.m_toolItem;
 		}
 

@@ -160,7 +160,7 @@ namespace Zalnetra.Core
         }
         public void RunMediaInfoLength(string file)
         {
-            new CommandLineRunner(gui, this, new FileToolItem("MediaInfo Video Length", file));
+            new ToolSession(gui, this, new FileToolItem("MediaInfo Video Length", file));
         }
 
 
@@ -467,8 +467,8 @@ namespace Zalnetra.Core
 
                             string[] foldername = FileDeleter.GetParentDirectoryLookslike(file);
 
-                            // foldername is expected to hold two parts, the parent folder and the
-                            // one above it.
+                            // foldername holds two parts, the file's size and its last change,
+                            // shown beside it.
                             VideoFile _file = videoLibrary.AddItem(file, ext_list[i], foldername[0], foldername[1]);
                             
                                 // On PSP the tag title replaces the displayed name. The file on
@@ -889,7 +889,7 @@ namespace Zalnetra.Core
 
         public void AddToItunes(string file)
         {
-            new CommandLineRunner(gui, this, new NamedFileTool("Add File To iTunes", file));
+            new ToolSession(gui, this, new NamedFileTool("Add File To iTunes", file));
         }
 
         public AppSettings GetSettings()

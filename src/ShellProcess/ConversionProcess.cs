@@ -14,10 +14,10 @@ namespace Zalnetra.ShellProcess
     class ConversionProcess
     {
         private int currentStep;
-        private Zalnetra.Conversion.Video.ConversionSession session;
+        private Zalnetra.Conversion.Video.EncodingJob session;
         private ProcessRunner2 runner;
 
-        public ConversionProcess(Zalnetra.Conversion.Video.ConversionSession videoConversionSession)
+        public ConversionProcess(Zalnetra.Conversion.Video.EncodingJob videoConversionSession)
             : base()
         {
             this.currentStep = 1;

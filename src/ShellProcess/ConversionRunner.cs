@@ -11,10 +11,10 @@ namespace Zalnetra.ShellProcess
     class ConversionRunner
     {
         private int currentCommand;
-        private CommandLineRunner commandLineSession;
-        private ConversionProcess shell;
+        private ToolSession commandLineSession;
+        private ProcessRunner2 shell;
 
-        public ConversionRunner(CommandLineRunner commandLineSession)
+        public ConversionRunner(ToolSession commandLineSession)
         {
             currentCommand = 1;
             this.commandLineSession = commandLineSession;
@@ -33,19 +33,19 @@ namespace Zalnetra.ShellProcess
 
             // A new process object is made for each step, replacing the previous one, so Stop and
             // SendInput always act on the latest step only.
-            shell = new ConversionProcess(commandLineSession.d1c1ca7fdeda25bd().b32016f28bc90e58());
-            shell.a39af5a82860a9a3 = applicationPath;
-            shell.cbf = arguments;
-            shell.c6f44b0fac42607a = commandLineSession.c947938e63138cb8();
+            shell = new ProcessRunner2(commandLineSession.d1c1ca7fdeda25bd().b32016f28bc90e58());
+            shell.Executable = applicationPath;
+            shell.Arguments = arguments;
+            shell.WorkingDirectory = commandLineSession.c947938e63138cb8();
 
             // Both output events go to the same handler, so the two streams reach the session
             // interleaved in arrival order.
-            shell.e9eab3a3ccd86a35 += new ShellProcessEventHandler(shell_StandardOutputData);
-            shell.ccr += new ShellProcessEventHandler(shell_StandardOutputData);
-            shell.cco += new EventHandler(shell_Exited);
-            shell.ccp += new EventHandler(shell_TimeOut);
+            shell.OutputDataReceived += new ShellProcessEventHandler(shell_StandardOutputData);
+            shell.ErrorDataReceived += new ShellProcessEventHandler(shell_StandardOutputData);
+            shell.Exited += new EventHandler(shell_Exited);
+            shell.Canceled += new EventHandler(shell_TimeOut);
 
-            shell.bwl();
+            shell.Start();
         }
 
         public void Stop()
@@ -59,7 +59,7 @@ namespace Zalnetra.ShellProcess
         {
             if (shell == null)
                 return;
-            shell.cbk(to);
+            shell.WriteInput(to);
         }
 
         /// <summary>
@@ -80,8 +80,8 @@ namespace Zalnetra.ShellProcess
 
         private void shell_StandardOutputData(object sender, ProcessOutputEventArgs e)
         {
-            commandLineSession.cak(e.f9ad6fb78355fe13);
-            commandLineSession.caq(currentCommand, shell.a39af5a82860a9a3,e.f9ad6fb78355fe13);
+            commandLineSession.cak(e.Output);
+            commandLineSession.caq(currentCommand, shell.Executable,e.Output);
         }
 
         private void shell_Exited(object sender, EventArgs e)

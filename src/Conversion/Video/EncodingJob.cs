@@ -18,7 +18,7 @@ namespace Zalnetra.Conversion.Video
         private AppController controller;
         private ConversionJob conversionJob;
         private EncodingOptions options;
-        private ShellProcessRunner shellRunner;
+        private ConversionProcess shellRunner;
         private EncoderBase encoderFlow;
         private bool canceled;
 
@@ -46,7 +46,7 @@ namespace Zalnetra.Conversion.Video
 
             // The runner is created last and gets this job, so it only exists once a flow exists
             // to answer GetExecutable and HandleConsoleLine.
-            shellRunner = new ShellProcessRunner(this);
+            shellRunner = new ConversionProcess(this);
 
 
 
@@ -187,7 +187,7 @@ namespace Zalnetra.Conversion.Video
 
         public void RunProcess(int task)
         {
-            shellRunner.d12bd111815d8d8e(task);
+            shellRunner.Advance(task);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Zalnetra.Conversion.Video
         public void CancelEncoding()
         {
             canceled = true;
-            shellRunner.c75cb33b461d4b41();
+            shellRunner.Cancel();
         }
 
         public void NotifyCanceled()
@@ -213,7 +213,7 @@ namespace Zalnetra.Conversion.Video
 
         public void SendInput(string input)
         {
-            shellRunner.jn(input);
+            shellRunner.SendInput(input);
         }
 
 

@@ -18,7 +18,7 @@ namespace Zalnetra.Library.Video {
 	        this.pathname = path;
 	        // The file name is derived once here from the path; SetPath later does not refresh it,
 	        // so callers changing the path must also call SetFileName.
-	        this.filename = FileDeleter.GetFilename(path);
+	        this.filename = FileDeleter.GetFileName(path);
 	        this.format = format;
 	        this.size = size;
 	        this.date = date;     

@@ -22,17 +22,17 @@ namespace Zalnetra.XML.ElementTypes
         /// Copies only name and active state; getDevice rebuilds a profile from the same two
         /// values.
         /// </summary>
-        public static Device getXMLProfile(Zalnetra.Conversion.Video.DeviceProfile device)
+        public static Device getXMLProfile(Zalnetra.Conversion.Video.DeviceInfo device)
         {
             Device xmlDevice = new Device();
-            xmlDevice.name = device.GetName();
+            xmlDevice.name = device.GetDeviceName();
             xmlDevice.active = device.IsActive();
             return xmlDevice;
         }
 
-        public Zalnetra.Conversion.Video.DeviceProfile getDevice()
+        public Zalnetra.Conversion.Video.DeviceInfo getDevice()
         {
-            Zalnetra.Conversion.Video.DeviceProfile device = new Zalnetra.Conversion.Video.DeviceProfile(name, active);
+            Zalnetra.Conversion.Video.DeviceInfo device = new Zalnetra.Conversion.Video.DeviceInfo(name, active);
             return device;
         }
     }

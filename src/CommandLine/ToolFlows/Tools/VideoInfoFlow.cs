@@ -12,7 +12,7 @@ namespace Zalnetra.CommandLine.ToolFlows.Tools
     {
 
         private ToolSession session;//session of VC
-        private VideoToolItem videoInfo;//information class that will be retrieved
+        private FileToolItem videoInfo;//information class that will be retrieved
         /// <summary>
         /// Every value starts at -1 (or "-1" for strings), meaning the helper has not reported it
         /// yet. A value that fails to parse becomes 0 or "0". Any value still at -1 when DONE
@@ -40,9 +40,9 @@ namespace Zalnetra.CommandLine.ToolFlows.Tools
         public VideoInfoFlow(ToolSession session)
         {
             this.session = session;
-            // The tool item must be a VideoToolItem, otherwise the cast throws and the flow is
+            // The tool item must be a FileToolItem, otherwise the cast throws and the flow is
             // never built.
-            videoInfo = (VideoToolItem)session.GetToolItem();
+            videoInfo = (FileToolItem)session.GetToolItem();
             playTime = -1;
             width = -1;
             height = -1;
@@ -203,7 +203,7 @@ namespace Zalnetra.CommandLine.ToolFlows.Tools
             // The quotes keep an input path that contains spaces as a single argument to the
             // helper.
             s = "\"<%inputfile%>\"";
-            s = s.Replace("<%inputfile%>", videoInfo.e00cdf0b4bd2b335());
+            s = s.Replace("<%inputfile%>", videoInfo.InputFile());
             return s;
         }
 

@@ -44,11 +44,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows
         /// Names are compared with exact, case-sensitive string equality. An unrecognised name, or
         /// null, yields null, and EncodingJob stops setting up when that happens.
         /// </summary>
-        public static EncoderFlow CreateFlow(string flowName, EncodingJob job)
+        public static EncoderBase CreateFlow(string flowName, EncodingJob job)
         {
             // Each check runs even after a match. Because the constants are all distinct, at most
             // one branch assigns, but two equal constants would make the later branch win.
-            EncoderFlow rett = null;
+            EncoderBase rett = null;
             if (flowName == IPOD_ONE_PASS)
             {
                 rett = new IpodEncoderFlow(job);

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
 {
-    internal class AppleTVEncoderFlow : EncoderFlow
+    internal class AppleTVEncoderFlow : EncoderBase
     {
         private const string DeviceName = "AppleTV";
         private const string CodecMpeg4 = "MPEG-4";

@@ -11,7 +11,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
     /// are the two FFmpeg passes, 4 remuxes with NicMP4Box and 5 adds the result to iTunes.
     /// ChangeState returns the next state, where 0 ends the flow and -1 holds it back.
     /// </summary>
-    class AppleTvEncoderFlow : EncoderFlow
+    class AppleTvEncoderFlow : EncoderBase
     {
         //Encoding States
         private const string APPLETV = "AppleTV";

@@ -9,7 +9,7 @@ using Zalnetra.Conversion.Video.EncoderFlows.DS;
 
 namespace Zalnetra.Conversion.Video.EncoderFlows.DS
 {
-    class DirectShowEncoderFlow : EncoderFlow
+    class DirectShowEncoderFlow : EncoderBase
     {
 
         private const string EngineName = "DS";
@@ -196,7 +196,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             try
             {
                 session.ShowInfo("DELETE: " + tmp);
-                FileDeleter.Delete(tmp);
+                FileDeleter.DeleteFile(tmp);
             }catch(Exception e)
             {
                 session.ShowWarning("ERROR 0002 - Could not delete the following file: " + tmp);
@@ -210,7 +210,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
                 try
                 {
                     session.ShowInfo("DELETE: " + tmp2);
-                    FileDeleter.Delete(tmp2);
+                    FileDeleter.DeleteFile(tmp2);
                 }
                 catch (Exception e)
                 {
@@ -229,7 +229,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
                 try
                 {
                     session.ShowInfo("DELETE: " + tmp);
-                    FileDeleter.Delete(tmp);
+                    FileDeleter.DeleteFile(tmp);
                 }
                 catch (Exception e)
                 {

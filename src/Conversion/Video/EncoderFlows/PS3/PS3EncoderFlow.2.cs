@@ -15,7 +15,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
     /// and -1 asks for a restart. Fields filled in while parsing one step's output are read by the
     /// argument builders of later steps.
     /// </summary>
-    internal class PS3EncoderFlow : EncoderFlow
+    internal class PS3EncoderFlow : EncoderBase
     {
         //WORKFLOW: 1->2->3->4->5
         //1-> MediaInfo to obtain Length and Framerate

@@ -14,7 +14,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
     /// asks this class for the executable and arguments of each state, and feeds it every console
     /// line the running process writes.
     /// </summary>
-    class Ps3EncoderFlow : EncoderFlow
+    class Ps3EncoderFlow : EncoderBase
     {
         #region "Constants"
 
@@ -382,7 +382,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             try
             {
                 Conversion.ShowInfo("DELETE: " + delFile);
-                FileDeleter.DeletePath(delFile);
+                FileDeleter.DeleteFile(delFile);
             }
             catch (Exception except)
             {
@@ -401,7 +401,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 try
                 {
                     Conversion.ShowInfo("DELETE: " + delFile_avs);
-                    FileDeleter.DeletePath(delFile_avs);
+                    FileDeleter.DeleteFile(delFile_avs);
                 }
                 catch (Exception except)
                 {
@@ -425,7 +425,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                try
                {
                     Conversion.ShowInfo("DELETE: " + delFile_avs);
-                    FileDeleter.DeletePath(delFile_avs);
+                    FileDeleter.DeleteFile(delFile_avs);
                }
                catch (Exception except)
                {

@@ -13,7 +13,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
     /// runs FFmpeg with arguments built from those properties and the profile. The fields below
     /// carry results from the first state into the second.
     /// </summary>
-    class Ps3EncoderFlow2 : EncoderFlowBase
+    class Ps3EncoderFlow2 : EncoderBase
     {
         private const string DeviceName = "PS3";
         private const string FormatMpeg1 = "MPEG-1";
@@ -253,7 +253,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             try
             {
                 job.ShowInfo("DELETE: " + file);
-                Zalnetra.ShellProcess.FileDeleter.ddae736767606eb7(file);
+                Zalnetra.ShellProcess.FileDeleter.DeleteFile(file);
             }
             catch (Exception ex)
             {
@@ -275,7 +275,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 try
                 {
                     job.ShowInfo("DELETE: " + avsFile);
-                    Zalnetra.ShellProcess.FileDeleter.ddae736767606eb7(avsFile);
+                    Zalnetra.ShellProcess.FileDeleter.DeleteFile(avsFile);
                 }
                 catch (Exception ex2)
                 {
@@ -302,7 +302,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 try
                 {
                     job.ShowInfo("DELETE: " + avsFile);
-                    Zalnetra.ShellProcess.FileDeleter.ddae736767606eb7(avsFile);
+                    Zalnetra.ShellProcess.FileDeleter.DeleteFile(avsFile);
                 }
                 catch (Exception ex)
                 {

@@ -6,7 +6,7 @@ using Zalnetra.ShellProcess;
 
 namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 {
-    class Ps3EncoderFlow3 : EncoderFlowBase
+    class Ps3EncoderFlow3 : EncoderBase
     {
         /// <summary>
         /// Constants
@@ -32,16 +32,16 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
         private bool iConversionFailedToStart;
         private bool iAbortRemux;
 
-        private ConversionSession myUpSession;
-        public Ps3EncoderFlow3(ConversionSession session)
+        private EncodingJob myUpSession;
+        public Ps3EncoderFlow3(EncodingJob session)
         {
             myUpSession = session;
             dtConvertStarted = DateTime.Now;
 
             // Extracted tracks are written next to the input file. This base path is the input's
             // directory plus its name without extension.
-            strOutputPath = FileDeleter.getDirectory(myUpSession.GetQueueItem().GetInputFileName());
-            strOutputPath = strOutputPath + "\\" + FileDeleter.getFileNameNoExt(myUpSession.GetQueueItem().GetInputFileName());
+            strOutputPath = FileDeleter.GetParentDirectory(myUpSession.GetQueueItem().GetInputFileName());
+            strOutputPath = strOutputPath + "\\" + FileDeleter.GetFileNameWithoutExtension(myUpSession.GetQueueItem().GetInputFileName());
 
             // The remuxed .mp4 goes to the engine folder for this profile and is named after the
             // queue item title.
@@ -258,7 +258,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     try
                     {
                         myUpSession.ShowInfo("DELETE: " + FileType[I]);
-                        FileDeleter.myDelete(FileType[I]);
+                        FileDeleter.DeleteFile(FileType[I]);
                     }
                     catch (Exception ex)
                     {
@@ -281,7 +281,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     try
                     {
                         myUpSession.ShowInfo("DELETE: " + FileType[I]);
-                        FileDeleter.myDelete(FileType[I]);
+                        FileDeleter.DeleteFile(FileType[I]);
                     }
                     catch (Exception ex)
                     {
@@ -468,13 +468,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     myFrameRate = 0;
                 }
 
-                double dInputFileLenInBytes = FileDeleter.myGetFileLenFromString(myUpSession.GetQueueItem().GetInputFileName());
+                double dInputFileLenInBytes = FileDeleter.GetFileSize(myUpSession.GetQueueItem().GetInputFileName());
                 // Allows four times the input size on the output drive as headroom for the
                 // extracted tracks plus the remuxed file; a 2 GB input needs 8 GB free.
                 double dRequiredSpace = dInputFileLenInBytes * 4;
                 // Takes the first three characters of the output path as the drive root, for
                 // example "C:\". This assumes a drive-letter path.
-                double dAvailableSpace = FileDeleter.myGetAvailableSpace(strRemuxFileName.Substring(0, 3));
+                double dAvailableSpace = FileDeleter.GetFreeSpace(strRemuxFileName.Substring(0, 3));
 
                 myUpSession.SetStatus("MSG - Converter - File Size: " + dInputFileLenInBytes.ToString() + " bytes");
                 myUpSession.SetStatus("MSG - Converter - Required Space: " + dRequiredSpace.ToString() + " bytes");
@@ -488,7 +488,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
                 // Both checks only set the failure flag. The flow keeps reading output, and
                 // myChangeState moves to state 0 at its next transition.
-                if (FileDeleter.getFileExt(myUpSession.GetQueueItem().GetInputFileName()).ToLower() != ".mov")
+                if (FileDeleter.GetExtension(myUpSession.GetQueueItem().GetInputFileName()).ToLower() != ".mov")
                 {
                     myUpSession.ShowInfo("MSG - Converter - Aborting Remux. File is not a QuickTime MOV");
                     iConversionFailedToStart = true;

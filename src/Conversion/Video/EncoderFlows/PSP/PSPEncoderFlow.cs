@@ -7,7 +7,7 @@ using Zalnetra.ShellProcess;
 
 namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 {
-    internal class PspEncoderFlow : EncoderFlow
+    internal class PspEncoderFlow : EncoderBase
     {
         ///<summary>PSP Constant.</summary>
         private const string PSP = "PSP";
@@ -329,7 +329,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             {
                 // Failures are reported as warnings and do not stop the flow.
                 _session.ShowInfo("DELETE: " + output);
-                FileDeleter.Delete(output);
+                FileDeleter.DeleteFile(output);
             }
             catch (Exception er)
             {
@@ -357,7 +357,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 try
                 {
                     _session.ShowInfo("DELETE: " + avsfile);
-                    FileDeleter.Delete(avsfile);
+                    FileDeleter.DeleteFile(avsfile);
                 }
                 catch (Exception er)
                 {

@@ -12,7 +12,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
     /// Encoder flow for the PSP family: a MediaInfo probe, then the FFmpeg encode, then a thumbnail
     /// grab, driven state by state through the EncoderFlow overrides.
     /// </summary>
-    class PspEncoderFlow2 : EncoderFlow
+    class PspEncoderFlow2 : EncoderBase
     {
         /**
          * Constants

@@ -9,7 +9,7 @@ using System.Threading;
 
 namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 {
-    class PspEncoderFlow3 : EncoderFlow
+    class PspEncoderFlow3 : EncoderBase
     {
         //State Variables
         //1 = Get Video Properties
@@ -265,7 +265,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             try
             {
                 this.job.ShowInfo("DELETE: " + filename);
-                Zalnetra.ShellProcess.FileDeleter.ddae736767606eb7(filename);
+                Zalnetra.ShellProcess.FileDeleter.DeleteFile(filename);
             }
             catch (Exception ex)
             {
@@ -285,7 +285,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 try
                 {
                     this.job.ShowInfo("DELETE: " + filename);
-                    Zalnetra.ShellProcess.FileDeleter.ddae736767606eb7(filename);
+                    Zalnetra.ShellProcess.FileDeleter.DeleteFile(filename);
                 }
                 catch (Exception ex)
                 {

@@ -16,7 +16,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 	/// corrects the aspect ratio with MP4Box.
 	/// </summary>
 	#endregion
-	internal class PspEncodingFlow : EncoderFlow
+	internal class PspEncodingFlow : EncoderBase
 	{
 		#region Internal Variables
 		private const string ourDeviceName = "PSP";
@@ -270,7 +270,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			try
 			{
 				ourSession.ShowInfo("DELETE: " + tempPath);
-				Zalnetra.ShellProcess.FileDeleter.DeleteToRecycleBin(tempPath);
+				Zalnetra.ShellProcess.FileDeleter.DeleteFile(tempPath);
 			}
 			catch (Exception ex)
 			{
@@ -296,7 +296,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 				try
 				{
 					ourSession.ShowInfo("DELETE: " + tempPath);
-					Zalnetra.ShellProcess.FileDeleter.DeleteToRecycleBin(tempPath);
+					Zalnetra.ShellProcess.FileDeleter.DeleteFile(tempPath);
 				}
 				catch (Exception ex)
 				{

@@ -6,7 +6,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
     using Zalnetra;
     using Zalnetra.ShellProcess;
 
-    internal class Xbox360Encoder : BaseEncoderFlow {
+    internal class Xbox360Encoder : EncoderBase {
         private const string EncoderName = "Xbox360";
         private const string FormatMpeg2Ps = "MPEG-2 PS";
         private const string FormatMpeg4 = "MPEG-4";

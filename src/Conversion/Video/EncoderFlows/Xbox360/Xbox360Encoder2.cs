@@ -12,7 +12,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
     /// source's properties, and state 2 runs FFmpeg. Fields set to -1 mean "not read yet", and 0
     /// means "unknown or not wanted".
     /// </summary>
-    class Xbox360Encoder2 : BaseEncoderFlow
+    class Xbox360Encoder2 : EncoderBase
     {
         private const string DEVICE = "Xbox360";
         private const string FORMAT_MPEG2 = "MPEG-2 PS";

@@ -6,7 +6,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
     using Zalnetra.ShellProcess;
     using System.Text.RegularExpressions;
 
-    internal class Xbox360EncoderFlow : BaseEncoderFlow
+    internal class Xbox360EncoderFlow : EncoderBase
     {
         private DateTime startTime;
         private const string EngineName = "Xbox360";

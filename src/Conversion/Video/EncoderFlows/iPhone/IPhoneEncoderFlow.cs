@@ -7,7 +7,7 @@ using Zalnetra.ShellProcess;
 
 namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
 {
-    class IPhoneEncoderFlow : EncoderFlow
+    class IPhoneEncoderFlow : EncoderBase
     {
         // ************************************************************
         // PRIVATE STRINGS

@@ -6,7 +6,7 @@ using Zalnetra.ShellProcess;
 
 namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
 {
-    class IPhoneEncoderFlow2 : Zalnetra.Conversion.Video.EncoderFlows.EncoderFlow
+    class IPhoneEncoderFlow2 : EncoderBase
     {
         private const string DeviceName                         = "iPhone";
         private const string Mpeg4Codec                         = "MPEG-4";
@@ -258,7 +258,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             try
             {
                 job.ShowInfo("DELETE: " + file);
-                FileDeleter.ddae736767606eb7(file);
+                FileDeleter.DeleteFile(file);
             }
             catch (Exception ex)
             {
@@ -280,7 +280,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                 try
                 {
                     job.ShowInfo("DELETE: " + file);
-                    FileDeleter.ddae736767606eb7(file);
+                    FileDeleter.DeleteFile(file);
                 }
                 catch (Exception ex)
                 {
@@ -294,7 +294,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                 try
                 {
                     job.ShowInfo("DELETE: " + outputFile + "-1");
-                    FileDeleter.ddae736767606eb7(outputFile + "-1");
+                    FileDeleter.DeleteFile(outputFile + "-1");
                 }
                 catch (Exception ex)
                 {

@@ -8,7 +8,7 @@ using Zalnetra.ShellProcess;
 
 namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 {
-    class IPodConversionFlow : EncoderFlow
+    class IPodConversionFlow : EncoderBase
     {
         private const string DeviceName = "iPod";
         private const string CodecMpeg4 = "MPEG-4";

@@ -19,7 +19,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
     #region Encoding Process
 
     // IpodEncoderFlow holds instructions for encoding input to the iPod
-    internal class IpodEncoderFlow : EncoderFlow
+    internal class IpodEncoderFlow : EncoderBase
     {
         #region Variables
 
@@ -353,7 +353,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             try
             {
                 m_EncoderFlow.ShowInfo("DELETE: " + inputName);
-                Zalnetra.ShellProcess.FileDeleter.ddae736767606eb7(inputName);
+                Zalnetra.ShellProcess.FileDeleter.DeleteFile(inputName);
             }
             catch (Exception e)
             {
@@ -375,7 +375,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 try
                 {
                     m_EncoderFlow.ShowInfo("DELETE: " + avsName);
-                    Zalnetra.ShellProcess.FileDeleter.ddae736767606eb7(avsName);
+                    Zalnetra.ShellProcess.FileDeleter.DeleteFile(avsName);
                 }
                 catch (Exception e)
                 {
@@ -389,7 +389,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 try
                 {
                     m_EncoderFlow.ShowInfo("DELETE: " + m_OutputFile + "-1");
-                    Zalnetra.ShellProcess.FileDeleter.ddae736767606eb7(m_OutputFile + "-1");
+                    Zalnetra.ShellProcess.FileDeleter.DeleteFile(m_OutputFile + "-1");
                 }
                 catch (Exception e)
                 {
