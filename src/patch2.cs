@@ -77,7 +77,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 			startTime = System.DateTime.Now;
 			// The script path elsewhere is made by cutting the last four characters off this name,
 			// which assumes a four-character extension such as ".avi" or ".flv".
-			outputFile = job.ResolveEnginePath(DeviceName, job.GetProfile().GetVideoCodec()) + @"\" + job.GetQueueItem().Title() + fileNameFix;
+			outputFile = job.ResolveEnginePath(DeviceName, job.GetProfile().GetVideoCodec()) + @"\" + job.GetQueueItem().GetTitle() + fileNameFix;
 			videoLength = -1;
 			videoWidth = -1;
 			videoHeight = -1;
@@ -245,7 +245,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 				job.ShowWarning("ERROR 0001 - Exception raised: "+Environment.NewLine+e);	
 			}
 			
-			if(job.GetProfile().GetUseAviSynth())
+			if(job.GetProfile().IsVideoAviSynthEnabled())
 			{
 				String scriptFile = outputFile;
 				// Same four-character cut as in the constructor: "clip.avi" becomes "clip.avs".
@@ -265,7 +265,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 		
 		public void DeleteScriptFile()
 		{
-			if(job.GetProfile().GetUseAviSynth())
+			if(job.GetProfile().IsVideoAviSynthEnabled())
 			{
 				String scriptFile = outputFile;
 				scriptFile = scriptFile.Substring(0, scriptFile.Length-4) + ".avs";
@@ -288,7 +288,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 
 			r = "\"" + job.GetGuiTitle() + "\\Tools\\MediaInfo\\MediaInfo.exe\" ";
 			r = r + "\"" + job.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
-			r = r.Replace("<%inputfile%>", job.GetQueueItem().InputFile());
+			r = r.Replace("<%inputfile%>", job.GetQueueItem().GetFile());
 
 			return r;
 		}
@@ -317,26 +317,26 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 				r = r + "-vcodec flv ";
 			}
 			
-			if (job.GetProfile().GetCropEnabled())
+			if (job.GetProfile().HasVideoCrop())
 			{
 				r = r + "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
 			}
 
-			if (job.GetProfile().GetPadEnabled())
+			if (job.GetProfile().HasVideoPad())
 			{
 				r = r + "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
 			}
 
 			// Because of operator precedence this reads UseResolution || (width and height both
 			// non-zero), so either condition alone adds the size flag.
-			if (job.GetProfile().GetUseResolution() || videoWidth != 0 && videoHeight != 0)
+			if (job.GetProfile().HasVideoDimensions() || videoWidth != 0 && videoHeight != 0)
 			{
 				r = r + "-s <%resolution%> ";
 			}
 			
 			// Exact comparison of doubles: only values that parse to exactly 23.976 or 29.97 get
 			// the NTSC-style rates, and any other detected rate adds no -r flag at all.
-			if (job.GetProfile().GetAutoFramerate() && frameRate != 0)
+			if (job.GetProfile().IsVideoAutoFramerateEnabled() && frameRate != 0)
 			{
 				job.SetStatus("MSG - Converter - Automatically Generating Framerate");
 				if (frameRate == 23.976)
@@ -348,18 +348,18 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 					r = r + "-r 30000/1001 ";
 				}
 			}
-			else if (job.GetProfile().GetFramerate() != 0)
+			else if (job.GetProfile().GetVideoFramerate() != 0)
 			{
 				r = r + "-r <%framerate%> ";
 			}
 
 			r = r + "-b <%vbitrate%>k ";
 
-			if (job.GetProfile().GetAspect() != "Original")
+			if (job.GetProfile().GetVideoAspectRatio() != "Original")
 			{
 				r = r + "-aspect <%aspect%> ";
 			}
-			if (job.GetProfile().GetStartPosition() != 0)
+			if (job.GetProfile().GetPosition() != 0)
 			{
 				r = r + "-ss <%position%> ";
 			}
@@ -367,27 +367,27 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 			{
 				r = r + "-t <%duration%> ";
 			}
-			if (job.GetProfile().GetBufferSize() != 0)
+			if (job.GetProfile().GetVideoBufferSize() != 0)
 			{
 				r = r + "-bufsize <%bufsize%>k ";
 			}
-			if (job.GetProfile().GetMinRate() != 0)
+			if (job.GetProfile().GetVideoMinimumBitrate() != 0)
 			{
 				r = r + "-minrate <%minrate%>k ";
 			}
-			if (job.GetProfile().GetMaxRate() != 0)
+			if (job.GetProfile().GetVideoMaximumBitrate() != 0)
 			{
 				r = r + "-maxrate <%maxrate%>k ";
 			}
-			if (job.GetProfile().GetKeyframeInterval() != 0)
+			if (job.GetProfile().GetVideoKeyframeInterval() != 0)
 			{
 				r = r + "-g <%keyint%> ";
 			}
-			if (job.GetProfile().GetVideoCommandLine() != "")
+			if (job.GetProfile().GetVideoCli() != "")
 			{
 				r = r + "<%videocli%> ";
 			}
-			if (job.GetProfile().GetThreads() != 1)
+			if (job.GetProfile().GetVideoThreads() != 1)
 			{
 				r = r + "-threads <%threads%> ";
 			}
@@ -399,18 +399,18 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 			{
 				r = r + "-ac <%stereo%> ";
 			}
-			if (job.GetProfile().GetSampleRate() != 0)
+			if (job.GetProfile().GetAudioSampleRate() != 0)
 			{
 				r = r + "-ar <%samplerate%> ";
 			}
 
 			r = r + "-ab <%abitrate%>k ";
 
-			if (job.GetProfile().GetVolume() != 100)
+			if (job.GetProfile().GetAudioVolume() != 100)
 			{
 				r = r + "-vol <%volume%> ";
 			}
-			if (job.GetProfile().GetAudioCommandLine() != "")
+			if (job.GetProfile().GetAudioCli() != "")
 			{
 				r = r + "<%audiocli%> ";
 			}
@@ -421,7 +421,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 
 			// With AviSynth enabled FFmpeg reads the generated .avs script instead of the source
 			// file, so WriteAviSynthScript must run before encoding.
-			if (job.GetProfile().GetUseAviSynth())
+			if (job.GetProfile().IsVideoAviSynthEnabled())
 			{
 				filePath = outputFile;
 				filePath = filePath.Substring(0, filePath.Length - 4) + ".avs";
@@ -429,10 +429,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 			}
 			else
 			{
-				r = r.Replace("<%inputfile%>", job.GetQueueItem().InputFile());
+				r = r.Replace("<%inputfile%>", job.GetQueueItem().GetFile());
 			}
 
-			r = r.Replace("<%title%>", job.GetQueueItem().Title());
+			r = r.Replace("<%title%>", job.GetQueueItem().GetTitle());
 			r = r.Replace("<%vbitrate%>", job.GetProfile().GetVideoBitrate().ToString());
 
 			// A non-zero size here comes from AutoResize or the fallback maximum; 0x0 means fall
@@ -443,45 +443,45 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 			}
 			else
 			{
-				r = r.Replace("<%resolution%>", job.GetProfile().GetWidth().ToString() + "x" + job.GetProfile().GetHeight().ToString());
+				r = r.Replace("<%resolution%>", job.GetProfile().GetVideoWidth().ToString() + "x" + job.GetProfile().GetVideoHeight().ToString());
 			}
 
-			r = r.Replace("<%aspect%>", job.GetProfile().GetAspect());
+			r = r.Replace("<%aspect%>", job.GetProfile().GetVideoAspectRatio());
 			// The en-US number format makes the frame rate use a dot, e.g. 29.97, whatever the
 			// system culture.
 			System.Globalization.CultureInfo c = new System.Globalization.CultureInfo("en-US");
 			System.Globalization.NumberFormatInfo nfi = c.NumberFormat;
-			String framerate = job.GetProfile().GetFramerate().ToString(nfi);
+			String framerate = job.GetProfile().GetVideoFramerate().ToString(nfi);
 			r = r.Replace("<%framerate%>", framerate);
-			r = r.Replace("<%croptop%>", job.GetProfile().GetCropTop().ToString());
-			r = r.Replace("<%cropbottom%>", job.GetProfile().GetCropBottom().ToString());
-			r = r.Replace("<%cropleft%>", job.GetProfile().GetCropLeft().ToString());
-			r = r.Replace("<%cropright%>", job.GetProfile().GetCropRight().ToString());
-			r = r.Replace("<%padtop%>", job.GetProfile().GetPadTop().ToString());
-			r = r.Replace("<%padbottom%>", job.GetProfile().GetPadBottom().ToString());
-			r = r.Replace("<%padleft%>", job.GetProfile().GetPadLeft().ToString());
-			r = r.Replace("<%padright%>", job.GetProfile().GetPadRight().ToString());
-			r = r.Replace("<%bufsize%>", job.GetProfile().GetBufferSize().ToString());
-			r = r.Replace("<%minrate%>", job.GetProfile().GetMinRate().ToString());
-			r = r.Replace("<%maxrate%>", job.GetProfile().GetMaxRate().ToString());
-			r = r.Replace("<%keyint%>", job.GetProfile().GetKeyframeInterval().ToString());
-			r = r.Replace("<%videocli%>", job.GetProfile().GetVideoCommandLine());
-			r = r.Replace("<%threads%>", job.GetProfile().GetThreads().ToString());
-			r = r.Replace("<%position%>", job.GetProfile().GetStartPosition().ToString());
+			r = r.Replace("<%croptop%>", job.GetProfile().GetVideoCropTop().ToString());
+			r = r.Replace("<%cropbottom%>", job.GetProfile().GetVideoCropBottom().ToString());
+			r = r.Replace("<%cropleft%>", job.GetProfile().GetVideoCropLeft().ToString());
+			r = r.Replace("<%cropright%>", job.GetProfile().GetVideoCropRight().ToString());
+			r = r.Replace("<%padtop%>", job.GetProfile().GetVideoPadTop().ToString());
+			r = r.Replace("<%padbottom%>", job.GetProfile().GetVideoPadBottom().ToString());
+			r = r.Replace("<%padleft%>", job.GetProfile().GetVideoPadLeft().ToString());
+			r = r.Replace("<%padright%>", job.GetProfile().GetVideoPadRight().ToString());
+			r = r.Replace("<%bufsize%>", job.GetProfile().GetVideoBufferSize().ToString());
+			r = r.Replace("<%minrate%>", job.GetProfile().GetVideoMinimumBitrate().ToString());
+			r = r.Replace("<%maxrate%>", job.GetProfile().GetVideoMaximumBitrate().ToString());
+			r = r.Replace("<%keyint%>", job.GetProfile().GetVideoKeyframeInterval().ToString());
+			r = r.Replace("<%videocli%>", job.GetProfile().GetVideoCli());
+			r = r.Replace("<%threads%>", job.GetProfile().GetVideoThreads().ToString());
+			r = r.Replace("<%position%>", job.GetProfile().GetPosition().ToString());
 			r = r.Replace("<%duration%>", job.GetProfile().GetDuration().ToString());
 
 			int audioBr = job.GetProfile().GetAudioBitrate();
 
 			r = r.Replace("<%abitrate%>", audioBr.ToString());
 			r = r.Replace("<%stereo%>", job.GetProfile().GetAudioChannels().ToString());
-			r = r.Replace("<%samplerate%>", job.GetProfile().GetSampleRate().ToString());
+			r = r.Replace("<%samplerate%>", job.GetProfile().GetAudioSampleRate().ToString());
 			// Maps a percentage to FFmpeg's scale where 256 is unchanged: 150 gives 384, 50 gives
 			// 128; the fraction is truncated.
-			double calculatedVol = ((double)job.GetProfile().GetVolume() / 100) * 256;
+			double calculatedVol = ((double)job.GetProfile().GetAudioVolume() / 100) * 256;
 			Int32 roundedVol = (int)calculatedVol;
 
 			r = r.Replace("<%volume%>", roundedVol.ToString());
-			r = r.Replace("<%audiocli%>", job.GetProfile().GetAudioCommandLine());
+			r = r.Replace("<%audiocli%>", job.GetProfile().GetAudioCli());
 			r = r.Replace("<%outputfile%>", outputFile);
 
 			return r;
@@ -575,11 +575,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 			// means the tool never reported that property.
 			if (line.StartsWith("MediaInfo Command line"))
 			{
-				job.SetGuiTitle("Converting " + job.GetQueueItem().Title());
+				job.SetGuiTitle("Converting " + job.GetQueueItem().GetTitle());
 				job.SetGuiProgress(0);
 				job.SetStatus("MSG - OS - Version: " + Environment.OSVersion);
 				job.SetStatus("MSG - Converter - Version: " + job.GetGuiStatus());
-				job.SetStatus("MSG - Converter - Profile: " + job.GetProfile().GetProfileName());
+				job.SetStatus("MSG - Converter - Profile: " + job.GetProfile().GetName());
 				job.SetStatus("MSG - MediaInfo - Length: " + videoLength + "s");
 				job.SetStatus("MSG - MediaInfo - Width: " + videoWidth + " pixels");
 				job.SetStatus("MSG - MediaInfo - Height: " + videoHeight + " pixels");
@@ -616,14 +616,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 					frameRate = 0;
 				}
 
-				if (job.GetProfile().GetUseAviSynth())
+				if (job.GetProfile().IsVideoAviSynthEnabled())
 				{
 					WriteAviSynthScript();
 				}
 
 				// Without AutoResize the size is cleared to 0 so the encoder uses the profile's
 				// own width and height.
-				if (job.GetProfile().GetAutoResize())
+				if (job.GetProfile().IsVideoAutoResizeEnabled())
 				{
 					AutoResize(aspectRatio);
 				}
@@ -634,11 +634,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 				}
 
 				// The fallback takes a "WxH" text such as "640x480"; a malformed value leaves 0x0.
-				if (failedVideoInformation && job.GetProfile().GetAutoResize())
+				if (failedVideoInformation && job.GetProfile().IsVideoAutoResizeEnabled())
 				{
 					job.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
 
-					String[] resolutionParts = job.GetProfile().GetAutoResizeMaxResolution().Split('x');
+					String[] resolutionParts = job.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
 					try
 					{
 						videoWidth = Int32.Parse(resolutionParts[0]);
@@ -690,21 +690,21 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 		{
 			String filePath = outputFile;
 			filePath = filePath.Substring(0, filePath.Length - 4) + ".avs";
-			String avsLine1 = "DirectShowSource(\"" + job.GetQueueItem().InputFile() + "\"";
+			String avsLine1 = "DirectShowSource(\"" + job.GetQueueItem().GetFile() + "\"";
 
 			// The detected rate is written only when auto source frame rate is on and a rate was
 			// read; a manual non-zero rate is used otherwise.
-			if (job.GetProfile().GetAutoSourceFramerate() && frameRate != 0)
+			if (job.GetProfile().IsVideoAviSynthAutoFps() && frameRate != 0)
 			{
 				avsLine1 = avsLine1 + ", fps=" + frameRate;
 			}
 
-			if (!job.GetProfile().GetAutoSourceFramerate() && job.GetProfile().GetSourceFramerate() != 0)
+			if (!job.GetProfile().IsVideoAviSynthAutoFps() && job.GetProfile().GetVideoAviSynthManualFps() != 0)
 			{
-				avsLine1 = avsLine1 + ", fps=" + job.GetProfile().GetSourceFramerate().ToString();
+				avsLine1 = avsLine1 + ", fps=" + job.GetProfile().GetVideoAviSynthManualFps().ToString();
 			}
 
-			if (job.GetProfile().GetConvertFps())
+			if (job.GetProfile().IsVideoAviSynthConvertFps())
 			{
 				avsLine1 = avsLine1 + ", convertfps=true";
 			}
@@ -712,7 +712,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 			avsLine1 = avsLine1 + ")";
 			String avsLine2 = "";
 
-			if (job.GetProfile().GetAutoFramerate() && frameRate != 0)
+			if (job.GetProfile().IsVideoAutoFramerateEnabled() && frameRate != 0)
 			{
 				job.SetStatus("MSG - Converter - Automatically Generating Framerate");
 				if (frameRate == 23.976)
@@ -756,7 +756,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 				return;
 			}
 
-			if (job.GetProfile().GetAutoResizeMaxResolution() == "848x480")
+			if (job.GetProfile().GetVideoAutoResizeMaxRes() == "848x480")
 			{
 				if ((videoWidth <= 848) && (videoHeight <= 480))
 				{
@@ -800,12 +800,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 						}
 					}
 
-					if (videoHeight % 16 != 0 && job.GetProfile().GetForceMod16()) { }
+					if (videoHeight % 16 != 0 && job.GetProfile().IsVideoAutoResizeMod16()) { }
 
 				}
 			}
 
-			if (job.GetProfile().GetAutoResizeMaxResolution() == "640x480")
+			if (job.GetProfile().GetVideoAutoResizeMaxRes() == "640x480")
 			{
 				if ((videoWidth <= 640) && (videoHeight <= 480))
 				{
@@ -844,14 +844,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 				}
 
 				// A 16:9 source gives 640x360, which is not a multiple of 16; 624x352 replaces it.
-				if (videoHeight % 16 != 0 && job.GetProfile().GetForceMod16() && aspect == 1.778)
+				if (videoHeight % 16 != 0 && job.GetProfile().IsVideoAutoResizeMod16() && aspect == 1.778)
 				{
 					videoWidth = 624;
 					videoHeight = 352;
 				}
 			}
 
-			if (job.GetProfile().GetAutoResizeMaxResolution() == "320x240")
+			if (job.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
 			{
 				if ((videoWidth <= 320) && (videoHeight <= 240))
 				{
@@ -889,7 +889,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 					}
 				}
 
-				if (videoHeight % 16 != 0 && job.GetProfile().GetForceMod16() && aspect == 1.778 && job.GetProfile().GetAlternateResize())
+				if (videoHeight % 16 != 0 && job.GetProfile().IsVideoAutoResizeMod16() && aspect == 1.778 && job.GetProfile().IsVideoAutoResizeTotalPixels())
 				{
 					videoWidth = 368;
 					videoHeight = 208;
@@ -908,7 +908,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 			{
 				if (line.StartsWith("  Duration"))
 				{
-					job.SetGuiTitle("Converting " + job.GetQueueItem().Title());
+					job.SetGuiTitle("Converting " + job.GetQueueItem().GetTitle());
 
 					Match m;
 					m = Regex.Match(line, @"Duration:\s*(\d\d):(\d\d):(\d\d)", RegexOptions.Compiled);
@@ -961,13 +961,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 					job.SetGuiProgress(percent);
 
 					String title = "Converting: ";
-					if (job.GetQueueItem().Title().Length > 30)
+					if (job.GetQueueItem().GetTitle().Length > 30)
 					{
-						title = title + job.GetQueueItem().Title().Substring(0, 30);
+						title = title + job.GetQueueItem().GetTitle().Substring(0, 30);
 					}
 					else
 					{
-						title = title + job.GetQueueItem().Title();
+						title = title + job.GetQueueItem().GetTitle();
 					}
 					title = title + " - " + percent + "%";
 					job.ShowGuiNotice(title);

@@ -260,7 +260,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
 
         public void CleanUpFiles()
         {
-            if (job.GetProfile().GetUseAviSynth())
+            if (job.GetProfile().IsVideoAviSynthEnabled())
             {
                 string str = outputFile;
                 // Removes the last four characters, the extension, to get the .avs path that
@@ -305,7 +305,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             string text = "";
             text = "\"" + job.GetGuiTitle() + "\\Tools\\MediaInfo\\MediaInfo.exe\" ";
             text = text + "\"" + job.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt\" \"" + "<%inputfile%>" + "\"";
-            text = text.Replace("<%inputfile%>", job.GetQueueItem().GetInputFile());
+            text = text.Replace("<%inputfile%>", job.GetQueueItem().GetFile());
             return text;
         }
 
@@ -327,7 +327,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             {
                 text = text + "-title \"" + "<%title%>" + "\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             }
-            if (job.GetQueueItem().GetInputFile().EndsWith(".avs") || job.GetProfile().GetUseAviSynth())
+            if (job.GetQueueItem().GetFile().EndsWith(".avs") || job.GetProfile().IsVideoAviSynthEnabled())
             {
                 if (job.GetProfile().GetVideoCodec() == "MPEG-4")
                 {
@@ -354,21 +354,21 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             {
                 text += "-level 31 ";
             }
-            if (job.GetProfile().GetCropEnabled())
+            if (job.GetProfile().HasVideoCrop())
             {
                 text = text + "-croptop " + "<%croptop%>" + " " + "-cropbottom " + "<%cropbottom%>" + " " + "-cropleft " + "<%cropleft%>" + " " + "-cropright " + "<%cropright%>" + " ";
             }
-            if (job.GetProfile().GetPadEnabled())
+            if (job.GetProfile().HasVideoPad())
             {
                 text = text + "-padtop " + "<%padtop%>" + " " + "-padbottom " + "<%padbottom%>" + " " + "-padleft " + "<%padleft%>" + " " + "-padright " + "<%padright%>" + " ";
             }
             // After the properties are read, a non-zero width and height mean AutoResize chose a
             // target, so a size is passed even when resizing is off.
-            if (job.GetProfile().GetResizeEnabled() || (videoWidth != 0 && videoHeight != 0))
+            if (job.GetProfile().HasVideoDimensions() || (videoWidth != 0 && videoHeight != 0))
             {
                 text += "-s " + "<%resolution%>" + " ";
             }
-            if (job.GetProfile().GetAutoFramerate() && frameRate != 0.0)
+            if (job.GetProfile().IsVideoAutoFramerateEnabled() && frameRate != 0.0)
             {
                 job.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 // These are exact comparisons, so only 23.976 and 29.97 as parsed are given an
@@ -382,7 +382,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     text += "-r 30000/1001 ";
                 }
             }
-            else if (job.GetProfile().GetFramerate() != 0.0)
+            else if (job.GetProfile().GetVideoFramerate() != 0.0)
             {
                 text += "-r " + "<%framerate%>" + " ";
             }
@@ -394,11 +394,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             {
                 text = text + "-b " + "<%vbitrate%>" + "k ";
             }
-            if (job.GetProfile().GetAspect() != "Original")
+            if (job.GetProfile().GetVideoAspectRatio() != "Original")
             {
                 text = text + "-aspect " + "<%aspect%>" + " ";
             }
-            if (job.GetProfile().GetStartPosition() != 0)
+            if (job.GetProfile().GetPosition() != 0)
             {
                 text = text + "-ss " + "<%position%>" + " ";
             }
@@ -406,35 +406,35 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             {
                 text = text + "-t " + "<%duration%>" + " ";
             }
-            if (job.GetProfile().GetBufferSize() != 0)
+            if (job.GetProfile().GetVideoBufferSize() != 0)
             {
                 text = text + "-bufsize " + "<%bufsize%>" + "k ";
             }
-            if (job.GetProfile().GetMinRate() != 0)
+            if (job.GetProfile().GetVideoMinimumBitrate() != 0)
             {
                 text = text + "-minrate " + "<%minrate%>" + "k ";
             }
-            if (job.GetProfile().GetMaxRate() != 0)
+            if (job.GetProfile().GetVideoMaximumBitrate() != 0)
             {
                 text = text + "-maxrate " + "<%maxrate%>" + "k ";
             }
-            if (job.GetProfile().GetKeyframeInterval() != 0)
+            if (job.GetProfile().GetVideoKeyframeInterval() != 0)
             {
                 text = text + "-g " + "<%keyint%>" + " ";
             }
-            if (job.GetProfile().GetVideoCodec() == CodecH264 && job.GetProfile().GetCabac())
+            if (job.GetProfile().GetVideoCodec() == CodecH264 && job.GetProfile().IsVideoCabac())
             {
                 text += "-coder 1 ";
             }
-            else if (job.GetProfile().GetVideoCodec() == CodecH264 && !job.GetProfile().GetCabac())
+            else if (job.GetProfile().GetVideoCodec() == CodecH264 && !job.GetProfile().IsVideoCabac())
             {
                 text += "-coder 0 ";
             }
-            if (job.GetProfile().GetVideoCommandLine() != "")
+            if (job.GetProfile().GetVideoCli() != "")
             {
                 text = text + "" + "<%videocli%>" + " ";
             }
-            if (job.GetProfile().GetThreads() != 1)
+            if (job.GetProfile().GetVideoThreads() != 1)
             {
                 text = text + "-threads " + "<%threads%>" + " ";
             }
@@ -442,21 +442,21 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             {
                 text += "-acodec aac ";
             }
-            if (job.GetProfile().GetChannels() != 0)
+            if (job.GetProfile().GetAudioChannels() != 0)
             {
                 text = text + "-ac " + "<%stereo%>" + " ";
             }
-            if (job.GetProfile().GetSampleRate() != 0)
+            if (job.GetProfile().GetAudioSampleRate() != 0)
             {
                 text = text + "-ar " + "<%samplerate%>" + " ";
             }
             // The audio bitrate is always passed, even when the profile value is zero.
             text = text + "-ab " + "<%abitrate%>" + "k ";
-            if (job.GetProfile().GetVolume() != 100)
+            if (job.GetProfile().GetAudioVolume() != 100)
             {
                 text = text + "-vol " + "<%volume%>" + " ";
             }
-            if (job.GetProfile().GetAudioCommandLine() != "")
+            if (job.GetProfile().GetAudioCli() != "")
             {
                 text = text + "" + "<%audiocli%>" + " ";
             }
@@ -464,7 +464,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             string inputfile;
             // With AviSynth, FFmpeg reads the generated script instead of the source, at the same
             // .avs path that WriteAviSynthScript writes.
-            if (job.GetProfile().GetUseAviSynth())
+            if (job.GetProfile().IsVideoAviSynthEnabled())
             {
                 inputfile = outputFile;
                 inputfile = inputfile.Substring(0, inputfile.Length - 4) + ".avs";
@@ -472,7 +472,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             }
             else
             {
-                text = text.Replace("<%inputfile%>", job.GetQueueItem().GetInputFile());
+                text = text.Replace("<%inputfile%>", job.GetQueueItem().GetFile());
             }
             text = text.Replace("<%title%>", StripQuotes(job.GetQueueItem().GetTitle()));
             text = text.Replace("<%vbitrate%>", job.GetProfile().GetVideoBitrate().ToString());
@@ -482,41 +482,41 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             }
             else
             {
-                text = text.Replace("<%resolution%>", job.GetProfile().GetWidth() + "x" + job.GetProfile().GetHeight());
+                text = text.Replace("<%resolution%>", job.GetProfile().GetVideoWidth() + "x" + job.GetProfile().GetVideoHeight());
             }
-            text = text.Replace("<%aspect%>", job.GetProfile().GetAspect());
+            text = text.Replace("<%aspect%>", job.GetProfile().GetVideoAspectRatio());
             // Formatted with en-US so the decimal separator is a dot whatever the system culture,
             // since FFmpeg needs "23.976" and not "23,976".
             CultureInfo cultureInfo = new CultureInfo("en-US");
             NumberFormatInfo numberFormat = cultureInfo.NumberFormat;
-            string text2 = job.GetProfile().GetFramerate().ToString(numberFormat);
+            string text2 = job.GetProfile().GetVideoFramerate().ToString(numberFormat);
             text = text.Replace("<%framerate%>", text2);
-            text = text.Replace("<%croptop%>", job.GetProfile().GetCropTop().ToString());
-            text = text.Replace("<%cropbottom%>", job.GetProfile().GetCropBottom().ToString());
-            text = text.Replace("<%cropleft%>", job.GetProfile().GetCropLeft().ToString());
-            text = text.Replace("<%cropright%>", job.GetProfile().GetCropRight().ToString());
-            text = text.Replace("<%padtop%>", job.GetProfile().GetPadTop().ToString());
-            text = text.Replace("<%padbottom%>", job.GetProfile().GetPadBottom().ToString());
-            text = text.Replace("<%padleft%>", job.GetProfile().GetPadLeft().ToString());
-            text = text.Replace("<%padright%>", job.GetProfile().GetPadRight().ToString());
-            text = text.Replace("<%bufsize%>", job.GetProfile().GetBufferSize().ToString());
-            text = text.Replace("<%minrate%>", job.GetProfile().GetMinRate().ToString());
-            text = text.Replace("<%maxrate%>", job.GetProfile().GetMaxRate().ToString());
-            text = text.Replace("<%keyint%>", job.GetProfile().GetKeyframeInterval().ToString());
-            text = text.Replace("<%videocli%>", job.GetProfile().GetVideoCommandLine());
-            text = text.Replace("<%threads%>", job.GetProfile().GetThreads().ToString());
-            text = text.Replace("<%position%>", job.GetProfile().GetStartPosition().ToString());
+            text = text.Replace("<%croptop%>", job.GetProfile().GetVideoCropTop().ToString());
+            text = text.Replace("<%cropbottom%>", job.GetProfile().GetVideoCropBottom().ToString());
+            text = text.Replace("<%cropleft%>", job.GetProfile().GetVideoCropLeft().ToString());
+            text = text.Replace("<%cropright%>", job.GetProfile().GetVideoCropRight().ToString());
+            text = text.Replace("<%padtop%>", job.GetProfile().GetVideoPadTop().ToString());
+            text = text.Replace("<%padbottom%>", job.GetProfile().GetVideoPadBottom().ToString());
+            text = text.Replace("<%padleft%>", job.GetProfile().GetVideoPadLeft().ToString());
+            text = text.Replace("<%padright%>", job.GetProfile().GetVideoPadRight().ToString());
+            text = text.Replace("<%bufsize%>", job.GetProfile().GetVideoBufferSize().ToString());
+            text = text.Replace("<%minrate%>", job.GetProfile().GetVideoMinimumBitrate().ToString());
+            text = text.Replace("<%maxrate%>", job.GetProfile().GetVideoMaximumBitrate().ToString());
+            text = text.Replace("<%keyint%>", job.GetProfile().GetVideoKeyframeInterval().ToString());
+            text = text.Replace("<%videocli%>", job.GetProfile().GetVideoCli());
+            text = text.Replace("<%threads%>", job.GetProfile().GetVideoThreads().ToString());
+            text = text.Replace("<%position%>", job.GetProfile().GetPosition().ToString());
             text = text.Replace("<%duration%>", job.GetProfile().GetDuration().ToString());
             int num = job.GetProfile().GetAudioBitrate();
             text = text.Replace("<%abitrate%>", num.ToString());
-            text = text.Replace("<%stereo%>", job.GetProfile().GetChannels().ToString());
-            text = text.Replace("<%samplerate%>", job.GetProfile().GetSampleRate().ToString());
+            text = text.Replace("<%stereo%>", job.GetProfile().GetAudioChannels().ToString());
+            text = text.Replace("<%samplerate%>", job.GetProfile().GetAudioSampleRate().ToString());
             // The volume percent is mapped to FFmpeg's scale, where 256 is unchanged. For example
             // 150% gives 384 and 50% gives 128. Fractions are cut off.
-            double num2 = (double)job.GetProfile().GetVolume() / 100.0 * 256.0;
+            double num2 = (double)job.GetProfile().GetAudioVolume() / 100.0 * 256.0;
             int num3 = (int)num2;
             text = text.Replace("<%volume%>", num3.ToString());
-            text = text.Replace("<%audiocli%>", job.GetProfile().GetAudioCommandLine());
+            text = text.Replace("<%audiocli%>", job.GetProfile().GetAudioCli());
             if (job.GetProfile().GetVideoCodec() == CodecH264 && job.GetProfile().GetVideoLevel() == Level3)
             {
                 text = text.Replace("<%outputfile%>", outputFile + "-1");
@@ -689,11 +689,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                 // The script must be written before AutoResize, because AutoResize can clear
                 // videoWidth and videoHeight, and before FFmpeg runs, because FFmpeg reads the
                 // .avs file as its input.
-                if (job.GetProfile().GetUseAviSynth())
+                if (job.GetProfile().IsVideoAviSynthEnabled())
                 {
                     WriteAviSynthScript();
                 }
-                if (job.GetProfile().GetAutoResize())
+                if (job.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     AutoResize(aspectRatio);
                 }
@@ -707,10 +707,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                 // When no resolution was detected, AutoResize returns at once on the zero size, so
                 // the maximum resolution text such as "640x480" is split at 'x' and used as the
                 // target.
-                if (flag && job.GetProfile().GetAutoResize())
+                if (flag && job.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     job.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
-                    string[] array = job.GetProfile().GetAutoResizeMaxResolution().Split('x');
+                    string[] array = job.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
                     try
                     {
                         videoWidth = Int32.Parse(array[0]);
@@ -764,16 +764,16 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             // ".mp4", replaced by ".avs"; GetFFmpegArguments and CleanUpFiles build the same path.
             string text = outputFile;
             text = text.Substring(0, text.Length - 4) + ".avs";
-            string text2 = "DirectShowSource(\"" + job.GetQueueItem().GetInputFile() + "\"";
-            if (job.GetProfile().GetAviSynthDetectFramerate() && frameRate != 0.0)
+            string text2 = "DirectShowSource(\"" + job.GetQueueItem().GetFile() + "\"";
+            if (job.GetProfile().IsVideoAviSynthAutoFps() && frameRate != 0.0)
             {
                 text2 = text2 + ", fps=" + frameRate;
             }
-            if (!job.GetProfile().GetAviSynthDetectFramerate() && job.GetProfile().GetAviSynthFramerate() != 0.0)
+            if (!job.GetProfile().IsVideoAviSynthAutoFps() && job.GetProfile().GetVideoAviSynthManualFps() != 0.0)
             {
-                text2 = text2 + ", fps=" + job.GetProfile().GetAviSynthFramerate();
+                text2 = text2 + ", fps=" + job.GetProfile().GetVideoAviSynthManualFps();
             }
-            if (job.GetProfile().GetAviSynthConvertFps())
+            if (job.GetProfile().IsVideoAviSynthConvertFps())
             {
                 text2 += ", convertfps=true";
             }
@@ -781,7 +781,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             string text3 = "";
             // The frame rate must equal 23.976 or 29.97 exactly; any other rate adds no ChangeFPS
             // line.
-            if (job.GetProfile().GetAutoFramerate() && frameRate != 0.0)
+            if (job.GetProfile().IsVideoAutoFramerateEnabled() && frameRate != 0.0)
             {
                 job.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (frameRate == 23.976)
@@ -818,7 +818,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             {
                 return;
             }
-            if (job.GetProfile().GetAutoResizeMaxResolution() == "1280x720")
+            if (job.GetProfile().GetVideoAutoResizeMaxRes() == "1280x720")
             {
                 if (videoWidth <= 1280 && videoHeight <= 720)
                 {
@@ -869,11 +869,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     }
                     if (videoHeight % 16 != 0)
                     {
-                        job.GetProfile().GetForceMod16();
+                        job.GetProfile().IsVideoAutoResizeMod16();
                     }
                 }
             }
-            if (job.GetProfile().GetAutoResizeMaxResolution() == "640x480")
+            if (job.GetProfile().GetVideoAutoResizeMaxRes() == "640x480")
             {
                 if (videoWidth <= 640 && videoHeight <= 480)
                 {
@@ -918,14 +918,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     }
                     // 360 is not a multiple of 16, so when mod-16 is forced a 16:9 picture becomes
                     // 624x352, which keeps about the same proportions.
-                    if (videoHeight % 16 != 0 && job.GetProfile().GetForceMod16() && aspect == 1.778)
+                    if (videoHeight % 16 != 0 && job.GetProfile().IsVideoAutoResizeMod16() && aspect == 1.778)
                     {
                         videoWidth = 624;
                         videoHeight = 352;
                     }
                 }
             }
-            if (job.GetProfile().GetAutoResizeMaxResolution() == "320x240")
+            if (job.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
             {
                 if (videoWidth <= 320 && videoHeight <= 240)
                 {
@@ -968,7 +968,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     }
                     // At this size the mod-16 change needs a second flag as well, and it sets
                     // 368x208.
-                    if (videoHeight % 16 != 0 && job.GetProfile().GetForceMod16() && aspect == 1.778 && job.GetProfile().GetLowResMod16())
+                    if (videoHeight % 16 != 0 && job.GetProfile().IsVideoAutoResizeMod16() && aspect == 1.778 && job.GetProfile().IsVideoAutoResizeTotalPixels())
                     {
                         videoWidth = 368;
                         videoHeight = 208;

@@ -43,18 +43,18 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             // empty, and the ".avs" name is then built by cutting the last 4 characters, which
             // would remove part of the title instead.
             string ext = "";
-            if (session.GetProfile().videoCodec == MPEG4)
+            if (session.GetProfile().GetVideoCodec() == MPEG4)
                 ext = ".mp4";
-            if (session.GetProfile().videoCodec == H264)
+            if (session.GetProfile().GetVideoCodec() == H264)
                 ext = ".mp4";
 
             _session = session;
             timeStart = DateTime.Now;
             // Keeps the title to 59 characters at most. It is used both in the output file name
             // and in the GUI text.
-            if (_session.GetQueueItem().displayTitle.Length > 59)
-                _session.GetQueueItem().displayTitle = _session.GetQueueItem().displayTitle.Substring(0, 59);
-            outputFile = _session.ResolveEnginePath(APPLETV, _session.GetProfile().videoCodec) + "\\" + _session.GetQueueItem().displayTitle + ext;
+            if (_session.GetQueueItem().GetTitle().Length > 59)
+                _session.GetQueueItem().SetTitle(_session.GetQueueItem().GetTitle().Substring(0, 59));
+            outputFile = _session.ResolveEnginePath(APPLETV, _session.GetProfile().GetVideoCodec()) + "\\" + _session.GetQueueItem().GetTitle() + ext;
             videoLength = -1;
             videoWidth = -1;
             videoHeight = -1;
@@ -142,13 +142,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     }
                     return 2;
                 case 2:
-                    _session.SetGuiTitle("Converting (Pass 2) " + _session.GetQueueItem().displayTitle);
+                    _session.SetGuiTitle("Converting (Pass 2) " + _session.GetQueueItem().GetTitle());
                     _session.SetGuiLabel("2");
                     return 3;
                 case 3:
                     // H.264 at Level 3 writes to "<output>-1" and needs the NicMP4Box remux (state
                     // 4) to produce the final file. Every other profile skips straight to iTunes.
-                    if (_session.GetProfile().videoCodec == H264 && _session.GetProfile().videoCodecProfile == LEVEL3)
+                    if (_session.GetProfile().GetVideoCodec() == H264 && _session.GetProfile().GetVideoLevel() == LEVEL3)
                     {
                         return 4;
                     }
@@ -237,7 +237,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             string f = outputFile;
             // H.264 Level 3 encodes go to "<output>-1" first. On cancel, that intermediate file is
             // deleted instead of the final file.
-            if (this._session.GetProfile().videoCodec == H264 && this._session.GetProfile().videoCodecProfile == LEVEL3)
+            if (this._session.GetProfile().GetVideoCodec() == H264 && this._session.GetProfile().GetVideoLevel() == LEVEL3)
             {
                 f = outputFile + "-1";
             }
@@ -256,7 +256,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
         public void CleanUpAfterFinish()
         {
             //Delete for Level 3 file
-            if (this._session.GetProfile().useAVS)
+            if (this._session.GetProfile().IsVideoAviSynthEnabled())
             {
                 string niceFile = outputFile;
                 // Rebuilds the same script name as CreateAVSfile by replacing the 4-character
@@ -273,7 +273,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     this._session.ShowWarning("ERROR 0001 - Exception raised: " + Environment.NewLine + e1);
                 }
             }
-            if (this._session.GetProfile().videoCodec == H264 && this._session.GetProfile().videoCodecProfile == LEVEL3)
+            if (this._session.GetProfile().GetVideoCodec() == H264 && this._session.GetProfile().GetVideoLevel() == LEVEL3)
             {
                 try
                 {
@@ -304,7 +304,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             cmd = "\"" + this._session.GetGuiTitle() + "\\Tools\\MediaInfo\\MediaInfo.exe\" ";
             cmd += "\"" + this._session.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
 
-            cmd = cmd.Replace("<%inputfile%>", this._session.GetQueueItem().FullPath);
+            cmd = cmd.Replace("<%inputfile%>", this._session.GetQueueItem().GetFile());
 
             return cmd;
         }
@@ -327,63 +327,63 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                 cmd += "-pass 2 ";
             }
 
-            if (_session.GetProfile().videoCodec == MPEG4)
+            if (_session.GetProfile().GetVideoCodec() == MPEG4)
             {
                 cmd += "-f mp4 ";
             }
-            else if (_session.GetProfile().videoCodec == H264)
+            else if (_session.GetProfile().GetVideoCodec() == H264)
             {
                 cmd += "-f mp4 ";
             }
 
-            if (_session.GetProfile().videoCodec == MPEG4 || _session.GetProfile().videoCodec == H264)
+            if (_session.GetProfile().GetVideoCodec() == MPEG4 || _session.GetProfile().GetVideoCodec() == H264)
             {
                 // The hh format gives a 12-hour clock with no AM/PM marker, so afternoon times are
                 // written as morning times.
-                cmd = cmd + "-title \"<%title%>\" -timestamp \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\" ";
+                cmd = cmd + "-title \"<%title%>\" -timestamp \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             }
 
             // An input that is already an .avs script, or a generated script, gets the generic
             // mpeg4 encoder. Other inputs get xvid.
-            if (_session.GetQueueItem().FullPath.EndsWith(".avs") || _session.GetProfile().useAVS)
+            if (_session.GetQueueItem().GetFile().EndsWith(".avs") || _session.GetProfile().IsVideoAviSynthEnabled())
             {
-                if (_session.GetProfile().videoCodec == MPEG4)
+                if (_session.GetProfile().GetVideoCodec() == MPEG4)
                 {
                     cmd += "-vcodec mpeg4 ";
                 }
             }
             else
             {
-                if (_session.GetProfile().videoCodec == MPEG4)
+                if (_session.GetProfile().GetVideoCodec() == MPEG4)
                 {
                     cmd += "-vcodec xvid ";
                 }
             }
 
-            if (_session.GetProfile().videoCodec == H264)
+            if (_session.GetProfile().GetVideoCodec() == H264)
             {
                 cmd += "-vcodec h264 ";
             }
 
-            if (_session.GetProfile().videoCodecProfile == LEVEL1p3)
+            if (_session.GetProfile().GetVideoLevel() == LEVEL1p3)
             {
                 cmd += "-level 13 ";
             }
-            else if (_session.GetProfile().videoCodecProfile == LEVEL3)
+            else if (_session.GetProfile().GetVideoLevel() == LEVEL3)
             {
                 cmd += "-level 30 ";
             }
-            else if (_session.GetProfile().videoCodecProfile == LEVEL31)
+            else if (_session.GetProfile().GetVideoLevel() == LEVEL31)
             {
                 cmd += "-level 31 ";
             }
 
-            if (_session.GetProfile().enableCrop)
+            if (_session.GetProfile().HasVideoCrop())
             {
                 cmd += "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
             }
 
-            if (_session.GetProfile().enablePad)
+            if (_session.GetProfile().HasVideoPad())
             {
                 cmd += "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
             }
@@ -391,14 +391,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             // Resize is added whenever a target size is known. After MediaInfo parsing, a nonzero
             // width and height mean AutomaticResizing picked a size; zero means no resize is
             // needed.
-            if (_session.GetProfile().enableResize || (videoWidth != 0 && videoHeight != 0))
+            if (_session.GetProfile().HasVideoDimensions() || (videoWidth != 0 && videoHeight != 0))
             {
                 cmd += "-s <%resolution%> ";
             }
 
             // videoFrameRate is 0 when MediaInfo could not read it. In that case the profile
             // framerate is used.
-            if (_session.GetProfile().autoFramerate && videoFrameRate != 0)
+            if (_session.GetProfile().IsVideoAutoFramerateEnabled() && videoFrameRate != 0)
             {
                 this._session.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 // Only the exact rates 23.976 and 29.97 are mapped to NTSC fractions. Any other
@@ -413,85 +413,85 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     cmd += "-r 30000/1001 ";
                 }
             }
-            else if (_session.GetProfile().framerate != 0)
+            else if (_session.GetProfile().GetVideoFramerate() != 0)
             {
                 cmd += "-r <%framerate%> ";
             }
 
-            if (_session.GetProfile().videoCodec == H264)
+            if (_session.GetProfile().GetVideoCodec() == H264)
             {
                 cmd += "-b <%vbitrate%>k -bt <%vbitrate%>k ";
             }
-            if (_session.GetProfile().videoCodec == MPEG4)
+            if (_session.GetProfile().GetVideoCodec() == MPEG4)
             {
                 cmd += "-b <%vbitrate%>k ";
             }
 
-            if (_session.GetProfile().aspect != "Original")
+            if (_session.GetProfile().GetVideoAspectRatio() != "Original")
             {
                 cmd += "-aspect <%aspect%> ";
             }
-            if (_session.GetProfile().position != 0)
+            if (_session.GetProfile().GetPosition() != 0)
             {
                 cmd += "-ss <%position%> ";
             }
-            if (_session.GetProfile().duration != 0)
+            if (_session.GetProfile().GetDuration() != 0)
             {
                 cmd += "-t <%duration%> ";
             }
-            if (_session.GetProfile().bufsize != 0)
+            if (_session.GetProfile().GetVideoBufferSize() != 0)
             {
                 cmd += "-bufsize <%bufsize%>k ";
             }
-            if (_session.GetProfile().minrate != 0)
+            if (_session.GetProfile().GetVideoMinimumBitrate() != 0)
             {
                 cmd += "-minrate <%minrate%>k ";
             }
-            if (_session.GetProfile().maxrate != 0)
+            if (_session.GetProfile().GetVideoMaximumBitrate() != 0)
             {
                 cmd += "-maxrate <%maxrate%>k ";
             }
-            if (_session.GetProfile().keyint != 0)
+            if (_session.GetProfile().GetVideoKeyframeInterval() != 0)
             {
                 cmd += "-g <%keyint%> ";
             }
             // H.264 selects CABAC (-coder 1) or CAVLC (-coder 0) entropy coding from the profile.
-            if (_session.GetProfile().videoCodec == H264 && _session.GetProfile().useCABAC)
+            if (_session.GetProfile().GetVideoCodec() == H264 && _session.GetProfile().IsVideoCabac())
             {
                 cmd += "-coder 1 ";
             }
-            else if (_session.GetProfile().videoCodec == H264 && !_session.GetProfile().useCABAC)
+            else if (_session.GetProfile().GetVideoCodec() == H264 && !_session.GetProfile().IsVideoCabac())
             {
                 cmd += "-coder 0 ";
             }
-            if (_session.GetProfile().videoCLI != "")
+            if (_session.GetProfile().GetVideoCli() != "")
             {
                 cmd += "<%videocli%> ";
             }
-            if (_session.GetProfile().threads != 1)
+            if (_session.GetProfile().GetVideoThreads() != 1)
             {
                 cmd += "-threads <%threads%> ";
             }
             if (pass == 2)
             {
-                if (_session.GetProfile().audioCodec == AACLC)
+                if (_session.GetProfile().GetAudioCodec() == AACLC)
                 {
                     cmd += "-acodec aac ";
                 }
-                if (_session.GetProfile().audioChannels != 0)
+                if (_session.GetProfile().GetAudioChannels() != 0)
                 {
                     cmd += "-ac <%stereo%> ";
                 }
-                if (_session.GetProfile().srate != 0)
+                if (_session.GetProfile().GetAudioSampleRate() != 0)
                 {
                     cmd += "-ar <%samplerate%> ";
                 }
                 cmd += "-ab <%abitrate%>k ";
-                if (_session.GetProfile().volume != 100)
+                if (_session.GetProfile().GetAudioVolume() != 100)
                 {
                     cmd += "-vol <%volume%> ";
                 }
-                if (_session.GetProfile().audioCLI != "")
+                if (_session.GetProfile().GetAudioCli() != "")
                 {
                     cmd += "<%audiocli%> ";
                 }
@@ -502,7 +502,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
 
             // When a script is used, FFmpeg reads the generated .avs file next to the output, not
             // the source video.
-            if (_session.GetProfile().useAVS)
+            if (_session.GetProfile().IsVideoAviSynthEnabled())
             {
                 nicefile = outputFile;
                 nicefile = nicefile.Substring(0, (nicefile.Length - 4)) + ".avs";
@@ -510,10 +510,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             }
             else
             {
-                cmd = cmd.Replace("<%inputfile%>", this._session.GetQueueItem().FullPath);
+                cmd = cmd.Replace("<%inputfile%>", this._session.GetQueueItem().GetFile());
             }
-            cmd = cmd.Replace("<%title%>", this._session.GetQueueItem().displayTitle);
-            cmd = cmd.Replace("<%vbitrate%>", _session.GetProfile().bitrate.ToString());
+            cmd = cmd.Replace("<%title%>", this._session.GetQueueItem().GetTitle());
+            cmd = cmd.Replace("<%vbitrate%>", _session.GetProfile().GetVideoBitrate().ToString());
             // A detected or auto-resized size takes precedence over the fixed width and height in
             // the profile.
             if (videoWidth != 0 && videoHeight != 0)
@@ -522,39 +522,39 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             }
             else
             {
-                cmd = cmd.Replace("<%resolution%>", _session.GetProfile().width + "x" + _session.GetProfile().height);
+                cmd = cmd.Replace("<%resolution%>", _session.GetProfile().GetVideoWidth() + "x" + _session.GetProfile().GetVideoHeight());
             }
 
-            cmd = cmd.Replace("<%aspect%>", _session.GetProfile().aspect);
+            cmd = cmd.Replace("<%aspect%>", _session.GetProfile().GetVideoAspectRatio());
             // Uses en-US formatting so a fractional frame rate always gets a dot, for example
             // 29.97, whatever the UI culture is.
             System.Globalization.CultureInfo cultUS = new System.Globalization.CultureInfo("en-US");
             System.Globalization.NumberFormatInfo nfDec = cultUS.NumberFormat;
-            string fr = _session.GetProfile().framerate.ToString(nfDec);
+            string fr = _session.GetProfile().GetVideoFramerate().ToString(nfDec);
             cmd = cmd.Replace("<%framerate%>", fr);
-            cmd = cmd.Replace("<%croptop%>", this._session.GetProfile().getCroptop().ToString());
-            cmd = cmd.Replace("<%cropbottom%>", this._session.GetProfile().GetCropBottom().ToString());
-            cmd = cmd.Replace("<%cropleft%>", this._session.GetProfile().GetCropLeft().ToString());
-            cmd = cmd.Replace("<%cropright%>", this._session.GetProfile().getCropRight().ToString());
-            cmd = cmd.Replace("<%padtop%>", this._session.GetProfile().GetPadTop().ToString());
-            cmd = cmd.Replace("<%padbottom%>", this._session.GetProfile().GetPadBottom().ToString());
-            cmd = cmd.Replace("<%padleft%>", this._session.GetProfile().GetPadLeft().ToString());
-            cmd = cmd.Replace("<%padright%>", this._session.GetProfile().GetPadRight().ToString());
-            cmd = cmd.Replace("<%bufsize%>", this._session.GetProfile().bufsize.ToString());
-            cmd = cmd.Replace("<%minrate%>", this._session.GetProfile().minrate.ToString());
-            cmd = cmd.Replace("<%maxrate%>", this._session.GetProfile().maxrate.ToString());
-            cmd = cmd.Replace("<%keyint%>", this._session.GetProfile().keyint.ToString());
+            cmd = cmd.Replace("<%croptop%>", this._session.GetProfile().GetVideoCropTop().ToString());
+            cmd = cmd.Replace("<%cropbottom%>", this._session.GetProfile().GetVideoCropBottom().ToString());
+            cmd = cmd.Replace("<%cropleft%>", this._session.GetProfile().GetVideoCropLeft().ToString());
+            cmd = cmd.Replace("<%cropright%>", this._session.GetProfile().GetVideoCropRight().ToString());
+            cmd = cmd.Replace("<%padtop%>", this._session.GetProfile().GetVideoPadTop().ToString());
+            cmd = cmd.Replace("<%padbottom%>", this._session.GetProfile().GetVideoPadBottom().ToString());
+            cmd = cmd.Replace("<%padleft%>", this._session.GetProfile().GetVideoPadLeft().ToString());
+            cmd = cmd.Replace("<%padright%>", this._session.GetProfile().GetVideoPadRight().ToString());
+            cmd = cmd.Replace("<%bufsize%>", this._session.GetProfile().GetVideoBufferSize().ToString());
+            cmd = cmd.Replace("<%minrate%>", this._session.GetProfile().GetVideoMinimumBitrate().ToString());
+            cmd = cmd.Replace("<%maxrate%>", this._session.GetProfile().GetVideoMaximumBitrate().ToString());
+            cmd = cmd.Replace("<%keyint%>", this._session.GetProfile().GetVideoKeyframeInterval().ToString());
             // Pass 1 swaps the costly partition, subq, trellis and refs settings for cheaper ones.
             // The swap happens only when the CLI text matches these strings exactly; otherwise the
             // CLI is used unchanged.
-            if (pass == 1 && _session.GetProfile().videoCodec == H264)
+            if (pass == 1 && _session.GetProfile().GetVideoCodec() == H264)
             {
-                string cli = _session.GetProfile().videoCLI;
-                if (_session.GetProfile().videoCodecProfile == LEVEL1p3)
+                string cli = _session.GetProfile().GetVideoCli();
+                if (_session.GetProfile().GetVideoLevel() == LEVEL1p3)
                 {
                     cli = cli.Replace("-partitions +parti4x4+partp4x4+partp8x8+partb8x8 -flags2 +mixed_refs -me umh -subq 7 -trellis 2 -refs 5", "-partitions 0 -me umh -subq 1 -trellis 0 -refs 1");
                 }
-                else if (_session.GetProfile().videoCodecProfile == LEVEL3)
+                else if (_session.GetProfile().GetVideoLevel() == LEVEL3)
                 {
                     cli = cli.Replace("-partitions +parti4x4+partp4x4+partp8x8+partb8x8 -me umh -subq 7 -trellis 2", "-partitions 0 -me umh -subq 1 -trellis 0");
                 }
@@ -562,22 +562,22 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             }
             else
             {
-                cmd = cmd.Replace("<%videocli%>", _session.GetProfile().videoCLI);
+                cmd = cmd.Replace("<%videocli%>", _session.GetProfile().GetVideoCli());
             }
-            cmd = cmd.Replace("<%threads%>", this._session.GetProfile().threads.ToString());
-            cmd = cmd.Replace("<%position%>", this._session.GetProfile().position.ToString());
-            cmd = cmd.Replace("<%duration%>", this._session.GetProfile().duration.ToString());
+            cmd = cmd.Replace("<%threads%>", this._session.GetProfile().GetVideoThreads().ToString());
+            cmd = cmd.Replace("<%position%>", this._session.GetProfile().GetPosition().ToString());
+            cmd = cmd.Replace("<%duration%>", this._session.GetProfile().GetDuration().ToString());
             int tempabitrate = this._session.GetProfile().GetAudioBitrate();
             cmd = cmd.Replace("<%abitrate%>", tempabitrate.ToString());
-            cmd = cmd.Replace("<%stereo%>", this._session.GetProfile().audioChannels.ToString());
-            cmd = cmd.Replace("<%samplerate%>", this._session.GetProfile().srate.ToString());
+            cmd = cmd.Replace("<%stereo%>", this._session.GetProfile().GetAudioChannels().ToString());
+            cmd = cmd.Replace("<%samplerate%>", this._session.GetProfile().GetAudioSampleRate().ToString());
             // Maps a percentage to FFmpeg's -vol scale, where 256 means unchanged. For example,
             // 150% gives 384 and 50% gives 128.
-            double volume = (this._session.GetProfile().volume / 100.0) * 256;
+            double volume = (this._session.GetProfile().GetAudioVolume() / 100.0) * 256;
             int volumeint = (int)volume;
             cmd = cmd.Replace("<%volume%>", volumeint.ToString());
-            cmd = cmd.Replace("<%audiocli%>", this._session.GetProfile().audioCLI);
-            if (_session.GetProfile().videoCodec == H264 && _session.GetProfile().videoCodecProfile == LEVEL3)
+            cmd = cmd.Replace("<%audiocli%>", this._session.GetProfile().GetAudioCli());
+            if (_session.GetProfile().GetVideoCodec() == H264 && _session.GetProfile().GetVideoLevel() == LEVEL3)
             {
                 cmd = cmd.Replace("<%outputfile%>", outputFile + "-1");
             }
@@ -594,7 +594,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
 
             cmd = "-itags \"Name=<%title%>\" -add \"<%inputfile%>\" \"<%outputfile%>\"";
 
-            cmd = cmd.Replace("<%title%>", _session.GetQueueItem().displayTitle);
+            cmd = cmd.Replace("<%title%>", _session.GetQueueItem().GetTitle());
             cmd = cmd.Replace("<%inputfile%>", outputFile + "-1");
             cmd = cmd.Replace("<%outputfile%>", outputFile);
             return cmd;
@@ -625,9 +625,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     videoLength = 0;
                 }
                 //Added this to fix start or end options when using AVS scripts.
-                if (_session.GetProfile().duration != 0)
+                if (_session.GetProfile().GetDuration() != 0)
                 {
-                    videoLength = this._session.GetProfile().duration;
+                    videoLength = this._session.GetProfile().GetDuration();
                 }
             }
             if (line.StartsWith("Width"))
@@ -690,14 +690,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             }
             if (line.StartsWith("MediaInfo Command line"))
             {
-                this._session.SetGuiTitle("Converting (Pass 1) " + _session.GetQueueItem().displayTitle);
+                this._session.SetGuiTitle("Converting (Pass 1) " + _session.GetQueueItem().GetTitle());
                 this._session.SetGuiLabel("1");
                 _session.SetGuiProgress(0);
 
                 //Version Log for Debugging
                 this._session.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 this._session.SetStatus("MSG - Converter - Version: " + _session.GetGuiStatus());
-                this._session.SetStatus("MSG - Converter - Profile: " + _session.GetProfile().name);
+                this._session.SetStatus("MSG - Converter - Profile: " + _session.GetProfile().GetName());
                 this._session.SetStatus("MSG - MediaInfo - Length: " + videoLength.ToString() + "s");
                 this._session.SetStatus("MSG - MediaInfo - Width: " + videoWidth.ToString() + " pixels");
                 this._session.SetStatus("MSG - MediaInfo - Height: " + videoHeight.ToString() + " pixels");
@@ -721,12 +721,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                 if (videoFrameRate == -1)
                     videoFrameRate = 0;
 
-                if (_session.GetProfile().useAVS)
+                if (_session.GetProfile().IsVideoAviSynthEnabled())
                 {
                     CreateAVSfile();
                 }
 
-                if (_session.GetProfile().useAutoresize)
+                if (_session.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     AutomaticResizing(videoAspectRatio);
                 }
@@ -740,10 +740,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                 }
                 // If the source size is unknown, the auto-resize maximum, such as "1280x720",
                 // becomes the target size.
-                if (resError && _session.GetProfile().useAutoresize)
+                if (resError && _session.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     this._session.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
-                    string[] res = this._session.GetProfile().autoResizeRes.Split('x');
+                    string[] res = this._session.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
                     try
                     {
                         this.videoWidth = int.Parse(res[0]);
@@ -797,25 +797,25 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             string aviSynthFile = outputFile;
             aviSynthFile = aviSynthFile.Substring(0, (aviSynthFile.Length - 4)) + ".avs";
             //Start of creation of AviSynth File.
-            string line1 = "DirectShowSource(\"" + this._session.GetQueueItem().FullPath + "\"";
-            if (this._session.GetProfile().avsFPS && this.videoFrameRate != 0)
+            string line1 = "DirectShowSource(\"" + this._session.GetQueueItem().GetFile() + "\"";
+            if (this._session.GetProfile().IsVideoAviSynthAutoFps() && this.videoFrameRate != 0)
             {
                 // With avsFPS, the detected frame rate is written into the script. Otherwise the
                 // profile's avsframerate is used, if it is set.
                 line1 += ", fps=" + this.videoFrameRate;
             }
-            if (!this._session.GetProfile().avsFPS && _session.GetProfile().avsframerate != 0)
+            if (!this._session.GetProfile().IsVideoAviSynthAutoFps() && _session.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                line1 += ", fps=" + _session.GetProfile().avsframerate;
+                line1 += ", fps=" + _session.GetProfile().GetVideoAviSynthManualFps();
             }
-            if (this._session.GetProfile().avsEnableConvert)
+            if (this._session.GetProfile().IsVideoAviSynthConvertFps())
             {
                 line1 += ", convertfps=true";
             }
             line1 += ")";
 
             string line2 = "";
-            if (this._session.GetProfile().autoFramerate && this.videoFrameRate != 0)
+            if (this._session.GetProfile().IsVideoAutoFramerateEnabled() && this.videoFrameRate != 0)
             {
                 this._session.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (this.videoFrameRate == (double)23.976)
@@ -852,7 +852,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             {
                 return;
             }
-            if (this._session.GetProfile().autoResizeRes == "1280x720")
+            if (this._session.GetProfile().GetVideoAutoResizeMaxRes() == "1280x720")
             {
                 // A source that already fits inside the box is encoded at its own size. Zero width
                 // and height signal that no resize is needed.
@@ -897,12 +897,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     // of 16. Its return value is ignored in this branch.
                     if (this.videoHeight % 16 != 0)
                     {
-                        _session.GetProfile().EnableCropPad_Export();
+                        _session.GetProfile().IsVideoAutoResizeMod16();
 
                     }
                 }
             }
-            if (this._session.GetProfile().autoResizeRes == "640x480")
+            if (this._session.GetProfile().GetVideoAutoResizeMaxRes() == "640x480")
             {
                 if (this.videoWidth <= 640 && this.videoHeight <= 480)
                 {
@@ -938,14 +938,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     }
                     // Only with 16:9 and crop/pad exported does 640x360 become 624x352, a size
                     // that is a multiple of 16 in both directions.
-                    if (this.videoHeight % 16 != 0 && _session.GetProfile().EnableCropPad_Export() && aspectRatio == 1.778)
+                    if (this.videoHeight % 16 != 0 && _session.GetProfile().IsVideoAutoResizeMod16() && aspectRatio == 1.778)
                     {
                         this.videoWidth = 624;
                         this.videoHeight = 352;
                     }
                 }
             }
-            if (this._session.GetProfile().autoResizeRes == "320x240")
+            if (this._session.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
             {
                 if (this.videoWidth <= 320 && this.videoHeight <= 240)
                 {
@@ -979,7 +979,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                                 this.videoWidth--;
                         }
                     }
-                    if (this.videoHeight % 16 != 0 && _session.GetProfile().EnableCropPad_Export() && aspectRatio == 1.778 && _session.GetProfile().AllowForOddResolutions())
+                    if (this.videoHeight % 16 != 0 && _session.GetProfile().IsVideoAutoResizeMod16() && aspectRatio == 1.778 && _session.GetProfile().IsVideoAutoResizeTotalPixels())
                     {
                         this.videoWidth = 368;
                         this.videoHeight = 208;
@@ -995,7 +995,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             // line also fails, 7200 seconds is assumed.
             if (videoLength == 0 && line.StartsWith("  Duration"))
             {
-                this._session.SetGuiTitle("Converting (Pass " + pass + ") " + _session.GetQueueItem().displayTitle);
+                this._session.SetGuiTitle("Converting (Pass " + pass + ") " + _session.GetQueueItem().GetTitle());
                 this._session.SetGuiLabel("" + pass);
                 Match res = Regex.Match(line, @"Duration:\s*(\d\d):(\d\d):(\d\d)", RegexOptions.Compiled);
                 try
@@ -1008,9 +1008,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     videoLength = 7200;
                 }
                 //Added this to fix start or end options when using AVS scripts.
-                if (_session.GetProfile().duration != 0)
+                if (_session.GetProfile().GetDuration() != 0)
                 {
-                    videoLength = _session.GetProfile().duration;
+                    videoLength = _session.GetProfile().GetDuration();
                 }
                 this._session.SetStatus("MSG - FFmpeg - Video Length is " + videoLength.ToString() + "s");
             }
@@ -1039,10 +1039,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     int percent = (int)((prog / this.videoLength) * 100);
                     this._session.SetGuiProgress(percent);
                     string msg = "Converting: ";
-                    if (this._session.GetQueueItem().displayTitle.Length > 30)
-                        msg += this._session.GetQueueItem().displayTitle.Substring(0, 30);
+                    if (this._session.GetQueueItem().GetTitle().Length > 30)
+                        msg += this._session.GetQueueItem().GetTitle().Substring(0, 30);
                     else
-                        msg += this._session.GetQueueItem().displayTitle;
+                        msg += this._session.GetQueueItem().GetTitle();
                     msg += " - " + percent + "%";
                     this._session.ShowGuiNotice(msg);
                     DateTime now = DateTime.Now;
@@ -1071,11 +1071,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             {
                 if (line.StartsWith("Importing"))
                 {
-                    this._session.SetGuiTitle("Muxing - Reading A/V Streams of " + _session.GetQueueItem().displayTitle);
+                    this._session.SetGuiTitle("Muxing - Reading A/V Streams of " + _session.GetQueueItem().GetTitle());
                 }
                 if (line.StartsWith("ISO"))
                 {
-                    this._session.SetGuiTitle("Muxing - Writing A/V Streams of " + _session.GetQueueItem().displayTitle);
+                    this._session.SetGuiTitle("Muxing - Writing A/V Streams of " + _session.GetQueueItem().GetTitle());
                 }
             }
             // Matches both "Importing" and "ISO" lines. The number after "(" is the percentage.

@@ -32,7 +32,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
         public DirectShowEncoderFlow(EncodingJob session)
         {
             string outputExtension = "";
-            if (session.GetProfile().profileType() == "MPEG-4")
+            if (session.GetProfile().GetVideoCodec() == "MPEG-4")
             {
                 outputExtension = ".mp4";
             }
@@ -40,7 +40,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             this.startTime = DateTime.Now;
             // The output goes to the engine folder for this profile type, named after the video
             // title. Only MPEG-4 profiles get the .mp4 extension.
-            this.outputFile = session.ResolveEnginePath(EngineName, session.GetProfile().profileType()) + "\\" + session.GetQueueItem().getVideoTitle() + outputExtension;
+            this.outputFile = session.ResolveEnginePath(EngineName, session.GetProfile().GetVideoCodec()) + "\\" + session.GetQueueItem().GetTitle() + outputExtension;
             // -1 marks a property MediaInfo has not reported yet. It is later turned into 0 when
             // the "MediaInfo Command line" line is parsed.
             this.videoTime = -1;
@@ -203,7 +203,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
                 session.ShowWarning("ERROR 0001 - Exception raised: " + Environment.NewLine + e);
             }
 
-            if (session.GetProfile().useavisynth())
+            if (session.GetProfile().IsVideoAviSynthEnabled())
             {
                 string tmp2 = this.outputFile;
                 tmp2 = tmp2.Substring(0, tmp2.Length - 4) + ".avs";
@@ -222,7 +222,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
 
         public void DeleteIntermediateAvs()
         {
-            if (session.GetProfile().useavisynth())
+            if (session.GetProfile().IsVideoAviSynthEnabled())
             {
                 string tmp = this.outputFile;
                 tmp = tmp.Substring(0, tmp.Length - 4) + ".avs";
@@ -246,7 +246,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             args += "\"" + session.GetGuiTitle() + @"\Tools\MediaInfo\parameters.txt" + "\" \"<%inputfile%>\"";
             // MediaInfo is run through the batch file with its own executable, a parameters file
             // and the source path as arguments.
-            args = args.Replace("<%inputfile%>", StripQuotes(session.GetQueueItem().getUncFilePath()));
+            args = args.Replace("<%inputfile%>", StripQuotes(session.GetQueueItem().GetFile()));
             return args;
         }
 
@@ -261,49 +261,49 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             // Ok, lets setup the input file
             args = "-y -i \"<%inputfile%>\" ";
             // container used <- for mp4 containers
-            if (session.GetProfile().profileType() == "MPEG-4")
+            if (session.GetProfile().GetVideoCodec() == "MPEG-4")
             {
                 args += "-f mp4 ";
             }
 
             // title 
-            if (session.GetProfile().profileType() == "MPEG-4")
+            if (session.GetProfile().GetVideoCodec() == "MPEG-4")
             {
                 // Placeholders are filled in after the whole command line is built. Each token is
                 // replaced wherever it appears, and tokens that were not added are simply absent.
-                args += "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\" ";
+                args += "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             }
 
             // video stream, were using mpeg4
-            if (session.GetQueueItem().getUncFilePath().EndsWith(".avs") || session.GetProfile().useavisynth())
+            if (session.GetQueueItem().GetFile().EndsWith(".avs") || session.GetProfile().IsVideoAviSynthEnabled())
             {
-                if (session.GetProfile().profileType() == "MPEG-4")
+                if (session.GetProfile().GetVideoCodec() == "MPEG-4")
                 {
                     args += "-vcodec mpeg4 ";
                 }
             }
             else
             {
-                if (session.GetProfile().profileType() == "MPEG-4")
+                if (session.GetProfile().GetVideoCodec() == "MPEG-4")
                 {
                     args += "-vcodec xvid ";
                 }
             }
 
             // crop & resizing
-            if (session.GetProfile().cropvideo())
+            if (session.GetProfile().HasVideoCrop())
             {
                 args += "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
             }
 
-            if (session.GetProfile().padvideo())
+            if (session.GetProfile().HasVideoPad())
             {
                 args += "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
             }
 
             // -s is added whenever a width and height are known, even without resizevideo. Line
             // 426 then prefers the detected or auto-resized size over the profile size.
-            if (session.GetProfile().resizevideo() || ((videoWidth != 0) && (videoHeight != 0)))
+            if (session.GetProfile().HasVideoDimensions() || ((videoWidth != 0) && (videoHeight != 0)))
             {
                 args += "-s <%resolution%> ";
             }
@@ -313,7 +313,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             // 23.976, 25, 29.97, 50, 59,94
             // FPS's that are non-standard to MediaInfo:
             // can be custom defined using the non-autogen settings
-            if (session.GetProfile().autogenfps() && videoFramerate != 0)
+            if (session.GetProfile().IsVideoAutoFramerateEnabled() && videoFramerate != 0)
             {
                 session.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 // Exact comparisons against values MediaInfo reports as 23.976 and 29.97, replaced
@@ -328,83 +328,83 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
                     args += "-r 30000/1001 ";
                 }
             }
-            else if (session.GetProfile().framerate() != 0)
+            else if (session.GetProfile().GetVideoFramerate() != 0)
             {
                 args += "-r <%framerate%> ";
             }
 
             // video bitrate
-            if (session.GetProfile().profileType() == "MPEG-4")
+            if (session.GetProfile().GetVideoCodec() == "MPEG-4")
             {
                 args += "-b <%vbitrate%>k ";
             }
 
             // aspect ratio
-            if (session.GetProfile().profileMode() != "Original")
+            if (session.GetProfile().GetVideoAspectRatio() != "Original")
             {
                 args += "-aspect <%aspect%> ";
             }
 
             // setup clipping
-            if (session.GetProfile().startTimeInstance() != 0)
+            if (session.GetProfile().GetPosition() != 0)
             {
                 // -ss and -t come after -i, so they are applied as output options to the part
                 // being encoded.
                 args += "-ss <%position%> ";
             }
 
-            if (session.GetProfile().videoTimeInstance() != 0)
+            if (session.GetProfile().GetDuration() != 0)
             {
                 args += "-t <%duration%> ";
             }
 
             // buffer - bufsize, minrate, maxrate, keyint
-            if (session.GetProfile().vbuffer() != 0)
+            if (session.GetProfile().GetVideoBufferSize() != 0)
             {
                 args += "-bufsize <%bufsize%>k ";
             }
 
-            if (session.GetProfile().vminrate() != 0)
+            if (session.GetProfile().GetVideoMinimumBitrate() != 0)
             {
                 args += "-minrate <%minrate%>k ";
             }
 
-            if (session.GetProfile().vmaxrate() != 0)
+            if (session.GetProfile().GetVideoMaximumBitrate() != 0)
             {
                 args += "-maxrate <%maxrate%>k ";
             }
 
-            if (session.GetProfile().vkeyint() != 0)
+            if (session.GetProfile().GetVideoKeyframeInterval() != 0)
             {
                 args += "-g <%keyint%> ";
             }
 
             // OPTIONAL - custom cli additions - last video
-            if (session.GetProfile().vcustom() != "")
+            if (session.GetProfile().GetVideoCli() != "")
             {
                 args += "<%videocli%> ";
             }
 
             // OPTIONAL - threads
-            if (session.GetProfile().vthreads() != 1)
+            if (session.GetProfile().GetVideoThreads() != 1)
             {
                 args += "-threads <%threads%> ";
             }
 
             // Audio Codec
-            if (session.GetProfile().acodec() == AudioCodecAacLc)
+            if (session.GetProfile().GetAudioCodec() == AudioCodecAacLc)
             {
                 args += "-acodec aac ";
             }
 
             // OPTIONAL, Shouldnt be in the mix unless the user changed it / stereo setting
-            if (session.GetProfile().chmode() != 0)
+            if (session.GetProfile().GetAudioChannels() != 0)
             {
                 args += "-ac <%stereo%> ";
             }
 
             // OPTIONAL, Shouldnt be in the mix unless the user changed it / sampling rate
-            if (session.GetProfile().samplerate() != 0)
+            if (session.GetProfile().GetAudioSampleRate() != 0)
             {
                 args += "-ar <%samplerate%> ";
             }
@@ -413,13 +413,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             args += "-ab <%abitrate%>k ";
 
             // volume, only when changed from the default
-            if (session.GetProfile().volume() != 100)
+            if (session.GetProfile().GetAudioVolume() != 100)
             {
                 args += "-vol <%volume%> ";
             }
 
             // OPTIONAL - custom additions - last audio 
-            if (session.GetProfile().acustom() != "")
+            if (session.GetProfile().GetAudioCli() != "")
             {
                 args += "<%audiocli%> ";
             }
@@ -433,7 +433,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
 
             // With AviSynth, FFmpeg reads the generated script, which has the output path with
             // ".avs" in place of its last four characters.
-            if (session.GetProfile().useavisynth())
+            if (session.GetProfile().IsVideoAviSynthEnabled())
             {
                 inputfile = this.outputFile;
                 // Assumes a four-character extension such as ".mp4". The same derivation is used
@@ -446,12 +446,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             }
             else
             {
-                args = args.Replace("<%inputfile%>", StripQuotes(session.GetQueueItem().getUncFilePath()));
+                args = args.Replace("<%inputfile%>", StripQuotes(session.GetQueueItem().GetFile()));
             }
-            string title = session.GetQueueItem().getVideoTitle();
+            string title = session.GetQueueItem().GetTitle();
             args = args.Replace("<%title%>", title == null ? null : title.Replace("\"", ""));
             
-            args = args.Replace("<%vbitrate%>", session.GetProfile().videoBitRate().ToString());
+            args = args.Replace("<%vbitrate%>", session.GetProfile().GetVideoBitrate().ToString());
 
             // Resizing settings
             if ((videoWidth != 0) && (videoHeight != 0))
@@ -460,52 +460,52 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             }
             else
             {
-                args = args.Replace("<%resolution%>", session.GetProfile().resizeframewidth().ToString() + "x" + session.GetProfile().resizeframeheight().ToString());
+                args = args.Replace("<%resolution%>", session.GetProfile().GetVideoWidth().ToString() + "x" + session.GetProfile().GetVideoHeight().ToString());
             }
-            args = args.Replace("<%aspect%>", session.GetProfile().profileMode());
+            args = args.Replace("<%aspect%>", session.GetProfile().GetVideoAspectRatio());
 
             // en-US formatting forces a decimal point in the frame rate, for example "29.97",
             // regardless of the user's regional settings.
             CultureInfo ci = new CultureInfo("en-US");
             NumberFormatInfo nfi = ci.NumberFormat;
-            string framerateField = session.GetProfile().framerate().ToString(nfi);
+            string framerateField = session.GetProfile().GetVideoFramerate().ToString(nfi);
             args = args.Replace("<%framerate%>", framerateField);
 
             //Cropping
-            args = args.Replace("<%croptop%>", session.GetProfile().cropheighttop().ToString());
-            args = args.Replace("<%cropbottom%>", session.GetProfile().cropheightbottom().ToString());
-            args = args.Replace("<%cropleft%>", session.GetProfile().cropwidthleft().ToString());
-            args = args.Replace("<%cropright%>", session.GetProfile().cropwidthright().ToString());
+            args = args.Replace("<%croptop%>", session.GetProfile().GetVideoCropTop().ToString());
+            args = args.Replace("<%cropbottom%>", session.GetProfile().GetVideoCropBottom().ToString());
+            args = args.Replace("<%cropleft%>", session.GetProfile().GetVideoCropLeft().ToString());
+            args = args.Replace("<%cropright%>", session.GetProfile().GetVideoCropRight().ToString());
 
             //Padding
-            args = args.Replace("<%padtop%>", session.GetProfile().padheighttop().ToString());
-            args = args.Replace("<%padbottom%>", session.GetProfile().padheightbottom().ToString());
-            args = args.Replace("<%padleft%>", session.GetProfile().padwidthleft().ToString());
-            args = args.Replace("<%padright%>", session.GetProfile().padwidthright().ToString());
+            args = args.Replace("<%padtop%>", session.GetProfile().GetVideoPadTop().ToString());
+            args = args.Replace("<%padbottom%>", session.GetProfile().GetVideoPadBottom().ToString());
+            args = args.Replace("<%padleft%>", session.GetProfile().GetVideoPadLeft().ToString());
+            args = args.Replace("<%padright%>", session.GetProfile().GetVideoPadRight().ToString());
 
             //General Video Settings
-            args = args.Replace("<%bufsize%>", session.GetProfile().vbuffer().ToString());
-            args = args.Replace("<%minrate%>", session.GetProfile().vminrate().ToString());
-            args = args.Replace("<%maxrate%>", session.GetProfile().vmaxrate().ToString());
-            args = args.Replace("<%keyint%>", session.GetProfile().vkeyint().ToString());
-            args = args.Replace("<%videocli%>", session.GetProfile().vcustom());
-            args = args.Replace("<%threads%>", session.GetProfile().vthreads().ToString());
+            args = args.Replace("<%bufsize%>", session.GetProfile().GetVideoBufferSize().ToString());
+            args = args.Replace("<%minrate%>", session.GetProfile().GetVideoMinimumBitrate().ToString());
+            args = args.Replace("<%maxrate%>", session.GetProfile().GetVideoMaximumBitrate().ToString());
+            args = args.Replace("<%keyint%>", session.GetProfile().GetVideoKeyframeInterval().ToString());
+            args = args.Replace("<%videocli%>", session.GetProfile().GetVideoCli());
+            args = args.Replace("<%threads%>", session.GetProfile().GetVideoThreads().ToString());
 
             // Clipping
-            args = args.Replace("<%position%>", session.GetProfile().startTimeInstance().ToString());
-            args = args.Replace("<%duration%>", session.GetProfile().videoTimeInstance().ToString());
+            args = args.Replace("<%position%>", session.GetProfile().GetPosition().ToString());
+            args = args.Replace("<%duration%>", session.GetProfile().GetDuration().ToString());
 
             // Audio Streams
-            int boffset = session.GetProfile().abitrate();
+            int boffset = session.GetProfile().GetAudioBitrate();
             args = args.Replace("<%abitrate%>", boffset.ToString());
-            args = args.Replace("<%stereo%>", session.GetProfile().chmode().ToString());
-            args = args.Replace("<%samplerate%>", session.GetProfile().samplerate().ToString());
+            args = args.Replace("<%stereo%>", session.GetProfile().GetAudioChannels().ToString());
+            args = args.Replace("<%samplerate%>", session.GetProfile().GetAudioSampleRate().ToString());
             // The profile volume is a percentage, and FFmpeg's -vol uses 256 as unchanged. 100
             // gives 256, and 50 gives 128. The fraction is truncated by the int cast.
-            double vol = ((double)session.GetProfile().volume() / (double)100) * (double)256;
+            double vol = ((double)session.GetProfile().GetAudioVolume() / (double)100) * (double)256;
             int offs = (int)vol;
             args = args.Replace("<%volume%>", offs.ToString());
-            args = args.Replace("<%audiocli%>", session.GetProfile().acustom());
+            args = args.Replace("<%audiocli%>", session.GetProfile().GetAudioCli());
 
             // Output file
             args = args.Replace("<%outputfile%>", StripQuotes(this.outputFile));
@@ -532,9 +532,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
 
                 // Same override as for FFmpeg. When the profile sets a clip duration, progress is
                 // based on that duration instead.
-                if (session.GetProfile().videoTimeInstance() != 0)
+                if (session.GetProfile().GetDuration() != 0)
                 {
-                    videoTime = session.GetProfile().videoTimeInstance();
+                    videoTime = session.GetProfile().GetDuration();
                 }
             }
             //Example format: Width=640
@@ -597,13 +597,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             if (line.StartsWith("MediaInfo Command line"))
             {
                 // Initialize Information Reporting
-                session.SetGuiTitle("Converting " + session.GetQueueItem().getVideoTitle());
+                session.SetGuiTitle("Converting " + session.GetQueueItem().GetTitle());
                 session.SetGuiProgress(0);
 
                 session.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 session.SetStatus("MSG - Converter - Version: " + session.GetGuiStatus());
 
-                session.SetStatus("MSG - Converter - Profile: " + session.GetProfile().selectedprofile());
+                session.SetStatus("MSG - Converter - Profile: " + session.GetProfile().GetName());
                 session.SetStatus("MSG - MediaInfo - Length: " + videoTime.ToString() + "s");
                 session.SetStatus("MSG - MediaInfo - Width: " + videoWidth.ToString() + " pixels");
                 session.SetStatus("MSG - MediaInfo - Height: " + videoHeight.ToString() + " pixels");
@@ -645,11 +645,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
 
                 // The script must exist before FFmpeg starts, because FFmpeg reads the .avs file
                 // next to the output as its input.
-                if (session.GetProfile().useavisynth())
+                if (session.GetProfile().IsVideoAviSynthEnabled())
                 {
                     createAVSynthScript();
                 }
-                if (session.GetProfile().autoresize())
+                if (session.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     automaticResizingCheck(videoAspectRatio);
                 }
@@ -661,13 +661,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
                     videoHeight = 0;
                 }
 
-                if (mediaInfoWidthHeightError && session.GetProfile().autoresize())
+                if (mediaInfoWidthHeightError && session.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     session.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
                     // resizecrossover is expected as "WxH", for example "320x240". If it cannot be
                     // parsed, both dimensions drop to 0, so the profile's resize size is used
                     // instead.
-                    string[] words = session.GetProfile().resizecrossover().Split('x');
+                    string[] words = session.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
                     try
                     {
                         videoWidth = int.Parse(words[0]);
@@ -714,19 +714,19 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
         {
             string outputFilename = this.outputFile;
             outputFilename = outputFilename.Substring(0, outputFilename.Length - 4) + ".avs";
-            string avsLine1 = "DirectShowSource(\"" + session.GetQueueItem().getUncFilePath() + "\"";
+            string avsLine1 = "DirectShowSource(\"" + session.GetQueueItem().GetFile() + "\"";
             // With avsynthuserates the detected rate is passed to DirectShowSource. Otherwise the
             // profile's AviSynth rate is used if it is nonzero. The invariant culture keeps the
             // decimal point.
-            if (session.GetProfile().avsynthuserates() && videoFramerate != 0)
+            if (session.GetProfile().IsVideoAviSynthAutoFps() && videoFramerate != 0)
             {
                 avsLine1 += ", fps=" + videoFramerate.ToString(CultureInfo.InvariantCulture);
             }
-            if (!session.GetProfile().avsynthuserates() && session.GetProfile().avsynthframerate() != 0)
+            if (!session.GetProfile().IsVideoAviSynthAutoFps() && session.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                avsLine1 += ", fps=" + session.GetProfile().avsynthframerate().ToString(CultureInfo.InvariantCulture);
+                avsLine1 += ", fps=" + session.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
             }
-            if (session.GetProfile().avsynthframeconvert())
+            if (session.GetProfile().IsVideoAviSynthConvertFps())
             {
                 avsLine1 += ", convertfps=true";
             }
@@ -735,7 +735,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             string avsLine2 = "";
             // Mirrors the FFmpeg -r logic, but the rate change is done inside the script with
             // ChangeFPS.
-            if (session.GetProfile().autogenfps() && videoFramerate != 0)
+            if (session.GetProfile().IsVideoAutoFramerateEnabled() && videoFramerate != 0)
             {
                 session.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (videoFramerate == 23.976)
@@ -779,7 +779,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             // insane need for compression, we can in "some cases" go from 320x240 to a 
             // lower resolution with responidble bitrate allocation as mind boggling as it
             // sounds.
-            if (session.GetProfile().resizecrossover() == "320x240")
+            if (session.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
             {
                 // Sources already within 320x240 are not enlarged. Zeroing the dimensions hands
                 // the choice back to the profile's resize settings.
@@ -838,7 +838,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
 
                 // 180 is not a multiple of 16 (180 % 16 = 4), so a 16:9 result of 320x180 becomes
                 // 368x208 when the mod-16 and anamorphic options are both set.
-                if ((videoHeight % 16) != 0 && session.GetProfile().useMod16forMP4() && aspectRatio == 1.778 && session.GetProfile().resizeanamorphcrossover())
+                if ((videoHeight % 16) != 0 && session.GetProfile().IsVideoAutoResizeMod16() && aspectRatio == 1.778 && session.GetProfile().IsVideoAutoResizeTotalPixels())
                 {
                     // for 320x180 <-> 368x208, our aspect hacking location.
                     videoWidth = 368;
@@ -856,7 +856,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
             // read, 7200 s is assumed so the progress maths still has a divisor.
             if (videoTime == 0 && line.StartsWith("  Duration"))
             {
-                session.SetGuiTitle("Converting " + session.GetQueueItem().getVideoTitle());
+                session.SetGuiTitle("Converting " + session.GetQueueItem().GetTitle());
                 Match m = Regex.Match(line, @"Duration:\s*(\d\d):(\d\d):(\d\d)", RegexOptions.Compiled);
                 try
                 {
@@ -869,9 +869,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
                 }
                 // A clip length in the profile overrides the source length, so progress is
                 // measured against the part actually encoded.
-                if (session.GetProfile().videoTimeInstance() != 0)
+                if (session.GetProfile().GetDuration() != 0)
                 {
-                    videoTime = session.GetProfile().videoTimeInstance();
+                    videoTime = session.GetProfile().GetDuration();
                 }
                 session.SetStatus("MSG - FFmpeg - Video Length is " + videoTime.ToString() + "s");
             }
@@ -916,13 +916,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
 
                     string outstatus = "Converting: ";
                     // The title is shortened to 30 characters for the notice text.
-                    if (session.GetQueueItem().getVideoTitle().Length > 30)
+                    if (session.GetQueueItem().GetTitle().Length > 30)
                     {
-                        outstatus += session.GetQueueItem().getVideoTitle().Substring(0, 30);
+                        outstatus += session.GetQueueItem().GetTitle().Substring(0, 30);
                     }
                     else
                     {
-                        outstatus += session.GetQueueItem().getVideoTitle();
+                        outstatus += session.GetQueueItem().GetTitle();
                     }
                     outstatus += " - " + percent.ToString() + "%";
                     session.ShowGuiNotice(outstatus);

@@ -315,7 +315,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             string arguments = "";
             arguments = "\"" + m_session.GetGuiTitle() + "\\Tools\\MediaInfo\\MediaInfo.exe\" ";
             arguments += "\"" + m_session.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
-            arguments = arguments.Replace("<%inputfile%>", m_session.GetQueueItem().GetPath());
+            arguments = arguments.Replace("<%inputfile%>", m_session.GetQueueItem().GetFile());
             
             return arguments;
         }
@@ -323,7 +323,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
         private string getMkvInfoArguments()
         {
             string arguments = "\"<%inputfile%>\"";
-            arguments = arguments.Replace("<%inputfile%>", m_session.GetQueueItem().GetPath());
+            arguments = arguments.Replace("<%inputfile%>", m_session.GetQueueItem().GetFile());
             return arguments;
         }
 
@@ -334,7 +334,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             // The track numbers come from step 2. If step 2 never set them, they are still -1,
             // although in that case step 2 has already aborted the flow.
             arguments = arguments + audioTrack.ToString() + ":\"<%audiotrack%>\" " + videoTrack.ToString() + ":\"<%videotrack%>\"";
-            arguments = arguments.Replace("<%inputfile%>", m_session.GetQueueItem().GetPath());
+            arguments = arguments.Replace("<%inputfile%>", m_session.GetQueueItem().GetFile());
             arguments = arguments.Replace("<%audiotrack%>", Temporal + ".ac3");
             arguments = arguments.Replace("<%videotrack%>", Temporal + ".h264");
             return arguments;
@@ -474,7 +474,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 if (framerate == -1)
                     framerate = 0;
                 
-                double inputSize = FileDeleter.GetFileSize(m_session.GetQueueItem().GetPath());
+                double inputSize = FileDeleter.GetFileSize(m_session.GetQueueItem().GetFile());
                 // The free-space check assumes the intermediate files and the output together need
                 // at most four times the input size.
                 double requiredSize = inputSize * 4;

@@ -86,27 +86,27 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
         public Ps3EncoderFlow(EncodingJob session)
         {
             string eFilename = "";
-            if (session.GetProfile().GetProfileType() == igMPEG1)
+            if (session.GetProfile().GetVideoCodec() == igMPEG1)
             {
                 eFilename = ".mpg";
             }
-            if (session.GetProfile().GetProfileType() == igMPEG2PS)
+            if (session.GetProfile().GetVideoCodec() == igMPEG2PS)
             {
                 eFilename = ".mpg";
             }
-            if (session.GetProfile().GetProfileType() == igMPEG2TS)
+            if (session.GetProfile().GetVideoCodec() == igMPEG2TS)
             {
                 eFilename = ".mpg";
             }
-            if (session.GetProfile().GetProfileType() == igMPEG4)
+            if (session.GetProfile().GetVideoCodec() == igMPEG4)
             {
                 eFilename = ".mp4";
             }
-            if (session.GetProfile().GetProfileType() == igMPEG4AVC)
+            if (session.GetProfile().GetVideoCodec() == igMPEG4AVC)
             {
                 eFilename = ".mp4";
             }
-            if (session.GetProfile().GetProfileType() == igFLV)
+            if (session.GetProfile().GetVideoCodec() == igFLV)
             {
                 eFilename = ".flv";
             }
@@ -116,7 +116,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             dt = DateTime.Now;
             // Output path: the engine folder for this identifier and profile type, plus the queue
             // item's title and the chosen extension.
-            tFilename = Conversion.ResolveEnginePath(Identifier, Conversion.GetProfile().GetProfileType()) + @"\" + Conversion.GetQueueItem().GetFileTitle() + eFilename;
+            tFilename = Conversion.ResolveEnginePath(Identifier, Conversion.GetProfile().GetVideoCodec()) + @"\" + Conversion.GetQueueItem().GetTitle() + eFilename;
             
             Length = -1;
             Width = -1;
@@ -288,7 +288,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     {
                         // The GUI is switched to pass 2 here, before state 3 starts, because
                         // FFmpeg output in state 3 only re-labels the GUI when Length is still 0.
-                        Conversion.SetGuiTitle("Converting (Pass 2) " + Conversion.GetQueueItem().GetFileTitle());
+                        Conversion.SetGuiTitle("Converting (Pass 2) " + Conversion.GetQueueItem().GetTitle());
                         Conversion.SetGuiLabel("2");
   
                         return 3;
@@ -391,7 +391,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
 
             //Did we create an avs file?
-            if (Conversion.GetProfile().IsAvsProfile())
+            if (Conversion.GetProfile().IsVideoAviSynthEnabled())
             {
                 string delFile_avs = tFilename;
                 // The script sits beside the output with ".avs" in place of the four-character
@@ -417,7 +417,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
         public void DeleteAvsFile()
         {
             //Did we create an avs file?
-            if (Conversion.GetProfile().IsAvsProfile())
+            if (Conversion.GetProfile().IsVideoAviSynthEnabled())
             {
                string delFile_avs = tFilename;
                delFile_avs = delFile_avs.Substring(0, (delFile_avs.Length - 4)) + ".avs";
@@ -447,7 +447,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             buffer = "\"" + Conversion.GetGuiTitle() + "\\Tools\\MediaInfo\\MediaInfo.exe\" ";
             buffer += "\"" + Conversion.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
        
-            buffer = buffer.Replace("<%inputfile%>", Conversion.GetQueueItem().GetFilePath());
+            buffer = buffer.Replace("<%inputfile%>", Conversion.GetQueueItem().GetFile());
 
             return buffer;
 
@@ -476,33 +476,33 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 buffer = buffer + "-pass 2 ";
             }
 
-            if (Conversion.GetProfile().GetProfileType() == igMPEG1)
+            if (Conversion.GetProfile().GetVideoCodec() == igMPEG1)
             {
                 buffer = buffer + "-f mpeg ";
             }
-            else if (Conversion.GetProfile().GetProfileType() == igMPEG2PS)
+            else if (Conversion.GetProfile().GetVideoCodec() == igMPEG2PS)
             {
                 buffer = buffer + "-f vob ";
             }
-            else if (Conversion.GetProfile().GetProfileType() == igMPEG2TS)
+            else if (Conversion.GetProfile().GetVideoCodec() == igMPEG2TS)
             {
                 // MPEG-2 TS adds no explicit -f. The container then follows from the output name.
                 buffer = buffer + "";
             }
-            else if (Conversion.GetProfile().GetProfileType() == igMPEG4)
+            else if (Conversion.GetProfile().GetVideoCodec() == igMPEG4)
             {
                 buffer = buffer + "-f mp4 ";
             }
-            else if (Conversion.GetProfile().GetProfileType() == igMPEG4AVC)
+            else if (Conversion.GetProfile().GetVideoCodec() == igMPEG4AVC)
             {
                 buffer = buffer + "-f mp4 ";
             }
-            else if (Conversion.GetProfile().GetProfileType() == igFLV)
+            else if (Conversion.GetProfile().GetVideoCodec() == igFLV)
             {
                 buffer = buffer + "-f flv ";
             }
 
-            if (Conversion.GetProfile().GetProfileType() == igMPEG4 || Conversion.GetProfile().GetProfileType() == igMPEG4AVC)
+            if (Conversion.GetProfile().GetVideoCodec() == igMPEG4 || Conversion.GetProfile().GetVideoCodec() == igMPEG4AVC)
             {
                 // Title and timestamp metadata are written only for the MP4 profile types. The
                 // timestamp is the time at which the arguments are built, so the two passes can
@@ -513,22 +513,22 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
             // For MPEG-4, direct input uses the xvid codec name. Input served through an .avs
             // file, or through an AVS profile, uses mpeg4 instead.
-            if (!Conversion.GetQueueItem().GetFilePath().EndsWith(".avs") && !Conversion.GetProfile().IsAvsProfile())
+            if (!Conversion.GetQueueItem().GetFile().EndsWith(".avs") && !Conversion.GetProfile().IsVideoAviSynthEnabled())
             {
-                if (Conversion.GetProfile().GetProfileType() == igMPEG4)
+                if (Conversion.GetProfile().GetVideoCodec() == igMPEG4)
                 {
                     buffer = buffer + "-vcodec xvid ";
                 }
             }
             else
             {
-                if (Conversion.GetProfile().GetProfileType() == igMPEG4)
+                if (Conversion.GetProfile().GetVideoCodec() == igMPEG4)
                 {
                     buffer = buffer + "-vcodec mpeg4 ";
                 }
             }
 
-            if (Conversion.GetProfile().GetProfileType() == igMPEG4AVC)
+            if (Conversion.GetProfile().GetVideoCodec() == igMPEG4AVC)
             {
                 buffer = buffer + "-vcodec h264 ";
             }
@@ -560,19 +560,19 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 buffer = buffer + "-level 42 ";
             }
 
-            if (Conversion.GetProfile().IsVideoCrop())
+            if (Conversion.GetProfile().HasVideoCrop())
             {
                 buffer = buffer + "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
             }
 
-            if (Conversion.GetProfile().IsVideoPad())
+            if (Conversion.GetProfile().HasVideoPad())
             {
                 buffer = buffer + "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
             }
 
             // A size is passed if the profile enables resizing or if auto-resize produced a
             // target. The value chosen for <%resolution%> is decided further down.
-            if (Conversion.GetProfile().IsVideoResizeEnabled() || (this.Width != 0 && this.Height != 0))
+            if (Conversion.GetProfile().HasVideoDimensions() || (this.Width != 0 && this.Height != 0))
             {
                 buffer = buffer + "-s <%resolution%> ";
             } 
@@ -580,7 +580,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             // The frame-rate match is exact, so it depends on findPlaces producing 23.976 or
             // 29.970 exactly. Any other detected rate adds no -r here, and the forced rate is not
             // used in that case either.
-            if (Conversion.GetProfile().IsAutoFrameRate() && this.FrameRate != 0)
+            if (Conversion.GetProfile().IsVideoAutoFramerateEnabled() && this.FrameRate != 0)
             {
           
                 Conversion.SetStatus("MSG - Converter - Automatically Generating Framerate");
@@ -593,12 +593,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     buffer = buffer + "-r 30000/1001 ";
                 } 
             }
-            else if (Conversion.GetProfile().GetVideoFramerateForced() != 0)
+            else if (Conversion.GetProfile().GetVideoFramerate() != 0)
             {
                 buffer = buffer + "-r <%framerate%> ";
             }
 
-            if (Conversion.GetProfile().GetProfileType() == igMPEG4AVC)
+            if (Conversion.GetProfile().GetVideoCodec() == igMPEG4AVC)
             {
                 // For H.264, the bitrate tolerance is set to the same value as the target bitrate.
                 buffer = buffer + "-b <%vbitrate%>k -bt <%vbitrate%>k ";
@@ -609,17 +609,17 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
 
             // "Original" means the aspect is left as the source has it.
-            if (Conversion.GetProfile().GetVideoSar() != "Original")
+            if (Conversion.GetProfile().GetVideoAspectRatio() != "Original")
             {
                 buffer = buffer + "-aspect <%aspect%> ";
             }
 
-            if (Conversion.GetProfile().GetVideoPosition() != 0)
+            if (Conversion.GetProfile().GetPosition() != 0)
             {
                 buffer = buffer + "-ss <%position%> ";
             }
 
-            if (Conversion.GetProfile().GetVideoDuration() != 0)
+            if (Conversion.GetProfile().GetDuration() != 0)
             {
                 buffer = buffer + "-t <%duration%> ";
             }
@@ -629,27 +629,27 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 buffer = buffer + "-bufsize <%bufsize%>k ";
             }
 
-            if (Conversion.GetProfile().GetVideoMinrate() != 0)
+            if (Conversion.GetProfile().GetVideoMinimumBitrate() != 0)
             {
                 buffer = buffer + "-minrate <%minrate%>k ";
             }
 
-            if (Conversion.GetProfile().GetVideoMaxrate() != 0)
+            if (Conversion.GetProfile().GetVideoMaximumBitrate() != 0)
             {
                 buffer = buffer + "-maxrate <%maxrate%>k ";
             }
 
-            if (Conversion.GetProfile().GetVideoKeyint() != 0)
+            if (Conversion.GetProfile().GetVideoKeyframeInterval() != 0)
             {
                 buffer = buffer + "-g <%keyint%> ";
             }
 
             // H.264 always gets an explicit entropy coder: 1 for CABAC, 0 for CAVLC.
-            if (Conversion.GetProfile().GetProfileType() == igMPEG4AVC && Conversion.GetProfile().IsVideoCabac())
+            if (Conversion.GetProfile().GetVideoCodec() == igMPEG4AVC && Conversion.GetProfile().IsVideoCabac())
             {
                 buffer = buffer + "-coder 1 ";
             }
-            else if (Conversion.GetProfile().GetProfileType() == igMPEG4AVC && !Conversion.GetProfile().IsVideoCabac())
+            else if (Conversion.GetProfile().GetVideoCodec() == igMPEG4AVC && !Conversion.GetProfile().IsVideoCabac())
             {
                 buffer = buffer + "-coder 0 ";
             }
@@ -660,7 +660,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
 
             // A thread count of 1 is the default and is not written.
-            if (Conversion.GetProfile().GetEncodingThreads() != 1)
+            if (Conversion.GetProfile().GetVideoThreads() != 1)
             {
                 buffer = buffer + "-threads <%threads%> ";
             }
@@ -672,7 +672,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     buffer = buffer + "-acodec aac ";
                 }
 
-               if (Conversion.GetProfile().GetAudioStereo() != 0)
+               if (Conversion.GetProfile().GetAudioChannels() != 0)
                {
                     buffer = buffer + "-ac <%stereo%> ";
                }
@@ -701,7 +701,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             string infilename;
             // AVS profiles read from the generated script rather than the source file. createAVS
             // must therefore have run, during state 1, before this string is used.
-            if (Conversion.GetProfile().IsAvsProfile())
+            if (Conversion.GetProfile().IsVideoAviSynthEnabled())
             {
                 infilename = tFilename;
                 infilename = infilename.Substring(0, (infilename.Length - 4)) + ".avs";
@@ -709,10 +709,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
             else
             {
-                buffer = buffer.Replace("<%inputfile%>", Conversion.GetQueueItem().GetFilePath());
+                buffer = buffer.Replace("<%inputfile%>", Conversion.GetQueueItem().GetFile());
             }
           
-            buffer = buffer.Replace("<%title%>", Conversion.GetQueueItem().GetFileTitle());
+            buffer = buffer.Replace("<%title%>", Conversion.GetQueueItem().GetTitle());
             buffer = buffer.Replace("<%vbitrate%>", Conversion.GetProfile().GetVideoBitrate().ToString());
             
             // A non-zero Width and Height come from auto-resize or from the max-resolution
@@ -723,16 +723,16 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             } 
             else
             {
-                buffer = buffer.Replace("<%resolution%>", Conversion.GetProfile().GetVideoResizeWidth().ToString() + "x" + Conversion.GetProfile().GetVideoResizeHeight().ToString());
+                buffer = buffer.Replace("<%resolution%>", Conversion.GetProfile().GetVideoWidth().ToString() + "x" + Conversion.GetProfile().GetVideoHeight().ToString());
             }
             
-            buffer = buffer.Replace("<%aspect%>", Conversion.GetProfile().GetVideoSar());
+            buffer = buffer.Replace("<%aspect%>", Conversion.GetProfile().GetVideoAspectRatio());
 
             // en-US formatting makes the frame rate use a '.' decimal separator whatever the
             // system culture, e.g. 29.97 rather than 29,97.
             System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("en-US");
             System.Globalization.NumberFormatInfo provider = ci.NumberFormat;
-            string fr = Conversion.GetProfile().GetVideoFramerateForced().ToString(provider);
+            string fr = Conversion.GetProfile().GetVideoFramerate().ToString(provider);
             buffer = buffer.Replace("<%framerate%>", fr);
             buffer = buffer.Replace("<%croptop%>", Conversion.GetProfile().GetVideoCropTop().ToString());
             buffer = buffer.Replace("<%cropbottom%>", Conversion.GetProfile().GetVideoCropBottom().ToString());
@@ -743,14 +743,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             buffer = buffer.Replace("<%padleft%>", Conversion.GetProfile().GetVideoPadLeft().ToString());
             buffer = buffer.Replace("<%padright%>", Conversion.GetProfile().GetVideoPadRight().ToString());
             buffer = buffer.Replace("<%bufsize%>", Conversion.GetProfile().GetVideoBufferSize().ToString());
-            buffer = buffer.Replace("<%minrate%>", Conversion.GetProfile().GetVideoMinrate().ToString());
-            buffer = buffer.Replace("<%maxrate%>", Conversion.GetProfile().GetVideoMaxrate().ToString());
-            buffer = buffer.Replace("<%keyint%>", Conversion.GetProfile().GetVideoKeyint().ToString());
+            buffer = buffer.Replace("<%minrate%>", Conversion.GetProfile().GetVideoMinimumBitrate().ToString());
+            buffer = buffer.Replace("<%maxrate%>", Conversion.GetProfile().GetVideoMaximumBitrate().ToString());
+            buffer = buffer.Replace("<%keyint%>", Conversion.GetProfile().GetVideoKeyframeInterval().ToString());
 
             // In the first pass of an H.264 encode, the costly options in the profile's extra
             // arguments are swapped for light ones. The swap only happens when the text matches
             // one of these strings exactly; otherwise the arguments pass through unchanged.
-            if (pass == 1 && Conversion.GetProfile().GetProfileType() == igMPEG4AVC)
+            if (pass == 1 && Conversion.GetProfile().GetVideoCodec() == igMPEG4AVC)
             {
                 string vCli = Conversion.GetProfile().GetVideoCli();
 
@@ -770,12 +770,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 buffer = buffer.Replace("<%videocli%>", Conversion.GetProfile().GetVideoCli());
             }
             
-            buffer = buffer.Replace("<%threads%>", Conversion.GetProfile().GetEncodingThreads().ToString());
-            buffer = buffer.Replace("<%position%>", Conversion.GetProfile().GetVideoPosition().ToString());
-            buffer = buffer.Replace("<%duration%>", Conversion.GetProfile().GetVideoDuration().ToString());
+            buffer = buffer.Replace("<%threads%>", Conversion.GetProfile().GetVideoThreads().ToString());
+            buffer = buffer.Replace("<%position%>", Conversion.GetProfile().GetPosition().ToString());
+            buffer = buffer.Replace("<%duration%>", Conversion.GetProfile().GetDuration().ToString());
             int nAudioBitrate = Conversion.GetProfile().GetAudioBitrate();
             buffer = buffer.Replace("<%abitrate%>", nAudioBitrate.ToString());
-            buffer = buffer.Replace("<%stereo%>", Conversion.GetProfile().GetAudioStereo().ToString());
+            buffer = buffer.Replace("<%stereo%>", Conversion.GetProfile().GetAudioChannels().ToString());
             buffer = buffer.Replace("<%samplerate%>", Conversion.GetProfile().GetAudioSampleRate().ToString());
             // FFmpeg's -vol scale has 256 as unity, so a percentage is mapped to that scale. For
             // example, 100% gives 256, 50% gives 128 and 150% gives 384. The fraction is dropped
@@ -812,9 +812,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     Length = 0;
                 }
 
-                if (Conversion.GetProfile().GetVideoDuration() != 0)
+                if (Conversion.GetProfile().GetDuration() != 0)
                 {
-                    Length = Conversion.GetProfile().GetVideoDuration();
+                    Length = Conversion.GetProfile().GetDuration();
                 }
             }
             if (line.StartsWith("Width"))
@@ -875,13 +875,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             // on the fields above having been read.
             if (line.StartsWith("MediaInfo Command line"))
             {
-                Conversion.SetGuiTitle("Converting (Pass 1) " + Conversion.GetQueueItem().GetFileTitle());
+                Conversion.SetGuiTitle("Converting (Pass 1) " + Conversion.GetQueueItem().GetTitle());
                 Conversion.SetGuiLabel("1");
                 Conversion.SetGuiProgress(0);
 
                 Conversion.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 Conversion.SetStatus("MSG - Converter - Version: " + Conversion.GetGuiStatus());
-                Conversion.SetStatus("MSG - Converter - Profile: " + Conversion.GetProfile().GetProfileVersion());
+                Conversion.SetStatus("MSG - Converter - Profile: " + Conversion.GetProfile().GetName());
                 Conversion.SetStatus("MSG - MediaInfo - Length: " + Length + "s");
                 Conversion.SetStatus("MSG - MediaInfo - Width: " + Width + " pixels");
                 Conversion.SetStatus("MSG - MediaInfo - Height: " + Height + " pixels");
@@ -918,14 +918,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
                 // The script must be written now, because both FFmpeg passes read it as their
                 // input.
-                if (Conversion.GetProfile().IsAvsProfile())
+                if (Conversion.GetProfile().IsVideoAviSynthEnabled())
                 {
                     createAVS();
                 }
 
                 // Without auto-resize, Width and Height are zeroed so the profile's fixed resize
                 // values are used instead.
-                if (Conversion.GetProfile().IsAutoResize())
+                if (Conversion.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     setResize(AspectRatio);
                 }
@@ -937,10 +937,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
                 // If the source size was unknown, the max-resolution text "WxH" is used as the
                 // target. If that text cannot be parsed, both values fall back to 0.
-                if (bMissingRes && Conversion.GetProfile().IsAutoResize())
+                if (bMissingRes && Conversion.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     Conversion.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
-                    string[] sRes = Conversion.GetProfile().GetAutoResizeMaxResolution().Split('x');
+                    string[] sRes = Conversion.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
                     try
                     {
                         Width = int.Parse(sRes[0]);
@@ -996,21 +996,21 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             string infilename = tFilename;
             infilename = infilename.Substring(0, (infilename.Length - 4)) + ".avs";
 
-            string AVSLine1 = "DirectShowSource(\"" + Conversion.GetQueueItem().GetFilePath() + "\"";
+            string AVSLine1 = "DirectShowSource(\"" + Conversion.GetQueueItem().GetFile() + "\"";
 
             // A forced frame rate uses the detected rate. Without forcing, the profile's rate is
             // used if it is set.
-            if (Conversion.GetProfile().IsForceFrameRate() && FrameRate != 0)
+            if (Conversion.GetProfile().IsVideoAviSynthAutoFps() && FrameRate != 0)
             {
                 AVSLine1 = AVSLine1 + ", fps=" + FrameRate;
             }
 
-            if (!Conversion.GetProfile().IsForceFrameRate() && Conversion.GetProfile().GetVideoFramerate() != 0)
+            if (!Conversion.GetProfile().IsVideoAviSynthAutoFps() && Conversion.GetProfile().GetVideoFramerate() != 0)
             {
                 AVSLine1 = AVSLine1 + ", fps=" + Conversion.GetProfile().GetVideoFramerate().ToString();
             }
 
-            if (Conversion.GetProfile().IsProcessAudio())
+            if (Conversion.GetProfile().IsVideoAviSynthConvertFps())
             {
                 // convertfps=true is added only when the profile processes audio.
                 AVSLine1 = AVSLine1 + ", convertfps=true";
@@ -1020,7 +1020,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
             string AVSLine2 = "";
 
-            if (Conversion.GetProfile().IsAutoFrameRate() && FrameRate != 0)
+            if (Conversion.GetProfile().IsVideoAutoFramerateEnabled() && FrameRate != 0)
             {
                 Conversion.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 // Same exact-match rule as in getFFMPEGArguements: only 23.976 and 29.970 get a
@@ -1065,7 +1065,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 return;
             }
 
-            if (Conversion.GetProfile().GetAutoResizeMaxResolution() == "1920x1080")
+            if (Conversion.GetProfile().GetVideoAutoResizeMaxRes() == "1920x1080")
             {
                 if (Width <= 1920 && Height <= 1080)
                 {
@@ -1115,10 +1115,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 // ConvertOutsideTolerance. Here its result is not used.
                 if (Height % 16 != 0)
                 {
-                    Conversion.GetProfile().ConvertOutsideTolerance();
+                    Conversion.GetProfile().IsVideoAutoResizeMod16();
                 }
             }
-            else if (Conversion.GetProfile().GetAutoResizeMaxResolution() == "1280x720")
+            else if (Conversion.GetProfile().GetVideoAutoResizeMaxRes() == "1280x720")
             {
                 if (Width <= 1280 && Height <= 720)
                 {
@@ -1161,10 +1161,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
                 if (Height % 16 != 0)
                 {
-                    Conversion.GetProfile().ConvertOutsideTolerance();
+                    Conversion.GetProfile().IsVideoAutoResizeMod16();
                 }
             }
-            else if (Conversion.GetProfile().GetAutoResizeMaxResolution() == "720x480")
+            else if (Conversion.GetProfile().GetVideoAutoResizeMaxRes() == "720x480")
             {
                 if (Width <= 720 && Height <= 480)
                 {
@@ -1207,13 +1207,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
                 // ConvertOutsideTolerance is called whenever the height is not a multiple of 16.
                 // Only 16:9 sources are then replaced by the fixed 624x352.
-                if (Height % 16 != 0 && Conversion.GetProfile().ConvertOutsideTolerance() && ar == 1.778)
+                if (Height % 16 != 0 && Conversion.GetProfile().IsVideoAutoResizeMod16() && ar == 1.778)
                 {
                     Width = 624;
                     Height = 352;
                 }
             }
-            else if (Conversion.GetProfile().GetAutoResizeMaxResolution() == "320x240")
+            else if (Conversion.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
             {
                 if (Width <= 320 && Height <= 240)
                 {
@@ -1256,7 +1256,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
                 // Same rule as the 720x480 case, but it only applies to 16:9 sources when
                 // Is16_9IPod is also true.
-                if (Height % 16 != 0 && Conversion.GetProfile().ConvertOutsideTolerance() && ar == 1.778 && Conversion.GetProfile().Is16_9IPod())
+                if (Height % 16 != 0 && Conversion.GetProfile().IsVideoAutoResizeMod16() && ar == 1.778 && Conversion.GetProfile().IsVideoAutoResizeTotalPixels())
                 {
                     Width = 368;
                     Height = 208;
@@ -1274,7 +1274,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             // cannot be read, 7200 seconds is assumed so that progress still has a denominator.
             if (Length == 0 && line.StartsWith("  Duration"))
             {
-                Conversion.SetGuiTitle("Converting (Pass " + pass.ToString() + ") " + Conversion.GetQueueItem().GetFileTitle());
+                Conversion.SetGuiTitle("Converting (Pass " + pass.ToString() + ") " + Conversion.GetQueueItem().GetTitle());
                 Conversion.SetGuiLabel(pass.ToString());
 
                 Match regExp = Regex.Match(line, @"Duration:\s*(\d\d):(\d\d):(\d\d)", RegexOptions.Compiled);
@@ -1288,9 +1288,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     Length = 7200;
                 }
 
-                if (Conversion.GetProfile().GetVideoDuration() != 0)
+                if (Conversion.GetProfile().GetDuration() != 0)
                 {
-                    Length = Conversion.GetProfile().GetVideoDuration();
+                    Length = Conversion.GetProfile().GetDuration();
                 }
 
                 Conversion.SetStatus("MSG - FFmpeg - Video Length is " + Length + "s");
@@ -1326,13 +1326,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
                     string txtPercent = "Converting: ";
                     // The title is cut to 30 characters for the notice text.
-                    if (Conversion.GetQueueItem().GetFileTitle().Length > 30)
+                    if (Conversion.GetQueueItem().GetTitle().Length > 30)
                     {
-                        txtPercent = txtPercent + Conversion.GetQueueItem().GetFileTitle().Substring(0, 30);
+                        txtPercent = txtPercent + Conversion.GetQueueItem().GetTitle().Substring(0, 30);
                     }
                     else
                     {
-                        txtPercent = txtPercent + Conversion.GetQueueItem().GetFileTitle();
+                        txtPercent = txtPercent + Conversion.GetQueueItem().GetTitle();
                     }
 
                     txtPercent = txtPercent + " - " + y + "%";

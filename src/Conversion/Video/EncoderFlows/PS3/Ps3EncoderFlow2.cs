@@ -63,21 +63,21 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             string extension=""; //extension
 
             //get extension
-            if(session.GetProfile().bkm() == "MPEG-1") { extension = ".mpg"; }
+            if(session.GetProfile().GetVideoCodec() == "MPEG-1") { extension = ".mpg"; }
             // The three MPEG variants share ".mpg". Every extension here is four characters, and
             // the ".avs" path built elsewhere relies on that by cutting the last four characters.
-            if (session.GetProfile().bkm() == "MPEG-2 PS") { extension = ".mpg"; }
-            if (session.GetProfile().bkm()=="MPEG-2 TS") { extension=".mpg"; }
-            if (session.GetProfile().bkm() == "MPEG-4") { extension = ".mp4"; }
-            if (session.GetProfile().bkm()=="MPEG-4 AVC") { extension=".mp4"; }
-            if (session.GetProfile().bkm() == "FLV") { extension = ".flv"; }
+            if (session.GetProfile().GetVideoCodec() == "MPEG-2 PS") { extension = ".mpg"; }
+            if (session.GetProfile().GetVideoCodec()=="MPEG-2 TS") { extension=".mpg"; }
+            if (session.GetProfile().GetVideoCodec() == "MPEG-4") { extension = ".mp4"; }
+            if (session.GetProfile().GetVideoCodec()=="MPEG-4 AVC") { extension=".mp4"; }
+            if (session.GetProfile().GetVideoCodec() == "FLV") { extension = ".flv"; }
 
             //set defaults
             job= session;
             startTime = DateTime.Now;  //used for forming console output
             // The output path is fixed once here. Cancel cleanup, the script path and the
             // <%outputfile%> value all derive from this string.
-            outputFile = job.ResolveEnginePath("PS3", job.GetProfile().bkm()) + "\\" + job.GetQueueItem().ed11f64e0cd28588() + extension;
+            outputFile = job.ResolveEnginePath("PS3", job.GetProfile().GetVideoCodec()) + "\\" + job.GetQueueItem().GetTitle() + extension;
 
             //media info vars - -1=invalid
             videoLength = -1;
@@ -263,7 +263,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
 
             //check avisynth
-            if (job.GetProfile().bkv())
+            if (job.GetProfile().IsVideoAviSynthEnabled())
             {
                 //file
                 string avsFile = outputFile;
@@ -292,7 +292,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
         public void DeleteScriptFile()
         {
             //check avisynth
-            if (job.GetProfile().bkv())
+            if (job.GetProfile().IsVideoAviSynthEnabled())
             {
                 //file
                 string avsFile = outputFile;
@@ -330,7 +330,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             args += "\"" + job.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
 
             //replace inputfile var only
-            args=args.Replace("<%inputfile%>", job.GetQueueItem().e00cdf0b4bd2b335());
+            args=args.Replace("<%inputfile%>", job.GetQueueItem().GetFile());
 
             //return
             return args;
@@ -351,58 +351,58 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             args = "-y -i \"<%inputfile%>\" ";
 
             //then file format
-            if (job.GetProfile().bkm() == "MPEG-1") { args += "-f mpeg "; }
-            if (job.GetProfile().bkm() == "MPEG-2 PS") { args += "-f vob "; }
+            if (job.GetProfile().GetVideoCodec() == "MPEG-1") { args += "-f mpeg "; }
+            if (job.GetProfile().GetVideoCodec() == "MPEG-2 PS") { args += "-f vob "; }
             // Transport stream output gets no -f option, so FFmpeg decides the container itself.
-            if (job.GetProfile().bkm() == "MPEG-2 TS") { args += ""; }
-            if (job.GetProfile().bkm() == "MPEG-4") { args += "-f mp4 "; }
-            if (job.GetProfile().bkm() == "MPEG-4 AVC") { args += "-f mp4 "; }
-            if (job.GetProfile().bkm() == "FLV") { args += "-f flv "; }
+            if (job.GetProfile().GetVideoCodec() == "MPEG-2 TS") { args += ""; }
+            if (job.GetProfile().GetVideoCodec() == "MPEG-4") { args += "-f mp4 "; }
+            if (job.GetProfile().GetVideoCodec() == "MPEG-4 AVC") { args += "-f mp4 "; }
+            if (job.GetProfile().GetVideoCodec() == "FLV") { args += "-f flv "; }
 
             //append the video title and tag option for MPEG-4
-            if (job.GetProfile().bkm() == "MPEG-4" || job.GetProfile().bkm() == "MPEG-4 AVC")
+            if (job.GetProfile().GetVideoCodec() == "MPEG-4" || job.GetProfile().GetVideoCodec() == "MPEG-4 AVC")
             {
                 // The timestamp is taken when the arguments are built, not when encoding starts.
                 args = args + "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             }
 
             //append the video codec parameter
-            if (job.GetQueueItem().e00cdf0b4bd2b335().EndsWith(".avs") || job.GetProfile().bkv())
+            if (job.GetQueueItem().GetFile().EndsWith(".avs") || job.GetProfile().IsVideoAviSynthEnabled())
             {
                 // When the input is an AviSynth script, the mpeg4 encoder is named instead of
                 // xvid.
-                if (job.GetProfile().bkm() == "MPEG-4") { args += "-vcodec mpeg4 "; }
+                if (job.GetProfile().GetVideoCodec() == "MPEG-4") { args += "-vcodec mpeg4 "; }
             }
             else //not avisynth
             {
-                if (job.GetProfile().bkm() == "MPEG-4") { args += "-vcodec xvid "; }
+                if (job.GetProfile().GetVideoCodec() == "MPEG-4") { args += "-vcodec xvid "; }
             }
 
             //use internal codec
-            if (job.GetProfile().bkm() == "MPEG-4 AVC") { args += "-vcodec h264 "; }
+            if (job.GetProfile().GetVideoCodec() == "MPEG-4 AVC") { args += "-vcodec h264 "; }
 
             //level parameters
-            if (job.GetProfile().bko() == "Level 1.3") { args += "-level 13 "; } //level
-            else if (job.GetProfile().bko() == "Level 3") { args += "-level 30 "; }
-            else if (job.GetProfile().bko() == "Level 3.1") { args += "-level 31 "; }
-            else if (job.GetProfile().bko() == "Level 4") { args += "-level 40 "; }
-            else if (job.GetProfile().bko() == "Level 4.1") { args += "-level 41 "; }
-            else if (job.GetProfile().bko() == "Level 4.2") { args += "-level 42 "; }
+            if (job.GetProfile().GetVideoLevel() == "Level 1.3") { args += "-level 13 "; } //level
+            else if (job.GetProfile().GetVideoLevel() == "Level 3") { args += "-level 30 "; }
+            else if (job.GetProfile().GetVideoLevel() == "Level 3.1") { args += "-level 31 "; }
+            else if (job.GetProfile().GetVideoLevel() == "Level 4") { args += "-level 40 "; }
+            else if (job.GetProfile().GetVideoLevel() == "Level 4.1") { args += "-level 41 "; }
+            else if (job.GetProfile().GetVideoLevel() == "Level 4.2") { args += "-level 42 "; }
 
             //append the cropping parameters
-            if (job.GetProfile().blo())
+            if (job.GetProfile().HasVideoCrop())
             { args += "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> "; }
 
             //append the pad paramters
-            if (job.GetProfile().blp())
+            if (job.GetProfile().HasVideoPad())
             { args += "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> "; }
 
             //append the resolution parameter
-            if (job.GetProfile().blq() || (videoWidth != 0 && videoHeight != 0))
+            if (job.GetProfile().HasVideoDimensions() || (videoWidth != 0 && videoHeight != 0))
             { args += "-s <%resolution%> "; }
 
             //use the original video framerate when detected
-            if (job.GetProfile().bku() && frameRate != 0)
+            if (job.GetProfile().IsVideoAutoFramerateEnabled() && frameRate != 0)
             {
                 // Only 23.976 and 29.97 are mapped, to their exact NTSC fractions. Any other
                 // detected rate adds no -r option at all.
@@ -414,7 +414,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 // 0.97 from "29.970" and 23 + 0.976 from "23.976".
                 if (frameRate == 29.97) { args += "-r 30000/1001 "; }
             }
-            else if (job.GetProfile().b4c38442ede6a7f0() != 0)
+            else if (job.GetProfile().GetVideoFramerate() != 0)
             {
                 // The profile's fixed frame rate is used only when auto frame rate is off or no
                 // rate was detected.
@@ -422,7 +422,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
 
             //use -b and -bt to set bitrate and target bitrate for mpeg-4 avc
-            if (job.GetProfile().bkm() == "MPEG-4 AVC")
+            if (job.GetProfile().GetVideoCodec() == "MPEG-4 AVC")
             {
                 // For H.264 the same rate is passed as both -b and -bt.
                 args += "-b <%vbitrate%>k -bt <%vbitrate%>k ";
@@ -433,63 +433,63 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
 
             //insert aspectratio
-            if (job.GetProfile().f114999c7dfb5073() != "Original") { args += "-aspect <%aspect%> "; }
+            if (job.GetProfile().GetVideoAspectRatio() != "Original") { args += "-aspect <%aspect%> "; }
 
             //seek position
-            if (job.GetProfile().dfbb32aba581c446() != 0) { args += "-ss <%position%> "; }
+            if (job.GetProfile().GetPosition() != 0) { args += "-ss <%position%> "; }
 
             //duration
-            if (job.GetProfile().db5f4b5f97fe6764() != 0) { args += "-t <%duration%> "; }
+            if (job.GetProfile().GetDuration() != 0) { args += "-t <%duration%> "; }
 
             //append VBV buffer size
-            if (job.GetProfile().c74b0406ce92c2f5() != 0) { args += "-bufsize <%bufsize%>k "; }
+            if (job.GetProfile().GetVideoBufferSize() != 0) { args += "-bufsize <%bufsize%>k "; }
 
             //append VBR min rate
-            if (job.GetProfile().ble() != 0) { args += "-minrate <%minrate%>k "; }
+            if (job.GetProfile().GetVideoMinimumBitrate() != 0) { args += "-minrate <%minrate%>k "; }
 
             //append VBR max rate
-            if (job.GetProfile().blf() != 0) { args += "-maxrate <%maxrate%>k "; }
+            if (job.GetProfile().GetVideoMaximumBitrate() != 0) { args += "-maxrate <%maxrate%>k "; }
 
             //append keyframe rate
-            if (job.GetProfile().blg() != 0) { args += "-g <%keyint%> "; }
+            if (job.GetProfile().GetVideoKeyframeInterval() != 0) { args += "-g <%keyint%> "; }
 
             //Set CAVLC AND THEN CABAC codeing types
-            if (job.GetProfile().bkm() == "MPEG-4 AVC" && job.GetProfile().bkx() == true)
+            if (job.GetProfile().GetVideoCodec() == "MPEG-4 AVC" && job.GetProfile().IsVideoCabac() == true)
             {
                 //enable CABAC Coding
                 args += "-coder 1 ";
             }
-            else if (job.GetProfile().bkm() == "MPEG-4 AVC" && job.GetProfile().bkx() == false)
+            else if (job.GetProfile().GetVideoCodec() == "MPEG-4 AVC" && job.GetProfile().IsVideoCabac() == false)
             {
                 //enable CAVLC Coding
                 args += "-coder 0 ";
             }
 
             //append other video options now
-            if (job.GetProfile().bkq() != "") { args += "<%videocli%> "; }
+            if (job.GetProfile().GetVideoCli() != "") { args += "<%videocli%> "; }
 
             //allow for multi-threading when specified
-            if (job.GetProfile().b0c420b377acda5b() != 1) { args += "-threads <%threads%> "; }
+            if (job.GetProfile().GetVideoThreads() != 1) { args += "-threads <%threads%> "; }
 
             //append the audio specific items now
 
             //acodec
-            if (job.GetProfile().blh() == "AAC-LC") { args += "-acodec aac "; }
+            if (job.GetProfile().GetAudioCodec() == "AAC-LC") { args += "-acodec aac "; }
 
             //channels
-            if (job.GetProfile().bll() != 0) { args += "-ac <%stereo%> "; }
+            if (job.GetProfile().GetAudioChannels() != 0) { args += "-ac <%stereo%> "; }
 
             //samplerate
-            if (job.GetProfile().bab16a37044bab91() != 0) { args += "-ar <%samplerate%> "; }
+            if (job.GetProfile().GetAudioSampleRate() != 0) { args += "-ar <%samplerate%> "; }
 
             //append the audio bitrate
             args += "-ab <%abitrate%>k ";
 
             //volume - default is 100
-            if (job.GetProfile().blm() != 100.0) { args += "-vol <%volume%> "; }
+            if (job.GetProfile().GetAudioVolume() != 100.0) { args += "-vol <%volume%> "; }
 
             //append other audio options now
-            if (job.GetProfile().blj() != "") { args += "<%audiocli%> "; }
+            if (job.GetProfile().GetAudioCli() != "") { args += "<%audiocli%> "; }
 
             //append the output file parameter last
             args += "\"<%outputfile%>\"";
@@ -499,7 +499,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             // With AviSynth on, FFmpeg reads the generated script beside the output file rather
             // than the source. The script is written when MediaInfo completes, which is before
             // this state runs.
-            if (job.GetProfile().bkv())
+            if (job.GetProfile().IsVideoAviSynthEnabled())
             {
                 avsfile = outputFile;
                 avsfile = avsfile.Substring(0, avsfile.Length - 4) + ".avs";
@@ -507,14 +507,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
             else
             {
-                args = args.Replace("<%inputfile%>", job.GetQueueItem().e00cdf0b4bd2b335());
+                args = args.Replace("<%inputfile%>", job.GetQueueItem().GetFile());
             }
 
             //title
-            args = args.Replace("<%title%>", job.GetQueueItem().ed11f64e0cd28588().Replace("\"", "\\\""));
+            args = args.Replace("<%title%>", job.GetQueueItem().GetTitle().Replace("\"", "\\\""));
 
             //vbitrate
-            args = args.Replace("<%vbitrate%>", job.GetProfile().d808ba949e7a6e42().ToString());
+            args = args.Replace("<%vbitrate%>", job.GetProfile().GetVideoBitrate().ToString());
 
             //resolution
             if (videoWidth != 0 && videoHeight != 0)
@@ -525,69 +525,69 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
             else
             {
-                args = args.Replace("<%resolution%>", job.GetProfile().bky().ToString() + "x" + job.GetProfile().bkz().ToString());
+                args = args.Replace("<%resolution%>", job.GetProfile().GetVideoWidth().ToString() + "x" + job.GetProfile().GetVideoHeight().ToString());
             }
 
             //aspect
-            args = args.Replace("<%aspect%>", job.GetProfile().f114999c7dfb5073());
+            args = args.Replace("<%aspect%>", job.GetProfile().GetVideoAspectRatio());
 
             //framerate
             CultureInfo culture = new CultureInfo("en-US");
             // en-US formatting forces a dot as the decimal separator, so 29.97 is never written as
             // "29,97" on a system using a comma.
             NumberFormatInfo numberFormat = culture.NumberFormat;
-            string frameRateText = job.GetProfile().b4c38442ede6a7f0().ToString(numberFormat);
+            string frameRateText = job.GetProfile().GetVideoFramerate().ToString(numberFormat);
             args = args.Replace("<%framerate%>", frameRateText);
 
             //crop
-            args = args.Replace("<%croptop%>", job.GetProfile().bla().ToString());
-            args = args.Replace("<%cropbottom%>", job.GetProfile().a447bb35ef75d07c().ToString());
-            args = args.Replace("<%cropleft%>", job.GetProfile().d32e1eaf8fb5678f().ToString());
-            args = args.Replace("<%cropright%>", job.GetProfile().blb().ToString());
+            args = args.Replace("<%croptop%>", job.GetProfile().GetVideoCropTop().ToString());
+            args = args.Replace("<%cropbottom%>", job.GetProfile().GetVideoCropBottom().ToString());
+            args = args.Replace("<%cropleft%>", job.GetProfile().GetVideoCropLeft().ToString());
+            args = args.Replace("<%cropright%>", job.GetProfile().GetVideoCropRight().ToString());
 
             //pad
-            args = args.Replace("<%padtop%>", job.GetProfile().blc().ToString());
-            args = args.Replace("<%padbottom%>", job.GetProfile().ca41f9eca49a4c07().ToString());
-            args = args.Replace("<%padleft%>", job.GetProfile().eaa556558d4ea74f().ToString());
-            args = args.Replace("<%padright%>", job.GetProfile().bld().ToString());
+            args = args.Replace("<%padtop%>", job.GetProfile().GetVideoPadTop().ToString());
+            args = args.Replace("<%padbottom%>", job.GetProfile().GetVideoPadBottom().ToString());
+            args = args.Replace("<%padleft%>", job.GetProfile().GetVideoPadLeft().ToString());
+            args = args.Replace("<%padright%>", job.GetProfile().GetVideoPadRight().ToString());
 
             //bufsize
-            args = args.Replace("<%bufsize%>", job.GetProfile().c74b0406ce92c2f5().ToString());
+            args = args.Replace("<%bufsize%>", job.GetProfile().GetVideoBufferSize().ToString());
 
             //minrate
-            args = args.Replace("<%minrate%>", job.GetProfile().ble().ToString());
+            args = args.Replace("<%minrate%>", job.GetProfile().GetVideoMinimumBitrate().ToString());
 
             //maxrate
-            args = args.Replace("<%maxrate%>", job.GetProfile().blf().ToString());
+            args = args.Replace("<%maxrate%>", job.GetProfile().GetVideoMaximumBitrate().ToString());
 
             //keyint
-            args = args.Replace("<%keyint%>", job.GetProfile().blg().ToString());
+            args = args.Replace("<%keyint%>", job.GetProfile().GetVideoKeyframeInterval().ToString());
 
             //videocli
-            args = args.Replace("<%videocli%>", job.GetProfile().bkq());
+            args = args.Replace("<%videocli%>", job.GetProfile().GetVideoCli());
 
             //threads
-            args = args.Replace("<%threads%>", job.GetProfile().b0c420b377acda5b().ToString());
+            args = args.Replace("<%threads%>", job.GetProfile().GetVideoThreads().ToString());
 
             //position
-            args = args.Replace("<%position%>", job.GetProfile().dfbb32aba581c446().ToString());
+            args = args.Replace("<%position%>", job.GetProfile().GetPosition().ToString());
 
             //duration
-            args = args.Replace("<%duration%>", job.GetProfile().db5f4b5f97fe6764().ToString());
+            args = args.Replace("<%duration%>", job.GetProfile().GetDuration().ToString());
 
             //abitrate
-            int audioBitrate = job.GetProfile().blk();
+            int audioBitrate = job.GetProfile().GetAudioBitrate();
             // -ab is always appended, so this placeholder is always present.
             args = args.Replace("<%abitrate%>", audioBitrate.ToString());
 
             //stereo
-            args = args.Replace("<%stereo%>", job.GetProfile().bll().ToString());
+            args = args.Replace("<%stereo%>", job.GetProfile().GetAudioChannels().ToString());
 
             //sampleret
-            args = args.Replace("<%samplerate%>", job.GetProfile().bab16a37044bab91().ToString());
+            args = args.Replace("<%samplerate%>", job.GetProfile().GetAudioSampleRate().ToString());
 
             //audio volume - default is 100, optimal is 256. 
-            double volume = (job.GetProfile().blm() / 100) * 256;
+            double volume = (job.GetProfile().GetAudioVolume() / 100) * 256;
             // Converts the percentage into FFmpeg's volume scale, where 256 means unchanged. For
             // example, 100 gives 256, 150 gives 384 and 50 gives 128. Any fraction is cut off by
             // the cast.
@@ -596,7 +596,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             args = args.Replace("<%volume%>", volumeLevel.ToString());
 
             //audiocli
-            args = args.Replace("<%audiocli%>", job.GetProfile().blj());
+            args = args.Replace("<%audiocli%>", job.GetProfile().GetAudioCli());
 
             //output file - always using the temp file
             args = args.Replace("<%outputfile%>", outputFile);
@@ -629,11 +629,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 }
 
                 //allow to be overridden
-                if (job.GetProfile().db5f4b5f97fe6764() != 0)
+                if (job.GetProfile().GetDuration() != 0)
                 {
                     // A non-zero duration in the profile replaces the measured length, because
                     // only that much is encoded and progress must be based on it.
-                    videoLength = job.GetProfile().db5f4b5f97fe6764();
+                    videoLength = job.GetProfile().GetDuration();
                 }
             }
 
@@ -705,13 +705,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             if (line.StartsWith("MediaInfo Command line"))
             {
                 //display notification
-                job.SetGuiTitle("Converting " + job.GetQueueItem().ed11f64e0cd28588());
+                job.SetGuiTitle("Converting " + job.GetQueueItem().GetTitle());
                 job.SetGuiProgress(0);
 
                 //display version information
                 job.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 job.SetStatus("MSG - Converter - Version: " + job.GetGuiStatus());
-                job.SetStatus("MSG - Converter - Profile: " + job.GetProfile().bkk());
+                job.SetStatus("MSG - Converter - Profile: " + job.GetProfile().GetName());
 
                 //display video length
                 job.SetStatus("MSG - MediaInfo - Length: " + videoLength.ToString() + "s");
@@ -740,8 +740,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 if (frameRate == -1) { frameRate = 0; }
 
                 //write the avisynth file and calculate the resolution
-                if (job.GetProfile().bkv()) { WriteAviSynthFile(); }
-                if (job.GetProfile().bks())
+                if (job.GetProfile().IsVideoAviSynthEnabled()) { WriteAviSynthFile(); }
+                if (job.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     // AutoResize either sets a target size, or sets both dimensions to 0 to mean
                     // "keep the source size".
@@ -756,7 +756,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 }
 
                 //force a default resolution if not done yet
-                if (resolutionMissing && job.GetProfile().bks())
+                if (resolutionMissing && job.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     //display hint
                     job.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
@@ -764,7 +764,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     // The field is expected to be "WIDTHxHEIGHT", for example "1280x720". A
                     // missing "x" leaves one element, so index 1 throws and both dimensions become
                     // 0.
-                    string[] resolution = job.GetProfile().db22c4c8e8385601().Split('x');
+                    string[] resolution = job.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
                     try
                     {
                         videoWidth = int.Parse(resolution[0]);
@@ -829,21 +829,21 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             avsfile = avsfile.Substring(0, avsfile.Length - 4) + ".avs";
 
             string line;
-            line = "DirectShowSource(\"" + job.GetQueueItem().e00cdf0b4bd2b335() + "\"";
-            if(job.GetProfile().bkw() && frameRate!=0)
+            line = "DirectShowSource(\"" + job.GetQueueItem().GetFile() + "\"";
+            if(job.GetProfile().IsVideoAviSynthAutoFps() && frameRate!=0)
             {
                 // Invariant culture keeps a dot in the fps value written to the script.
                 line += ", fps=" + frameRate.ToString(CultureInfo.InvariantCulture);
             }
             // The detected rate and the profile rate are mutually exclusive, selected by the same
             // flag, so fps= is added at most once.
-            if(!job.GetProfile().bkw() && job.GetProfile().bkr()!=0)
+            if(!job.GetProfile().IsVideoAviSynthAutoFps() && job.GetProfile().GetVideoAviSynthManualFps()!=0)
             {
-                line += ", fps=" + job.GetProfile().bkr().ToString(CultureInfo.InvariantCulture);
+                line += ", fps=" + job.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
             }
 
             //check for faulty fps detection
-            if (job.GetProfile().ebd1048a714fcaa8())
+            if (job.GetProfile().IsVideoAviSynthConvertFps())
             {
                 // convertfps is appended after any fps value, inside the same DirectShowSource
                 // call.
@@ -854,7 +854,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
             //generate fps
             string fpsline="";
-            if (job.GetProfile().bku() && frameRate != 0)
+            if (job.GetProfile().IsVideoAutoFramerateEnabled() && frameRate != 0)
             {
                 job.SetStatus("MSG - Converter - Automatically Generating Framerate");
 
@@ -889,7 +889,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             if (videoWidth == 0 || videoHeight == 0) { return; }
 
             //HD Resolution
-            if (job.GetProfile().db22c4c8e8385601() == "1920x1080")
+            if (job.GetProfile().GetVideoAutoResizeMaxRes() == "1920x1080")
             {
                 //no change
                 if (videoWidth <= 1920 && videoHeight <= 1080) { videoWidth = 0; videoHeight = 0; return; }
@@ -924,11 +924,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 }
 
                 //check for multiple of 16 and attempt to scale accordingly if needed and not special case
-                if (videoHeight % 16 != 0) { job.GetProfile().bkt(); }
+                if (videoHeight % 16 != 0) { job.GetProfile().IsVideoAutoResizeMod16(); }
             }
 
             //HD Resolution
-            if (job.GetProfile().db22c4c8e8385601() == "1280x720")
+            if (job.GetProfile().GetVideoAutoResizeMaxRes() == "1280x720")
             {
                 //no change
                 if (videoWidth <= 1280 && videoHeight <= 720) { videoWidth = 0; videoHeight = 0; return; }
@@ -959,11 +959,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 }
 
                 //check for multiple of 16 and attempt to scale accordingly if needed and not special case
-                if (videoHeight % 16 != 0) { job.GetProfile().bkt(); }
+                if (videoHeight % 16 != 0) { job.GetProfile().IsVideoAutoResizeMod16(); }
             }
 
             //SD Resolution
-            if (job.GetProfile().db22c4c8e8385601() == "720x480")
+            if (job.GetProfile().GetVideoAutoResizeMaxRes() == "720x480")
             {
                 //no change
                 if (videoWidth <= 720 && videoHeight <= 480) { videoWidth = 0; videoHeight = 0; return; }
@@ -992,7 +992,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 }
 
                 //check for multiple of 16 and attempt to scale accordingly if needed and not special case
-                if (videoHeight % 16 != 0 && job.GetProfile().bkt() && aspect == 1.778)
+                if (videoHeight % 16 != 0 && job.GetProfile().IsVideoAutoResizeMod16() && aspect == 1.778)
                 {
                     //special case if scale fails - we know this res works, so set it
                     videoWidth = 624;
@@ -1001,7 +1001,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
 
             //SD Resolution
-            if (job.GetProfile().db22c4c8e8385601() == "320x240")
+            if (job.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
             {
                 //no change
                 if (videoWidth <= 320 && videoHeight <= 240) { videoWidth = 0; videoHeight = 0; return; }
@@ -1030,7 +1030,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 }
 
                 //check for multiple of 16 and attempt to scale accordingly if needed and not special case
-                if (videoHeight % 16 != 0 && job.GetProfile().bkt() && aspect == 1.778 && job.GetProfile().fdf9ced3d34ee72d())
+                if (videoHeight % 16 != 0 && job.GetProfile().IsVideoAutoResizeMod16() && aspect == 1.778 && job.GetProfile().IsVideoAutoResizeTotalPixels())
                 {
                     // Same idea as the 720x480 case: 368x208 are both multiples of 16, used only
                     // when the extra profile flag is set as well.
@@ -1050,7 +1050,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             //get initial video length
             if (videoLength == 0 && line.StartsWith("  Duration"))
             {
-                job.SetGuiTitle("Converting " + job.GetQueueItem().ed11f64e0cd28588());
+                job.SetGuiTitle("Converting " + job.GetQueueItem().GetTitle());
 
                 Match match = Regex.Match(line, @"Duration:\s*(\d\d):(\d\d):(\d\d)", RegexOptions.Compiled);
                 try
@@ -1066,9 +1066,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 }
 
                 //allow to be overridden
-                if (job.GetProfile().db5f4b5f97fe6764() != 0)
+                if (job.GetProfile().GetDuration() != 0)
                 {
-                    videoLength = job.GetProfile().db5f4b5f97fe6764();
+                    videoLength = job.GetProfile().GetDuration();
                 }
 
                 //show user
@@ -1113,8 +1113,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     //the title
                     string title = "Converting: ";
                     // Only the first 30 characters of the name are shown in the notice title.
-                    if (job.GetQueueItem().ed11f64e0cd28588().Length > 30) { title += job.GetQueueItem().ed11f64e0cd28588().Substring(0, 30); }
-                    else { title += job.GetQueueItem().ed11f64e0cd28588(); }
+                    if (job.GetQueueItem().GetTitle().Length > 30) { title += job.GetQueueItem().GetTitle().Substring(0, 30); }
+                    else { title += job.GetQueueItem().GetTitle(); }
                     title = title + " - " + percent + "%";
                     job.ShowGuiNotice(title);
 

@@ -40,12 +40,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
             // Extracted tracks are written next to the input file. This base path is the input's
             // directory plus its name without extension.
-            strOutputPath = FileDeleter.GetParentDirectory(myUpSession.GetQueueItem().GetInputFileName());
-            strOutputPath = strOutputPath + "\\" + FileDeleter.GetFileNameWithoutExtension(myUpSession.GetQueueItem().GetInputFileName());
+            strOutputPath = FileDeleter.GetParentDirectory(myUpSession.GetQueueItem().GetFile());
+            strOutputPath = strOutputPath + "\\" + FileDeleter.GetFileNameWithoutExtension(myUpSession.GetQueueItem().GetFile());
 
             // The remuxed .mp4 goes to the engine folder for this profile and is named after the
             // queue item title.
-            strVideoPath = myUpSession.ResolveEnginePath(FlowName, myUpSession.GetProfile().GetProfileKey()) + "\\" + myUpSession.GetQueueItem().GetTitle();
+            strVideoPath = myUpSession.ResolveEnginePath(FlowName, myUpSession.GetProfile().GetVideoCodec()) + "\\" + myUpSession.GetQueueItem().GetTitle();
             strRemuxFileName = strVideoPath + ".mp4";
 
             myFrameRate = -1;
@@ -304,7 +304,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             string FullCommandline = "";
             FullCommandline = @"""" + myUpSession.GetGuiTitle() + @"\Tools\MediaInfo\MediaInfo.exe"" ";
             FullCommandline = FullCommandline + @"""" + myUpSession.GetGuiTitle() + @"\Tools\MediaInfo\parameters.txt"" ""<%inputfile%>""";
-            FullCommandline = FullCommandline.Replace("<%inputfile%>", myUpSession.GetQueueItem().GetInputFileName());
+            FullCommandline = FullCommandline.Replace("<%inputfile%>", myUpSession.GetQueueItem().GetFile());
             return FullCommandline;
         }
 
@@ -314,13 +314,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             if (Mode == 1)
             {
                 FullCommandline = @"-info ""<%inputfile%>"" ";
-                FullCommandline = FullCommandline.Replace("<%inputfile%>", myUpSession.GetQueueItem().GetInputFileName());
+                FullCommandline = FullCommandline.Replace("<%inputfile%>", myUpSession.GetQueueItem().GetFile());
                 return FullCommandline;
             }
             else if (Mode == 2)
             {
                 FullCommandline = "-raw " + intAVCTrackNumber.ToString() + @" ""<%inputfile%>"" ";
-                FullCommandline = FullCommandline.Replace("<%inputfile%>", myUpSession.GetQueueItem().GetInputFileName());
+                FullCommandline = FullCommandline.Replace("<%inputfile%>", myUpSession.GetQueueItem().GetFile());
                 // A track number still at -1 means -info found no AVC track. Returning an empty
                 // argument string and setting the flag makes the next transition go to state 0.
                 if (intAVCTrackNumber == -1)
@@ -334,7 +334,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             {
                 myUpSession.SetGuiTitle("Extracting AAC stream from " + myUpSession.GetQueueItem().GetTitle());
                 FullCommandline = "-single " + intAACTrackNumber.ToString() + @" ""<%inputfile%>"" ";
-                FullCommandline = FullCommandline.Replace("<%inputfile%>", myUpSession.GetQueueItem().GetInputFileName());
+                FullCommandline = FullCommandline.Replace("<%inputfile%>", myUpSession.GetQueueItem().GetFile());
                 // Same guard as the video step: without an AAC track, extraction is skipped and
                 // the flow ends.
                 if (intAACTrackNumber == -1)
@@ -350,7 +350,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
                 // -fps is added only when some rate is known. The detected rate takes priority
                 // over the profile's custom rate when both are non-zero.
-                if ((myFrameRate != 0) || (myUpSession.GetProfile().GetCustomProfileFrameRate() != 0))
+                if ((myFrameRate != 0) || (myUpSession.GetProfile().GetVideoFramerate() != 0))
                 {
                     FullCommandline += "-fps <%framerate%> ";
                 }
@@ -375,11 +375,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     string strFrameRate = myFrameRate.ToString(nfi);
                     FullCommandline = FullCommandline.Replace("<%framerate%>", strFrameRate);
                 }
-                else if (myUpSession.GetProfile().GetCustomProfileFrameRate() != 0)
+                else if (myUpSession.GetProfile().GetVideoFramerate() != 0)
                 {
                     System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("en-US");
                     System.Globalization.NumberFormatInfo nfi = ci.NumberFormat;
-                    string strFrameRate = myUpSession.GetProfile().GetCustomProfileFrameRate().ToString(nfi);
+                    string strFrameRate = myUpSession.GetProfile().GetVideoFramerate().ToString(nfi);
                     FullCommandline = FullCommandline.Replace("<%framerate%>", strFrameRate);
                 }
 
@@ -457,7 +457,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 myUpSession.SetGuiProgress(0);
                 myUpSession.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 myUpSession.SetStatus("MSG - Converter - Version: " + myUpSession.GetGuiStatus());
-                myUpSession.SetStatus("MSG - Converter - Profile: " + myUpSession.GetProfile().GetUIName());
+                myUpSession.SetStatus("MSG - Converter - Profile: " + myUpSession.GetProfile().GetName());
                 myUpSession.SetStatus("MSG - MediaInfo - Framerate: " + myFrameRate.ToString() + " fps");
 
                 // Keeps -1 as the "never read" marker only until this point. From here on, 0 means
@@ -468,7 +468,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     myFrameRate = 0;
                 }
 
-                double dInputFileLenInBytes = FileDeleter.GetFileSize(myUpSession.GetQueueItem().GetInputFileName());
+                double dInputFileLenInBytes = FileDeleter.GetFileSize(myUpSession.GetQueueItem().GetFile());
                 // Allows four times the input size on the output drive as headroom for the
                 // extracted tracks plus the remuxed file; a 2 GB input needs 8 GB free.
                 double dRequiredSpace = dInputFileLenInBytes * 4;
@@ -488,7 +488,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
                 // Both checks only set the failure flag. The flow keeps reading output, and
                 // myChangeState moves to state 0 at its next transition.
-                if (FileDeleter.GetExtension(myUpSession.GetQueueItem().GetInputFileName()).ToLower() != ".mov")
+                if (FileDeleter.GetExtension(myUpSession.GetQueueItem().GetFile()).ToLower() != ".mov")
                 {
                     myUpSession.ShowInfo("MSG - Converter - Aborting Remux. File is not a QuickTime MOV");
                     iConversionFailedToStart = true;

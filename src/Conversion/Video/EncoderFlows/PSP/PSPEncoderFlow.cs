@@ -71,11 +71,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
         {
             string extension = "";
 
-            if (session.GetProfile().ProfileVideoFormat() == MPEG4)
+            if (session.GetProfile().GetVideoCodec() == MPEG4)
             {
                 extension = ".mp4";
             }
-            if (session.GetProfile().ProfileVideoFormat() == MPEG4_AVC)
+            if (session.GetProfile().GetVideoCodec() == MPEG4_AVC)
             {
                 extension = ".mp4";
             }
@@ -86,19 +86,19 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // The output is the engine folder plus the video title plus an extension. The
             // extension stays empty for formats other than MPEG-4 and MPEG-4 AVC. The 3- and
             // 4-character trims elsewhere then cut into the title.
-            _fullPath = _session.ResolveEnginePath(PSP, _session.GetProfile().ProfileVideoFormat()) + @"\" + _session.GetQueueItem().VideoTitle() + extension;
+            _fullPath = _session.ResolveEnginePath(PSP, _session.GetProfile().GetVideoCodec()) + @"\" + _session.GetQueueItem().GetTitle() + extension;
 
             // When the engine reports an error, the title-based name is replaced by a prefix and
             // the engine log value. SetFFmpegCmd then forces "-f psp" and the thumbnail becomes
             // ".thm".
             if (_session.HasEngineError())
             {
-                _fullPath = _session.ResolveEnginePath(PSP, _session.GetProfile().ProfileVideoFormat()) + @"\";
-                if (session.GetProfile().ProfileVideoFormat() == MPEG4)
+                _fullPath = _session.ResolveEnginePath(PSP, _session.GetProfile().GetVideoCodec()) + @"\";
+                if (session.GetProfile().GetVideoCodec() == MPEG4)
                 {
                     _fullPath += "M4V";
                 }
-                if (session.GetProfile().ProfileVideoFormat() == MPEG4_AVC)
+                if (session.GetProfile().GetVideoCodec() == MPEG4_AVC)
                 {
                     _fullPath += "MAQ";
                 }
@@ -243,7 +243,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 case 2:
                     // Pass 1 has finished at this point. The label "2" lets the UI show pass 1 as
                     // completed.
-                    _session.SetGuiTitle("Converting (Pass 2) " + _session.GetQueueItem().VideoTitle());
+                    _session.SetGuiTitle("Converting (Pass 2) " + _session.GetQueueItem().GetTitle());
                     _session.SetGuiLabel("2"); //Allows the converter to show Pass 1 as Completed
                     return 3;
                 case 3:
@@ -347,7 +347,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
         /// </summary>
         public void DeleteIntermediateAvs()
         {
-            if (_session.GetProfile().UseAviSynth() == true)
+            if (_session.GetProfile().IsVideoAviSynthEnabled() == true)
             {
                 string avsfile = _fullPath;
                 // The script path must be built the same way as in CreateScript, or the wrong file
@@ -384,7 +384,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             mediainfo = "\"" + _session.GetGuiTitle() + @"\Tools\MediaInfo\MediaInfo.exe" + "\" "; //MediaInfo
             mediainfo += "\"" + _session.GetGuiTitle() + @"\Tools\MediaInfo\parameters.txt" + "\" \"<%inputfile%>\""; //Parameters
 
-            mediainfo = mediainfo.Replace(@"<%inputfile%>", _session.GetQueueItem().VideoPath());
+            mediainfo = mediainfo.Replace(@"<%inputfile%>", _session.GetQueueItem().GetFile());
             return mediainfo;
 
         }
@@ -418,16 +418,16 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // The engine-error output format takes precedence over the profile's container.
             if (_session.HasEngineError())
                 cmd += @"-f psp ";
-            else if (_session.GetProfile().ProfileVideoFormat() == MPEG4)
+            else if (_session.GetProfile().GetVideoCodec() == MPEG4)
                 cmd += @"-f mp4 ";
-            else if (_session.GetProfile().ProfileVideoFormat() == MPEG4_AVC)
+            else if (_session.GetProfile().GetVideoCodec() == MPEG4_AVC)
                 cmd += @"-f mp4 ";
 
             #endregion
 
             #region Metadata
 
-            if (_session.GetProfile().ProfileVideoFormat() == MPEG4 || _session.GetProfile().ProfileVideoFormat() == MPEG4_AVC)
+            if (_session.GetProfile().GetVideoCodec() == MPEG4 || _session.GetProfile().GetVideoCodec() == MPEG4_AVC)
                 cmd += @"-title ""<%title%>"" -timestamp """ + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @""" ";
 
             #endregion
@@ -436,22 +436,22 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             // Script or AviSynth input uses the "mpeg4" encoder, while direct input uses "xvid".
             // The AVC codec below does not depend on this.
-            if (_session.GetQueueItem().VideoPath().EndsWith(".avs") || _session.GetProfile().UseAviSynth() == true)
+            if (_session.GetQueueItem().GetFile().EndsWith(".avs") || _session.GetProfile().IsVideoAviSynthEnabled() == true)
             {
-                if (_session.GetProfile().ProfileVideoFormat() == MPEG4)
+                if (_session.GetProfile().GetVideoCodec() == MPEG4)
                 {
                     cmd += @"-vcodec mpeg4 ";
                 }
             }
             else
             {
-                if (_session.GetProfile().ProfileVideoFormat() == MPEG4)
+                if (_session.GetProfile().GetVideoCodec() == MPEG4)
                 {
                     cmd += @"-vcodec xvid ";
                 }
             }
 
-            if (_session.GetProfile().ProfileVideoFormat() == MPEG4_AVC)
+            if (_session.GetProfile().GetVideoCodec() == MPEG4_AVC)
             {
                 cmd += @"-vcodec h264 ";
             }
@@ -462,7 +462,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             if (!_session.HasEngineError())
             {
-                if (_session.GetProfile().ProfileVideoOption() == LEVEL13)
+                if (_session.GetProfile().GetVideoLevel() == LEVEL13)
                     cmd += @"-level 13 ";
             }
 
@@ -470,7 +470,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Crop Settings
 
-            if (_session.GetProfile().EnableCrop())
+            if (_session.GetProfile().HasVideoCrop())
             {
                 cmd += @"-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
             }
@@ -479,7 +479,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Pad Settings
 
-            if (_session.GetProfile().EnablePad())
+            if (_session.GetProfile().HasVideoPad())
             {
                 cmd += @"-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
             }
@@ -490,7 +490,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             // "-s" is added whenever a size is known. The placeholder prefers the detected or
             // resized size over the profile's width and height.
-            if ((_session.GetProfile().EnableManualResize()) || (_videoWidth != 0 && _videoHeight != 0))
+            if ((_session.GetProfile().HasVideoDimensions()) || (_videoWidth != 0 && _videoHeight != 0))
             {
                 cmd += @"-s <%resolution%> ";
             }
@@ -501,7 +501,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             // Conforming applies only to exactly 23.976 or 29.97. Other rates add no "-r" at all,
             // and the profile's fixed FPS is not used on this branch either.
-            if (_session.GetProfile().ProfileAutoConformToNTSC() && _originalFramerate != 0)
+            if (_session.GetProfile().IsVideoAutoFramerateEnabled() && _originalFramerate != 0)
             {
                 _session.SetStatus("MSG - Converter - Automatically Generating Framerate");
 
@@ -517,7 +517,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             else
             {
                 // 0.0 means keep the source rate.
-                if (_session.GetProfile().ProfileVideoFPS() != 0.0)
+                if (_session.GetProfile().GetVideoFramerate() != 0.0)
                 {
                     cmd += @"-r <%framerate%> ";
                 }
@@ -527,12 +527,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Video Bit-Rate
 
-            if (_session.GetProfile().ProfileVideoFormat() == MPEG4_AVC)
+            if (_session.GetProfile().GetVideoCodec() == MPEG4_AVC)
             {
                 cmd += @"-b <%vbitrate%>k -bt <%vbitrate%>k ";
             }
 
-            if (_session.GetProfile().ProfileVideoFormat() == MPEG4)
+            if (_session.GetProfile().GetVideoCodec() == MPEG4)
             {
                 cmd += @"-b <%vbitrate%>k ";
             }
@@ -541,7 +541,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region FFmpeg Ouput Video Aspect
 
-            if (_session.GetProfile().ProfileVideoAspect() != "Original")
+            if (_session.GetProfile().GetVideoAspectRatio() != "Original")
             {
                 cmd += @"-aspect <%aspect%> ";
             }
@@ -550,12 +550,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region FFmpeg Output Position/Time
 
-            if (_session.GetProfile().ProfileVideoPosition() != 0)
+            if (_session.GetProfile().GetPosition() != 0)
             {
                 cmd += @"-ss <%position%> ";
             }
 
-            if (_session.GetProfile().ProfileVideoDuration() != 0)
+            if (_session.GetProfile().GetDuration() != 0)
             {
                 cmd += @"-t <%duration%> ";
             }
@@ -564,17 +564,17 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Buffer/Min/Max Rate
 
-            if (_session.GetProfile().ProfileVideoBufferSize() != 0)
+            if (_session.GetProfile().GetVideoBufferSize() != 0)
             {
                 cmd += @"-bufsize <%bufsize%>k ";
             }
 
-            if (_session.GetProfile().ProfileVideoTargetMinRate() != 0)
+            if (_session.GetProfile().GetVideoMinimumBitrate() != 0)
             {
                 cmd += @"-minrate <%minrate%>k ";
             }
 
-            if (_session.GetProfile().ProfileVideoTargetMaxRate() != 0)
+            if (_session.GetProfile().GetVideoMaximumBitrate() != 0)
             {
                 cmd += @"-maxrate <%maxrate%>k ";
             }
@@ -583,7 +583,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Key Frame Spacing
 
-            if (_session.GetProfile().ProfileVideoKeyInt() != 0)
+            if (_session.GetProfile().GetVideoKeyframeInterval() != 0)
             {
                 cmd += @"-g <%keyint%> ";
             }
@@ -592,13 +592,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region CABAC/CAVLC
 
-            if (_session.GetProfile().ProfileVideoFormat() == MPEG4_AVC)
+            if (_session.GetProfile().GetVideoCodec() == MPEG4_AVC)
             {
-                if (_session.GetProfile().ProfileVideoUseCABAC())
+                if (_session.GetProfile().IsVideoCabac())
                 {
                     cmd += @"-coder 1 ";
                 }
-                else if (_session.GetProfile().ProfileVideoFormat() == MPEG4_AVC && !_session.GetProfile().ProfileVideoUseCABAC())
+                else if (_session.GetProfile().GetVideoCodec() == MPEG4_AVC && !_session.GetProfile().IsVideoCabac())
                 {
                     cmd += @"-coder 0 ";
                 }
@@ -608,7 +608,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Video Advanced
 
-            if (_session.GetProfile().ProfileVideoAdvanced() != "")
+            if (_session.GetProfile().GetVideoCli() != "")
             {
                 cmd += @"<%videocli%> ";
             }
@@ -617,7 +617,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Video Threads
 
-            if (_session.GetProfile().ProfileVideoThreads() != 1)
+            if (_session.GetProfile().GetVideoThreads() != 1)
             {
                 cmd += @"-threads <%threads%> ";
             }
@@ -626,7 +626,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Audio Codec
 
-            if (_session.GetProfile().ProfileAudioCodec() == AAC)
+            if (_session.GetProfile().GetAudioCodec() == AAC)
             {
                 cmd += @"-acodec aac ";
             }
@@ -635,7 +635,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Audio Stereo
 
-            if (_session.GetProfile().ProfileAudioStereo() != 0)
+            if (_session.GetProfile().GetAudioChannels() != 0)
             {
                 cmd += @"-ac <%stereo%> ";
             }
@@ -644,7 +644,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Audio Sample Rate
 
-            if (_session.GetProfile().ProfileAudioSampleRate() != 0)
+            if (_session.GetProfile().GetAudioSampleRate() != 0)
             {
                 cmd += @"-ar <%samplerate%> ";
             }
@@ -660,7 +660,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Audio Volume
 
-            if (_session.GetProfile().ProfileAudioVolume() != 100)
+            if (_session.GetProfile().GetAudioVolume() != 100)
             {
                 cmd += @"-vol <%volume%> ";
             }
@@ -669,7 +669,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             
             #region Audio Advanced
 
-            if (_session.GetProfile().ProfileAudioAdvanced() != "")
+            if (_session.GetProfile().GetAudioCli() != "")
             {
                 cmd += @"<%audiocli%> ";
             }
@@ -684,7 +684,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             #region Variable Replacement
 
-            if (_session.GetProfile().UseAviSynth() == true)
+            if (_session.GetProfile().IsVideoAviSynthEnabled() == true)
             {
                 // The same 4-character trim as in CreateScript. When AviSynth is used, FFmpeg
                 // reads the generated script instead of the source file.
@@ -694,11 +694,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
             else
             {
-                cmd = cmd.Replace(@"<%inputfile%>", _session.GetQueueItem().VideoPath());
+                cmd = cmd.Replace(@"<%inputfile%>", _session.GetQueueItem().GetFile());
             }
 
-            cmd = cmd.Replace(@"<%title%>", _session.GetQueueItem().VideoTitle());
-            cmd = cmd.Replace(@"<%vbitrate%>", _session.GetProfile().ProfileVideoBitrate().ToString());
+            cmd = cmd.Replace(@"<%title%>", _session.GetQueueItem().GetTitle());
+            cmd = cmd.Replace(@"<%vbitrate%>", _session.GetProfile().GetVideoBitrate().ToString());
 
 
             if (_videoWidth != 0 && _videoHeight != 0)
@@ -707,7 +707,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
             else
             {
-                cmd = cmd.Replace(@"<%resolution%>", _session.GetProfile().ProfileVideoWidth().ToString() + "x" + _session.GetProfile().ProfileVideoHeight().ToString());
+                cmd = cmd.Replace(@"<%resolution%>", _session.GetProfile().GetVideoWidth().ToString() + "x" + _session.GetProfile().GetVideoHeight().ToString());
             }
 
             // The framerate is formatted with a "." decimal separator whatever the machine
@@ -715,33 +715,33 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             CultureInfo usCulture = new CultureInfo("en-US");
             NumberFormatInfo usNumberFormat = usCulture.NumberFormat;
 
-            cmd = cmd.Replace(@"<%aspect%>", _session.GetProfile().ProfileVideoAspect());
+            cmd = cmd.Replace(@"<%aspect%>", _session.GetProfile().GetVideoAspectRatio());
 
-            string framerate = _session.GetProfile().ProfileVideoFPS().ToString(usNumberFormat);
+            string framerate = _session.GetProfile().GetVideoFramerate().ToString(usNumberFormat);
             cmd = cmd.Replace(@"<%framerate%>", framerate);
 
-            cmd = cmd.Replace(@"<%croptop%>", _session.GetProfile().ProfileVideoCropInTop().ToString());
-            cmd = cmd.Replace(@"<%cropbottom%>", _session.GetProfile().ProfileVideoCropInBottom().ToString());
-            cmd = cmd.Replace(@"<%cropleft%>", _session.GetProfile().ProfileVideoCropInLeft().ToString());
-            cmd = cmd.Replace(@"<%cropright%>", _session.GetProfile().ProfileVideoCropInRight().ToString());
+            cmd = cmd.Replace(@"<%croptop%>", _session.GetProfile().GetVideoCropTop().ToString());
+            cmd = cmd.Replace(@"<%cropbottom%>", _session.GetProfile().GetVideoCropBottom().ToString());
+            cmd = cmd.Replace(@"<%cropleft%>", _session.GetProfile().GetVideoCropLeft().ToString());
+            cmd = cmd.Replace(@"<%cropright%>", _session.GetProfile().GetVideoCropRight().ToString());
 
-            cmd = cmd.Replace(@"<%padtop%>", _session.GetProfile().ProfileVideoPadInTop().ToString());
-            cmd = cmd.Replace(@"<%padbottom%>", _session.GetProfile().ProfileVideoPadInBottom().ToString());
-            cmd = cmd.Replace(@"<%padleft%>", _session.GetProfile().ProfileVideoPadInLeft().ToString());
-            cmd = cmd.Replace(@"<%padright%>", _session.GetProfile().ProfileVideoPadInRight().ToString());
+            cmd = cmd.Replace(@"<%padtop%>", _session.GetProfile().GetVideoPadTop().ToString());
+            cmd = cmd.Replace(@"<%padbottom%>", _session.GetProfile().GetVideoPadBottom().ToString());
+            cmd = cmd.Replace(@"<%padleft%>", _session.GetProfile().GetVideoPadLeft().ToString());
+            cmd = cmd.Replace(@"<%padright%>", _session.GetProfile().GetVideoPadRight().ToString());
 
-            cmd = cmd.Replace(@"<%bufsize%>", _session.GetProfile().ProfileVideoBufferSize().ToString());
-            cmd = cmd.Replace(@"<%minrate%>", _session.GetProfile().ProfileVideoTargetMinRate().ToString());
-            cmd = cmd.Replace(@"<%maxrate%>", _session.GetProfile().ProfileVideoTargetMaxRate().ToString());
-            cmd = cmd.Replace(@"<%keyint%>", _session.GetProfile().ProfileVideoKeyInt().ToString());
+            cmd = cmd.Replace(@"<%bufsize%>", _session.GetProfile().GetVideoBufferSize().ToString());
+            cmd = cmd.Replace(@"<%minrate%>", _session.GetProfile().GetVideoMinimumBitrate().ToString());
+            cmd = cmd.Replace(@"<%maxrate%>", _session.GetProfile().GetVideoMaximumBitrate().ToString());
+            cmd = cmd.Replace(@"<%keyint%>", _session.GetProfile().GetVideoKeyframeInterval().ToString());
 
             // For a Level 1.3 profile, pass 1 replaces this exact option string with cheaper
             // settings. Any other spelling of the options is left unchanged.
-            if (pass == 1 && _session.GetProfile().ProfileVideoFormat() == MPEG4_AVC)
+            if (pass == 1 && _session.GetProfile().GetVideoCodec() == MPEG4_AVC)
             {
-                string encoderOptions = _session.GetProfile().ProfileVideoAdvanced();
+                string encoderOptions = _session.GetProfile().GetVideoCli();
 
-                if (_session.GetProfile().ProfileVideoOption() == LEVEL13)
+                if (_session.GetProfile().GetVideoLevel() == LEVEL13)
                 {
                     encoderOptions = encoderOptions.Replace("-partitions +parti4x4+partp4x4+partp8x8+partb8x8 -flags2 +mixed_refs -me umh -subq 7 -trellis 2 -refs 5", "-partitions 0 -me umh -subq 1 -trellis 0 -refs 1");
                 }
@@ -750,27 +750,27 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
             else
             {
-                cmd = cmd.Replace(@"<%videocli%>", _session.GetProfile().ProfileVideoAdvanced());
+                cmd = cmd.Replace(@"<%videocli%>", _session.GetProfile().GetVideoCli());
             }
 
-            cmd = cmd.Replace(@"<%threads%>", _session.GetProfile().ProfileVideoThreads().ToString());
-            cmd = cmd.Replace(@"<%position%>", _session.GetProfile().ProfileVideoPosition().ToString());
-            cmd = cmd.Replace(@"<%duration%>", _session.GetProfile().ProfileVideoDuration().ToString());
+            cmd = cmd.Replace(@"<%threads%>", _session.GetProfile().GetVideoThreads().ToString());
+            cmd = cmd.Replace(@"<%position%>", _session.GetProfile().GetPosition().ToString());
+            cmd = cmd.Replace(@"<%duration%>", _session.GetProfile().GetDuration().ToString());
 
-            int bitrate = (_session.GetProfile().ProfileAudioBitrate());
+            int bitrate = (_session.GetProfile().GetAudioBitrate());
             cmd = cmd.Replace(@"<%abitrate%>", bitrate.ToString());
 
-            cmd = cmd.Replace(@"<%stereo%>", _session.GetProfile().ProfileAudioStereo().ToString());
-            cmd = cmd.Replace(@"<%samplerate%>", _session.GetProfile().ProfileAudioSampleRate().ToString());
+            cmd = cmd.Replace(@"<%stereo%>", _session.GetProfile().GetAudioChannels().ToString());
+            cmd = cmd.Replace(@"<%samplerate%>", _session.GetProfile().GetAudioSampleRate().ToString());
 
             // FFmpeg's "-vol" uses 256 for unity gain. Example: 150% gives 1.5 * 256 = 384, and
             // 33% gives 84.48, which is truncated to 84.
-            double volume = ((double)_session.GetProfile().ProfileAudioVolume() / 100) * 256;
+            double volume = ((double)_session.GetProfile().GetAudioVolume() / 100) * 256;
             int volumeFFmpeg = (int)volume;
 
             cmd = cmd.Replace(@"<%volume%>", volumeFFmpeg.ToString());
 
-            cmd = cmd.Replace(@"<%audiocli%>", _session.GetProfile().ProfileAudioAdvanced());
+            cmd = cmd.Replace(@"<%audiocli%>", _session.GetProfile().GetAudioCli());
 
             cmd = cmd.Replace(@"<%outputfile%>", _fullPath);
             #endregion
@@ -814,7 +814,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             #endregion
 
             #region Variable Replacement
-            cmd = cmd.Replace(@"<%inputfile%>", _session.GetQueueItem().VideoPath());
+            cmd = cmd.Replace(@"<%inputfile%>", _session.GetQueueItem().GetFile());
             cmd = cmd.Replace(@"<%outputfile%>", fullPath);
             #endregion
 
@@ -850,8 +850,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
                 // A profile duration replaces the source length, so progress is measured against
                 // the "-t" clip.
-                if (_session.GetProfile().ProfileVideoDuration() != 0)
-                    _videoLength = _session.GetProfile().ProfileVideoDuration();
+                if (_session.GetProfile().GetDuration() != 0)
+                    _videoLength = _session.GetProfile().GetDuration();
 
             }
 
@@ -920,12 +920,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // values of the fields.
             if (line.StartsWith("MediaInfo Command line"))
             {
-                _session.SetGuiTitle("Converting (Pass 1) " + _session.GetQueueItem().VideoTitle());
+                _session.SetGuiTitle("Converting (Pass 1) " + _session.GetQueueItem().GetTitle());
                 _session.SetGuiLabel("1");
                 _session.SetGuiProgress(0);
                 _session.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 _session.SetStatus("MSG - Converter - Version: " + _session.GetGuiStatus());
-                _session.SetStatus("MSG - Converter - Profile: " + _session.GetProfile().EncodingProfileName());
+                _session.SetStatus("MSG - Converter - Profile: " + _session.GetProfile().GetName());
                 _session.SetStatus("MSG - MediaInfo - Length: " + _videoLength.ToString() + "s");
                 _session.SetStatus("MSG - MediaInfo - Width: " + _videoWidth.ToString() + " pixels");
                 _session.SetStatus("MSG - MediaInfo - Height: " + _videoHeight.ToString() + " pixels");
@@ -953,12 +953,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 if (_originalFramerate == -1)
                     _originalFramerate = 0;
 
-                if (_session.GetProfile().UseAviSynth() == true)
+                if (_session.GetProfile().IsVideoAviSynthEnabled() == true)
                 {
                     CreateScript();
                 }
 
-                if (_session.GetProfile().ProfileAutoResize() == true)
+                if (_session.GetProfile().IsVideoAutoResizeEnabled() == true)
                 {
                     ProcessResize(_originalAspectRatio);
                 }
@@ -974,11 +974,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 // overrides the zeros left for an unreadable source. The setting is expected as
                 // "WxH", for example "320x240". A malformed value falls back to 0x0, which again
                 // means no "-s".
-                if (resNotReadable && _session.GetProfile().ProfileAutoResize() == true)
+                if (resNotReadable && _session.GetProfile().IsVideoAutoResizeEnabled() == true)
                 {
                     _session.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
 
-                    string[] resolutionSplit = _session.GetProfile().ProfileAutoResizeMax().Split('x');
+                    string[] resolutionSplit = _session.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
 
                     try
                     {
@@ -1053,21 +1053,21 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // DeleteIntermediateAvs, or the encoder reads a different file than the one written
             // here.
             avsfile = avsfile.Substring(0, avsfile.Length - 4) + ".avs";
-            string dssource = "DirectShowSource(\"" + _session.GetQueueItem().VideoPath() + "\"";
+            string dssource = "DirectShowSource(\"" + _session.GetQueueItem().GetFile() + "\"";
 
             // The MediaInfo framerate is used only when it was read. Otherwise the profile's
             // source FPS is used if it is nonzero. InvariantCulture keeps "." in the script.
-            if (_session.GetProfile().ProfileVideoUseMediaInfoFPS() == true && _originalFramerate != 0)
+            if (_session.GetProfile().IsVideoAviSynthAutoFps() == true && _originalFramerate != 0)
             {
                 dssource = dssource + ", fps=" + _originalFramerate.ToString(CultureInfo.InvariantCulture);
             }
 
-            if (_session.GetProfile().ProfileVideoUseMediaInfoFPS() == false && _session.GetProfile().ProfileSourceFPS() != 0)
+            if (_session.GetProfile().IsVideoAviSynthAutoFps() == false && _session.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                dssource = dssource + ", fps=" + _session.GetProfile().ProfileSourceFPS().ToString(CultureInfo.InvariantCulture);
+                dssource = dssource + ", fps=" + _session.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
             }
 
-            if (_session.GetProfile().ProfileVideoConvertFPS() == true)
+            if (_session.GetProfile().IsVideoAviSynthConvertFps() == true)
             {
                 dssource += ", convertfps=true";
             }
@@ -1078,7 +1078,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             // This mirrors the conforming in SetFFmpegCmd. When AviSynth is used, the script and
             // "-r" can both apply.
-            if (_session.GetProfile().ProfileAutoConformToNTSC() == true && _originalFramerate != 0)
+            if (_session.GetProfile().IsVideoAutoFramerateEnabled() == true && _originalFramerate != 0)
             {
                 _session.SetStatus("MSG - Converter - Automatically Generating Framerate");
 
@@ -1124,7 +1124,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             // Only the "320x240" maximum is handled here. For any other maximum the source size
             // passes through unchanged.
-            if (_session.GetProfile().ProfileAutoResizeMax() == "320x240")
+            if (_session.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
             {
                 // A source that already fits is not scaled. Zeroing the size drops "-s" from the
                 // command line.
@@ -1178,7 +1178,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
                     // The 16:9 result of 180 is not a multiple of 16, so with both profile options
                     // on it is replaced by the fixed 368x208 size.
-                    if (_videoHeight % 16 != 0 && _session.GetProfile().ProfileAllowMPEG4HDPAR() == true && aspectRatio == 1.778 && _session.GetProfile().AspectRatioSquareModeEnabled())
+                    if (_videoHeight % 16 != 0 && _session.GetProfile().IsVideoAutoResizeMod16() == true && aspectRatio == 1.778 && _session.GetProfile().IsVideoAutoResizeTotalPixels())
                     {
                         _videoWidth = 368;
                         _videoHeight = 208;
@@ -1207,7 +1207,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             if (_videoLength == 0 && line.StartsWith("  Duration"))
             {
 
-                _session.SetGuiTitle("Converting (Pass " + pass + ") " + _session.GetQueueItem().VideoTitle());
+                _session.SetGuiTitle("Converting (Pass " + pass + ") " + _session.GetQueueItem().GetTitle());
                 _session.SetGuiLabel(pass + "");
 
                 Match mediaLengthRegex = Regex.Match(line, @"Duration:\s*(\d\d):(\d\d):(\d\d)", RegexOptions.Compiled);
@@ -1221,8 +1221,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     _videoLength = 7200;
                 }
 
-                if (_session.GetProfile().ProfileVideoDuration() != 0)
-                    _videoLength = _session.GetProfile().ProfileVideoDuration();
+                if (_session.GetProfile().GetDuration() != 0)
+                    _videoLength = _session.GetProfile().GetDuration();
                 _session.SetStatus("MSG - FFmpeg - Video Length is " + _videoLength.ToString() + "s");
             }
 
@@ -1259,13 +1259,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     String title = "Converting: ";
 
                     // The window title is capped at 30 characters of the video title.
-                    if (_session.GetQueueItem().VideoTitle().Length > 30)
+                    if (_session.GetQueueItem().GetTitle().Length > 30)
                     {
-                        title += _session.GetQueueItem().VideoTitle().Substring(0, 30);
+                        title += _session.GetQueueItem().GetTitle().Substring(0, 30);
                     }
                     else
                     {
-                        title += _session.GetQueueItem().VideoTitle();
+                        title += _session.GetQueueItem().GetTitle();
                     }
                     title = title + " - " + output + "%";
 

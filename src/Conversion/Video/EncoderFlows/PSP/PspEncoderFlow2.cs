@@ -70,12 +70,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // ThumbnailArguments would cut into the title itself.
             string extension = "";
 
-            if (session.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU)
+            if (session.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU)
             {
                 extension = ".mp4";
             }
             
-            if (session.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU_H264)
+            if (session.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU_H264)
             {
                 extension = ".mp4";
             }
@@ -83,20 +83,20 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             wopr = session;
 
             start = DateTime.Now;
-            OUTPUT = wopr.ResolveEnginePath(PspEncoderFlow2.PROFILE_FAMILY, wopr.GetProfile().GetVideoFormat()) + "\\" + wopr.GetQueueItem().GetTitle() + extension;
+            OUTPUT = wopr.ResolveEnginePath(PspEncoderFlow2.PROFILE_FAMILY, wopr.GetProfile().GetVideoCodec()) + "\\" + wopr.GetQueueItem().GetTitle() + extension;
 
             // With an engine error the file name comes from a format prefix plus the engine log
             // instead of the queue title, and FFmpeg is later given the psp container for it.
             if (wopr.HasEngineError())
             {
-                OUTPUT = wopr.ResolveEnginePath(PspEncoderFlow2.PROFILE_FAMILY, wopr.GetProfile().GetVideoFormat()) + "\\";
+                OUTPUT = wopr.ResolveEnginePath(PspEncoderFlow2.PROFILE_FAMILY, wopr.GetProfile().GetVideoCodec()) + "\\";
 
-                if (session.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU)
+                if (session.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU)
                 {
                     OUTPUT += "M4V";
                 }
 
-                if (session.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU_H264)
+                if (session.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU_H264)
                 {
                     OUTPUT += "MAQ";
                 }
@@ -298,7 +298,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
         public void DeleteAvisynthScript()
         {
-            if (wopr.GetProfile().GetGenerateAviSynth()) // Generation DirectShow AviSynth Script
+            if (wopr.GetProfile().IsVideoAviSynthEnabled()) // Generation DirectShow AviSynth Script
             {
                 string filename = OUTPUT;
                 // Drops a four-character extension such as ".mp4" and appends ".avs"; this must
@@ -331,7 +331,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             arguements += "\"" + wopr.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
 
-            arguements = arguements.Replace("<%inputfile%>", wopr.GetQueueItem().GetFilePath());
+            arguements = arguements.Replace("<%inputfile%>", wopr.GetQueueItem().GetFile());
 
             return arguements;
         }
@@ -354,25 +354,25 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             {
                 arguements += "-f psp ";
             }
-            else if (wopr.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU)
+            else if (wopr.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU)
             {
                 arguements += "-f mp4 ";
             }
-            else if (wopr.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU_H264)
+            else if (wopr.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU_H264)
             {
                 arguements += "-f mp4 ";
             } 
 
             // Title and Timestamp
-            if (wopr.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU || wopr.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU_H264)
+            if (wopr.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU || wopr.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU_H264)
             {
-                arguements = arguements + "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\" ";
+                arguements = arguements + "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             }
 
             // Video Codec
-            if ((wopr.GetQueueItem().GetFilePath().EndsWith(".avs") || wopr.GetProfile().GetGenerateAviSynth()) == true)
+            if ((wopr.GetQueueItem().GetFile().EndsWith(".avs") || wopr.GetProfile().IsVideoAviSynthEnabled()) == true)
             {
-                if (wopr.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU)
+                if (wopr.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU)
                 {
                     arguements += "-vcodec mpeg4 ";
                 }
@@ -380,13 +380,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             else
             {
                
-                if (wopr.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU)
+                if (wopr.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU)
                 {
                     arguements += "-vcodec xvid ";
                 }
             }
 
-            if (wopr.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU_H264)
+            if (wopr.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU_H264)
             {
                 arguements += "-vcodec h264 ";
             }
@@ -401,25 +401,25 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
 
             // Video Scaling - Cropping
-            if (wopr.GetProfile().GetCrop())
+            if (wopr.GetProfile().HasVideoCrop())
             {
                 arguements += "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
             }
 
             // Video Scaling - Padding
-            if (wopr.GetProfile().GetPad())
+            if (wopr.GetProfile().HasVideoPad())
             {
                 arguements += "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
             }
 
             // Video Scaling - Resizing
-            if (wopr.GetProfile().GetResize() || (w != 0 && h != 0))
+            if (wopr.GetProfile().HasVideoDimensions() || (w != 0 && h != 0))
             {
                 arguements += "-s <%resolution%> ";
             }
 
             // Video Framerate
-            if (wopr.GetProfile().GetAutoFramerate() && (this.framerate != 0)) // AutoFPS
+            if (wopr.GetProfile().IsVideoAutoFramerateEnabled() && (this.framerate != 0)) // AutoFPS
             {
                 wopr.SetStatus("MSG - Converter - Automatically Generating Framerate");
 
@@ -436,31 +436,31 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     arguements += "-r 30000/1001 ";
                 }
             }
-            else if (wopr.GetProfile().GetFramerate() != 0)
+            else if (wopr.GetProfile().GetVideoFramerate() != 0)
             {
                 arguements += "-r <%framerate%> ";
             }
 
             // Video Bitrate
-            if (wopr.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU_H264)
+            if (wopr.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU_H264)
             {
                 arguements += "-b <%vbitrate%>k -bt <%vbitrate%>k ";
             }
 
-            if (wopr.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU)
+            if (wopr.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU)
             {
                 arguements += "-b <%vbitrate%>k ";
             }
             
 
             // Video Aspect Ratio
-            if (wopr.GetProfile().GetAspectRatio() != "Original")
+            if (wopr.GetProfile().GetVideoAspectRatio() != "Original")
             {
                 arguements += "-aspect <%aspect%> ";
             }
 
             // Crop - Video Sync
-            if (wopr.GetProfile().GetStartPosition() != 0)
+            if (wopr.GetProfile().GetPosition() != 0)
             {
                 arguements += "-ss <%position%> ";
             }
@@ -472,47 +472,47 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
 
             // Buffer Size
-            if (wopr.GetProfile().GetBufferSize() != 0)
+            if (wopr.GetProfile().GetVideoBufferSize() != 0)
             {
                 arguements += "-bufsize <%bufsize%>k ";
             }
 
             // Minimum Bitrate
-            if (wopr.GetProfile().GetMinRate() != 0)
+            if (wopr.GetProfile().GetVideoMinimumBitrate() != 0)
             {
                 arguements += "-minrate <%minrate%>k ";
             }
 
             // Maximum Bitrate
-            if (wopr.GetProfile().GetMaxRate() != 0)
+            if (wopr.GetProfile().GetVideoMaximumBitrate() != 0)
             {
                 arguements += "-maxrate <%maxrate%>k ";
             }
 
             // Keyframe Interval
-            if (wopr.GetProfile().GetKeyframeInterval() != 0)
+            if (wopr.GetProfile().GetVideoKeyframeInterval() != 0)
             {
                 arguements += "-g <%keyint%> ";
             }
 
             // H264 Settings
-            if (wopr.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU_H264 && wopr.GetProfile().GetCabac())
+            if (wopr.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU_H264 && wopr.GetProfile().IsVideoCabac())
             {
                 arguements += "-coder 1 ";
             }
-            else if (wopr.GetProfile().GetVideoFormat() == PspEncoderFlow2.PROFILE_MENU_H264 && !wopr.GetProfile().GetCabac())
+            else if (wopr.GetProfile().GetVideoCodec() == PspEncoderFlow2.PROFILE_MENU_H264 && !wopr.GetProfile().IsVideoCabac())
             {
                 arguements += "-coder 0 ";
             }
 
             // Video Additional Settings
-            if (wopr.GetProfile().GetVideoCommandLine() != "")
+            if (wopr.GetProfile().GetVideoCli() != "")
             {
                 arguements += "<%videocli%> ";
             }
 
             // Video Threads
-            if (wopr.GetProfile().GetThreads() != 1)
+            if (wopr.GetProfile().GetVideoThreads() != 1)
             {
                 arguements += "-threads <%threads%> ";
             }
@@ -530,7 +530,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
 
             // Audio Samplerate
-            if (wopr.GetProfile().GetSampleRate() != 0)
+            if (wopr.GetProfile().GetAudioSampleRate() != 0)
             {
                 arguements += "-ar <%samplerate%> ";
             }
@@ -538,13 +538,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // Audio Bitrate
             arguements += "-ab <%abitrate%>k ";
             // Volume
-            if (wopr.GetProfile().GetVolume() != 100)
+            if (wopr.GetProfile().GetAudioVolume() != 100)
             {
                 arguements += "-vol <%volume%> ";
             }
 
             // FFmpeg Additional Settings
-            if (wopr.GetProfile().GetAudioCommandLine() != "")
+            if (wopr.GetProfile().GetAudioCli() != "")
             {
                 arguements += "<%audiocli%> ";
             }
@@ -554,7 +554,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             string avsfile;
 
             // AviSynth
-            if (wopr.GetProfile().GetGenerateAviSynth())
+            if (wopr.GetProfile().IsVideoAviSynthEnabled())
             {
                 avsfile = OUTPUT;
                 avsfile = avsfile.Substring(0, avsfile.Length - 4) + ".avs";
@@ -562,7 +562,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
             else
             {
-                arguements = arguements.Replace("<%inputfile%>", wopr.GetQueueItem().GetFilePath());
+                arguements = arguements.Replace("<%inputfile%>", wopr.GetQueueItem().GetFile());
             }
 
             arguements = arguements.Replace("<%title%>", wopr.GetQueueItem().GetTitle());
@@ -575,49 +575,49 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
             else
             {
-                arguements = arguements.Replace("<%resolution%>", wopr.GetProfile().GetWidth().ToString() + "x" + wopr.GetProfile().GetHeight().ToString());
+                arguements = arguements.Replace("<%resolution%>", wopr.GetProfile().GetVideoWidth().ToString() + "x" + wopr.GetProfile().GetVideoHeight().ToString());
             }
 
-            arguements = arguements.Replace("<%aspect%>", wopr.GetProfile().GetAspectRatio());
+            arguements = arguements.Replace("<%aspect%>", wopr.GetProfile().GetVideoAspectRatio());
 
             // en-US formatting keeps a decimal point in the framerate (e.g. 23.976) regardless of
             // the machine's locale; the other values are integers and are converted without it.
             CultureInfo myci = new CultureInfo("en-US");
             NumberFormatInfo mynfi = myci.NumberFormat;
 
-            string fps = wopr.GetProfile().GetFramerate().ToString(mynfi);
+            string fps = wopr.GetProfile().GetVideoFramerate().ToString(mynfi);
 
             arguements = arguements.Replace("<%framerate%>", fps);
 
-            arguements = arguements.Replace("<%croptop%>", wopr.GetProfile().GetCropTop().ToString());
+            arguements = arguements.Replace("<%croptop%>", wopr.GetProfile().GetVideoCropTop().ToString());
 
-            arguements = arguements.Replace("<%cropbottom%>", wopr.GetProfile().GetCropBottom().ToString());
+            arguements = arguements.Replace("<%cropbottom%>", wopr.GetProfile().GetVideoCropBottom().ToString());
 
-            arguements = arguements.Replace("<%cropleft%>", wopr.GetProfile().GetCropLeft().ToString());
+            arguements = arguements.Replace("<%cropleft%>", wopr.GetProfile().GetVideoCropLeft().ToString());
 
-            arguements = arguements.Replace("<%cropright%>", wopr.GetProfile().GetCropRight().ToString());
+            arguements = arguements.Replace("<%cropright%>", wopr.GetProfile().GetVideoCropRight().ToString());
 
-            arguements = arguements.Replace("<%padtop%>", wopr.GetProfile().GetPadTop().ToString());
+            arguements = arguements.Replace("<%padtop%>", wopr.GetProfile().GetVideoPadTop().ToString());
 
-            arguements = arguements.Replace("<%padbottom%>", wopr.GetProfile().GetPadBottom().ToString());
+            arguements = arguements.Replace("<%padbottom%>", wopr.GetProfile().GetVideoPadBottom().ToString());
 
-            arguements = arguements.Replace("<%padleft%>", wopr.GetProfile().GetPadLeft().ToString());
+            arguements = arguements.Replace("<%padleft%>", wopr.GetProfile().GetVideoPadLeft().ToString());
 
-            arguements = arguements.Replace("<%padright%>", wopr.GetProfile().GetPadRight().ToString());
+            arguements = arguements.Replace("<%padright%>", wopr.GetProfile().GetVideoPadRight().ToString());
 
-            arguements = arguements.Replace("<%bufsize%>", wopr.GetProfile().GetBufferSize().ToString());
+            arguements = arguements.Replace("<%bufsize%>", wopr.GetProfile().GetVideoBufferSize().ToString());
 
-            arguements = arguements.Replace("<%minrate%>", wopr.GetProfile().GetMinRate().ToString());
+            arguements = arguements.Replace("<%minrate%>", wopr.GetProfile().GetVideoMinimumBitrate().ToString());
 
-            arguements = arguements.Replace("<%maxrate%>", wopr.GetProfile().GetMaxRate().ToString());
+            arguements = arguements.Replace("<%maxrate%>", wopr.GetProfile().GetVideoMaximumBitrate().ToString());
 
-            arguements = arguements.Replace("<%keyint%>", wopr.GetProfile().GetKeyframeInterval().ToString());
+            arguements = arguements.Replace("<%keyint%>", wopr.GetProfile().GetVideoKeyframeInterval().ToString());
 
-            arguements = arguements.Replace("<%videocli%>", wopr.GetProfile().GetVideoCommandLine());
+            arguements = arguements.Replace("<%videocli%>", wopr.GetProfile().GetVideoCli());
 
-            arguements = arguements.Replace("<%threads%>", wopr.GetProfile().GetThreads().ToString());
+            arguements = arguements.Replace("<%threads%>", wopr.GetProfile().GetVideoThreads().ToString());
 
-            arguements = arguements.Replace("<%position%>", wopr.GetProfile().GetStartPosition().ToString());
+            arguements = arguements.Replace("<%position%>", wopr.GetProfile().GetPosition().ToString());
 
             arguements = arguements.Replace("<%duration%>", wopr.GetProfile().GetDuration().ToString());
             int abitrate = wopr.GetProfile().GetAudioBitrate();
@@ -625,14 +625,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             
             arguements = arguements.Replace("<%stereo%>", wopr.GetProfile().GetAudioChannels().ToString());
 
-            arguements = arguements.Replace("<%samplerate%>", wopr.GetProfile().GetSampleRate().ToString());
+            arguements = arguements.Replace("<%samplerate%>", wopr.GetProfile().GetAudioSampleRate().ToString());
 
             // Maps a percent onto a scale where 256 is unchanged; for example 150% gives 384 and
             // 50% gives 128. The fraction is truncated.
-            double vol = ((wopr.GetProfile().GetVolume() / 100.0) * 256.0);
+            double vol = ((wopr.GetProfile().GetAudioVolume() / 100.0) * 256.0);
             int volume = (int)vol;
             arguements = arguements.Replace("<%volume%>", volume.ToString());
-            arguements = arguements.Replace("<%audiocli%>", wopr.GetProfile().GetAudioCommandLine());
+            arguements = arguements.Replace("<%audiocli%>", wopr.GetProfile().GetAudioCli());
 
             arguements = arguements.Replace("<%outputfile%>", OUTPUT);
 
@@ -663,7 +663,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             arguements += "\"<%outputfile%>\"";
 
-            arguements = arguements.Replace("<%inputfile%>", wopr.GetQueueItem().GetFilePath());
+            arguements = arguements.Replace("<%inputfile%>", wopr.GetQueueItem().GetFile());
 
             arguements = arguements.Replace("<%outputfile%>", thumbnail);
 
@@ -773,7 +773,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
                 wopr.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 wopr.SetStatus("MSG - Converter - Version: " + wopr.GetGuiStatus());
-                wopr.SetStatus("MSG - Converter - Profile: " + wopr.GetProfile().GetProfileName());
+                wopr.SetStatus("MSG - Converter - Profile: " + wopr.GetProfile().GetName());
 
                 wopr.SetStatus("MSG - MediaInfo - Length: " + totlength.ToString() + "s");
                 wopr.SetStatus("MSG - MediaInfo - Width: " + w.ToString() + " pixels");
@@ -805,14 +805,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 if (framerate == -1)
                     framerate = 0;
 
-                if (wopr.GetProfile().GetGenerateAviSynth()) // Generation DirectShow Avisynth
+                if (wopr.GetProfile().IsVideoAviSynthEnabled()) // Generation DirectShow Avisynth
                 {
                     WriteAviSynthScript();
                 }
 
                 // Without AutoResize, w and h are zeroed so FFmpegArguments falls back to the
                 // profile's width and height.
-                if (wopr.GetProfile().GetAutoResize())
+                if (wopr.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     AutoResize(aspectratio);
                 }
@@ -822,11 +822,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     h = 0;
                 }
 
-                if (resolutionnotfound && wopr.GetProfile().GetAutoResize())
+                if (resolutionnotfound && wopr.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     wopr.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
 
-                    var resolution = wopr.GetProfile().GetAutoResizeMaxResolution().Split('x');
+                    var resolution = wopr.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
                     try
                     {
                         w = int.Parse(resolution[0]);
@@ -883,26 +883,26 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             string filename = OUTPUT;
             filename = filename.Substring(0, filename.Length - 4) + ".avs";
 
-            string line1 = "DirectShowSource(\"" + wopr.GetQueueItem().GetFilePath() + "\"";
-            if (wopr.GetProfile().GetUseSourceFramerate() && framerate != 0)
+            string line1 = "DirectShowSource(\"" + wopr.GetQueueItem().GetFile() + "\"";
+            if (wopr.GetProfile().IsVideoAviSynthAutoFps() && framerate != 0)
             {
                 // The source rate is written with the current culture's default formatting and may
                 // use a comma as the decimal point.
                 line1 = line1 + ", fps=" + framerate;
             }
 
-            if (wopr.GetProfile().GetUseSourceFramerate() == false && wopr.GetProfile().GetAviSynthFramerate() != 0)
+            if (wopr.GetProfile().IsVideoAviSynthAutoFps() == false && wopr.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                line1 = line1 + ", fps=" + wopr.GetProfile().GetAviSynthFramerate().ToString();
+                line1 = line1 + ", fps=" + wopr.GetProfile().GetVideoAviSynthManualFps().ToString();
             }
 
-            if (wopr.GetProfile().GetConvertFps())
+            if (wopr.GetProfile().IsVideoAviSynthConvertFps())
                 line1 += ", convertfps=true";
             line1 += ")";
 
             string line2 = "";
 
-            if (wopr.GetProfile().GetAutoFramerate() && (framerate != 0))
+            if (wopr.GetProfile().IsVideoAutoFramerateEnabled() && (framerate != 0))
             {
                 wopr.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (framerate == 23.976)
@@ -948,7 +948,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
 
             // Only a 320x240 limit is handled; any other limit leaves the source size as it is.
-            if (wopr.GetProfile().GetAutoResizeMaxResolution() == "320x240")
+            if (wopr.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
             {
                 // A source that already fits is not rescaled; zero means "no -s from detection".
                 if (w <= 320 && h <= 240)
@@ -996,7 +996,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 }
 
                 // Widescreen mod-16 option: 320x180 is not a multiple of 16, so 368x208 is used.
-                if ((h % 16) != 0 && wopr.GetProfile().GetAutoResizeMod16() && (aspect == 1.778) && wopr.GetProfile().GetAutoResizeWidescreen())
+                if ((h % 16) != 0 && wopr.GetProfile().IsVideoAutoResizeMod16() && (aspect == 1.778) && wopr.GetProfile().IsVideoAutoResizeTotalPixels())
                 {
                     w = 368;
                     h = 208;

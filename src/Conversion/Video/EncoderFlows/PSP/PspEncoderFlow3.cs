@@ -53,9 +53,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
         public PspEncoderFlow3(EncodingJob session)
         {
             string fileext = "";
-            if (session.GetProfile().bkm() == libx264)
+            if (session.GetProfile().GetVideoCodec() == libx264)
                 fileext = ".mp4";
-            if (session.GetProfile().bkm() == mpeg4)
+            if (session.GetProfile().GetVideoCodec() == mpeg4)
                 fileext = ".mp4";
 
             job = session;
@@ -63,13 +63,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // With no engine error, the name is the queue item's title plus the extension. With an
             // error, the name is a prefix plus the engine log plus the extension. Later code cuts
             // the last 3 or 4 characters of this name to derive the .avs and thumbnail names.
-            outputFile = job.ResolveEnginePath(psp, job.GetProfile().bkm()) + "\\" + job.GetQueueItem().ed11f64e0cd28588() + fileext;
+            outputFile = job.ResolveEnginePath(psp, job.GetProfile().GetVideoCodec()) + "\\" + job.GetQueueItem().GetTitle() + fileext;
             if (job.HasEngineError())
             {
-                outputFile = job.ResolveEnginePath(psp, job.GetProfile().bkm()) + "\\";
-                if (session.GetProfile().bkm() == libx264)
+                outputFile = job.ResolveEnginePath(psp, job.GetProfile().GetVideoCodec()) + "\\";
+                if (session.GetProfile().GetVideoCodec() == libx264)
                     outputFile += "M4V";
-                if (session.GetProfile().bkm() == mpeg4)
+                if (session.GetProfile().GetVideoCodec() == mpeg4)
                     outputFile += "MAQ";
 
                 outputFile += job.GetEngineLog() + fileext;
@@ -181,7 +181,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     }
                     return 2;
                 case 2:
-                    job.SetGuiTitle("Converting (Pass 2) " + job.GetQueueItem().ed11f64e0cd28588());
+                    job.SetGuiTitle("Converting (Pass 2) " + job.GetQueueItem().GetTitle());
                     job.SetGuiLabel("2");
                     return 3;
                 case 3:
@@ -194,7 +194,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     {
                         return 5;
                     }
-                    if (job.GetProfile().bky() == 480 && job.GetProfile().bkz() == 272)
+                    if (job.GetProfile().GetVideoWidth() == 480 && job.GetProfile().GetVideoHeight() == 272)
                     {
                         return 5;
                     }
@@ -276,7 +276,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
         public void DeleteScriptFile()
         {
-            if (job.GetProfile().bkv())
+            if (job.GetProfile().IsVideoAviSynthEnabled())
             {
                 string filename = outputFile;
                 // This must match the .avs name that WriteAvsScript and GetFfmpegArguments build
@@ -305,7 +305,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             argue = "\"" + job.GetGuiTitle() + "\\Tools\\MediaInfo\\MediaInfo.exe\" ";
             // path to the parameters file
             argue = argue + "\"" + job.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
-            argue = argue.Replace("<%inputfile%>", job.GetQueueItem().e00cdf0b4bd2b335());
+            argue = argue.Replace("<%inputfile%>", job.GetQueueItem().GetFile());
             return argue;
         }
 
@@ -341,45 +341,45 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
             else
             {
-                if (job.GetProfile().bkm() == libx264)
+                if (job.GetProfile().GetVideoCodec() == libx264)
                     argue += "-f mp4 ";
-                if (job.GetProfile().bkm() == mpeg4)
+                if (job.GetProfile().GetVideoCodec() == mpeg4)
                     argue += "-f mp4 ";
             }
 
-            if (job.GetProfile().bkm() == libx264 || job.GetProfile().bkm() == mpeg4)
+            if (job.GetProfile().GetVideoCodec() == libx264 || job.GetProfile().GetVideoCodec() == mpeg4)
             {
-                argue += "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\" ";
+                argue += "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             }
                         
             // Video codec options
-            if (job.GetQueueItem().e00cdf0b4bd2b335().EndsWith(".avs") || job.GetProfile().bkv())
+            if (job.GetQueueItem().GetFile().EndsWith(".avs") || job.GetProfile().IsVideoAviSynthEnabled())
             {
-                if (job.GetProfile().bkm() == libx264)
+                if (job.GetProfile().GetVideoCodec() == libx264)
                     argue += "-vcodec mpeg4 ";
             }
             else
             {
-                if (job.GetProfile().bkm() == libx264)
+                if (job.GetProfile().GetVideoCodec() == libx264)
                     argue += "-vcodec xvid ";
             }
 
-            if (job.GetProfile().bkm() == mpeg4)
+            if (job.GetProfile().GetVideoCodec() == mpeg4)
                 argue += "-vcodec h264 ";
                            
 
             // Level options
             if (!job.HasEngineError())
             {
-                if (job.GetProfile().bko() == l13)
+                if (job.GetProfile().GetVideoLevel() == l13)
                 {
                     argue += "-level 13 ";
                 }
-                else if (job.GetProfile().bko() == l21)
+                else if (job.GetProfile().GetVideoLevel() == l21)
                 {
                     argue += "-level 21 ";
                 }
-                else if (job.GetProfile().bko() == l3)
+                else if (job.GetProfile().GetVideoLevel() == l3)
                 {
                     // Level 3 is passed as 30, in the same two-digit form as 13 and 21.
                     argue += "-level 30 ";
@@ -387,23 +387,23 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
         
             // Crop and Padding options
-            if (job.GetProfile().blo())
+            if (job.GetProfile().HasVideoCrop())
             {
                 argue += "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
             }
-            if (job.GetProfile().blp())
+            if (job.GetProfile().HasVideoPad())
             {
                 argue += "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
             }
 
             // Resolution options
-            if (job.GetProfile().blq() || (width != 0 && height != 0))
+            if (job.GetProfile().HasVideoDimensions() || (width != 0 && height != 0))
             {
                 argue += "-s <%resolution%> ";
             }
 
             // Framerate options
-            if (job.GetProfile().bku() && frameRate != 0)
+            if (job.GetProfile().IsVideoAutoFramerateEnabled() && frameRate != 0)
             {
                 job.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (frameRate == 23.976)
@@ -413,70 +413,70 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
             else
             {
-                if(job.GetProfile().b4c38442ede6a7f0() != 0)
+                if(job.GetProfile().GetVideoFramerate() != 0)
                     argue += "-r <%framerate%> ";
             }
             
             // Bitrate options
-            if (job.GetProfile().bkm() == mpeg4)
+            if (job.GetProfile().GetVideoCodec() == mpeg4)
                 argue += "-b <%vbitrate%>k -bt <%vbitrate%>k ";
-            if (job.GetProfile().bkm() == libx264)
+            if (job.GetProfile().GetVideoCodec() == libx264)
                 argue += "-b <%vbitrate%>k ";
 
             // Aspect options
-            if (job.GetProfile().f114999c7dfb5073() != "Original")
+            if (job.GetProfile().GetVideoAspectRatio() != "Original")
                 argue += "-aspect <%aspect%> ";
 
             // Duration options
-            if (job.GetProfile().dfbb32aba581c446() != 0)
+            if (job.GetProfile().GetPosition() != 0)
             {
                 argue += "-ss <%position%> ";
             }
-            if (job.GetProfile().db5f4b5f97fe6764() != 0)
+            if (job.GetProfile().GetDuration() != 0)
             {
                 argue += "-t <%duration%> ";
             }
 
             // Buffer options
-            if (job.GetProfile().c74b0406ce92c2f5() != 0)
+            if (job.GetProfile().GetVideoBufferSize() != 0)
             {
                 argue += "-bufsize <%bufsize%>k ";
             }
 
             // Rate options
-            if (job.GetProfile().ble() != 0)
+            if (job.GetProfile().GetVideoMinimumBitrate() != 0)
             {
                 argue += "-minrate <%minrate%>k ";
             }
-            if (job.GetProfile().blf() != 0)
+            if (job.GetProfile().GetVideoMaximumBitrate() != 0)
             {
                 argue += "-maxrate <%maxrate%>k ";
             }
 
             // Keyframe options
-            if (job.GetProfile().blg() != 0)
+            if (job.GetProfile().GetVideoKeyframeInterval() != 0)
             {
                 argue += "-g <%keyint%> ";
             }
 
             // CABAC/CAVLC
-            if ((job.GetProfile().bkm() == mpeg4) && job.GetProfile().bkx())
+            if ((job.GetProfile().GetVideoCodec() == mpeg4) && job.GetProfile().IsVideoCabac())
             {
                 argue += "-coder 1 ";
             }
-            else if ((job.GetProfile().bkm() == mpeg4) && !job.GetProfile().bkx())
+            else if ((job.GetProfile().GetVideoCodec() == mpeg4) && !job.GetProfile().IsVideoCabac())
             {
                 argue += "-coder 0 ";
             }
 
             // Video cli options at end for max flexibility                            
-            if (job.GetProfile().bkq() != "")
+            if (job.GetProfile().GetVideoCli() != "")
             {
                 argue += "<%videocli%> ";
             }
 
             // Threads
-            if (job.GetProfile().b0c420b377acda5b() != 1)
+            if (job.GetProfile().GetVideoThreads() != 1)
             {
                 argue += "-threads <%threads%> ";
             }
@@ -484,7 +484,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // AAC
             if (pass == 2)
             {
-                if (job.GetProfile().blh() == aaclc)
+                if (job.GetProfile().GetAudioCodec() == aaclc)
                 {
                     argue += "-acodec aac ";
                 }
@@ -493,7 +493,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // Channels options
             if (pass == 2)
             {
-                if (job.GetProfile().bll() != 0)
+                if (job.GetProfile().GetAudioChannels() != 0)
                 {
                     argue += "-ac <%stereo%> ";
                 }
@@ -502,7 +502,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // Samplerate options
             if (pass == 2)
             {
-                if (job.GetProfile().bab16a37044bab91() != 0)
+                if (job.GetProfile().GetAudioSampleRate() != 0)
                 {
                     argue += "-ar <%samplerate%> ";
                 }
@@ -518,7 +518,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             if (pass == 2)
             {
                 // 100 means unchanged volume, so -vol is only added for other values.
-                if (job.GetProfile().blm() != 100)
+                if (job.GetProfile().GetAudioVolume() != 100)
                 {
                     argue += "-vol <%volume%> ";
                 }
@@ -527,7 +527,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // Audio cli options at end for max flexibility 
             if (pass == 2)
             {
-                if (job.GetProfile().blj() != "")
+                if (job.GetProfile().GetAudioCli() != "")
                 {
                     argue += "<%audiocli%> ";
                 }
@@ -540,7 +540,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             // With the script option, FFmpeg reads the generated .avs, not the source. The name
             // swaps the last four characters of the output name, for example ".mp4", for ".avs".
-            if (job.GetProfile().bkv())
+            if (job.GetProfile().IsVideoAviSynthEnabled())
             {
                 filename = outputFile;
                 filename = filename.Substring(0, filename.Length - 4) + ".avs";
@@ -548,11 +548,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
             else
             {
-                argue = argue.Replace("<%inputfile%>", job.GetQueueItem().e00cdf0b4bd2b335());
+                argue = argue.Replace("<%inputfile%>", job.GetQueueItem().GetFile());
             }
 
-            argue = argue.Replace("<%title%>", job.GetQueueItem().ed11f64e0cd28588());
-            argue = argue.Replace("<%vbitrate%>", job.GetProfile().d808ba949e7a6e42().ToString());
+            argue = argue.Replace("<%title%>", job.GetQueueItem().GetTitle());
+            argue = argue.Replace("<%vbitrate%>", job.GetProfile().GetVideoBitrate().ToString());
             
             if (width != 0 && height != 0)
             {
@@ -560,47 +560,47 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
             else
             {
-                argue = argue.Replace("<%resolution%>", job.GetProfile().bky().ToString() + "x" + job.GetProfile().bkz().ToString());
+                argue = argue.Replace("<%resolution%>", job.GetProfile().GetVideoWidth().ToString() + "x" + job.GetProfile().GetVideoHeight().ToString());
             }
 
-            argue = argue.Replace("<%aspect%>", job.GetProfile().f114999c7dfb5073());
+            argue = argue.Replace("<%aspect%>", job.GetProfile().GetVideoAspectRatio());
             // en-US formatting keeps a dot as the decimal separator whatever the system culture
             // is. For example, 29.97 is written as "29.97" and not "29,97".
             NumberFormatInfo dot = new CultureInfo("en-US").NumberFormat;
-            string framerate = job.GetProfile().b4c38442ede6a7f0().ToString(dot);
+            string framerate = job.GetProfile().GetVideoFramerate().ToString(dot);
             argue = argue.Replace("<%framerate%>", framerate);
             
-            argue = argue.Replace("<%croptop%>", job.GetProfile().bla().ToString());
-            argue = argue.Replace("<%cropbottom%>", job.GetProfile().a447bb35ef75d07c().ToString());
-            argue = argue.Replace("<%cropleft%>", job.GetProfile().d32e1eaf8fb5678f().ToString());
-            argue = argue.Replace("<%cropright%>", job.GetProfile().blb().ToString());
-            argue = argue.Replace("<%padtop%>", job.GetProfile().blc().ToString());
-            argue = argue.Replace("<%padbottom%>", job.GetProfile().ca41f9eca49a4c07().ToString());
-            argue = argue.Replace("<%padleft%>", job.GetProfile().eaa556558d4ea74f().ToString());
-            argue = argue.Replace("<%padright%>", job.GetProfile().bld().ToString());
+            argue = argue.Replace("<%croptop%>", job.GetProfile().GetVideoCropTop().ToString());
+            argue = argue.Replace("<%cropbottom%>", job.GetProfile().GetVideoCropBottom().ToString());
+            argue = argue.Replace("<%cropleft%>", job.GetProfile().GetVideoCropLeft().ToString());
+            argue = argue.Replace("<%cropright%>", job.GetProfile().GetVideoCropRight().ToString());
+            argue = argue.Replace("<%padtop%>", job.GetProfile().GetVideoPadTop().ToString());
+            argue = argue.Replace("<%padbottom%>", job.GetProfile().GetVideoPadBottom().ToString());
+            argue = argue.Replace("<%padleft%>", job.GetProfile().GetVideoPadLeft().ToString());
+            argue = argue.Replace("<%padright%>", job.GetProfile().GetVideoPadRight().ToString());
 
             // Buffer options
-            argue = argue.Replace("<%bufsize%>", job.GetProfile().c74b0406ce92c2f5().ToString());
+            argue = argue.Replace("<%bufsize%>", job.GetProfile().GetVideoBufferSize().ToString());
 
             // Rate options
-            argue = argue.Replace("<%minrate%>", job.GetProfile().ble().ToString());
-            argue = argue.Replace("<%maxrate%>", job.GetProfile().blf().ToString());
+            argue = argue.Replace("<%minrate%>", job.GetProfile().GetVideoMinimumBitrate().ToString());
+            argue = argue.Replace("<%maxrate%>", job.GetProfile().GetVideoMaximumBitrate().ToString());
 
             // Keyframe options
-            argue = argue.Replace("<%keyint%>", job.GetProfile().blg().ToString());
+            argue = argue.Replace("<%keyint%>", job.GetProfile().GetVideoKeyframeInterval().ToString());
             
 
             // For the H.264 first pass, the slow analysis options are replaced with fast ones when
             // the profile's option text holds exactly these strings. Any other wording passes
             // through unchanged.
-            if (pass == 1 && job.GetProfile().bkm() == mpeg4)
+            if (pass == 1 && job.GetProfile().GetVideoCodec() == mpeg4)
             {
-                string videocli = job.GetProfile().bkq();
-                if (job.GetProfile().bko() == l13)
+                string videocli = job.GetProfile().GetVideoCli();
+                if (job.GetProfile().GetVideoLevel() == l13)
                 {
                     videocli = videocli.Replace("-partitions +parti4x4+partp4x4+partp8x8+partb8x8 -flags2 +mixed_refs -me umh -subq 7 -trellis 2 -refs 5", "-partitions 0 -me umh -subq 1 -trellis 0 -refs 1");
                 }
-                else if (job.GetProfile().bko() == l21 || job.GetProfile().bko() == l3)
+                else if (job.GetProfile().GetVideoLevel() == l21 || job.GetProfile().GetVideoLevel() == l3)
                 {
                     videocli = videocli.Replace("-partitions +parti4x4+partp4x4+partp8x8+partb8x8 -me umh -subq 7 -trellis 2", "-partitions 0 -me umh -subq 1 -trellis 0");
                 }
@@ -608,26 +608,26 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
             else
             {
-                argue = argue.Replace("<%videocli%>", job.GetProfile().bkq());
+                argue = argue.Replace("<%videocli%>", job.GetProfile().GetVideoCli());
             }
 
             // Thread options
-            argue = argue.Replace("<%threads%>", job.GetProfile().b0c420b377acda5b().ToString());
+            argue = argue.Replace("<%threads%>", job.GetProfile().GetVideoThreads().ToString());
 
 
 
-            argue = argue.Replace("<%position%>", job.GetProfile().dfbb32aba581c446().ToString());
-            argue = argue.Replace("<%duration%>", job.GetProfile().db5f4b5f97fe6764().ToString());
-            int abitrate = job.GetProfile().blk();
+            argue = argue.Replace("<%position%>", job.GetProfile().GetPosition().ToString());
+            argue = argue.Replace("<%duration%>", job.GetProfile().GetDuration().ToString());
+            int abitrate = job.GetProfile().GetAudioBitrate();
             argue = argue.Replace("<%abitrate%>", abitrate.ToString());
-            argue = argue.Replace("<%stereo%>", job.GetProfile().bll().ToString());
-            argue = argue.Replace("<%samplerate%>", job.GetProfile().bab16a37044bab91().ToString());
+            argue = argue.Replace("<%stereo%>", job.GetProfile().GetAudioChannels().ToString());
+            argue = argue.Replace("<%samplerate%>", job.GetProfile().GetAudioSampleRate().ToString());
             // The percentage is mapped onto a scale where 256 is full volume, and the fraction is
             // truncated. For example, 100 gives 256, 50 gives 128 and 33 gives 84.
-            double volume = (job.GetProfile().blm() / 100.0) * 256;
+            double volume = (job.GetProfile().GetAudioVolume() / 100.0) * 256;
             int volumeValue = (int)volume;
             argue = argue.Replace("<%volume%>", volumeValue.ToString());
-            argue = argue.Replace("<%audiocli%>", job.GetProfile().blj());
+            argue = argue.Replace("<%audiocli%>", job.GetProfile().GetAudioCli());
             argue = argue.Replace("<%outputfile%>", outputFile);
 
             return argue;
@@ -651,7 +651,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // Output options
             argue += "\"<%outputfile%>\"";
 
-            argue = argue.Replace("<%inputfile%>", job.GetQueueItem().e00cdf0b4bd2b335());
+            argue = argue.Replace("<%inputfile%>", job.GetQueueItem().GetFile());
             argue = argue.Replace("<%outputfile%>", filename);
 
             return argue;
@@ -687,9 +687,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 }
 
                 //If duration is specified manually, then use it instead.
-                if (job.GetProfile().db5f4b5f97fe6764() != 0)
+                if (job.GetProfile().GetDuration() != 0)
                 {
-                    duration = job.GetProfile().db5f4b5f97fe6764();
+                    duration = job.GetProfile().GetDuration();
                 }
             }
 
@@ -759,14 +759,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // reported and are normalized to 0. From here on, 0 means unknown.
             if (line.StartsWith("MediaInfo Command line"))
             {
-                this.job.SetGuiTitle("Converting (Pass 1) " + job.GetQueueItem().ed11f64e0cd28588());
+                this.job.SetGuiTitle("Converting (Pass 1) " + job.GetQueueItem().GetTitle());
                 this.job.SetGuiLabel("1");
                 this.job.SetGuiProgress(0);
 
 
                 this.job.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 this.job.SetStatus("MSG - Converter - Version: " + job.GetGuiStatus());
-                this.job.SetStatus("MSG - Converter - Profile: " + job.GetProfile().bkk());
+                this.job.SetStatus("MSG - Converter - Profile: " + job.GetProfile().GetName());
                 this.job.SetStatus("MSG - MediaInfo - Length: " + duration.ToString() + "s");
                 this.job.SetStatus("MSG - MediaInfo - Width: " + width.ToString() + " pixels");
                 this.job.SetStatus("MSG - MediaInfo - Height: " + height.ToString() + " pixels");
@@ -794,7 +794,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     frameRate = 0;
 
 
-                if (job.GetProfile().bkv())
+                if (job.GetProfile().IsVideoAviSynthEnabled())
                 {
                     WriteAvsScript();
                 }
@@ -802,7 +802,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 // After AutoResize, a width and height of 0 mean "keep the source size". The
                 // resolution placeholder then falls back to the profile size, and the -s option is
                 // only added if the profile asks for it.
-                if (job.GetProfile().bks())
+                if (job.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     AutoResize(aspectRatio);
                 }
@@ -815,11 +815,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 // This runs after AutoResize, so the profile's maximum resolution replaces
                 // whatever AutoResize left. The value must have the form "WIDTHxHEIGHT". A
                 // malformed value falls back to 0x0.
-                if (resolution_warning_required && job.GetProfile().bks())
+                if (resolution_warning_required && job.GetProfile().IsVideoAutoResizeEnabled())
                 {
 
                     this.job.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
-                    string maxResolution = job.GetProfile().db22c4c8e8385601();
+                    string maxResolution = job.GetProfile().GetVideoAutoResizeMaxRes();
                     string[] parts = maxResolution.Split('x');
                     try
                     {
@@ -884,20 +884,20 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             filename = filename.Substring(0, filename.Length - 4) + ".avs";
 
 
-            string avs1 = "DirectShowSource(\"" + job.GetQueueItem().e00cdf0b4bd2b335() + "\"";
+            string avs1 = "DirectShowSource(\"" + job.GetQueueItem().GetFile() + "\"";
 
-            if (job.GetProfile().bkw() && frameRate != 0)
+            if (job.GetProfile().IsVideoAviSynthAutoFps() && frameRate != 0)
             {
                 avs1 += ", fps=" + frameRate.ToString(CultureInfo.InvariantCulture);
             }
 
             // DirectShowSource Custom Framerate if selected
-            if (!(job.GetProfile().bkw()) && job.GetProfile().bkr() != 0)
+            if (!(job.GetProfile().IsVideoAviSynthAutoFps()) && job.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                avs1 += ", fps=" + job.GetProfile().bkr().ToString(CultureInfo.InvariantCulture);
+                avs1 += ", fps=" + job.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
             }
 
-            if (job.GetProfile().ebd1048a714fcaa8())
+            if (job.GetProfile().IsVideoAviSynthConvertFps())
             {
                 avs1 += ", convertfps=true";
             }
@@ -908,7 +908,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             // Adds a second line converting to an exact NTSC rate, only when the detected rate is
             // 23.976 or 29.97.
-            if (job.GetProfile().bku() && frameRate != 0)
+            if (job.GetProfile().IsVideoAutoFramerateEnabled() && frameRate != 0)
             {
                 job.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (frameRate == 23.976)
@@ -948,7 +948,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             }
 
 
-            if (job.GetProfile().db22c4c8e8385601() == "640x480")
+            if (job.GetProfile().GetVideoAutoResizeMaxRes() == "640x480")
             {
                 if (width <= 640 && height <= 480)
                 {
@@ -994,7 +994,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     }
                 }
                 //edge case
-                if (height % 16 != 0 && job.GetProfile().bkt() && aspect == 1.778)
+                if (height % 16 != 0 && job.GetProfile().IsVideoAutoResizeMod16() && aspect == 1.778)
                 {
                     width = 624;
                     height = 352;
@@ -1002,7 +1002,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             }
 
-            if (job.GetProfile().db22c4c8e8385601() == "320x240")
+            if (job.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
             {
                 if (width <= 320 && height <= 240)
                 {
@@ -1040,7 +1040,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     }
                 }
                 //edge case
-                if (height % 16 != 0 && job.GetProfile().bkt() && aspect == 1.778 && job.GetProfile().fdf9ced3d34ee72d())
+                if (height % 16 != 0 && job.GetProfile().IsVideoAutoResizeMod16() && aspect == 1.778 && job.GetProfile().IsVideoAutoResizeTotalPixels())
                 {
                     width = 368;
                     height = 208;
@@ -1059,7 +1059,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // still be shown. A manual duration always wins.
             if (duration == 0 && line.StartsWith("  Duration"))
             {
-                this.job.SetGuiTitle("Converting (Pass " + pass.ToString() + ") " + job.GetQueueItem().ed11f64e0cd28588());
+                this.job.SetGuiTitle("Converting (Pass " + pass.ToString() + ") " + job.GetQueueItem().GetTitle());
                 this.job.SetGuiLabel(pass.ToString());
 
                 Match m = Regex.Match(line, "Duration:\\s*(\\d\\d):(\\d\\d):(\\d\\d)", RegexOptions.Compiled);
@@ -1074,9 +1074,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 }
 
                 //If duration is specified manually, then use it instead.
-                if (job.GetProfile().db5f4b5f97fe6764() != 0)
+                if (job.GetProfile().GetDuration() != 0)
                 {
-                    duration = job.GetProfile().db5f4b5f97fe6764();
+                    duration = job.GetProfile().GetDuration();
                 }
 
                 this.job.SetStatus("MSG - FFmpeg - Video Length is " + duration.ToString() + "s");
@@ -1107,13 +1107,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     int percent = (int)(position / duration * 100);
                     job.SetGuiProgress(percent);
                     string held = "Converting: ";
-                    if (job.GetQueueItem().ed11f64e0cd28588().Length > 30)
+                    if (job.GetQueueItem().GetTitle().Length > 30)
                     {
-                        held += job.GetQueueItem().ed11f64e0cd28588().Substring(0, 30);
+                        held += job.GetQueueItem().GetTitle().Substring(0, 30);
                     }
                     else
                     {
-                        held += job.GetQueueItem().ed11f64e0cd28588();
+                        held += job.GetQueueItem().GetTitle();
                     }
                     held += " - " + percent.ToString() + "%";
                     job.ShowGuiNotice(held);

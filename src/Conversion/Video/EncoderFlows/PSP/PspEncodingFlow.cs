@@ -69,7 +69,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			startTime = DateTime.Now;
 
 			//Set the temp file name
-			this.tempFile = ourSession.ResolveEnginePath(ourDeviceName, ourSession.GetProfile().GetVideoCodec()) + @"\" + ourSession.GetQueueItem().GetFilename() + fileExt;
+			this.tempFile = ourSession.ResolveEnginePath(ourDeviceName, ourSession.GetProfile().GetVideoCodec()) + @"\" + ourSession.GetQueueItem().GetTitle() + fileExt;
 			// When the session reports an engine error, the output name is rebuilt from a codec
 			// prefix ("M4V" or "MAQ") plus the engine log value, not from the queued file name.
 			// The thumbnail and format arguments also switch on this same flag, so the naming and
@@ -201,7 +201,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 				case 3:
 					if (tempWidth == 480 && tempHeight == 272 )  //PSP resolution gets its aspect ratio corrected
 						return 4;
-					if (ourSession.GetProfile().GetWidth() == 480 && ourSession.GetProfile().GetHeight() == 272)
+					if (ourSession.GetProfile().GetVideoWidth() == 480 && ourSession.GetProfile().GetVideoHeight() == 272)
 						return 4;
 					return 0;
 				case 4:
@@ -287,7 +287,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 		/// </summary>
 		public void DeleteAviSynthScript()
 		{
-			if (ourSession.GetProfile().GetAviSynth())
+			if (ourSession.GetProfile().IsVideoAviSynthEnabled())
 			{
 				string tempPath = this.tempFile;
 				tempPath = tempPath.Substring(0, tempPath.Length - 4);
@@ -343,7 +343,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			theArgs += "\"" + ourSession.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
 
 			//Now Parse any settings you need to into the command argument string
-			theArgs = theArgs.Replace("<%inputfile%>", ourSession.GetQueueItem().GetInputFile());
+			theArgs = theArgs.Replace("<%inputfile%>", ourSession.GetQueueItem().GetFile());
 
 			return theArgs;
 		}
@@ -364,11 +364,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			// Title and timestamp are only written for the MP4 codecs. The timestamp uses the
 			// 12-hour "hh" format.
 			if ((ourSession.GetProfile().GetVideoCodec() == ourVideoCodecMPEG4) || (ourSession.GetProfile().GetVideoCodec() == ourVideoCodecH264))
-				theArgs += "-title \"<%title%>\" " + "-timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\" ";
+				theArgs += "-title \"<%title%>\" " + "-timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
 
 			// With an AviSynth script or a .avs input, MPEG-4 uses the "mpeg4" encoder; otherwise
 			// it uses "xvid".
-			if (ourSession.GetQueueItem().GetInputFile().EndsWith(".avs") || ourSession.GetProfile().GetAviSynth())
+			if (ourSession.GetQueueItem().GetFile().EndsWith(".avs") || ourSession.GetProfile().IsVideoAviSynthEnabled())
 			{
 				if (ourSession.GetProfile().GetVideoCodec() == ourVideoCodecMPEG4)
 					theArgs += "-vcodec mpeg4 ";
@@ -381,27 +381,27 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			//Level Support
 			if(!ourSession.HasEngineError())
 			{
-				if(ourSession.GetProfile().GetLevel() == ourLevel13)
+				if(ourSession.GetProfile().GetVideoLevel() == ourLevel13)
 					theArgs += "-level 13 ";
-				else if(ourSession.GetProfile().GetLevel() == ourLevel21)
+				else if(ourSession.GetProfile().GetVideoLevel() == ourLevel21)
 					theArgs += "-level 21 ";
-				else if(ourSession.GetProfile().GetLevel() == ourLevel30)
+				else if(ourSession.GetProfile().GetVideoLevel() == ourLevel30)
 					theArgs += "-level 30 ";
 			}
 		
-			if (ourSession.GetProfile().GetCropVideo())
+			if (ourSession.GetProfile().HasVideoCrop())
 				theArgs += "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
 
-			if (ourSession.GetProfile().GetPadVideo())
+			if (ourSession.GetProfile().HasVideoPad())
 				theArgs += "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
 
 			// After MediaInfo, tempWidth/tempHeight are either a computed target size or 0 for
 			// "keep size". Non-zero values force -s even when the profile does not ask for a
 			// resize.
-			if (ourSession.GetProfile().GetResizeVideo() || (tempWidth != 0 && tempHeight != 0))
+			if (ourSession.GetProfile().HasVideoDimensions() || (tempWidth != 0 && tempHeight != 0))
 				theArgs += "-s <%resolution%> ";
 
-			if (ourSession.GetProfile().GetVariableFrameRate() && (framerate != 0))
+			if (ourSession.GetProfile().IsVideoAutoFramerateEnabled() && (framerate != 0))
 			{
 				ourSession.SetStatus("MSG - Converter - Automatically Generating Framerate");
 
@@ -412,7 +412,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 				if (framerate == 29.97)
 					theArgs += "-r 30000/1001 ";
 			}
-			else if (ourSession.GetProfile().GetFramerate() != 0)
+			else if (ourSession.GetProfile().GetVideoFramerate() != 0)
 				theArgs += "-r <%framerate%> ";
 
 			// H.264 also sets the bitrate tolerance to the target bitrate.
@@ -423,7 +423,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			if(ourSession.GetProfile().GetVideoCodec() == ourVideoCodecMJPEG)
 				theArgs += "-b <%vbitrate%>k ";
 
-			if (ourSession.GetProfile().GetAspect() != "Original")
+			if (ourSession.GetProfile().GetVideoAspectRatio() != "Original")
 				theArgs += "-aspect <%aspect%> ";
 
 			//Advanced Video Options
@@ -433,44 +433,44 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			if (ourSession.GetProfile().GetDuration() != 0)
 				theArgs += "-t <%duration%> ";
 		
-			if ( ourSession.GetProfile().GetBufSize() != 0)
+			if ( ourSession.GetProfile().GetVideoBufferSize() != 0)
 				theArgs += "-bufsize <%bufsize%>k ";
 
-			if ( ourSession.GetProfile().GetMinRate() != 0)
+			if ( ourSession.GetProfile().GetVideoMinimumBitrate() != 0)
 				theArgs += "-minrate <%minrate%>k ";
 
-			if ( ourSession.GetProfile().GetMaxRate() != 0)
+			if ( ourSession.GetProfile().GetVideoMaximumBitrate() != 0)
 				theArgs += "-maxrate <%maxrate%>k ";
 	
-			if (ourSession.GetProfile().GetKeyint() != 0)
+			if (ourSession.GetProfile().GetVideoKeyframeInterval() != 0)
 				theArgs += "-g <%keyint%> ";
 
-			if (ourSession.GetProfile().GetVideoCodec() == ourVideoCodecH264 && ourSession.GetProfile().GetCabac())
+			if (ourSession.GetProfile().GetVideoCodec() == ourVideoCodecH264 && ourSession.GetProfile().IsVideoCabac())
 				theArgs += "-coder 1 ";
-			else if (ourSession.GetProfile().GetVideoCodec() == ourVideoCodecH264 && !ourSession.GetProfile().GetCabac())
+			else if (ourSession.GetProfile().GetVideoCodec() == ourVideoCodecH264 && !ourSession.GetProfile().IsVideoCabac())
 				theArgs += "-coder 0 ";
 
-			if (ourSession.GetProfile().GetVideoArgs() != "")
+			if (ourSession.GetProfile().GetVideoCli() != "")
 				theArgs += "<%videocli%> ";
 
 			//Multi-threading Options
-			if (ourSession.GetProfile().GetThreads() != 1)
+			if (ourSession.GetProfile().GetVideoThreads() != 1)
 				theArgs += "-threads <%threads%> ";
 
 			if (ourSession.GetProfile().GetAudioCodec() == ourAudioCodecAACLC)
 				theArgs += "-acodec aac ";
 
-			if (ourSession.GetProfile().GetStereo() != 0)
+			if (ourSession.GetProfile().GetAudioChannels() != 0)
 				theArgs += "-ac <%stereo%> ";
-			if (ourSession.GetProfile().GetSampleRate() != 0)
+			if (ourSession.GetProfile().GetAudioSampleRate() != 0)
 				theArgs += "-ar <%samplerate%> ";
 
 			// Audio bitrate is always passed, even when no audio codec option is added.
 			theArgs += "-ab <%abitrate%>k ";
-			if (ourSession.GetProfile().GetVolume() != 100)
+			if (ourSession.GetProfile().GetAudioVolume() != 100)
 				theArgs += "-vol <%volume%> ";
 
-			if (ourSession.GetProfile().GetAudioArgs() != "")
+			if (ourSession.GetProfile().GetAudioCli() != "")
 				theArgs += "<%audiocli%> ";
 
 			theArgs += "\"<%outputfile%>\"";
@@ -479,7 +479,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			string tempPath;
 			// With AviSynth enabled, FFmpeg reads the script written during the MediaInfo step,
 			// not the source file. That step must run before this one.
-			if (ourSession.GetProfile().GetAviSynth())
+			if (ourSession.GetProfile().IsVideoAviSynthEnabled())
 			{
 				tempPath = this.tempFile;
 				tempPath = tempPath.Substring(0, tempPath.Length - 4);
@@ -487,58 +487,58 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 				theArgs = theArgs.Replace("<%inputfile%>", tempPath);
 			}
 			else
-				theArgs = theArgs.Replace("<%inputfile%>", ourSession.GetQueueItem().GetInputFile());
+				theArgs = theArgs.Replace("<%inputfile%>", ourSession.GetQueueItem().GetFile());
 	
-			theArgs = theArgs.Replace("<%title%>", ourSession.GetQueueItem().GetFilename());
-			theArgs = theArgs.Replace("<%vbitrate%>", ourSession.GetProfile().GetBitrate().ToString());
+			theArgs = theArgs.Replace("<%title%>", ourSession.GetQueueItem().GetTitle());
+			theArgs = theArgs.Replace("<%vbitrate%>", ourSession.GetProfile().GetVideoBitrate().ToString());
 			// The size detected by auto-resize wins over the profile size. Example: tempWidth 640
 			// and tempHeight 354 give "-s 640x354".
 			if (tempWidth != 0 && tempHeight != 0)
 				theArgs = theArgs.Replace("<%resolution%>", tempWidth + "x" + tempHeight);
 			else
-				theArgs = theArgs.Replace("<%resolution%>", ourSession.GetProfile().GetWidth().ToString() + "x" + ourSession.GetProfile().GetHeight().ToString());
-			theArgs = theArgs.Replace("<%aspect%>", ourSession.GetProfile().GetAspect());
+				theArgs = theArgs.Replace("<%resolution%>", ourSession.GetProfile().GetVideoWidth().ToString() + "x" + ourSession.GetProfile().GetVideoHeight().ToString());
+			theArgs = theArgs.Replace("<%aspect%>", ourSession.GetProfile().GetVideoAspectRatio());
 
 			// The frame rate is formatted with en-US so the decimal separator is always a dot,
 			// e.g. 23.976 and never 23,976.
 			CultureInfo Ourculture = new CultureInfo("en-US");
 			NumberFormatInfo nfi = Ourculture.NumberFormat;
 
-			string theFramerate = ourSession.GetProfile().GetFramerate().ToString(nfi);
+			string theFramerate = ourSession.GetProfile().GetVideoFramerate().ToString(nfi);
 			theArgs = theArgs.Replace("<%framerate%>", theFramerate);
-			theArgs = theArgs.Replace("<%croptop%>", ourSession.GetProfile().GetCropTop().ToString());
-			theArgs = theArgs.Replace("<%cropbottom%>", ourSession.GetProfile().GetCropBottom().ToString());
-			theArgs = theArgs.Replace("<%cropleft%>", ourSession.GetProfile().GetCropLeft().ToString());
-			theArgs = theArgs.Replace("<%cropright%>", ourSession.GetProfile().GetCropRight().ToString());
-			theArgs = theArgs.Replace("<%padtop%>", ourSession.GetProfile().GetPadTop().ToString());
-			theArgs = theArgs.Replace("<%padbottom%>", ourSession.GetProfile().GetPadBottom().ToString());
-			theArgs = theArgs.Replace("<%padleft%>", ourSession.GetProfile().GetPadLeft().ToString());
-			theArgs = theArgs.Replace("<%padright%>", ourSession.GetProfile().GetPadRight().ToString());
+			theArgs = theArgs.Replace("<%croptop%>", ourSession.GetProfile().GetVideoCropTop().ToString());
+			theArgs = theArgs.Replace("<%cropbottom%>", ourSession.GetProfile().GetVideoCropBottom().ToString());
+			theArgs = theArgs.Replace("<%cropleft%>", ourSession.GetProfile().GetVideoCropLeft().ToString());
+			theArgs = theArgs.Replace("<%cropright%>", ourSession.GetProfile().GetVideoCropRight().ToString());
+			theArgs = theArgs.Replace("<%padtop%>", ourSession.GetProfile().GetVideoPadTop().ToString());
+			theArgs = theArgs.Replace("<%padbottom%>", ourSession.GetProfile().GetVideoPadBottom().ToString());
+			theArgs = theArgs.Replace("<%padleft%>", ourSession.GetProfile().GetVideoPadLeft().ToString());
+			theArgs = theArgs.Replace("<%padright%>", ourSession.GetProfile().GetVideoPadRight().ToString());
 
 			//Advanced Video Settings
-			theArgs = theArgs.Replace("<%bufsize%>", ourSession.GetProfile().GetBufSize().ToString());
-			theArgs = theArgs.Replace("<%minrate%>", ourSession.GetProfile().GetMinRate().ToString());
-			theArgs = theArgs.Replace("<%maxrate%>", ourSession.GetProfile().GetMaxRate().ToString());
-			theArgs = theArgs.Replace("<%keyint%>", ourSession.GetProfile().GetKeyint().ToString());
-			theArgs = theArgs.Replace("<%videocli%>", ourSession.GetProfile().GetVideoArgs());
+			theArgs = theArgs.Replace("<%bufsize%>", ourSession.GetProfile().GetVideoBufferSize().ToString());
+			theArgs = theArgs.Replace("<%minrate%>", ourSession.GetProfile().GetVideoMinimumBitrate().ToString());
+			theArgs = theArgs.Replace("<%maxrate%>", ourSession.GetProfile().GetVideoMaximumBitrate().ToString());
+			theArgs = theArgs.Replace("<%keyint%>", ourSession.GetProfile().GetVideoKeyframeInterval().ToString());
+			theArgs = theArgs.Replace("<%videocli%>", ourSession.GetProfile().GetVideoCli());
 
 			//Multi-threading settings
-			theArgs = theArgs.Replace("<%threads%>", ourSession.GetProfile().GetThreads().ToString());
+			theArgs = theArgs.Replace("<%threads%>", ourSession.GetProfile().GetVideoThreads().ToString());
 
 			//Misc Advanced Settings
 			theArgs = theArgs.Replace("<%position%>", ourSession.GetProfile().GetPosition().ToString());
 			theArgs = theArgs.Replace("<%duration%>", ourSession.GetProfile().GetDuration().ToString());
 
-			int theABitrate = ourSession.GetProfile().GetABitrate();
+			int theABitrate = ourSession.GetProfile().GetAudioBitrate();
 			theArgs = theArgs.Replace("<%abitrate%>", theABitrate.ToString());
-			theArgs = theArgs.Replace("<%stereo%>", ourSession.GetProfile().GetStereo().ToString());
-			theArgs = theArgs.Replace("<%samplerate%>", ourSession.GetProfile().GetSampleRate().ToString());
+			theArgs = theArgs.Replace("<%stereo%>", ourSession.GetProfile().GetAudioChannels().ToString());
+			theArgs = theArgs.Replace("<%samplerate%>", ourSession.GetProfile().GetAudioSampleRate().ToString());
 			// Volume percent is scaled to FFmpeg's 256-based scale and truncated: 100 gives 256,
 			// 50 gives 128, 33 gives 84.
-			double volumeTemp = ourSession.GetProfile().GetVolume() / 100.0 * 256.0;
+			double volumeTemp = ourSession.GetProfile().GetAudioVolume() / 100.0 * 256.0;
 			int theStereo = (int)volumeTemp;
 			theArgs = theArgs.Replace("<%volume%>", theStereo.ToString());
-			theArgs = theArgs.Replace("<%audiocli%>", ourSession.GetProfile().GetAudioArgs());
+			theArgs = theArgs.Replace("<%audiocli%>", ourSession.GetProfile().GetAudioCli());
 			theArgs = theArgs.Replace("<%outputfile%>", this.tempFile);
 
 			return theArgs;
@@ -556,7 +556,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			// Grabs a single 160x120 frame 20 seconds into the source, with no audio.
 			theArgs += "-f image2 -ss 20 -vframes 1 -s 160x120 -an ";
 			theArgs += "\"<%outputfile%>\"";
-			theArgs = theArgs.Replace("<%inputfile%>", ourSession.GetQueueItem().GetInputFile());
+			theArgs = theArgs.Replace("<%inputfile%>", ourSession.GetQueueItem().GetFile());
 			theArgs = theArgs.Replace("<%outputfile%>", thumbnailFile);
 			return theArgs;
 		}
@@ -658,12 +658,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			// now or still holds -1.
 			if (line.StartsWith("MediaInfo Command line"))
 			{
-				ourSession.SetGuiTitle("Converting " + ourSession.GetQueueItem().GetFilename());
+				ourSession.SetGuiTitle("Converting " + ourSession.GetQueueItem().GetTitle());
 				ourSession.SetGuiProgress(0);
 				//Write some usefull info to the log
 				ourSession.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
 				ourSession.SetStatus("MSG - Converter - Version: " + ourSession.GetGuiStatus());
-				ourSession.SetStatus("MSG - Converter - Profile: " + ourSession.GetProfile().GetProfileNameFull());
+				ourSession.SetStatus("MSG - Converter - Profile: " + ourSession.GetProfile().GetName());
 
 				ourSession.SetStatus("MSG - MediaInfo - Length: " + duration.ToString() + "s");
 				ourSession.SetStatus("MSG - MediaInfo - Width: " + tempWidth.ToString() + " pixels");
@@ -689,12 +689,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
 				// The script is written here because it needs the detected frame rate, and it must
 				// exist before the FFmpeg state starts.
-				if (ourSession.GetProfile().GetAviSynth())
+				if (ourSession.GetProfile().IsVideoAviSynthEnabled())
 					AviSynthWriter();
 
 				// Without auto-resize the size is zeroed, so the profile resolution is used, and
 				// only if the profile asks for resizing.
-				if (ourSession.GetProfile().GetAutoResize())
+				if (ourSession.GetProfile().IsVideoAutoResizeEnabled())
 				{
 					//Logic for the resizing
 					ResizeOn(aspect);
@@ -707,10 +707,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
 				// If no size was read, the profile's "WxH" maximum is used as the target. A
 				// malformed value falls back to 0x0.
-				if (badRes == true && ourSession.GetProfile().GetAutoResize())
+				if (badRes == true && ourSession.GetProfile().IsVideoAutoResizeEnabled())
 				{
 					ourSession.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
-					string[] splitResolution = ourSession.GetProfile().GetMaxResolution().Split('x');
+					string[] splitResolution = ourSession.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
 					try
 					{
 						tempWidth = Int32.Parse(splitResolution[0]);
@@ -768,23 +768,23 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			outputScriptFilename = outputScriptFilename + ".avs";
 
 			//First line of the avs file opens the source
-			string outputOne = "DirectShowSource(\"" + ourSession.GetQueueItem().GetInputFile() + "\"";
+			string outputOne = "DirectShowSource(\"" + ourSession.GetQueueItem().GetFile() + "\"";
 
 			// With a variable-rate source, the detected frame rate is forced onto
 			// DirectShowSource. Otherwise the profile's fixed source rate is used, if it is set.
-			if(ourSession.GetProfile().GetSourceVariableFrameRate() && (framerate != 0))
+			if(ourSession.GetProfile().IsVideoAviSynthAutoFps() && (framerate != 0))
 				outputOne += ", fps=" + framerate ;
-			if (!(ourSession.GetProfile().GetSourceVariableFrameRate()) && (ourSession.GetProfile().GetSourceFramerate() != 0))
-				outputOne += ", fps=" + ourSession.GetProfile().GetSourceFramerate().ToString();
+			if (!(ourSession.GetProfile().IsVideoAviSynthAutoFps()) && (ourSession.GetProfile().GetVideoAviSynthManualFps() != 0))
+				outputOne += ", fps=" + ourSession.GetProfile().GetVideoAviSynthManualFps().ToString();
 
-			if (ourSession.GetProfile().GetConvertFPS())
+			if (ourSession.GetProfile().IsVideoAviSynthConvertFps())
 				outputOne += ", convertfps=true";
 			outputOne += ")";
 
 			//Optional second line changes the framerate
 			string outputTwo = "";
 
-			if (ourSession.GetProfile().GetVariableFrameRate() && (framerate != 0))
+			if (ourSession.GetProfile().IsVideoAutoFramerateEnabled() && (framerate != 0))
 			{
 				ourSession.SetStatus("MSG - Converter - Automatically Generating Framerate");
 
@@ -815,7 +815,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 				return;
 			// Only the exact strings "640x480" and "320x240" are handled. Any other maximum keeps
 			// the detected size unchanged.
-			if (ourSession.GetProfile().GetMaxResolution() == "640x480")
+			if (ourSession.GetProfile().GetVideoAutoResizeMaxRes() == "640x480")
 			{
 				if (tempWidth <= 640 && tempHeight <= 480)
 				{
@@ -861,13 +861,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 					}
 				}
 				//Match resolution for MPEG-4
-				if ((tempHeight % 16 != 0) && ourSession.GetProfile().GetModAspect() && (aspectRatio == 1.778))
+				if ((tempHeight % 16 != 0) && ourSession.GetProfile().IsVideoAutoResizeMod16() && (aspectRatio == 1.778))
 				{
 					tempWidth = 624;
 					tempHeight = 352;
 				}
 			}
-			if (ourSession.GetProfile().GetMaxResolution() == "320x240")
+			if (ourSession.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
 			{
 				if (tempWidth <= 320 && tempHeight <= 240)
 				{
@@ -908,7 +908,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 					}
 				}
 				
-				if ((tempHeight % 16 != 0) && ourSession.GetProfile().GetModAspect() && (aspectRatio == 1.778) && ourSession.GetProfile().GetFilterDeinterlace())
+				if ((tempHeight % 16 != 0) && ourSession.GetProfile().IsVideoAutoResizeMod16() && (aspectRatio == 1.778) && ourSession.GetProfile().IsVideoAutoResizeTotalPixels())
 				{
 					tempWidth = 368;
 					tempHeight = 208;
@@ -956,7 +956,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			//MediaInfo could not provide it.
 			if (duration == 0 && line.StartsWith("  Duration"))
 			{
-				ourSession.SetGuiTitle("Converting " + ourSession.GetQueueItem().GetFilename());
+				ourSession.SetGuiTitle("Converting " + ourSession.GetQueueItem().GetTitle());
 			//Example:   Duration: 01:37:17.0
 
 			Match m = Regex.Match(line, @"Duration:\s*(\d\d):(\d\d):(\d\d)",
@@ -1013,10 +1013,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 					string progressBarStr = "Converting: ";
 					//If the filename is too long, the text will gradually flow by
 					// if we limit its size we see the progress better
-					if (ourSession.GetQueueItem().GetFilename().Length > 30)
-						progressBarStr += ourSession.GetQueueItem().GetFilename().Substring(0, 30);
+					if (ourSession.GetQueueItem().GetTitle().Length > 30)
+						progressBarStr += ourSession.GetQueueItem().GetTitle().Substring(0, 30);
 					else
-						progressBarStr += ourSession.GetQueueItem().GetFilename();
+						progressBarStr += ourSession.GetQueueItem().GetTitle();
 
 					progressBarStr = progressBarStr + " - " + percentage.ToString() + "%";
 					ourSession.ShowGuiNotice(progressBarStr);

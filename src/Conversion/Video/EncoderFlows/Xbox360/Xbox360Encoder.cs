@@ -42,15 +42,15 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
         /// <param name="session">The encoding job.</param>
         public Xbox360Encoder(EncodingJob session) {
             string extension = "";
-            if (session.GetProfile().GetVideoFormat() == "MPEG-2 PS")
+            if (session.GetProfile().GetVideoCodec() == "MPEG-2 PS")
                 extension = ".mpg";
-            if (session.GetProfile().GetVideoFormat() == "MPEG-4")
+            if (session.GetProfile().GetVideoCodec() == "MPEG-4")
                 extension = ".mp4";
-            if (session.GetProfile().GetVideoFormat() == "H.264")
+            if (session.GetProfile().GetVideoCodec() == "H.264")
                 extension = ".mp4";
             this.job = session;
             this.startTime = DateTime.Now;
-            this.outputFile = this.job.ResolveEnginePath("Xbox360", this.job.GetProfile().GetVideoFormat()) + @"\" + this.job.GetQueueItem().GetName() + extension;
+            this.outputFile = this.job.ResolveEnginePath("Xbox360", this.job.GetProfile().GetVideoCodec()) + @"\" + this.job.GetQueueItem().GetTitle() + extension;
             this.videoLength = -1;
             this.videoWidth = -1;
             this.videoHeight = -1;
@@ -123,7 +123,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                     }
                     return 2;
                 case 2:
-                    this.job.SetGuiTitle("Converting (Pass 2) " + this.job.GetQueueItem().GetName());
+                    this.job.SetGuiTitle("Converting (Pass 2) " + this.job.GetQueueItem().GetTitle());
                     this.job.SetGuiLabel("2");
                     return 3;
                 case 3:
@@ -175,7 +175,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                 this.job.ShowWarning("ERROR 0001 - Exception raised: " + Environment.NewLine + ex);
             }
             // If an AviSynth script was used then also delete it
-            if (this.job.GetProfile().GetUseAviSynth()) {
+            if (this.job.GetProfile().IsVideoAviSynthEnabled()) {
                 string avsFile = this.outputFile;
                 avsFile = avsFile.Substring(0, avsFile.Length - 4) + ".avs";
                 try {
@@ -190,7 +190,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
         }
 
         public void DeleteIntermediateScript() {
-            if (this.job.GetProfile().GetUseAviSynth()) {
+            if (this.job.GetProfile().IsVideoAviSynthEnabled()) {
                 string avsFile = this.outputFile;
                 avsFile = avsFile.Substring(0, avsFile.Length - 4) + ".avs";
                 try {
@@ -208,7 +208,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
             string mainCMD = "";
             mainCMD = "\"" + this.job.GetGuiTitle() + @"\Tools\MediaInfo\MediaInfo.exe"" ";
             mainCMD = mainCMD + "\"" + this.job.GetGuiTitle() + @"\Tools\MediaInfo\parameters.txt"" ""<%inputfile%>""";
-            mainCMD = mainCMD.Replace("<%inputfile%>", this.job.GetQueueItem().GetFilePath());
+            mainCMD = mainCMD.Replace("<%inputfile%>", this.job.GetQueueItem().GetFile());
             return mainCMD;
         }
 
@@ -225,25 +225,25 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                 mainCMD = mainCMD + "-pass 2 ";
             }
             //Format
-            if (this.job.GetProfile().GetVideoFormat() == "MPEG-2 PS")
+            if (this.job.GetProfile().GetVideoCodec() == "MPEG-2 PS")
                 mainCMD = mainCMD + "-f vob ";
-            else if (this.job.GetProfile().GetVideoFormat() == "MPEG-4")
+            else if (this.job.GetProfile().GetVideoCodec() == "MPEG-4")
                 mainCMD = mainCMD + "-f mp4 ";
-            else if (this.job.GetProfile().GetVideoFormat() == "H.264")
+            else if (this.job.GetProfile().GetVideoCodec() == "H.264")
                 mainCMD = mainCMD + "-f mp4 ";
             // Title, Timestamp
-            if (this.job.GetProfile().GetVideoFormat() == "MPEG-4" || this.job.GetProfile().GetVideoFormat() == "H.264") 
-                mainCMD = mainCMD + "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\" ";
+            if (this.job.GetProfile().GetVideoCodec() == "MPEG-4" || this.job.GetProfile().GetVideoCodec() == "H.264") 
+                mainCMD = mainCMD + "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             //Video Codec
-            if (!this.job.GetQueueItem().GetFilePath().EndsWith(".avs") && !this.job.GetProfile().GetUseAviSynth()) {
-                if (this.job.GetProfile().GetVideoFormat() == "MPEG-4")
+            if (!this.job.GetQueueItem().GetFile().EndsWith(".avs") && !this.job.GetProfile().IsVideoAviSynthEnabled()) {
+                if (this.job.GetProfile().GetVideoCodec() == "MPEG-4")
                     mainCMD = mainCMD + "-vcodec xvid ";
             }
             else {
-                if (this.job.GetProfile().GetVideoFormat() == "MPEG-4")
+                if (this.job.GetProfile().GetVideoCodec() == "MPEG-4")
                     mainCMD = mainCMD + "-vcodec mpeg4 ";
             }
-            if (this.job.GetProfile().GetVideoFormat() == "H.264")
+            if (this.job.GetProfile().GetVideoCodec() == "H.264")
                 mainCMD = mainCMD + "-vcodec h264 ";
             //H264 Level
             if (this.job.GetProfile().GetVideoLevel() == "Level 1.3")
@@ -257,17 +257,17 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
             else if (this.job.GetProfile().GetVideoLevel() == "Level 4.1")
                 mainCMD = mainCMD + "-level 41 ";
             //Apply Cropping
-            if (this.job.GetProfile().GetCropEnabled()) 
+            if (this.job.GetProfile().HasVideoCrop()) 
                 mainCMD = mainCMD + "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
             // Apply Padding
-            if (this.job.GetProfile().GetPadEnabled()) 
+            if (this.job.GetProfile().HasVideoPad()) 
                 mainCMD = mainCMD + "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
             //Resize resolution
-            if (this.job.GetProfile().GetResizeEnabled() || (this.videoWidth != 0 && this.videoHeight != 0)) {
+            if (this.job.GetProfile().HasVideoDimensions() || (this.videoWidth != 0 && this.videoHeight != 0)) {
                 mainCMD = mainCMD + "-s <%resolution%> ";
             }
             //Framerate
-            if (this.job.GetProfile().GetAutoFramerate() && this.frameRate != 0) {
+            if (this.job.GetProfile().IsVideoAutoFramerateEnabled() && this.frameRate != 0) {
                 this.job.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (this.frameRate == 23.976)
                     mainCMD = mainCMD + "-r 24000/1001 ";
@@ -275,43 +275,43 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                     mainCMD = mainCMD + "-r 30000/1001 ";
             }
             else {
-                if (this.job.GetProfile().GetFramerate() != 0)
+                if (this.job.GetProfile().GetVideoFramerate() != 0)
                     mainCMD = mainCMD + "-r <%framerate%> ";
             }
             //Video Bitrate
-            if (this.job.GetProfile().GetVideoFormat() == "H.264")
+            if (this.job.GetProfile().GetVideoCodec() == "H.264")
                 mainCMD = mainCMD + "-b <%vbitrate%>k -bt <%vbitrate%>k ";
             else
                 mainCMD = mainCMD + "-b <%vbitrate%>k ";
             //Aspect Ratio
-            if (this.job.GetProfile().GetAspectRatio() != "Original")
+            if (this.job.GetProfile().GetVideoAspectRatio() != "Original")
                 mainCMD = mainCMD + "-aspect <%aspect%> ";
             //Trimming 
             //Trim Start
-            if (this.job.GetProfile().GetTrimStart() != 0)
+            if (this.job.GetProfile().GetPosition() != 0)
                 mainCMD = mainCMD + "-ss <%position%> ";
             //Trim Duration
-            if (this.job.GetProfile().GetTrimDuration() != 0)
+            if (this.job.GetProfile().GetDuration() != 0)
                 mainCMD = mainCMD + "-t <%duration%> ";
             //Video Buffer (bufsize, minrate, maxrate, keyint). All other settings default
-            if (this.job.GetProfile().GetBufferSize() != 0)
+            if (this.job.GetProfile().GetVideoBufferSize() != 0)
                 mainCMD = mainCMD + "-bufsize <%bufsize%>k ";
-            if (this.job.GetProfile().GetMinRate() != 0)
+            if (this.job.GetProfile().GetVideoMinimumBitrate() != 0)
                 mainCMD = mainCMD + "-minrate <%minrate%>k ";
-            if (this.job.GetProfile().GetMaxRate() != 0)
+            if (this.job.GetProfile().GetVideoMaximumBitrate() != 0)
                 mainCMD = mainCMD + "-maxrate <%maxrate%>k ";
-            if (this.job.GetProfile().GetKeyInterval() != 0)
+            if (this.job.GetProfile().GetVideoKeyframeInterval() != 0)
                 mainCMD = mainCMD + "-g <%keyint%> ";
             //Entropy Coding (CAVLC - coder 0), (CABAC - coder 1), only valid for H264
-            if (this.job.GetProfile().GetVideoFormat() == "H.264" && this.job.GetProfile().GetUseCabac())
+            if (this.job.GetProfile().GetVideoCodec() == "H.264" && this.job.GetProfile().IsVideoCabac())
                 mainCMD = mainCMD + "-coder 1 ";
-            else if (this.job.GetProfile().GetVideoFormat() == "H.264" && !this.job.GetProfile().GetUseCabac())
+            else if (this.job.GetProfile().GetVideoCodec() == "H.264" && !this.job.GetProfile().IsVideoCabac())
                 mainCMD = mainCMD + "-coder 0 ";
             //Advanced Video Options
-            if (this.job.GetProfile().GetVideoCommandLine() != "")
+            if (this.job.GetProfile().GetVideoCli() != "")
                 mainCMD = mainCMD + "<%videocli%> ";
             //Threads
-            if (this.job.GetProfile().GetThreads() != 1)
+            if (this.job.GetProfile().GetVideoThreads() != 1)
                 mainCMD = mainCMD + "-threads <%threads%> ";
             if (pass == 2) {
                 //Audio Codec
@@ -321,31 +321,31 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                 if (this.job.GetProfile().GetAudioChannels() != 0)
                     mainCMD = mainCMD + "-ac <%stereo%> ";
                 // Audio Sample Rate
-                if (this.job.GetProfile().GetSampleRate() != 0)
+                if (this.job.GetProfile().GetAudioSampleRate() != 0)
                     mainCMD = mainCMD + "-ar <%samplerate%> ";
                 // Audio Bitrate
                 mainCMD = mainCMD + "-ab <%abitrate%>k ";
                 //Audio Volume
-                if (this.job.GetProfile().GetVolume() != 100) {
+                if (this.job.GetProfile().GetAudioVolume() != 100) {
                     mainCMD = mainCMD + "-vol <%volume%> ";
                 }
                 // Advanced Audio Options
-                if (this.job.GetProfile().GetAudioCommandLine() != "")
+                if (this.job.GetProfile().GetAudioCli() != "")
                     mainCMD = mainCMD + "<%audiocli%> ";
             }
             //Output File
             mainCMD = mainCMD + "\"<%outputfile%>\"";
 
             // Replace <%inputfile%> and <%title%>
-            if (this.job.GetProfile().GetUseAviSynth()) {
+            if (this.job.GetProfile().IsVideoAviSynthEnabled()) {
                 string input = this.outputFile;
                 input = input.Substring(0, input.Length - 4) + ".avs";
                 mainCMD = mainCMD.Replace("<%inputfile%>", input);
             }
             else {
-                mainCMD = mainCMD.Replace("<%inputfile%>", this.job.GetQueueItem().GetFilePath());
+                mainCMD = mainCMD.Replace("<%inputfile%>", this.job.GetQueueItem().GetFile());
             }
-            mainCMD = mainCMD.Replace("<%title%>", this.job.GetQueueItem().GetName());
+            mainCMD = mainCMD.Replace("<%title%>", this.job.GetQueueItem().GetTitle());
 
             // Replace <%vbitrate%>
             mainCMD = mainCMD.Replace("<%vbitrate%>", this.job.GetProfile().GetVideoBitrate().ToString());
@@ -354,34 +354,34 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                 mainCMD = mainCMD.Replace("<%resolution%>", this.videoWidth.ToString() + "x" + this.videoHeight.ToString());
             }
             else {
-                mainCMD = mainCMD.Replace("<%resolution%>", this.job.GetProfile().GetWidth().ToString() + "x" + this.job.GetProfile().GetHeight().ToString());
+                mainCMD = mainCMD.Replace("<%resolution%>", this.job.GetProfile().GetVideoWidth().ToString() + "x" + this.job.GetProfile().GetVideoHeight().ToString());
             }
             // Replace <%aspect%>
-            mainCMD = mainCMD.Replace("<%aspect%>", this.job.GetProfile().GetAspectRatio());
+            mainCMD = mainCMD.Replace("<%aspect%>", this.job.GetProfile().GetVideoAspectRatio());
             // Replace <%framerate%>
             CultureInfo cultureUS = new CultureInfo("en-US");
             NumberFormatInfo nfi = cultureUS.NumberFormat;
-            string frameratestr = this.job.GetProfile().GetFramerate().ToString(nfi);
+            string frameratestr = this.job.GetProfile().GetVideoFramerate().ToString(nfi);
             mainCMD = mainCMD.Replace("<%framerate%>", frameratestr);
             // Replace <%croptop%>, <%cropbottom%>, <%cropleft%>, <%cropright%>
-            mainCMD = mainCMD.Replace("<%croptop%>", this.job.GetProfile().GetCropTop().ToString());
-            mainCMD = mainCMD.Replace("<%cropbottom%>", this.job.GetProfile().GetCropBottom().ToString());
-            mainCMD = mainCMD.Replace("<%cropleft%>", this.job.GetProfile().GetCropLeft().ToString());
-            mainCMD = mainCMD.Replace("<%cropright%>", this.job.GetProfile().GetCropRight().ToString());
+            mainCMD = mainCMD.Replace("<%croptop%>", this.job.GetProfile().GetVideoCropTop().ToString());
+            mainCMD = mainCMD.Replace("<%cropbottom%>", this.job.GetProfile().GetVideoCropBottom().ToString());
+            mainCMD = mainCMD.Replace("<%cropleft%>", this.job.GetProfile().GetVideoCropLeft().ToString());
+            mainCMD = mainCMD.Replace("<%cropright%>", this.job.GetProfile().GetVideoCropRight().ToString());
             // Replace <%padtop%>, <%padbottom%>, <%padleft%>, <%padright%>
-            mainCMD = mainCMD.Replace("<%padtop%>", this.job.GetProfile().GetPadTop().ToString());
-            mainCMD = mainCMD.Replace("<%padbottom%>", this.job.GetProfile().GetPadBottom().ToString());
-            mainCMD = mainCMD.Replace("<%padleft%>", this.job.GetProfile().GetPadLeft().ToString());
-            mainCMD = mainCMD.Replace("<%padright%>", this.job.GetProfile().GetPadRight().ToString());
+            mainCMD = mainCMD.Replace("<%padtop%>", this.job.GetProfile().GetVideoPadTop().ToString());
+            mainCMD = mainCMD.Replace("<%padbottom%>", this.job.GetProfile().GetVideoPadBottom().ToString());
+            mainCMD = mainCMD.Replace("<%padleft%>", this.job.GetProfile().GetVideoPadLeft().ToString());
+            mainCMD = mainCMD.Replace("<%padright%>", this.job.GetProfile().GetVideoPadRight().ToString());
             // Replace <%bufsize%>, <%minrate%>, <%maxrate%>, <%keyint%>
-            mainCMD = mainCMD.Replace("<%bufsize%>", this.job.GetProfile().GetBufferSize().ToString());
-            mainCMD = mainCMD.Replace("<%minrate%>", this.job.GetProfile().GetMinRate().ToString());
-            mainCMD = mainCMD.Replace("<%maxrate%>", this.job.GetProfile().GetMaxRate().ToString());
-            mainCMD = mainCMD.Replace("<%keyint%>", this.job.GetProfile().GetKeyInterval().ToString());
+            mainCMD = mainCMD.Replace("<%bufsize%>", this.job.GetProfile().GetVideoBufferSize().ToString());
+            mainCMD = mainCMD.Replace("<%minrate%>", this.job.GetProfile().GetVideoMinimumBitrate().ToString());
+            mainCMD = mainCMD.Replace("<%maxrate%>", this.job.GetProfile().GetVideoMaximumBitrate().ToString());
+            mainCMD = mainCMD.Replace("<%keyint%>", this.job.GetProfile().GetVideoKeyframeInterval().ToString());
 
             // Replace <%videocli%>
-            if (pass == 1 && this.job.GetProfile().GetVideoFormat() == "H.264") {
-                string cli = this.job.GetProfile().GetVideoCommandLine();
+            if (pass == 1 && this.job.GetProfile().GetVideoCodec() == "H.264") {
+                string cli = this.job.GetProfile().GetVideoCli();
                 if (this.job.GetProfile().GetVideoLevel() == "Level 1.3") {
                     cli = cli.Replace("-partitions +parti4x4+partp4x4+partp8x8+partb8x8 -flags2 +mixed_refs -me umh -subq 7 -trellis 2 -refs 5", "-partitions 0 -me umh -subq 1 -trellis 0 -refs 1");
                 }
@@ -392,27 +392,27 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                 mainCMD = mainCMD.Replace("<%videocli%>", cli);
             }
             else {
-                mainCMD = mainCMD.Replace("<%videocli%>", this.job.GetProfile().GetVideoCommandLine());
+                mainCMD = mainCMD.Replace("<%videocli%>", this.job.GetProfile().GetVideoCli());
             }
             // Replace <%threads%>
-            mainCMD = mainCMD.Replace("<%threads%>", this.job.GetProfile().GetThreads().ToString());
+            mainCMD = mainCMD.Replace("<%threads%>", this.job.GetProfile().GetVideoThreads().ToString());
             // Replace <%position%>
-            mainCMD = mainCMD.Replace("<%position%>", this.job.GetProfile().GetTrimStart().ToString());
+            mainCMD = mainCMD.Replace("<%position%>", this.job.GetProfile().GetPosition().ToString());
             // Replace <%duration%>
-            mainCMD = mainCMD.Replace("<%duration%>", this.job.GetProfile().GetTrimDuration().ToString());
+            mainCMD = mainCMD.Replace("<%duration%>", this.job.GetProfile().GetDuration().ToString());
             // Replace <%abitrate%>
             int songbitrate = this.job.GetProfile().GetAudioBitrate();
             mainCMD = mainCMD.Replace("<%abitrate%>", songbitrate.ToString());
             // Replace <%stereo%>
             mainCMD = mainCMD.Replace("<%stereo%>", this.job.GetProfile().GetAudioChannels().ToString());
             // Replace <%samplerate%>
-            mainCMD = mainCMD.Replace("<%samplerate%>", this.job.GetProfile().GetSampleRate().ToString());
+            mainCMD = mainCMD.Replace("<%samplerate%>", this.job.GetProfile().GetAudioSampleRate().ToString());
             // Replace <%volume%>
-            double dB = (this.job.GetProfile().GetVolume() / 100d * 256d);
+            double dB = (this.job.GetProfile().GetAudioVolume() / 100d * 256d);
             int songdb = (int)dB;
             mainCMD = mainCMD.Replace("<%volume%>", songdb.ToString());
             // Replace <%audiocli%>
-            mainCMD = mainCMD.Replace("<%audiocli%>", this.job.GetProfile().GetAudioCommandLine());
+            mainCMD = mainCMD.Replace("<%audiocli%>", this.job.GetProfile().GetAudioCli());
             // Replace <%outputfile%>
             mainCMD = mainCMD.Replace("<%outputfile%>", this.outputFile);
 
@@ -431,8 +431,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                     this.job.SetStatus("MSG - MediaInfo - PlayTime could not be read");
                     this.videoLength = 0;
                 }
-                if (this.job.GetProfile().GetTrimDuration() != 0)
-                    this.videoLength = this.job.GetProfile().GetTrimDuration();
+                if (this.job.GetProfile().GetDuration() != 0)
+                    this.videoLength = this.job.GetProfile().GetDuration();
             }
             if (line.StartsWith("Width")) {
                 Match match = Regex.Match(line, @"Width=(\d+)", RegexOptions.Compiled);
@@ -475,13 +475,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                 }
             }
             if (line.StartsWith("MediaInfo Command line")) {
-                this.job.SetGuiTitle("Converting (Pass 1) " + this.job.GetQueueItem().GetName());
+                this.job.SetGuiTitle("Converting (Pass 1) " + this.job.GetQueueItem().GetTitle());
                 this.job.SetGuiLabel("1");
                 this.job.SetGuiProgress(0);
                 // Log OS Version, Converter Version, Profile
                 this.job.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 this.job.SetStatus("MSG - Converter - Version: " + this.job.GetGuiStatus());
-                this.job.SetStatus("MSG - Converter - Profile: " + this.job.GetProfile().GetProfileName());
+                this.job.SetStatus("MSG - Converter - Profile: " + this.job.GetProfile().GetName());
                 this.job.SetStatus("MSG - MediaInfo - Length: " + this.videoLength.ToString() + "s");
                 this.job.SetStatus("MSG - MediaInfo - Width: " + this.videoWidth.ToString() + " pixels");
                 this.job.SetStatus("MSG - MediaInfo - Height: " + this.videoHeight.ToString() + " pixels");
@@ -508,11 +508,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                 //Video Framerate
                 if (this.frameRate == -1)
                     this.frameRate = 0;
-                if (this.job.GetProfile().GetUseAviSynth())
+                if (this.job.GetProfile().IsVideoAviSynthEnabled())
                     this.WriteAviSynthScript();
 
                 //Auto Resize
-                if (this.job.GetProfile().GetAutoResize()) {
+                if (this.job.GetProfile().IsVideoAutoResizeEnabled()) {
                     this.AutoResize(this.aspectRatio);
                 }
                 else {
@@ -521,9 +521,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                     this.videoHeight = 0;
                 }
 
-                if (resolutionMissing && this.job.GetProfile().GetAutoResize()) {
+                if (resolutionMissing && this.job.GetProfile().IsVideoAutoResizeEnabled()) {
                     this.job.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
-                    string[] strMaxResolution = this.job.GetProfile().GetMaxResolution().Split(new char[] { 'x' });
+                    string[] strMaxResolution = this.job.GetProfile().GetVideoAutoResizeMaxRes().Split(new char[] { 'x' });
                     try {
                         this.videoWidth = int.Parse(strMaxResolution[0]);
                         this.videoHeight = int.Parse(strMaxResolution[1]);
@@ -561,20 +561,20 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
             string avsFile = this.outputFile;
             avsFile = avsFile.Substring(0, avsFile.Length - 4) + ".avs";
             // Create line 1 - input
-            string Line1 = "DirectShowSource(\"" + this.job.GetQueueItem().GetFilePath() + "\"";
+            string Line1 = "DirectShowSource(\"" + this.job.GetQueueItem().GetFile() + "\"";
             // Input fps
-            if (this.job.GetProfile().GetUseSourceFramerate() && this.frameRate != 0)
+            if (this.job.GetProfile().IsVideoAviSynthAutoFps() && this.frameRate != 0)
                 Line1 = Line1 + ", fps=" + this.frameRate;
-            if (!this.job.GetProfile().GetUseSourceFramerate() && this.job.GetProfile().GetInputFramerate() != 0)
-                Line1 = Line1 + ", fps=" + this.job.GetProfile().GetInputFramerate().ToString();
+            if (!this.job.GetProfile().IsVideoAviSynthAutoFps() && this.job.GetProfile().GetVideoAviSynthManualFps() != 0)
+                Line1 = Line1 + ", fps=" + this.job.GetProfile().GetVideoAviSynthManualFps().ToString();
             // ConvertFPS
-            if (this.job.GetProfile().GetConvertFps())
+            if (this.job.GetProfile().IsVideoAviSynthConvertFps())
                 Line1 = Line1 + ", convertfps=true";
             // Close Parenthesis
             Line1 = Line1 + ")";
             // Create Line 2
             string Line2 = "";
-            if (this.job.GetProfile().GetAutoFramerate() && this.frameRate != 0) {
+            if (this.job.GetProfile().IsVideoAutoFramerateEnabled() && this.frameRate != 0) {
                 this.job.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (this.frameRate == 23.976)
                     Line2 = "ChangeFPS(24000/1001)";
@@ -597,7 +597,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
             // Skip Auto Resize step if no width or height was read
             if (this.videoWidth == 0 || this.videoHeight == 0)
                 return;
-            if (this.job.GetProfile().GetMaxResolution() == "1920x1080") {
+            if (this.job.GetProfile().GetVideoAutoResizeMaxRes() == "1920x1080") {
                 // Original resolution must exceed 1920x1080 before auto resize is enabled
                 if ((this.videoWidth <= 1920 && this.videoHeight <= 1080)) {
                     this.videoWidth = 0;
@@ -628,9 +628,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                     }
                 }
                 if (this.videoHeight % 16 != 0)
-                    this.job.GetProfile().GetForceMod16();
+                    this.job.GetProfile().IsVideoAutoResizeMod16();
             }
-            else if (this.job.GetProfile().GetMaxResolution() == "1280x720") {
+            else if (this.job.GetProfile().GetVideoAutoResizeMaxRes() == "1280x720") {
                 // Original resolution must exceed 1280x720 before auto resize is enabled
                 if ((this.videoWidth <= 1280 && this.videoHeight <= 720)) {
                     this.videoWidth = 0;
@@ -661,9 +661,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                     }
                 }
                 if (this.videoHeight % 16 != 0)
-                    this.job.GetProfile().GetForceMod16();
+                    this.job.GetProfile().IsVideoAutoResizeMod16();
             }
-            else if (this.job.GetProfile().GetMaxResolution() == "720x480") {
+            else if (this.job.GetProfile().GetVideoAutoResizeMaxRes() == "720x480") {
                 // Original resolution must exceed 720x480 before auto resize is enabled
                 if ((this.videoWidth <= 720 && this.videoHeight <= 480)) {
                     this.videoWidth = 0;
@@ -695,13 +695,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                 }
                 // If final height not divisible by 16, use a 16:9 resolution that is
                 if (this.videoHeight % 16 != 0) {
-                    if (this.job.GetProfile().GetForceMod16() && (AspectRatio == 1.778)) {
+                    if (this.job.GetProfile().IsVideoAutoResizeMod16() && (AspectRatio == 1.778)) {
                         this.videoWidth = 624;
                         this.videoHeight = 352;
                     }
                 }
             }
-            else if (this.job.GetProfile().GetMaxResolution() == "320x240") {
+            else if (this.job.GetProfile().GetVideoAutoResizeMaxRes() == "320x240") {
                 // Original resolution must exceed 320x240 before auto resize is enabled
                 if ((this.videoWidth <= 320 && this.videoHeight <= 240)) {
                     this.videoWidth = 0;
@@ -733,8 +733,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                 }
                 // If final height not divisible by 16, use a 16:9 resolution that is
                 if (this.videoHeight % 16 != 0) {
-                    if (this.job.GetProfile().GetForceMod16() && (AspectRatio == 1.778)) {
-                        if (this.job.GetProfile().GetMod16SmallResolution()) {
+                    if (this.job.GetProfile().IsVideoAutoResizeMod16() && (AspectRatio == 1.778)) {
+                        if (this.job.GetProfile().IsVideoAutoResizeTotalPixels()) {
                             this.videoWidth = 368;
                             this.videoHeight = 208;
                         }
@@ -747,7 +747,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
 
         private void ParseFFmpegLine(string line, int pass) {
             if (this.videoLength == 0 && line.StartsWith("  Duration")) {
-                this.job.SetGuiTitle("Converting (Pass " + pass.ToString() + ") " + this.job.GetQueueItem().GetName());
+                this.job.SetGuiTitle("Converting (Pass " + pass.ToString() + ") " + this.job.GetQueueItem().GetTitle());
                 this.job.SetGuiLabel(pass.ToString());
                 Match durationMatch = Regex.Match(line, @"Duration:\s*(\d\d):(\d\d):(\d\d)", RegexOptions.Compiled);
                 try {
@@ -757,8 +757,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                     this.job.SetStatus("MSG - FFmpeg - Video Length could not be read from FFmpeg");
                     this.videoLength = 7200;
                 }
-                if (this.job.GetProfile().GetTrimDuration() != 0)
-                    this.videoLength = this.job.GetProfile().GetTrimDuration();
+                if (this.job.GetProfile().GetDuration() != 0)
+                    this.videoLength = this.job.GetProfile().GetDuration();
                 this.job.SetStatus("MSG - FFmpeg - Video Length is " + this.videoLength.ToString() + "s");
 
             }
@@ -779,11 +779,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
                     int percent = (int)((position / this.videoLength) * 100);
                     this.job.SetGuiProgress(percent);
                     string notice = "Converting: ";
-                    if (this.job.GetQueueItem().GetName().Length > 30) {
-                        notice = notice + this.job.GetQueueItem().GetName().Substring(0, 30);
+                    if (this.job.GetQueueItem().GetTitle().Length > 30) {
+                        notice = notice + this.job.GetQueueItem().GetTitle().Substring(0, 30);
                     }
                     else {
-                        notice = notice + this.job.GetQueueItem().GetName();
+                        notice = notice + this.job.GetQueueItem().GetTitle();
                     }
                     notice = (notice + " - ") + percent.ToString() + "%";
                     this.job.ShowGuiNotice(notice);

@@ -50,13 +50,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             // extension at all.
             string finalformat = "";
 
-            if (session.GetProfile().Format() == FORMAT_MPEG2)
+            if (session.GetProfile().GetVideoCodec() == FORMAT_MPEG2)
                 finalformat = ".mpg";
 
-            if (session.GetProfile().Format() == FORMAT_MPEG4)
+            if (session.GetProfile().GetVideoCodec() == FORMAT_MPEG4)
                 finalformat = ".mp4";
 
-            if (session.GetProfile().Format() == FORMAT_H264)
+            if (session.GetProfile().GetVideoCodec() == FORMAT_H264)
                 finalformat = ".mp4";
 
             this.session = session;
@@ -65,7 +65,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             // delete on cancel, and the base for the .avs script name. The script name is made by
             // cutting the last 4 characters, which only matches the ".mpg" and ".mp4" extensions
             // set above.
-            progress  = this.session.ResolveEnginePath(DEVICE, this.session.GetProfile().Format()) + "\\" + this.session.GetQueueItem().Title() + finalformat;
+            progress  = this.session.ResolveEnginePath(DEVICE, this.session.GetProfile().GetVideoCodec()) + "\\" + this.session.GetQueueItem().GetTitle() + finalformat;
             // -1 marks each property as not yet read from MediaInfo. The "MediaInfo Command line"
             // handler uses that to tell which properties were never reported.
             videolength = -1;
@@ -222,7 +222,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             }
 
 
-            if (this.session.GetProfile().VirtualDub())
+            if (this.session.GetProfile().IsVideoAviSynthEnabled())
             {
                 // virtual dub script clean up
                 String virtualscript = progress;
@@ -247,7 +247,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
         // Clean Up procedure, after a finished job.  This will remove the virtual dub script.
         public void DeleteAvsFile()
         {
-            if (this.session.GetProfile().VirtualDub())
+            if (this.session.GetProfile().IsVideoAviSynthEnabled())
             {
                 String virtualscript = progress;
                 virtualscript = virtualscript.Substring(0, virtualscript.Length - 4) + ".avs";
@@ -276,7 +276,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             args = "\"" + session.GetGuiTitle() + "\\Tools\\MediaInfo\\MediaInfo.exe\" ";
             args = args + "\"" + session.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
 
-            args = args.Replace("<%inputfile%>", session.GetQueueItem().InputFile());
+            args = args.Replace("<%inputfile%>", session.GetQueueItem().GetFile());
 
             return args;
         }
@@ -290,56 +290,56 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             // wanted.
             args = "-y -i \"<%inputfile%>\" ";
 
-            if (session.GetProfile().Format() == FORMAT_MPEG2)
+            if (session.GetProfile().GetVideoCodec() == FORMAT_MPEG2)
                 args = args + "-f vob ";
-            else if (session.GetProfile().Format() == FORMAT_MPEG4)
+            else if (session.GetProfile().GetVideoCodec() == FORMAT_MPEG4)
                 args = args + "-f mp4 ";
-            else if (session.GetProfile().Format() == FORMAT_H264)
+            else if (session.GetProfile().GetVideoCodec() == FORMAT_H264)
                 args = args + "-f mp4 ";
              
-            if (session.GetProfile().Format() == FORMAT_MPEG4 || session.GetProfile().Format() == FORMAT_H264)
-                args = args + "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\" ";
+            if (session.GetProfile().GetVideoCodec() == FORMAT_MPEG4 || session.GetProfile().GetVideoCodec() == FORMAT_H264)
+                args = args + "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
 
             // if using avisynth, use a better codec
-            if (this.session.GetQueueItem().InputFile().EndsWith(@".avs") || this.session.GetProfile().VirtualDub())
+            if (this.session.GetQueueItem().GetFile().EndsWith(@".avs") || this.session.GetProfile().IsVideoAviSynthEnabled())
             {
-                if (session.GetProfile().Format() == FORMAT_MPEG4)
+                if (session.GetProfile().GetVideoCodec() == FORMAT_MPEG4)
                     args = args + "-vcodec mpeg4 ";
             }
             else
             {
-                if (session.GetProfile().Format() == FORMAT_MPEG4)
+                if (session.GetProfile().GetVideoCodec() == FORMAT_MPEG4)
                     args = args + "-vcodec xvid ";
             }
 
-            if (session.GetProfile().Format() == FORMAT_H264)
+            if (session.GetProfile().GetVideoCodec() == FORMAT_H264)
                 args = args + "-vcodec h264 ";
 
             // The profile level text is mapped to FFmpeg's numeric form, for example "Level 3.1"
             // becomes 31. Levels not listed add no -level option.
-            if (session.GetProfile().Level() == "Level 1.3")
+            if (session.GetProfile().GetVideoLevel() == "Level 1.3")
                 args = args + "-level 13 ";
-            else if (session.GetProfile().Level() == "Level 3")
+            else if (session.GetProfile().GetVideoLevel() == "Level 3")
                 args = args + "-level 30 ";
-            else if (session.GetProfile().Level() == "Level 3.1")
+            else if (session.GetProfile().GetVideoLevel() == "Level 3.1")
                 args = args + "-level 31 ";
-            else if (session.GetProfile().Level() == "Level 4")
+            else if (session.GetProfile().GetVideoLevel() == "Level 4")
                 args = args + "-level 40 ";
-            else if (session.GetProfile().Level() == "Level 4.1")
+            else if (session.GetProfile().GetVideoLevel() == "Level 4.1")
                 args = args + "-level 41 ";
 
             // Setting Crop and Pad arguements
-            if (session.GetProfile().Cropping())
+            if (session.GetProfile().HasVideoCrop())
                 args += "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
-            if (session.GetProfile().Padding())
+            if (session.GetProfile().HasVideoPad())
                 args += "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
 
             // Setting Video Resolution arguements
-            if (session.GetProfile().Resize() || (this.width != 0 && this.height != 0))
+            if (session.GetProfile().HasVideoDimensions() || (this.width != 0 && this.height != 0))
                 args = args + "-s <%resolution%> ";
 
             // Setting Video Framerate arguements
-            if (session.GetProfile().AutoFramerate() && this.framerate != 0)
+            if (session.GetProfile().IsVideoAutoFramerateEnabled() && this.framerate != 0)
             {
                 session.SetStatus("MSG - Converter - Automatically Generating Framerate");
 
@@ -353,72 +353,72 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             }
             else
             {
-                if (session.GetProfile().Framerate() != 0)
+                if (session.GetProfile().GetVideoFramerate() != 0)
                     args = args + "-r <%framerate%> ";
             }
 
             // Setting Video Bitrate arguements
-            if (session.GetProfile().Format() == FORMAT_H264)
+            if (session.GetProfile().GetVideoCodec() == FORMAT_H264)
                 args = args + "-b <%vbitrate%>k -bt <%vbitrate%>k ";
             else
                 args = args + "-b <%vbitrate%>k ";
             
             // Setting Aspect Ratio arguements
-            if (session.GetProfile().AspectRatio() != "Original")
+            if (session.GetProfile().GetVideoAspectRatio() != "Original")
                 args = args + "-aspect <%aspect%> ";
 
             // Setting Position arguements
-            if (session.GetProfile().Position() != 0)
+            if (session.GetProfile().GetPosition() != 0)
                 args = args + "-ss <%position%> ";
 
             // Setting Duration arguements
-            if (session.GetProfile().Duration() != 0)
+            if (session.GetProfile().GetDuration() != 0)
                 args = args + "-t <%duration%> ";
 
             // Setting MPEG Settings:
-            if (session.GetProfile().BufferSize() != 0)
+            if (session.GetProfile().GetVideoBufferSize() != 0)
                 args = args + "-bufsize <%bufsize%>k ";
 
-            if (session.GetProfile().MinRate() != 0)
+            if (session.GetProfile().GetVideoMinimumBitrate() != 0)
                 args = args + "-minrate <%minrate%>k ";
 
-            if (session.GetProfile().MaxRate() != 0)
+            if (session.GetProfile().GetVideoMaximumBitrate() != 0)
                 args = args + "-maxrate <%maxrate%>k ";
 
-            if (session.GetProfile().KeyInt() != 0)
+            if (session.GetProfile().GetVideoKeyframeInterval() != 0)
                 args = args + "-g <%keyint%> ";
 
-            if (session.GetProfile().Format() == FORMAT_H264 && session.GetProfile().Cabac())
+            if (session.GetProfile().GetVideoCodec() == FORMAT_H264 && session.GetProfile().IsVideoCabac())
                 args = args + "-coder 1 ";
-            else if (session.GetProfile().Format() == FORMAT_H264 && !session.GetProfile().Cabac())
+            else if (session.GetProfile().GetVideoCodec() == FORMAT_H264 && !session.GetProfile().IsVideoCabac())
                 args = args + "-coder 0 ";
 
             // Setting Extra Video Arguements
-            if (session.GetProfile().ExtraVideoCLI() != "")
+            if (session.GetProfile().GetVideoCli() != "")
                 args = args + "<%videocli%> ";
 
             // Setting CPU Threads
-            if (session.GetProfile().Threads() != 1)
+            if (session.GetProfile().GetVideoThreads() != 1)
                 args = args + "-threads <%threads%> ";
 
-            if (session.GetProfile().AudioCodec() == AUDIO_AAC_LC)
+            if (session.GetProfile().GetAudioCodec() == AUDIO_AAC_LC)
                 args = args + "-acodec aac ";
 
             // Setting Channels:
-            if (session.GetProfile().Channels() != 0)
+            if (session.GetProfile().GetAudioChannels() != 0)
                 args = args + "-ac <%stereo%> ";
 
             // Setting Sample Rate:
-            if (session.GetProfile().SampleRate() != 0)
+            if (session.GetProfile().GetAudioSampleRate() != 0)
                 args = args + "-ar <%samplerate%> ";
 
             // The audio bitrate is always passed, even when no other audio option is set.
             args = args + "-ab <%abitrate%>k ";
 
-            if (session.GetProfile().Volume() != 100)
+            if (session.GetProfile().GetAudioVolume() != 100)
                 args = args + "-vol <%volume%> ";
 
-            if (session.GetProfile().ExtraAudioCLI() != "")
+            if (session.GetProfile().GetAudioCli() != "")
                 args = args + "<%audiocli%> ";
 
             args = args + "\"<%outputfile%>\"";
@@ -426,7 +426,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
 
             // In VirtualDub mode FFmpeg reads the generated .avs script instead of the source. For
             // this to work, CreateVirtualScript must already have run during the MediaInfo step.
-            if (this.session.GetProfile().VirtualDub())
+            if (this.session.GetProfile().IsVideoAviSynthEnabled())
             {
                 String virtualscript = progress;
                 virtualscript = virtualscript.Substring(0, virtualscript.Length - 4) + ".avs";
@@ -435,68 +435,68 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             }
             else
             {
-                args = args.Replace("<%inputfile%>", session.GetQueueItem().InputFile());
+                args = args.Replace("<%inputfile%>", session.GetQueueItem().GetFile());
             }
 
-            args = args.Replace("<%title%>", session.GetQueueItem().Title());
+            args = args.Replace("<%title%>", session.GetQueueItem().GetTitle());
             
-            args = args.Replace("<%vbitrate%>", session.GetProfile().VideoBitrate().ToString());
+            args = args.Replace("<%vbitrate%>", session.GetProfile().GetVideoBitrate().ToString());
 
 
             // Setting Resolution
             if (this.width != 0 && this.height != 0)
                 args = args.Replace("<%resolution%>", this.width+"x"+this.height);
             else
-                args = args.Replace("<%resolution%>", session.GetProfile().Width().ToString() + "x" + session.GetProfile().Height().ToString());
-            args = args.Replace("<%aspect%>", session.GetProfile().AspectRatio());
+                args = args.Replace("<%resolution%>", session.GetProfile().GetVideoWidth().ToString() + "x" + session.GetProfile().GetVideoHeight().ToString());
+            args = args.Replace("<%aspect%>", session.GetProfile().GetVideoAspectRatio());
 
             // Setting Framerate
             CultureInfo ci = new CultureInfo("en-US");
             NumberFormatInfo nfi = ci.NumberFormat;
-            string toParse = session.GetProfile().Framerate().ToString(nfi);
+            string toParse = session.GetProfile().GetVideoFramerate().ToString(nfi);
             args = args.Replace("<%framerate%>", toParse);
 
             // Setting Crop and Pad Arguements
-            args = args.Replace("<%croptop%>", session.GetProfile().Croptop().ToString());
-            args = args.Replace("<%cropbottom%>", session.GetProfile().Cropbottom().ToString());
-            args = args.Replace("<%cropleft%>", session.GetProfile().Cropleft().ToString());
-            args = args.Replace("<%cropright%>", session.GetProfile().Cropright().ToString());
+            args = args.Replace("<%croptop%>", session.GetProfile().GetVideoCropTop().ToString());
+            args = args.Replace("<%cropbottom%>", session.GetProfile().GetVideoCropBottom().ToString());
+            args = args.Replace("<%cropleft%>", session.GetProfile().GetVideoCropLeft().ToString());
+            args = args.Replace("<%cropright%>", session.GetProfile().GetVideoCropRight().ToString());
 
-            args = args.Replace("<%padtop%>", session.GetProfile().Padtop().ToString());
-            args = args.Replace("<%padbottom%>", session.GetProfile().Padbottom().ToString());
-            args = args.Replace("<%padleft%>", session.GetProfile().Padleft().ToString());
-            args = args.Replace("<%padright%>", session.GetProfile().Padright().ToString());
+            args = args.Replace("<%padtop%>", session.GetProfile().GetVideoPadTop().ToString());
+            args = args.Replace("<%padbottom%>", session.GetProfile().GetVideoPadBottom().ToString());
+            args = args.Replace("<%padleft%>", session.GetProfile().GetVideoPadLeft().ToString());
+            args = args.Replace("<%padright%>", session.GetProfile().GetVideoPadRight().ToString());
 
             // Setting MPEG Settings:
-            args = args.Replace("<%bufsize%>", session.GetProfile().BufferSize().ToString());
-            args = args.Replace("<%minrate%>", session.GetProfile().MinRate().ToString());
-            args = args.Replace("<%maxrate%>", session.GetProfile().MaxRate().ToString());
-            args = args.Replace("<%keyint%>", session.GetProfile().KeyInt().ToString());
+            args = args.Replace("<%bufsize%>", session.GetProfile().GetVideoBufferSize().ToString());
+            args = args.Replace("<%minrate%>", session.GetProfile().GetVideoMinimumBitrate().ToString());
+            args = args.Replace("<%maxrate%>", session.GetProfile().GetVideoMaximumBitrate().ToString());
+            args = args.Replace("<%keyint%>", session.GetProfile().GetVideoKeyframeInterval().ToString());
 
             // Setting Extra Video Arguements
-            args = args.Replace("<%videocli%>", session.GetProfile().ExtraVideoCLI());
+            args = args.Replace("<%videocli%>", session.GetProfile().GetVideoCli());
 
             // Setting CPU Threads
-            args = args.Replace("<%threads%>", session.GetProfile().Threads().ToString());
+            args = args.Replace("<%threads%>", session.GetProfile().GetVideoThreads().ToString());
 
             // Setting Position
-            args = args.Replace("<%position%>", session.GetProfile().Position().ToString());
+            args = args.Replace("<%position%>", session.GetProfile().GetPosition().ToString());
 
             // Setting Duration
-            args = args.Replace("<%duration%>", session.GetProfile().Duration().ToString());
+            args = args.Replace("<%duration%>", session.GetProfile().GetDuration().ToString());
 
             // Setting Audio Quality Settings
-            int abitrate = session.GetProfile().AudioBitrate();
+            int abitrate = session.GetProfile().GetAudioBitrate();
             args = args.Replace("<%abitrate%>", abitrate.ToString());
-            args = args.Replace("<%stereo%>", session.GetProfile().Channels().ToString());
-            args = args.Replace("<%samplerate%>", session.GetProfile().SampleRate().ToString());
+            args = args.Replace("<%stereo%>", session.GetProfile().GetAudioChannels().ToString());
+            args = args.Replace("<%samplerate%>", session.GetProfile().GetAudioSampleRate().ToString());
 
             // VOLUME CONTROL:
-            double volume = (session.GetProfile().Volume()/100.0)*256.0;
+            double volume = (session.GetProfile().GetAudioVolume()/100.0)*256.0;
             int volumeAsInt = (int)volume;
 
             args = args.Replace("<%volume%>", volumeAsInt.ToString());
-            args = args.Replace("<%audiocli%>", session.GetProfile().ExtraAudioCLI());
+            args = args.Replace("<%audiocli%>", session.GetProfile().GetAudioCli());
 
             // setting Output file
             args = args.Replace("<%outputfile%>", progress);
@@ -532,8 +532,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
 
                 // A profile duration replaces the source length, so progress is measured against
                 // the part that is actually encoded.
-                if (this.session.GetProfile().Duration() != 0)
-                    this.videolength = this.session.GetProfile().Duration();
+                if (this.session.GetProfile().GetDuration() != 0)
+                    this.videolength = this.session.GetProfile().GetDuration();
             }
 
             if (line.StartsWith("Width"))
@@ -602,12 +602,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
 			// default the missing values, then write the script, then resize, and only then mark
 			// MediaInfo as finished.
 			if(line.StartsWith("MediaInfo Command line")){
-                this.session.SetGuiTitle("Converting " + this.session.GetQueueItem().Title());
+                this.session.SetGuiTitle("Converting " + this.session.GetQueueItem().GetTitle());
                 this.session.SetGuiProgress(0);
 
                 this.session.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 this.session.SetStatus("MSG - Converter - Version: " + session.GetGuiStatus());
-                this.session.SetStatus("MSG - Converter - Profile: " + this.session.GetProfile().ProfileName());
+                this.session.SetStatus("MSG - Converter - Profile: " + this.session.GetProfile().GetName());
 
                 this.session.SetStatus("MSG - MediaInfo - Length: " + this.videolength.ToString() + "s");
                 this.session.SetStatus("MSG - MediaInfo - Width: " + this.width.ToString() + " pixels");
@@ -635,13 +635,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
 					this.framerate = 0;
 
                 // check if virtual dub mode is on, then create a virutal dub script. otherwise, skip!
-                if (this.session.GetProfile().VirtualDub())
+                if (this.session.GetProfile().IsVideoAviSynthEnabled())
                 {
                     CreateVirtualScript();
                 }
 
                 // need to check if resizing has been limited
-                if (this.session.GetProfile().AutoResize())
+                if (this.session.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     // AutoResize can set width and height to 0 to mean "keep the source size".
                     // When auto resize is off, 0 is forced so the profile size is used.
@@ -654,10 +654,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                 }
 
 				// check if unknown resolution and/or can't do resizing
-				if (unidentified && this.session.GetProfile().AutoResize())
+				if (unidentified && this.session.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     this.session.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
-                    String resolution = this.session.GetProfile().AutoResizeMaxResolution();
+                    String resolution = this.session.GetProfile().GetVideoAutoResizeMaxRes();
                     // The AutoResize max resolution is expected in "WIDTHxHEIGHT" form. A text
                     // without an "x", or with a part that is not a number, falls into the catch
                     // and leaves 0x0.
@@ -717,15 +717,15 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
 
             // The input path is placed inside the script's quotes exactly as it is, with no
             // escaping.
-            String line1 = "DirectShowSource(\""+this.session.GetQueueItem().InputFile()+"\"";
+            String line1 = "DirectShowSource(\""+this.session.GetQueueItem().GetFile()+"\"";
 
-            if (this.session.GetProfile().MatchFramerate() && this.framerate != 0)
+            if (this.session.GetProfile().IsVideoAviSynthAutoFps() && this.framerate != 0)
                 line1 = line1 + ", fps=" + this.framerate;
 
-            if (!this.session.GetProfile().MatchFramerate() && this.session.GetProfile().VirtualDubFramerate() != 0)
-                line1 = line1 + ", fps=" + this.session.GetProfile().VirtualDubFramerate().ToString();
+            if (!this.session.GetProfile().IsVideoAviSynthAutoFps() && this.session.GetProfile().GetVideoAviSynthManualFps() != 0)
+                line1 = line1 + ", fps=" + this.session.GetProfile().GetVideoAviSynthManualFps().ToString();
 
-            if (this.session.GetProfile().ConvertFramerate())
+            if (this.session.GetProfile().IsVideoAviSynthConvertFps())
                 line1 = line1 + ", convertfps=true";
 
             line1 = line1 +")";
@@ -733,7 +733,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
 
             String line2 = "";
             // Setting Video Framerate arguements
-            if (session.GetProfile().AutoFramerate() && this.framerate != 0)
+            if (session.GetProfile().IsVideoAutoFramerateEnabled() && this.framerate != 0)
             {
                 session.SetStatus("MSG - Converter - Automatically Generating Framerate");
 
@@ -771,7 +771,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             if ((this.width == 0) || (this.height == 0))
                 return;
 
-            if (session.GetProfile().AutoResizeMaxResolution() == "1920x1080")
+            if (session.GetProfile().GetVideoAutoResizeMaxRes() == "1920x1080")
             {
                 if (this.width <= 1920 && this.height <= 1080)
                 {
@@ -811,11 +811,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                 // The call's return value is not used here.
                 if ((this.height % 16) != 0)
                 {
-                    session.GetProfile().ToggleCropPad();
+                    session.GetProfile().IsVideoAutoResizeMod16();
                 }
             }
 
-            if (session.GetProfile().AutoResizeMaxResolution() == "1280x720")
+            if (session.GetProfile().GetVideoAutoResizeMaxRes() == "1280x720")
             {
                 if (this.width <= 1280 && this.height <= 720)
                 {
@@ -850,11 +850,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
 
                 if ((this.height % 16) != 0)
                 {
-                    session.GetProfile().ToggleCropPad();
+                    session.GetProfile().IsVideoAutoResizeMod16();
                 }
             }
 
-            if (session.GetProfile().AutoResizeMaxResolution() == "720x480")
+            if (session.GetProfile().GetVideoAutoResizeMaxRes() == "720x480")
             {
                 if (this.width <= 720 && this.height <= 480)
                 {
@@ -890,14 +890,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                 // ToggleCropPad is called only when the height is not a multiple of 16, because &&
                 // stops early. Its return value then decides whether a 16:9 result is swapped for
                 // 624x352.
-                if (((this.height % 16) != 0) && session.GetProfile().ToggleCropPad() && aspectratio == 1.778)
+                if (((this.height % 16) != 0) && session.GetProfile().IsVideoAutoResizeMod16() && aspectratio == 1.778)
                 {
                     this.width = 624;
                     this.height = 352;
                 }
             }
 
-            if (session.GetProfile().AutoResizeMaxResolution() == "320x240")
+            if (session.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
             {
                 if (this.width <= 320 && this.height <= 240)
                 {
@@ -932,7 +932,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
 
                 // The same pattern applies here, with CropToggleWidth as an added condition for
                 // the 368x208 size.
-                if (((this.height % 16) != 0) && session.GetProfile().ToggleCropPad() && aspectratio == 1.778 && session.GetProfile().CropToggleWidth())
+                if (((this.height % 16) != 0) && session.GetProfile().IsVideoAutoResizeMod16() && aspectratio == 1.778 && session.GetProfile().IsVideoAutoResizeTotalPixels())
                 {
                     this.width = 368;
                     this.height = 208;
@@ -950,7 +950,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             // still works.
             if (this.videolength == 0 && line.StartsWith("  Duration"))
             {
-                session.SetGuiTitle("Converting " + this.session.GetQueueItem().Title());
+                session.SetGuiTitle("Converting " + this.session.GetQueueItem().GetTitle());
 
                 // Only whole seconds are taken from the duration, so fractions of a second are
                 // dropped.
@@ -966,8 +966,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                     this.videolength = 7200;
                 }
 
-                if (this.session.GetProfile().Duration() != 0)
-                    this.videolength = this.session.GetProfile().Duration();
+                if (this.session.GetProfile().GetDuration() != 0)
+                    this.videolength = this.session.GetProfile().GetDuration();
 
                 this.session.SetStatus("MSG - FFmpeg - Video Length is " + this.videolength.ToString() + "s");
             }
@@ -1007,10 +1007,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                     String message = "Converting: ";
 
                     // Long titles are cut to 30 characters so the notification text stays short.
-                    if (session.GetQueueItem().Title().Length > 30)
-                        message = message + session.GetQueueItem().Title().Substring(0, 30);
+                    if (session.GetQueueItem().GetTitle().Length > 30)
+                        message = message + session.GetQueueItem().GetTitle().Substring(0, 30);
                     else
-                        message = message + session.GetQueueItem().Title();
+                        message = message + session.GetQueueItem().GetTitle();
 
                     message = message + " - " + position.ToString() + "%";
 

@@ -38,7 +38,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             startTime = DateTime.Now;
             // All intermediate and output files share this base: output directory, a backslash,
             // then the title.
-            outputBasePath = job.ResolveEnginePath(EngineName, job.GetProfile().GetOutputDirectory()) + PathSeparator + job.GetQueueItem().GetTitle();
+            outputBasePath = job.ResolveEnginePath(EngineName, job.GetProfile().GetVideoCodec()) + PathSeparator + job.GetQueueItem().GetTitle();
             outputFile = outputBasePath + OutputExtension;
             // A value of -1 marks "not yet read". ParseMediaInfoLine later turns an unread length
             // or frame rate into 0.
@@ -285,14 +285,14 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             // each quoted so that spaces in paths survive.
             arguments = @"""" + job.GetGuiTitle() + @"\Tools\MediaInfo\MediaInfo.exe" + @""" ";
             arguments = arguments + @"""" + job.GetGuiTitle() + @"\Tools\MediaInfo\parameters.txt" + @""" """ + @"<%inputfile%>" + @"""";
-            arguments = arguments.Replace(@"<%inputfile%>", job.GetQueueItem().GetInputFile());
+            arguments = arguments.Replace(@"<%inputfile%>", job.GetQueueItem().GetFile());
             return arguments;
         }
 
         private string GetMkvInfoArguments()
         {
             var arguments = "\"" + @"<%inputfile%>" + @"""";
-            arguments = arguments.Replace(@"<%inputfile%>", job.GetQueueItem().GetInputFile());
+            arguments = arguments.Replace(@"<%inputfile%>", job.GetQueueItem().GetFile());
             return arguments;
         }
 
@@ -303,7 +303,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             // audio track 2 and video track 1, for example, the arguments become "tracks <input>
             // 2:<base>.ac3 1:<base>.h264".
             arguments = @"tracks" + @" " + "\"" + @"<%inputfile%>" + @"""" + @" " + audioTrack.ToString() + @":" + "\"" + @"<%audiotrack%>" + @"""" + @" " + videoTrack.ToString() + @":" + "\"" + @"<%videotrack%>" + @"""";
-            arguments = arguments.Replace(@"<%inputfile%>", job.GetQueueItem().GetInputFile());
+            arguments = arguments.Replace(@"<%inputfile%>", job.GetQueueItem().GetFile());
             arguments = arguments.Replace(@"<%audiotrack%>", outputBasePath + @".ac3");
             arguments = arguments.Replace(@"<%videotrack%>", outputBasePath + @".h264");
             return arguments;
@@ -330,15 +330,15 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             {
                 arguments = arguments + @"-vol" + @" " + @"<%volume%>" + @" ";
             }
-            if (job.GetProfile().GetAudioCommandLine() != "")
+            if (job.GetProfile().GetAudioCli() != "")
             {
                 arguments = arguments + @"<%audiocli%>" + @" ";
             }
-            if (job.GetProfile().GetThreads() != 1)
+            if (job.GetProfile().GetVideoThreads() != 1)
             {
                 arguments = arguments + @"-threads" + @" " + @"<%threads%>" + @" ";
             }
-            if (job.GetProfile().GetStartPosition() != 0)
+            if (job.GetProfile().GetPosition() != 0)
             {
                 arguments = arguments + @"-ss" + @" " + @"<%position%>" + @" ";
             }
@@ -350,8 +350,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             arguments = arguments + "\"" + @"<%outputfile%>" + @"""";
             // Here "inputfile" points at the extracted .ac3 file, not at the Matroska source.
             arguments = arguments.Replace(@"<%inputfile%>", outputBasePath + @".ac3");
-            arguments = arguments.Replace(@"<%threads%>", job.GetProfile().GetThreads().ToString());
-            arguments = arguments.Replace(@"<%position%>", job.GetProfile().GetStartPosition().ToString());
+            arguments = arguments.Replace(@"<%threads%>", job.GetProfile().GetVideoThreads().ToString());
+            arguments = arguments.Replace(@"<%position%>", job.GetProfile().GetPosition().ToString());
             arguments = arguments.Replace(@"<%duration%>", job.GetProfile().GetDuration().ToString());
             arguments = arguments.Replace(@"<%abitrate%>", job.GetProfile().GetAudioBitrate().ToString());
             arguments = arguments.Replace(@"<%stereo%>", job.GetProfile().GetAudioChannels().ToString());
@@ -361,7 +361,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             // skipped.
             var volume = job.GetProfile().GetAudioVolume() * 256 / 100;
             arguments = arguments.Replace(@"<%volume%>", volume.ToString());
-            arguments = arguments.Replace(@"<%audiocli%>", job.GetProfile().GetAudioCommandLine());
+            arguments = arguments.Replace(@"<%audiocli%>", job.GetProfile().GetAudioCli());
             arguments = arguments.Replace(@"<%outputfile%>", outputBasePath + @".m4a");
             return arguments;
         }
@@ -373,7 +373,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             arguments = arguments + @"-add" + @" " + "\"" + @"<%audiofile%>" + @"""" + @" ";
             // The -fps option is added only when the measured or the profile frame rate is known.
             // The measured rate wins when both are non-zero.
-            if (frameRate != 0 || job.GetProfile().GetFrameRate() != 0)
+            if (frameRate != 0 || job.GetProfile().GetVideoFramerate() != 0)
             {
                 arguments = arguments + @"-fps" + @" " + @"<%framerate%>" + @" ";
             }
@@ -392,11 +392,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                 string rate = frameRate.ToString(numberFormat);
                 arguments = arguments.Replace(@"<%framerate%>", rate);
             }
-            else if (job.GetProfile().GetFrameRate() != 0)
+            else if (job.GetProfile().GetVideoFramerate() != 0)
             {
                 var culture = new CultureInfo("en-US");
                 NumberFormatInfo numberFormat = culture.NumberFormat;
-                string rate = job.GetProfile().GetFrameRate().ToString(numberFormat);
+                string rate = job.GetProfile().GetVideoFramerate().ToString(numberFormat);
                 arguments = arguments.Replace(@"<%framerate%>", rate);
             }
             arguments = arguments.Replace(@"<%outputfile%>", outputFile);
@@ -459,7 +459,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                 {
                     frameRate = 0;
                 }
-                Double fileSize = FileDeleter.GetFileSize(job.GetQueueItem().GetInputFile());
+                Double fileSize = FileDeleter.GetFileSize(job.GetQueueItem().GetFile());
                 // Four times the input size is required on the drive of the output file. For a 2
                 // GB input, that means 8 GB free.
                 Double requiredSpace = fileSize * 4;
@@ -704,7 +704,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
         {
             // The "Unrestricted" level skips patching entirely, so the muxed file stays exactly as
             // written.
-            if (job.GetProfile().GetProfileLevel() == LevelUnrestricted)
+            if (job.GetProfile().GetVideoLevel() == LevelUnrestricted)
             {
                 return;
             }
@@ -730,23 +730,23 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                             // A profile level that matches none of the listed names leaves the
                             // matched byte unchanged, although the whole buffer is still rewritten
                             // afterwards.
-                            if (job.GetProfile().GetProfileLevel() == Level13)
+                            if (job.GetProfile().GetVideoLevel() == Level13)
                             {
                                 header[index + 2] = 13;
                             }
-                            else if (job.GetProfile().GetProfileLevel() == Level3)
+                            else if (job.GetProfile().GetVideoLevel() == Level3)
                             {
                                 header[index + 2] = 30;
                             }
-                            else if (job.GetProfile().GetProfileLevel() == Level31)
+                            else if (job.GetProfile().GetVideoLevel() == Level31)
                             {
                                 header[index + 2] = 31;
                             }
-                            else if (job.GetProfile().GetProfileLevel() == Level4)
+                            else if (job.GetProfile().GetVideoLevel() == Level4)
                             {
                                 header[index + 2] = 40;
                             }
-                            else if (job.GetProfile().GetProfileLevel() == Level41)
+                            else if (job.GetProfile().GetVideoLevel() == Level41)
                             {
                                 header[index + 2] = 41;
                             }

@@ -44,17 +44,17 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
         public IPhoneEncoderFlow(EncodingJob session)
         {
             string extension = "";
-            if (session.GetProfile().VideoFormat() == VideoFormatMP4) { extension = ".mp4"; }
-            if (session.GetProfile().VideoFormat() == VideoFormatH264) { extension = ".mp4"; }
+            if (session.GetProfile().GetVideoCodec() == VideoFormatMP4) { extension = ".mp4"; }
+            if (session.GetProfile().GetVideoCodec() == VideoFormatH264) { extension = ".mp4"; }
             this.session = session;
             this.startTime = DateTime.Now;
             // The title is cut to at most 59 characters before it is used, so the output file
             // name, the ffmpeg -title tag and the MP4Box Name tag all carry the shortened form.
-            if (this.session.GetQueueItem().GetTitleName().Length > 59) { this.session.GetQueueItem().SetTitleName(this.session.GetQueueItem().GetTitleName().Substring(0, 59)); }
+            if (this.session.GetQueueItem().GetTitle().Length > 59) { this.session.GetQueueItem().SetTitle(this.session.GetQueueItem().GetTitle().Substring(0, 59)); }
             // The extension stays empty for any format other than MPEG-4 or H.264, so the output
             // path then has no extension and the later Substring(0, Length - 4) cuts the title
             // instead of ".mp4".
-            this.outputFile = this.session.ResolveEnginePath(TargetPlayer, this.session.GetProfile().VideoFormat()) + "\\" + this.session.GetQueueItem().GetTitleName() + extension;
+            this.outputFile = this.session.ResolveEnginePath(TargetPlayer, this.session.GetProfile().GetVideoCodec()) + "\\" + this.session.GetQueueItem().GetTitle() + extension;
             // -1 marks "not reported yet". The MediaInfo end marker turns any field still at -1
             // into 0, and the later code reads 0 as "unknown".
             this.videoLength = -1;
@@ -158,7 +158,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                         // A failure code set while parsing ffmpeg output skips muxing and the
                         // library import.
                         if (this.failureCode > 0) { return 0; }
-                        else if (this.session.GetProfile().VideoFormat() == VideoFormatH264) { return 3; }
+                        else if (this.session.GetProfile().GetVideoCodec() == VideoFormatH264) { return 3; }
                         else if (this.session.CanStartEncoding()) { return 4; }
                         else { return 0; }
                     }
@@ -219,7 +219,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
         public void CleanupAfterCancel()
         {
             string myfile = this.outputFile;
-            if (this.session.GetProfile().VideoFormat() == VideoFormatH264) { myfile = this.outputFile + "-1"; }
+            if (this.session.GetProfile().GetVideoCodec() == VideoFormatH264) { myfile = this.outputFile + "-1"; }
             try
             {
                 this.session.ShowInfo("DELETE: " + myfile);
@@ -233,7 +233,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
         }
         public void CleanupAfterFinish()
         {
-            if (this.session.GetProfile().OptionApplyAvisynth() == true)
+            if (this.session.GetProfile().IsVideoAviSynthEnabled() == true)
             {
                 string myfile = this.outputFile;
                 // This path must match the one WriteAvisynthScript writes. For example,
@@ -250,7 +250,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                     this.session.ShowWarning("ERROR 0001 - Exception raised: " + Environment.NewLine + ex);
                 }
             }
-            if (this.session.GetProfile().VideoFormat() == VideoFormatH264)
+            if (this.session.GetProfile().GetVideoCodec() == VideoFormatH264)
             {
                 try
                 {
@@ -308,7 +308,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             // The "<%inputfile%>" placeholder is replaced after the quotes are in place, so a path
             // with spaces stays one argument.
             command = command + "\"" + this.session.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
-            command = command.Replace("<%inputfile%>", this.session.GetQueueItem().InputFile());
+            command = command.Replace("<%inputfile%>", this.session.GetQueueItem().GetFile());
             return command;
         }
         /// <summary>
@@ -320,129 +320,129 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
         {
             string command = "";
             command = "-y -i \"<%inputfile%>\" ";
-            if (this.session.GetProfile().VideoFormat() == VideoFormatMP4) { command += "-f mp4 "; }
-            else if (this.session.GetProfile().VideoFormat() == VideoFormatH264) { command += "-f mp4 "; }
-            if (this.session.GetProfile().VideoFormat() == VideoFormatMP4 || this.session.GetProfile().VideoFormat() == VideoFormatH264)
+            if (this.session.GetProfile().GetVideoCodec() == VideoFormatMP4) { command += "-f mp4 "; }
+            else if (this.session.GetProfile().GetVideoCodec() == VideoFormatH264) { command += "-f mp4 "; }
+            if (this.session.GetProfile().GetVideoCodec() == VideoFormatMP4 || this.session.GetProfile().GetVideoCodec() == VideoFormatH264)
             {
                 // The timestamp uses "hh", a 12-hour clock with no AM/PM, so 14:05 and 02:05 give
                 // the same string.
-                command = command + "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\" ";
+                command = command + "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             }
             // When AviSynth is used, ffmpeg reads the .avs script, so MPEG-4 uses the mpeg4
             // encoder in place of xvid.
-            if (this.session.GetQueueItem().InputFile().EndsWith(".avs") || this.session.GetProfile().OptionApplyAvisynth() == true)
+            if (this.session.GetQueueItem().GetFile().EndsWith(".avs") || this.session.GetProfile().IsVideoAviSynthEnabled() == true)
             {
-                if (this.session.GetProfile().VideoFormat() == VideoFormatMP4) { command += "-vcodec mpeg4 "; }
+                if (this.session.GetProfile().GetVideoCodec() == VideoFormatMP4) { command += "-vcodec mpeg4 "; }
             }
-            else if (this.session.GetProfile().VideoFormat() == VideoFormatMP4) { command += "-vcodec xvid "; }
-            if (this.session.GetProfile().VideoFormat() == VideoFormatH264) { command += "-vcodec h264 "; }
-            if (this.session.GetProfile().VideoLevel() == VideoLevel21) { command += "-level 21 "; }
-            else if (this.session.GetProfile().VideoLevel() == VideoLevel30) { command += "-level 30 "; }
-            if (this.session.GetProfile().OptionEnableCrop() == true)
+            else if (this.session.GetProfile().GetVideoCodec() == VideoFormatMP4) { command += "-vcodec xvid "; }
+            if (this.session.GetProfile().GetVideoCodec() == VideoFormatH264) { command += "-vcodec h264 "; }
+            if (this.session.GetProfile().GetVideoLevel() == VideoLevel21) { command += "-level 21 "; }
+            else if (this.session.GetProfile().GetVideoLevel() == VideoLevel30) { command += "-level 30 "; }
+            if (this.session.GetProfile().HasVideoCrop() == true)
             {
                 command += "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
             }
-            if (this.session.GetProfile().OptionEnablePad() == true)
+            if (this.session.GetProfile().HasVideoPad() == true)
             {
                 command += "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
             }
             // A non-zero width and height left by AutoResize force -s, even when the profile has
             // resolution turned off.
-            if (this.session.GetProfile().VideoResolutionEnable() == true || (this.videoWidth != 0 && this.videoHeight != 0))
+            if (this.session.GetProfile().HasVideoDimensions() == true || (this.videoWidth != 0 && this.videoHeight != 0))
             {
                 command += "-s <%resolution%> ";
             }
             // A source rate of 0 means it was not detected. Only 23.976 and 29.97 exactly are
             // mapped to NTSC fractions; any other detected rate adds no -r, and the profile rate
             // is then skipped as well.
-            if (this.session.GetProfile().OptionUseSourceFramerate() == true && this.frameRate != 0)
+            if (this.session.GetProfile().IsVideoAutoFramerateEnabled() == true && this.frameRate != 0)
             {
                 this.session.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (this.frameRate == 23.976) { command += "-r 24000/1001 "; }
                 if (this.frameRate == 29.97) { command += "-r 30000/1001 "; }
             }
-            else if (this.session.GetProfile().VideoFramerate() != 0)
+            else if (this.session.GetProfile().GetVideoFramerate() != 0)
             {
                 command += "-r <%framerate%> ";
             }
-            if (this.session.GetProfile().VideoFormat() == VideoFormatH264)
+            if (this.session.GetProfile().GetVideoCodec() == VideoFormatH264)
             {
                 command += "-b <%vbitrate%>k -bt <%vbitrate%>k ";
             }
-            if (this.session.GetProfile().VideoFormat() == VideoFormatMP4)
+            if (this.session.GetProfile().GetVideoCodec() == VideoFormatMP4)
             {
                 command += "-b <%vbitrate%>k ";
             }
-            if (this.session.GetProfile().DisplayAspect() != "Original")
+            if (this.session.GetProfile().GetVideoAspectRatio() != "Original")
             {
                 command += "-aspect <%aspect%> ";
             }
-            if (this.session.GetProfile().PositionFrom() != 0)
+            if (this.session.GetProfile().GetPosition() != 0)
             {
                 command += "-ss <%position%> ";
             }
-            if (this.session.GetProfile().PositionDuration() != 0)
+            if (this.session.GetProfile().GetDuration() != 0)
             {
                 command += "-t <%duration%> ";
             }
-            if (this.session.GetProfile().VideoBuffersize() != 0)
+            if (this.session.GetProfile().GetVideoBufferSize() != 0)
             {
                 command += "-bufsize <%bufsize%>k ";
             }
-            if (this.session.GetProfile().VideoMinrate() != 0)
+            if (this.session.GetProfile().GetVideoMinimumBitrate() != 0)
             {
                 command += "-minrate <%minrate%>k ";
             }
-            if (this.session.GetProfile().VideoMaxrate() != 0)
+            if (this.session.GetProfile().GetVideoMaximumBitrate() != 0)
             {
                 command += "-maxrate <%maxrate%>k ";
             }
-            if (this.session.GetProfile().VideoKeyInt() != 0)
+            if (this.session.GetProfile().GetVideoKeyframeInterval() != 0)
             {
                 command += "-g <%keyint%> ";
             }
-            if (this.session.GetProfile().VideoFormat() == VideoFormatH264 && this.session.GetProfile().VideoEncodingEnable() == true)
+            if (this.session.GetProfile().GetVideoCodec() == VideoFormatH264 && this.session.GetProfile().IsVideoCabac() == true)
             {
                 command += "-coder 1 ";
             }
-            else if (this.session.GetProfile().VideoFormat() == VideoFormatH264 && this.session.GetProfile().VideoEncodingEnable() == false)
+            else if (this.session.GetProfile().GetVideoCodec() == VideoFormatH264 && this.session.GetProfile().IsVideoCabac() == false)
             {
                 command += "-coder 0 ";
             }
             // The user's extra video and audio options are added as raw text without quoting.
-            if (this.session.GetProfile().VideoCli() != "")
+            if (this.session.GetProfile().GetVideoCli() != "")
             {
                 command += "<%videocli%> ";
             }
-            if (this.session.GetProfile().VideoThreads() != 1)
+            if (this.session.GetProfile().GetVideoThreads() != 1)
             {
                 command += "-threads <%threads%> ";
             }
-            if (this.session.GetProfile().AudioCodec() == AudioCodecAAC)
+            if (this.session.GetProfile().GetAudioCodec() == AudioCodecAAC)
             {
                 command += "-acodec aac ";
             }
-            if (this.session.GetProfile().AudioStereo() != 0)
+            if (this.session.GetProfile().GetAudioChannels() != 0)
             {
                 command += "-ac <%stereo%> ";
             }
-            if (this.session.GetProfile().AudioSamplerate() != 0)
+            if (this.session.GetProfile().GetAudioSampleRate() != 0)
             {
                 command += "-ar <%samplerate%> ";
             }
             // Audio bitrate is always passed, unlike the other audio options.
             command += "-ab <%abitrate%>k ";
-            if (this.session.GetProfile().AudioVolume() != 100)
+            if (this.session.GetProfile().GetAudioVolume() != 100)
             {
                 command += "-vol <%volume%> ";
             }
-            if (this.session.GetProfile().AudioCli() != "")
+            if (this.session.GetProfile().GetAudioCli() != "")
             {
                 command += "<%audiocli%> ";
             }
             command += "\"<%outputfile%>\"";
             string file;
-            if (this.session.GetProfile().OptionApplyAvisynth() == true)
+            if (this.session.GetProfile().IsVideoAviSynthEnabled() == true)
             {
                 file = this.outputFile;
                 file = file.Substring(0, file.Length - 4) + ".avs";
@@ -452,10 +452,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             }
             else
             {
-                command = command.Replace("<%inputfile%>", this.session.GetQueueItem().InputFile());
+                command = command.Replace("<%inputfile%>", this.session.GetQueueItem().GetFile());
             }
-            command = command.Replace("<%title%>", EscapeQuotes(this.session.GetQueueItem().GetTitleName()));
-            command = command.Replace("<%vbitrate%>", this.session.GetProfile().CalculatedVideoBitrate().ToString());
+            command = command.Replace("<%title%>", EscapeQuotes(this.session.GetQueueItem().GetTitle()));
+            command = command.Replace("<%vbitrate%>", this.session.GetProfile().GetVideoBitrate().ToString());
             // AutoResize or the fallback leaves a detected size here; 0x0 means use the profile's
             // width and height.
             if (this.videoWidth != 0 && this.videoHeight != 0)
@@ -464,44 +464,44 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             }
             else
             {
-                command = command.Replace("<%resolution%>", this.session.GetProfile().VideoResolutionWidth().ToString() + "x" + this.session.GetProfile().VideoResolutionHeight().ToString());
+                command = command.Replace("<%resolution%>", this.session.GetProfile().GetVideoWidth().ToString() + "x" + this.session.GetProfile().GetVideoHeight().ToString());
             }
-            command = command.Replace("<%aspect%>", this.session.GetProfile().DisplayAspect());
+            command = command.Replace("<%aspect%>", this.session.GetProfile().GetVideoAspectRatio());
             // en-US formatting keeps a decimal point in the frame rate, e.g. 29.97 and not "29,97"
             // under a comma-decimal culture.
             CultureInfo cultureGrabber = new CultureInfo("en-US");
             NumberFormatInfo myformat = cultureGrabber.NumberFormat;
-            string calculatedframerate = this.session.GetProfile().VideoFramerate().ToString(myformat);
+            string calculatedframerate = this.session.GetProfile().GetVideoFramerate().ToString(myformat);
             command = command.Replace("<%framerate%>", calculatedframerate);
-            command = command.Replace("<%croptop%>", this.session.GetProfile().OptionCropMarginTop().ToString());
-            command = command.Replace("<%cropbottom%>", this.session.GetProfile().OptionCropMarginBottom().ToString());
-            command = command.Replace("<%cropleft%>", this.session.GetProfile().OptionCropMarginLeft().ToString());
-            command = command.Replace("<%cropright%>", this.session.GetProfile().OptionCropMarginRight().ToString());
-            command = command.Replace("<%padtop%>", this.session.GetProfile().OptionPadTop().ToString());
-            command = command.Replace("<%padbottom%>", this.session.GetProfile().OptionPadBottom().ToString());
-            command = command.Replace("<%padleft%>", this.session.GetProfile().OptionPadLeft().ToString());
-            command = command.Replace("<%padright%>", this.session.GetProfile().OptionPadRight().ToString());
-            command = command.Replace("<%bufsize%>", this.session.GetProfile().VideoBuffersize().ToString());
-            command = command.Replace("<%minrate%>", this.session.GetProfile().VideoMinrate().ToString());
-            command = command.Replace("<%maxrate%>", this.session.GetProfile().VideoMaxrate().ToString());
-            command = command.Replace("<%keyint%>", this.session.GetProfile().VideoKeyInt().ToString());
-            command = command.Replace("<%videocli%>", this.session.GetProfile().VideoCli());
-            command = command.Replace("<%threads%>", this.session.GetProfile().VideoThreads().ToString());
-            command = command.Replace("<%position%>", this.session.GetProfile().PositionFrom().ToString());
-            command = command.Replace("<%duration%>", this.session.GetProfile().PositionDuration().ToString());
-            int onlyNum = this.session.GetProfile().AudioBitrate();
+            command = command.Replace("<%croptop%>", this.session.GetProfile().GetVideoCropTop().ToString());
+            command = command.Replace("<%cropbottom%>", this.session.GetProfile().GetVideoCropBottom().ToString());
+            command = command.Replace("<%cropleft%>", this.session.GetProfile().GetVideoCropLeft().ToString());
+            command = command.Replace("<%cropright%>", this.session.GetProfile().GetVideoCropRight().ToString());
+            command = command.Replace("<%padtop%>", this.session.GetProfile().GetVideoPadTop().ToString());
+            command = command.Replace("<%padbottom%>", this.session.GetProfile().GetVideoPadBottom().ToString());
+            command = command.Replace("<%padleft%>", this.session.GetProfile().GetVideoPadLeft().ToString());
+            command = command.Replace("<%padright%>", this.session.GetProfile().GetVideoPadRight().ToString());
+            command = command.Replace("<%bufsize%>", this.session.GetProfile().GetVideoBufferSize().ToString());
+            command = command.Replace("<%minrate%>", this.session.GetProfile().GetVideoMinimumBitrate().ToString());
+            command = command.Replace("<%maxrate%>", this.session.GetProfile().GetVideoMaximumBitrate().ToString());
+            command = command.Replace("<%keyint%>", this.session.GetProfile().GetVideoKeyframeInterval().ToString());
+            command = command.Replace("<%videocli%>", this.session.GetProfile().GetVideoCli());
+            command = command.Replace("<%threads%>", this.session.GetProfile().GetVideoThreads().ToString());
+            command = command.Replace("<%position%>", this.session.GetProfile().GetPosition().ToString());
+            command = command.Replace("<%duration%>", this.session.GetProfile().GetDuration().ToString());
+            int onlyNum = this.session.GetProfile().GetAudioBitrate();
             command = command.Replace("<%abitrate%>", onlyNum.ToString());
-            command = command.Replace("<%stereo%>", this.session.GetProfile().AudioStereo().ToString());
-            command = command.Replace("<%samplerate%>", this.session.GetProfile().AudioSamplerate().ToString());
+            command = command.Replace("<%stereo%>", this.session.GetProfile().GetAudioChannels().ToString());
+            command = command.Replace("<%samplerate%>", this.session.GetProfile().GetAudioSampleRate().ToString());
             // The volume is scaled from a percentage to ffmpeg's 256 = 100% scale and truncated.
             // For example, 150% gives 384 and 33% gives 84 (84.48 truncated).
-            double calculatedvolume = (this.session.GetProfile().AudioVolume() / 100.0) * 256;
+            double calculatedvolume = (this.session.GetProfile().GetAudioVolume() / 100.0) * 256;
             int intVolume = (int)calculatedvolume;
             command = command.Replace("<%volume%>", intVolume.ToString());
-            command = command.Replace("<%audiocli%>", this.session.GetProfile().AudioCli());
+            command = command.Replace("<%audiocli%>", this.session.GetProfile().GetAudioCli());
             // H.264 output is the intermediate "-1" file, which MP4Box later muxes into the final
             // path.
-            if (this.session.GetProfile().VideoFormat() == VideoFormatH264)
+            if (this.session.GetProfile().GetVideoCodec() == VideoFormatH264)
             {
                 command = command.Replace("<%outputfile%>", this.outputFile + "-1");
             }
@@ -517,7 +517,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             // MP4Box reads the ffmpeg intermediate and writes the final outputFile with the title
             // tag.
             command = "-itags \"Name=<%title%>\" -add \"<%inputfile%>\" \"<%outputfile%>\"";
-            command = command.Replace("<%title%>", EscapeQuotes(this.session.GetQueueItem().GetTitleName()));
+            command = command.Replace("<%title%>", EscapeQuotes(this.session.GetQueueItem().GetTitle()));
             command = command.Replace("<%inputfile%>", this.outputFile + "-1");
             command = command.Replace("<%outputfile%>", this.outputFile);
             return command;
@@ -549,9 +549,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                 }
                 // A set clip duration takes the place of the source length, so progress is
                 // measured against the clipped length.
-                if (this.session.GetProfile().PositionDuration() != 0)
+                if (this.session.GetProfile().GetDuration() != 0)
                 {
-                    this.videoLength = this.session.GetProfile().PositionDuration();
+                    this.videoLength = this.session.GetProfile().GetDuration();
                 }
             }
             if (line.StartsWith("Width"))
@@ -613,11 +613,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             // fields above having been read.
             if (line.StartsWith("MediaInfo Command line"))
             {
-                this.session.SetGuiTitle("Converting " + this.session.GetQueueItem().GetTitleName());
+                this.session.SetGuiTitle("Converting " + this.session.GetQueueItem().GetTitle());
                 this.session.SetGuiProgress(0);
                 this.session.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 this.session.SetStatus("MSG - Converter - Version: " + this.session.GetGuiStatus());
-                this.session.SetStatus("MSG - Converter - Profile: " + this.session.GetProfile().ProfileName());
+                this.session.SetStatus("MSG - Converter - Profile: " + this.session.GetProfile().GetName());
                 this.session.SetStatus("MSG - MediaInfo - Length: " + this.videoLength.ToString() + "s");
                 this.session.SetStatus("MSG - MediaInfo - Width: " + this.videoWidth.ToString() + " pixels");
                 this.session.SetStatus("MSG - MediaInfo - Height: " + this.videoHeight.ToString() + " pixels");
@@ -637,11 +637,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                 if (this.frameRate == -1) { this.frameRate = 0; }
                 // The script is written before AutoResize because it uses the detected frame rate
                 // and not the size.
-                if (this.session.GetProfile().OptionApplyAvisynth() == true)
+                if (this.session.GetProfile().IsVideoAviSynthEnabled() == true)
                 {
                     this.WriteAvisynthScript();
                 }
-                if (this.session.GetProfile().VideoAutoResizeEnable() == true)
+                if (this.session.GetProfile().IsVideoAutoResizeEnabled() == true)
                 {
                     this.AutoResize(this.aspectRatio);
                 }
@@ -651,10 +651,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                     this.videoWidth = 0;
                     this.videoHeight = 0;
                 }
-                if (detectedRes == true && this.session.GetProfile().VideoAutoResizeEnable() == true)
+                if (detectedRes == true && this.session.GetProfile().IsVideoAutoResizeEnabled() == true)
                 {
                     this.session.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
-                    string[] ar = this.session.GetProfile().VideoResolutionAutoResize().Split('x');
+                    string[] ar = this.session.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
                     try
                     {
                         this.videoWidth = int.Parse(ar[0]);
@@ -699,23 +699,23 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
         {
             string file = this.outputFile;
             file = file.Substring(0, file.Length - 4) + ".avs";
-            string avisynth1 = "DirectShowSource(\"" + this.session.GetQueueItem().InputFile() + "\"";
-            if (this.session.GetProfile().OptionAutoFrameRate() == true && this.frameRate != 0)
+            string avisynth1 = "DirectShowSource(\"" + this.session.GetQueueItem().GetFile() + "\"";
+            if (this.session.GetProfile().IsVideoAviSynthAutoFps() == true && this.frameRate != 0)
             {
                 // The frame rate is added with the current culture's decimal separator.
                 avisynth1 = avisynth1 + ", fps=" + this.frameRate;
             }
-            if (this.session.GetProfile().OptionAutoFrameRate() == false && this.session.GetProfile().OptionManualFrameRate() != 0)
+            if (this.session.GetProfile().IsVideoAviSynthAutoFps() == false && this.session.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                avisynth1 = avisynth1 + ", fps=" + this.session.GetProfile().OptionManualFrameRate().ToString();
+                avisynth1 = avisynth1 + ", fps=" + this.session.GetProfile().GetVideoAviSynthManualFps().ToString();
             }
-            if (this.session.GetProfile().EnableConvertFpsFilter())
+            if (this.session.GetProfile().IsVideoAviSynthConvertFps())
             {
                 avisynth1 = avisynth1 + ", convertfps=true";
             }
             avisynth1 = avisynth1 + ")";
             string avisynth2 = "";
-            if (this.session.GetProfile().OptionUseSourceFramerate() == true && this.frameRate != 0)
+            if (this.session.GetProfile().IsVideoAutoFramerateEnabled() == true && this.frameRate != 0)
             {
                 this.session.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (this.frameRate == 23.976) { avisynth2 = "ChangeFPS(24000/1001)"; }
@@ -737,7 +737,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             // An unknown size (0) returns early and leaves 0x0, which is later read as "use the
             // profile resolution".
             if (this.videoWidth == 0 || this.videoHeight == 0) { return; }
-            if (this.session.GetProfile().VideoResolutionAutoResize() == "640x480")
+            if (this.session.GetProfile().GetVideoAutoResizeMaxRes() == "640x480")
             {
                 // A source that already fits is left at 0x0, so the profile resolution is used and
                 // no resize is done.
@@ -773,13 +773,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                     }
                 }
                 // Only 16:9 sources are snapped to the mod-16 size 624x352.
-                if (this.videoHeight % 16 != 0 && this.session.GetProfile().VideoResize16() == true && aspect == 1.778)
+                if (this.videoHeight % 16 != 0 && this.session.GetProfile().IsVideoAutoResizeMod16() == true && aspect == 1.778)
                 {
                     this.videoWidth = 624;
                     this.videoHeight = 352;
                 }
             }
-            if (this.session.GetProfile().VideoResolutionAutoResize() == "480x320")
+            if (this.session.GetProfile().GetVideoAutoResizeMaxRes() == "480x320")
             {
                 if (this.videoWidth <= 480 && this.videoHeight <= 320)
                 {
@@ -811,7 +811,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                         if (this.videoWidth % 2 != 0) { this.videoWidth--; }
                     }
                 }
-                if (this.videoHeight % 16 != 0 && this.session.GetProfile().VideoResize16() == true && aspect == 1.778 && this.session.GetProfile().VideoResize16_ipodUniversalCompat() == true)
+                if (this.videoHeight % 16 != 0 && this.session.GetProfile().IsVideoAutoResizeMod16() == true && aspect == 1.778 && this.session.GetProfile().IsVideoAutoResizeTotalPixels() == true)
                 {
                     this.videoWidth = 480;
                     this.videoHeight = 270;
@@ -828,7 +828,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             {
                 if (line.StartsWith("  Duration"))
                 {
-                    this.session.SetGuiTitle("Converting " + this.session.GetQueueItem().GetTitleName());
+                    this.session.SetGuiTitle("Converting " + this.session.GetQueueItem().GetTitle());
                     Match matchgrabber = Regex.Match(line, @"Duration:\s*(\d\d):(\d\d):(\d\d)", RegexOptions.Compiled);
                     try
                     {
@@ -839,9 +839,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                         this.session.SetStatus("MSG - FFmpeg - Video Length could not be read from FFmpeg");
                         this.videoLength = 7200;
                     }
-                    if (this.session.GetProfile().PositionDuration() != 0)
+                    if (this.session.GetProfile().GetDuration() != 0)
                     {
-                        this.videoLength = this.session.GetProfile().PositionDuration();
+                        this.videoLength = this.session.GetProfile().GetDuration();
                     }
                     this.session.SetStatus("MSG - FFmpeg - Video Length is " + this.videoLength.ToString() + "s");
                 }
@@ -871,11 +871,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                     int progressbarvalue = (int)((currenttime / this.videoLength) * 100);
                     this.session.SetGuiProgress(progressbarvalue);
                     string cursessionTextBox = "Converting: ";
-                    if (this.session.GetQueueItem().GetTitleName().Length > 30)
+                    if (this.session.GetQueueItem().GetTitle().Length > 30)
                     {
-                        cursessionTextBox = cursessionTextBox + this.session.GetQueueItem().GetTitleName().Substring(0, 30);
+                        cursessionTextBox = cursessionTextBox + this.session.GetQueueItem().GetTitle().Substring(0, 30);
                     }
-                    else { cursessionTextBox = cursessionTextBox + this.session.GetQueueItem().GetTitleName(); }
+                    else { cursessionTextBox = cursessionTextBox + this.session.GetQueueItem().GetTitle(); }
                     cursessionTextBox = cursessionTextBox + " - " + progressbarvalue.ToString() + "%";
                     this.session.ShowGuiNotice(cursessionTextBox);
                     TimeSpan timenow;
@@ -918,11 +918,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             {
                 if (line.StartsWith("Importing") == true)
                 {
-                    this.session.SetGuiTitle("Muxing - Reading A/V Streams of " + this.session.GetQueueItem().GetTitleName());
+                    this.session.SetGuiTitle("Muxing - Reading A/V Streams of " + this.session.GetQueueItem().GetTitle());
                 }
                 if (line.StartsWith("ISO") == true)
                 {
-                    this.session.SetGuiTitle("Muxing - Writing A/V Streams of " + this.session.GetQueueItem().GetTitleName());
+                    this.session.SetGuiTitle("Muxing - Writing A/V Streams of " + this.session.GetQueueItem().GetTitle());
                 }
             }
             // Both "Importing" and "ISO" lines start with "I". The first "(n" group is read as the

@@ -36,15 +36,15 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
         public IPhoneEncoderFlow2(EncodingJob session)
         {
             string MediumTypeExtention = "";
-            if (session.GetProfile().bkm() == Mpeg4Codec)                           { MediumTypeExtention = ".mp4"; }
-            if (session.GetProfile().bkm() == H264Codec)                            { MediumTypeExtention = ".mp4"; }
+            if (session.GetProfile().GetVideoCodec() == Mpeg4Codec)                           { MediumTypeExtention = ".mp4"; }
+            if (session.GetProfile().GetVideoCodec() == H264Codec)                            { MediumTypeExtention = ".mp4"; }
 
             job = session;
             startTime = DateTime.Now;
             // The title is cut to 59 characters before it is used in the output path, so the file
             // name and every later title lookup see the same shortened value.
-            if (job.GetQueueItem().ed11f64e0cd28588().Length > 59)          {job.GetQueueItem().afa88cc29887a9e6(job.GetQueueItem().ed11f64e0cd28588().Substring(0, 59));}
-            outputFile = job.ResolveEnginePath(DeviceName,job.GetProfile().bkm())+"\\"+job.GetQueueItem().ed11f64e0cd28588()+MediumTypeExtention;
+            if (job.GetQueueItem().GetTitle().Length > 59)          {job.GetQueueItem().SetTitle(job.GetQueueItem().GetTitle().Substring(0, 59));}
+            outputFile = job.ResolveEnginePath(DeviceName,job.GetProfile().GetVideoCodec())+"\\"+job.GetQueueItem().GetTitle()+MediumTypeExtention;
         }
 
         
@@ -148,7 +148,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                     }
                     else
                     {
-                        job.SetGuiTitle("Converting (Pass 2) "+job.GetQueueItem().ed11f64e0cd28588());
+                        job.SetGuiTitle("Converting (Pass 2) "+job.GetQueueItem().GetTitle());
                         job.SetGuiLabel("2");
                         return 3; //Go to Third State
                     }
@@ -158,7 +158,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                     {
                         return 0;
                     }
-                    else if (job.GetProfile().bkm() == H264Codec)
+                    else if (job.GetProfile().GetVideoCodec() == H264Codec)
                     {
                         return 4;
                     }
@@ -247,7 +247,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
         public void DeleteOutputFiles()
         {
             string file = outputFile;
-            if (job.GetProfile().bkm() == H264Codec)
+            if (job.GetProfile().GetVideoCodec() == H264Codec)
             {
                 // H.264 is first encoded to an intermediate file ending in "-1", and MP4Box then
                 // writes the final file. A cancel during encoding therefore leaves only the
@@ -269,7 +269,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
 
         public void CleanUpAfterEncoding()
         {   
-            if (job.GetProfile().bkv())
+            if (job.GetProfile().IsVideoAviSynthEnabled())
             {
                 string file = outputFile;
                 // The script path swaps the last four characters of the output path, which is
@@ -289,7 +289,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                 }
             }
 
-            if (job.GetProfile().bkm() == H264Codec)
+            if (job.GetProfile().GetVideoCodec() == H264Codec)
             {
                 try
                 {
@@ -340,7 +340,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             argument = @"""" + job.GetGuiTitle()+"\\Tools\\MediaInfo\\MediaInfo.exe" + @""" ";
             argument += @""""+ job.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt" + @""" """ + "<%inputfile%>" + @"""";
 
-            argument = argument.Replace("<%inputfile%>", job.GetQueueItem().e00cdf0b4bd2b335());
+            argument = argument.Replace("<%inputfile%>", job.GetQueueItem().GetFile());
 
             return argument;
         }
@@ -361,55 +361,55 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                 argument += "-pass 2 ";
             }
 
-            if (job.GetProfile().bkm() == Mpeg4Codec)
+            if (job.GetProfile().GetVideoCodec() == Mpeg4Codec)
             {
                 argument += "-f mp4 ";
             }
-            else if (job.GetProfile().bkm() == H264Codec)
+            else if (job.GetProfile().GetVideoCodec() == H264Codec)
             {
                 argument += "-f mp4 ";
             }
 
-            if (job.GetProfile().bkm() == Mpeg4Codec || job.GetProfile().bkm() == H264Codec)
+            if (job.GetProfile().GetVideoCodec() == Mpeg4Codec || job.GetProfile().GetVideoCodec() == H264Codec)
             {
-                argument += "-title \"" + "<%title%>" + "\" " + "-timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\" ";  
+                argument += "-title \"" + "<%title%>" + "\" " + "-timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";  
             }
 
-            if (job.GetQueueItem().e00cdf0b4bd2b335().EndsWith(".avs") || job.GetProfile().bkv() == true)
+            if (job.GetQueueItem().GetFile().EndsWith(".avs") || job.GetProfile().IsVideoAviSynthEnabled() == true)
             {
-                if (job.GetProfile().bkm() == Mpeg4Codec)
+                if (job.GetProfile().GetVideoCodec() == Mpeg4Codec)
                 {
                     argument += "-vcodec mpeg4 ";
                 }
             }
             else
             {
-                if (job.GetProfile().bkm() == Mpeg4Codec)
+                if (job.GetProfile().GetVideoCodec() == Mpeg4Codec)
                 {
                     argument += "-vcodec xvid ";
                 }
             }
 
-            if (job.GetProfile().bkm() == H264Codec)
+            if (job.GetProfile().GetVideoCodec() == H264Codec)
             {
                 argument += "-vcodec " + "h264 ";
             }
 
-            if (job.GetProfile().bko() == Level21)
+            if (job.GetProfile().GetVideoLevel() == Level21)
             {
                 argument += "-level 21 ";
             }
-            else if (job.GetProfile().bko() == Level3)
+            else if (job.GetProfile().GetVideoLevel() == Level3)
             {
                 argument += "-level 30 ";
             }
 
-            if (job.GetProfile().blo() == true)
+            if (job.GetProfile().HasVideoCrop() == true)
             {
                 argument += "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
             }
 
-            if (job.GetProfile().blp() == true)
+            if (job.GetProfile().HasVideoPad() == true)
             {
                 argument += "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
             }
@@ -417,103 +417,103 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             // -s is added when the profile asks for it or when a detected size survived
             // AutoResize. The placeholder is filled with the detected size, or with bky x bkz when
             // that size is 0.
-            if (job.GetProfile().blq() == true || (videoWidth != 0 && videoHeight != 0))
+            if (job.GetProfile().HasVideoDimensions() == true || (videoWidth != 0 && videoHeight != 0))
             {
                 argument += "-s <%resolution%> ";
             }
 
             // Only 23.976 and 29.97 are turned into exact NTSC ratios. Any other detected rate
             // adds no -r here, and the profile's b4c38442ede6a7f0() rate is then not used.
-            if (job.GetProfile().bku() == true && frameRate != 0)
+            if (job.GetProfile().IsVideoAutoFramerateEnabled() == true && frameRate != 0)
             {
                 job.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (frameRate == 23.976) { argument += "-r " + "24000/1001 ";  }
                 if (frameRate == 29.97) { argument += "-r " + "30000/1001 "; }
             }
-            else if (job.GetProfile().b4c38442ede6a7f0() != 0)
+            else if (job.GetProfile().GetVideoFramerate() != 0)
             {
                 argument += "-r " + "<%framerate%> ";
             }
 
-            if (job.GetProfile().bkm() == H264Codec)
+            if (job.GetProfile().GetVideoCodec() == H264Codec)
             {
                 argument += "-b <%vbitrate%>k -bt <%vbitrate%>k ";
             }
 
-            if (job.GetProfile().bkm() == Mpeg4Codec)
+            if (job.GetProfile().GetVideoCodec() == Mpeg4Codec)
             {
                 argument += "-b " + "<%vbitrate%>k ";
             }
 
-            if (job.GetProfile().f114999c7dfb5073() != "Original")
+            if (job.GetProfile().GetVideoAspectRatio() != "Original")
             {
                 argument += "-aspect " + "<%aspect%> ";
             }
 
-            if (job.GetProfile().dfbb32aba581c446() != 0)
+            if (job.GetProfile().GetPosition() != 0)
             {
                 argument += "-ss " + "<%position%> ";
             }
 
-            if (job.GetProfile().db5f4b5f97fe6764() != 0)
+            if (job.GetProfile().GetDuration() != 0)
             {
                 argument += "-t " + "<%duration%> ";
             }
 
-            if (job.GetProfile().c74b0406ce92c2f5() != 0)
+            if (job.GetProfile().GetVideoBufferSize() != 0)
             {
                 argument += "-bufsize " + "<%bufsize%>k ";
             }
 
-            if (job.GetProfile().ble() != 0)
+            if (job.GetProfile().GetVideoMinimumBitrate() != 0)
             {
                 argument += "-minrate " + "<%minrate%>k ";
             }
 
-            if (job.GetProfile().blf() != 0)
+            if (job.GetProfile().GetVideoMaximumBitrate() != 0)
             {
                 argument += "-maxrate " + "<%maxrate%>k ";
             }
 
-            if (job.GetProfile().blg() != 0)
+            if (job.GetProfile().GetVideoKeyframeInterval() != 0)
             {
                 argument += "-g " + "<%keyint%> ";
             }
 
-            if (job.GetProfile().bkm() == H264Codec && job.GetProfile().bkx() == true)
+            if (job.GetProfile().GetVideoCodec() == H264Codec && job.GetProfile().IsVideoCabac() == true)
             {
                 argument += "-coder " + "1 ";
             }
-            else if (job.GetProfile().bkm() == H264Codec && job.GetProfile().bkx() == false)
+            else if (job.GetProfile().GetVideoCodec() == H264Codec && job.GetProfile().IsVideoCabac() == false)
             {
                 argument += "-coder " + "0 ";
             }
 
-            if (job.GetProfile().bkq() != "")
+            if (job.GetProfile().GetVideoCli() != "")
             {
                 argument += "<%videocli%> ";
             }
 
-            if (job.GetProfile().b0c420b377acda5b() != 1)
+            if (job.GetProfile().GetVideoThreads() != 1)
             {
                 argument += "-threads " + "<%threads%> ";
             }
 
             if (pass == 2)
             {
-                if (job.GetProfile().blh() == AacLc) { argument += "-acodec " + "aac "; }
-                if (job.GetProfile().bll() != 0) { argument += "-ac " + "<%stereo%> "; }
-                if (job.GetProfile().bab16a37044bab91() != 0) { argument += "-ar " + "<%samplerate%> "; }
+                if (job.GetProfile().GetAudioCodec() == AacLc) { argument += "-acodec " + "aac "; }
+                if (job.GetProfile().GetAudioChannels() != 0) { argument += "-ac " + "<%stereo%> "; }
+                if (job.GetProfile().GetAudioSampleRate() != 0) { argument += "-ar " + "<%samplerate%> "; }
                 argument += "-ab " + "<%abitrate%>k ";
-                if (job.GetProfile().blm() != 100) { argument += "-vol " + "<%volume%> "; }
-                if (job.GetProfile().blj() != "") { argument += "<%audiocli%> "; }
+                if (job.GetProfile().GetAudioVolume() != 100) { argument += "-vol " + "<%volume%> "; }
+                if (job.GetProfile().GetAudioCli() != "") { argument += "<%audiocli%> "; }
             }
 
             argument += "\"<%outputfile%>\"";
 
             string file;
 
-            if (job.GetProfile().bkv())
+            if (job.GetProfile().IsVideoAviSynthEnabled())
             {
                 file = outputFile;
                 file = file.Substring(0, file.Length - 4) + ".avs";
@@ -521,12 +521,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             }
             else
             {
-                argument = argument.Replace("<%inputfile%>", job.GetQueueItem().e00cdf0b4bd2b335());
+                argument = argument.Replace("<%inputfile%>", job.GetQueueItem().GetFile());
             }
 
 
-            argument = argument.Replace("<%title%>", job.GetQueueItem().ed11f64e0cd28588());
-            argument = argument.Replace("<%vbitrate%>", job.GetProfile().d808ba949e7a6e42().ToString());
+            argument = argument.Replace("<%title%>", job.GetQueueItem().GetTitle());
+            argument = argument.Replace("<%vbitrate%>", job.GetProfile().GetVideoBitrate().ToString());
 
             if (videoWidth != 0 && videoHeight != 0)
             {
@@ -534,44 +534,44 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             }
             else
             {
-                argument = argument.Replace("<%resolution%>", job.GetProfile().bky().ToString() + "x" + job.GetProfile().bkz().ToString());
+                argument = argument.Replace("<%resolution%>", job.GetProfile().GetVideoWidth().ToString() + "x" + job.GetProfile().GetVideoHeight().ToString());
             }
 
-            argument = argument.Replace("<%aspect%>", job.GetProfile().f114999c7dfb5073());
+            argument = argument.Replace("<%aspect%>", job.GetProfile().GetVideoAspectRatio());
 
             CultureInfo myCIintl = new CultureInfo("en-US");
             NumberFormatInfo enhancedVideo = myCIintl.NumberFormat;
             // en-US formatting keeps a dot as the decimal separator, as FFmpeg expects, on systems
             // whose culture uses a comma.
-            string framerate = job.GetProfile().b4c38442ede6a7f0().ToString(enhancedVideo);
+            string framerate = job.GetProfile().GetVideoFramerate().ToString(enhancedVideo);
             argument = argument.Replace("<%framerate%>", framerate);
 
-            argument = argument.Replace("<%croptop%>", job.GetProfile().bla().ToString());
-            argument = argument.Replace("<%cropbottom%>", job.GetProfile().a447bb35ef75d07c().ToString());
-            argument = argument.Replace("<%cropleft%>", job.GetProfile().d32e1eaf8fb5678f().ToString());
-            argument = argument.Replace("<%cropright%>", job.GetProfile().blb().ToString());
+            argument = argument.Replace("<%croptop%>", job.GetProfile().GetVideoCropTop().ToString());
+            argument = argument.Replace("<%cropbottom%>", job.GetProfile().GetVideoCropBottom().ToString());
+            argument = argument.Replace("<%cropleft%>", job.GetProfile().GetVideoCropLeft().ToString());
+            argument = argument.Replace("<%cropright%>", job.GetProfile().GetVideoCropRight().ToString());
 
-            argument = argument.Replace("<%padtop%>", job.GetProfile().blc().ToString());
-            argument = argument.Replace("<%padbottom%>", job.GetProfile().ca41f9eca49a4c07().ToString());
-            argument = argument.Replace("<%padleft%>", job.GetProfile().eaa556558d4ea74f().ToString());
-            argument = argument.Replace("<%padright%>", job.GetProfile().bld().ToString());
+            argument = argument.Replace("<%padtop%>", job.GetProfile().GetVideoPadTop().ToString());
+            argument = argument.Replace("<%padbottom%>", job.GetProfile().GetVideoPadBottom().ToString());
+            argument = argument.Replace("<%padleft%>", job.GetProfile().GetVideoPadLeft().ToString());
+            argument = argument.Replace("<%padright%>", job.GetProfile().GetVideoPadRight().ToString());
 
-            argument = argument.Replace("<%bufsize%>", job.GetProfile().c74b0406ce92c2f5().ToString());
-            argument = argument.Replace("<%minrate%>", job.GetProfile().ble().ToString());
-            argument = argument.Replace("<%maxrate%>", job.GetProfile().blf().ToString());
-            argument = argument.Replace("<%keyint%>", job.GetProfile().blg().ToString());
+            argument = argument.Replace("<%bufsize%>", job.GetProfile().GetVideoBufferSize().ToString());
+            argument = argument.Replace("<%minrate%>", job.GetProfile().GetVideoMinimumBitrate().ToString());
+            argument = argument.Replace("<%maxrate%>", job.GetProfile().GetVideoMaximumBitrate().ToString());
+            argument = argument.Replace("<%keyint%>", job.GetProfile().GetVideoKeyframeInterval().ToString());
         
             // For pass 1 at level 2.1 or 3, the costly partition, subq and trellis settings in the
             // custom options are swapped for cheap ones. This applies only when that exact
             // substring is present; pass 2 keeps the full options.
-            if (pass == 1 && job.GetProfile().bkm() == H264Codec)
+            if (pass == 1 && job.GetProfile().GetVideoCodec() == H264Codec)
             {
-                string tempHolder = job.GetProfile().bkq();
-                if (job.GetProfile().bko() == Level21)
+                string tempHolder = job.GetProfile().GetVideoCli();
+                if (job.GetProfile().GetVideoLevel() == Level21)
                 {
                     tempHolder = tempHolder.Replace("-partitions +parti4x4+partp4x4+partp8x8+partb8x8 -me umh -subq 7 -trellis 2", "-partitions 0 -me umh -subq 1 -trellis 0");
                 }
-                else if (job.GetProfile().bko() == Level3)
+                else if (job.GetProfile().GetVideoLevel() == Level3)
                 {
                     tempHolder = tempHolder.Replace("-partitions +parti4x4+partp4x4+partp8x8+partb8x8 -me umh -subq 7 -trellis 2", "-partitions 0 -me umh -subq 1 -trellis 0");
                 }
@@ -580,27 +580,27 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             }
             else
             {
-                argument = argument.Replace("<%videocli%>", job.GetProfile().bkq());
+                argument = argument.Replace("<%videocli%>", job.GetProfile().GetVideoCli());
             }
 
-            argument = argument.Replace("<%threads%>", job.GetProfile().b0c420b377acda5b().ToString());
-            argument = argument.Replace("<%position%>", job.GetProfile().dfbb32aba581c446().ToString());
-            argument = argument.Replace("<%duration%>", job.GetProfile().db5f4b5f97fe6764().ToString());
+            argument = argument.Replace("<%threads%>", job.GetProfile().GetVideoThreads().ToString());
+            argument = argument.Replace("<%position%>", job.GetProfile().GetPosition().ToString());
+            argument = argument.Replace("<%duration%>", job.GetProfile().GetDuration().ToString());
 
-            int abitrate = job.GetProfile().blk();
+            int abitrate = job.GetProfile().GetAudioBitrate();
             argument = argument.Replace("<%abitrate%>", abitrate.ToString());
-            argument = argument.Replace("<%stereo%>", job.GetProfile().bll().ToString());
-            argument = argument.Replace("<%samplerate%>", job.GetProfile().bab16a37044bab91().ToString());
+            argument = argument.Replace("<%stereo%>", job.GetProfile().GetAudioChannels().ToString());
+            argument = argument.Replace("<%samplerate%>", job.GetProfile().GetAudioSampleRate().ToString());
 
             // The percentage is scaled to FFmpeg's -vol range, where 256 is unchanged. For
             // example, 50 gives 128 and 150 gives 384.
-            double volume1 = ((double)job.GetProfile().blm() / 100) * 256;
+            double volume1 = ((double)job.GetProfile().GetAudioVolume() / 100) * 256;
             int volume = (int)volume1;
             argument = argument.Replace("<%volume%>", volume.ToString());
 
-            argument = argument.Replace("<%audiocli%>", job.GetProfile().blj());
+            argument = argument.Replace("<%audiocli%>", job.GetProfile().GetAudioCli());
 
-            if (job.GetProfile().bkm() == H264Codec)
+            if (job.GetProfile().GetVideoCodec() == H264Codec)
             {
                 // H.264 passes write to the "-1" intermediate file, which BuildMuxArguments takes
                 // as input.
@@ -619,7 +619,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             string argument = "";
             argument = @"-itags ""Name=<%title%>"" -add ""<%inputfile%>"" ""<%outputfile%>""";
 
-            argument = argument.Replace("<%title%>", job.GetQueueItem().ed11f64e0cd28588());
+            argument = argument.Replace("<%title%>", job.GetQueueItem().GetTitle());
             // MP4Box reads the "-1" intermediate file and writes the final tagged file at the real
             // output path.
             argument = argument.Replace("<%inputfile%>", outputFile + "-1");
@@ -654,9 +654,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
 
                 // A profile duration limit replaces the detected length, so progress and time left
                 // are measured against the encoded part only.
-                if (job.GetProfile().db5f4b5f97fe6764() != 0)
+                if (job.GetProfile().GetDuration() != 0)
                 {
-                    videoLength = job.GetProfile().db5f4b5f97fe6764();
+                    videoLength = job.GetProfile().GetDuration();
                 }
             }
 
@@ -723,12 +723,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
 
             if (line.StartsWith("MediaInfo Command line"))
             {
-                job.SetGuiTitle("Converting (Pass 1) " + job.GetQueueItem().ed11f64e0cd28588());
+                job.SetGuiTitle("Converting (Pass 1) " + job.GetQueueItem().GetTitle());
                 job.SetGuiLabel("1");
                 job.SetGuiProgress(0);
                 job.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 job.SetStatus("MSG - Converter - Version: " + job.GetGuiStatus());
-                job.SetStatus("MSG - Converter - Profile: " + job.GetProfile().bkk());
+                job.SetStatus("MSG - Converter - Profile: " + job.GetProfile().GetName());
                 job.SetStatus("MSG - MediaInfo - Length: " + videoLength.ToString() + "s");
                 job.SetStatus("MSG - MediaInfo - Width: " + videoWidth.ToString() + " pixels");
                 job.SetStatus("MSG - MediaInfo - Height: " + videoHeight.ToString() + " pixels");
@@ -748,17 +748,17 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                 if (aspectRatio == -1)                                              {aspectRatio = 0;}
                 if (frameRate == -1)                                                {frameRate = 0;}
 
-                if (job.GetProfile().bkv() == true)                                 { WriteAviSynthScript(); }
+                if (job.GetProfile().IsVideoAviSynthEnabled() == true)                                 { WriteAviSynthScript(); }
                 // Without automatic resizing, the width and height are zeroed so the FFmpeg
                 // arguments fall back to the profile's bky x bkz resolution.
-                if (job.GetProfile().bks())                                         { AutoResize(aspectRatio); }else{videoWidth = 0;videoHeight = 0;}
+                if (job.GetProfile().IsVideoAutoResizeEnabled())                                         { AutoResize(aspectRatio); }else{videoWidth = 0;videoHeight = 0;}
 
-                if (detectResolution == true && job.GetProfile().bks() == true)
+                if (detectResolution == true && job.GetProfile().IsVideoAutoResizeEnabled() == true)
                 {
                     job.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
                     // The maximum size is expected as "WIDTHxHEIGHT". A value without an "x" or
                     // with a part that is not a number leaves both dimensions 0.
-                    string[] arrResolution = job.GetProfile().db22c4c8e8385601().Split('x');
+                    string[] arrResolution = job.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
                     try
                     {
                         videoWidth = int.Parse(arrResolution[0]);
@@ -811,21 +811,21 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             string file = outputFile;
             file = file.Substring(0, file.Length - 4) + ".avs";
 
-            string InputFile = "DirectShowSource(\"" + job.GetQueueItem().e00cdf0b4bd2b335() + "\"" ;
+            string InputFile = "DirectShowSource(\"" + job.GetQueueItem().GetFile() + "\"" ;
 
             // The script's fps is taken either from the detected rate when bkw() is set, or from
             // the profile's bkr() value when it is not.
-            if (job.GetProfile().bkw() == true && frameRate != 0)
+            if (job.GetProfile().IsVideoAviSynthAutoFps() == true && frameRate != 0)
             { 
                 InputFile += ", fps=" + frameRate.ToString(CultureInfo.InvariantCulture);
             }
 
-            if (job.GetProfile().bkw() == false && job.GetProfile().bkr() != 0)
+            if (job.GetProfile().IsVideoAviSynthAutoFps() == false && job.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                InputFile += ", fps=" + job.GetProfile().bkr().ToString(CultureInfo.InvariantCulture);
+                InputFile += ", fps=" + job.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
             }
 
-            if (job.GetProfile().ebd1048a714fcaa8() == true)
+            if (job.GetProfile().IsVideoAviSynthConvertFps() == true)
             {
                 InputFile += ", convertfps=true";
             }
@@ -833,7 +833,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             InputFile += ")";
 
             string AutoFPS = "";
-            if (job.GetProfile().bku() == true && frameRate != 0)
+            if (job.GetProfile().IsVideoAutoFramerateEnabled() == true && frameRate != 0)
             { 
                 job.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (frameRate == 23.976) { AutoFPS = "ChangeFPS(24000/1001)"; }
@@ -864,7 +864,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             // used instead.
             if (videoWidth == 0 || videoHeight == 0) { return; }
 
-            if (job.GetProfile().db22c4c8e8385601() == "640x480")
+            if (job.GetProfile().GetVideoAutoResizeMaxRes() == "640x480")
             {
                 // A source that already fits is not resized; the zeros stop -s from using the
                 // detected size.
@@ -911,7 +911,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                     }
 
                     //Crop for 16:9 Anamorphic
-                    if ((videoHeight % 16) != 0 && job.GetProfile().bkt() == true && aspect == 1.778) 
+                    if ((videoHeight % 16) != 0 && job.GetProfile().IsVideoAutoResizeMod16() == true && aspect == 1.778) 
                     {
                         videoWidth = 624;
                         videoHeight = 352;
@@ -919,7 +919,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                 }
             }
  
-            else if (job.GetProfile().db22c4c8e8385601() == "480x320")
+            else if (job.GetProfile().GetVideoAutoResizeMaxRes() == "480x320")
             {
                 if (videoWidth <= 480 && videoHeight <= 320)
                 {
@@ -964,7 +964,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                     }
 
                     //Crop for 16:9 Anamorphic
-                    if ((videoHeight % 16) != 0 && job.GetProfile().bkt() == true && aspect == 1.778 && job.GetProfile().fdf9ced3d34ee72d() == true)
+                    if ((videoHeight % 16) != 0 && job.GetProfile().IsVideoAutoResizeMod16() == true && aspect == 1.778 && job.GetProfile().IsVideoAutoResizeTotalPixels() == true)
                     {
                         videoWidth = 480;
                         videoHeight = 270;
@@ -982,7 +982,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             // keeps the progress maths from dividing by zero.
             if (videoLength == 0 && line.StartsWith("  Duration"))
             {
-                job.SetGuiTitle("Converting (Pass " + pass.ToString() + ") " + job.GetQueueItem().ed11f64e0cd28588());
+                job.SetGuiTitle("Converting (Pass " + pass.ToString() + ") " + job.GetQueueItem().GetTitle());
                 job.SetGuiLabel(pass.ToString());
                 Match LengthRegex = Regex.Match(line, @"Duration:\s*(\d\d):(\d\d):(\d\d)", RegexOptions.Compiled);
                 try
@@ -995,9 +995,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                     videoLength = 7200; // Set to 2 hours if problems are had getting length
                 }
 
-                if (job.GetProfile().db5f4b5f97fe6764() != 0)
+                if (job.GetProfile().GetDuration() != 0)
                 {
-                    videoLength = job.GetProfile().db5f4b5f97fe6764();
+                    videoLength = job.GetProfile().GetDuration();
                 }
 
                 job.SetStatus("MSG - FFmpeg - Video Length is " + videoLength.ToString() + "s");
@@ -1031,13 +1031,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
 
                     string status;
                     status = "Converting: ";
-                    if (job.GetQueueItem().ed11f64e0cd28588().Length > 30)
+                    if (job.GetQueueItem().GetTitle().Length > 30)
                     {
-                        status += job.GetQueueItem().ed11f64e0cd28588().Substring(0, 30);
+                        status += job.GetQueueItem().GetTitle().Substring(0, 30);
                     }
                     else
                     {
-                        status += job.GetQueueItem().ed11f64e0cd28588();
+                        status += job.GetQueueItem().GetTitle();
                     }
                     status = status + " - " + progress.ToString() + "%";
                     job.ShowGuiNotice(status);
@@ -1084,12 +1084,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             {
                 if (line.StartsWith("Importing"))
                 {
-                    job.SetGuiTitle("Muxing - Reading A/V Streams of " + job.GetQueueItem().ed11f64e0cd28588());
+                    job.SetGuiTitle("Muxing - Reading A/V Streams of " + job.GetQueueItem().GetTitle());
                 }
 
                 if (line.StartsWith("ISO"))
                 {
-                    job.SetGuiTitle("Muxing - Writing A/V Streams of " + job.GetQueueItem().ed11f64e0cd28588());
+                    job.SetGuiTitle("Muxing - Writing A/V Streams of " + job.GetQueueItem().GetTitle());
                 }
             }
 

@@ -336,7 +336,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
         public void CleanUpAfterFinish()
         {
             //only delete avs when is file was created
-            if (_session.GetProfile().GetUseAviSynth())
+            if (_session.GetProfile().IsVideoAviSynthEnabled())
             {
                 string FailedVideo = _OutputFile;
                 // Assumes the output ends with a four-character extension, matching the name
@@ -425,7 +425,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             executableArguements += "\"<%inputfile%>\"";
             // The input path is inserted without escaping, so a path containing a quote would
             // break the argument list.
-            executableArguements = executableArguements.Replace("<%inputfile%>", _session.GetQueueItem().GetInputFile());
+            executableArguements = executableArguements.Replace("<%inputfile%>", _session.GetQueueItem().GetFile());
 
             return executableArguements;
         }
@@ -452,7 +452,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 executableArguements += "-timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             }
 
-            if (_session.GetQueueItem().GetInputFile().EndsWith(".avs") || _session.GetProfile().GetUseAviSynth())
+            if (_session.GetQueueItem().GetFile().EndsWith(".avs") || _session.GetProfile().IsVideoAviSynthEnabled())
             {
                 if (_session.GetProfile().GetVideoCodec() == "MPEG-4")
                     executableArguements += "-vcodec mpeg4 ";
@@ -471,16 +471,16 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             else if (_session.GetProfile().GetVideoLevel() == Level3)
                 executableArguements += "-level 30 ";
 
-                if (_session.GetProfile().GetCropEnabled())
+                if (_session.GetProfile().HasVideoCrop())
                     executableArguements += "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
-                if (_session.GetProfile().GetPadEnabled())
+                if (_session.GetProfile().HasVideoPad())
                     executableArguements += "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
                 // After ParseMediaInfo, _Width and _Height are either 0 or a target size. A
                 // nonzero pair forces -s, and <%resolution%> prefers them over the profile size.
-                if (_session.GetProfile().GetResizeEnabled() || (_Width != 0 && _Height != 0))
+                if (_session.GetProfile().HasVideoDimensions() || (_Width != 0 && _Height != 0))
                     executableArguements += "-s <%resolution%> ";
                 //20081209: [Bug #331] Wrong framerate in AutoConverting
-                if (_session.GetProfile().GetAutoFrameRate() && _FrameRate != 0)
+                if (_session.GetProfile().IsVideoAutoFramerateEnabled() && _FrameRate != 0)
                 {
                     _session.SetStatus("MSG - Converter - Automatically Generating Framerate");
                     // Exact double comparisons. Only a source rate parsed as exactly 23.976 or
@@ -494,7 +494,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 }
                 else
                 {
-                    if (_session.GetProfile().GetFrameRate() != 0)
+                    if (_session.GetProfile().GetVideoFramerate() != 0)
                         executableArguements += "-r <%framerate%> ";
                 }
 
@@ -504,31 +504,31 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 } else if (_session.GetProfile().GetVideoCodec() == "MPEG-4")
                     executableArguements += "-b <%vbitrate%>k ";
 
-                if (_session.GetProfile().GetAspectRatio() != "Original")
+                if (_session.GetProfile().GetVideoAspectRatio() != "Original")
                     executableArguements += "-aspect <%aspect%> ";
-                if (_session.GetProfile().GetStartPosition() != 0)
+                if (_session.GetProfile().GetPosition() != 0)
                     executableArguements += "-ss <%position%> ";
                 if (_session.GetProfile().GetDuration() != 0)
                     executableArguements += "-t <%duration%> ";
 
-                if (_session.GetProfile().GetBufferSize() != 0)
+                if (_session.GetProfile().GetVideoBufferSize() != 0)
                     executableArguements += "-bufsize <%bufsize%>k ";
-                if (_session.GetProfile().GetMinRate() != 0)
+                if (_session.GetProfile().GetVideoMinimumBitrate() != 0)
                     executableArguements += "-minrate <%minrate%>k ";
-                if (_session.GetProfile().GetMaxRate() != 0)
+                if (_session.GetProfile().GetVideoMaximumBitrate() != 0)
                     executableArguements += "-maxrate <%maxrate%>k ";
-                if (_session.GetProfile().GetKeyInterval() != 0)
+                if (_session.GetProfile().GetVideoKeyframeInterval() != 0)
                     executableArguements += "-g <%keyint%> ";
 
-                if (_session.GetProfile().GetVideoCodec() == CodecH264 && _session.GetProfile().GetUseCabac())
+                if (_session.GetProfile().GetVideoCodec() == CodecH264 && _session.GetProfile().IsVideoCabac())
                     executableArguements += "-coder 1 ";
-                else if (_session.GetProfile().GetVideoCodec() == CodecH264 && !_session.GetProfile().GetUseCabac())
+                else if (_session.GetProfile().GetVideoCodec() == CodecH264 && !_session.GetProfile().IsVideoCabac())
                     executableArguements += "-coder 0 ";
 
-                if (_session.GetProfile().GetVideoCommandLine() != "")
+                if (_session.GetProfile().GetVideoCli() != "")
                     executableArguements += "<%videocli%> ";
 
-                if (_session.GetProfile().GetThreads() != 1)
+                if (_session.GetProfile().GetVideoThreads() != 1)
                     executableArguements += "-threads <%threads%> ";
 
             if (pass == 2)
@@ -539,21 +539,21 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 
                 if (_session.GetProfile().GetAudioChannels() != 0)
                     executableArguements += "-ac <%stereo%> ";
-                if (_session.GetProfile().GetSampleRate() != 0)
+                if (_session.GetProfile().GetAudioSampleRate() != 0)
                     executableArguements += "-ar <%samplerate%> ";
 
                 executableArguements += "-ab <%abitrate%>k ";
 
-                if (_session.GetProfile().GetVolume() != 100)
+                if (_session.GetProfile().GetAudioVolume() != 100)
                     executableArguements += "-vol <%volume%> ";
 
-                if (_session.GetProfile().GetAudioCommandLine() != "")
+                if (_session.GetProfile().GetAudioCli() != "")
                     executableArguements += "<%audiocli%> ";
             }
 
             executableArguements += "\"<%outputfile%>\"";
 
-            if (_session.GetProfile().GetUseAviSynth())
+            if (_session.GetProfile().IsVideoAviSynthEnabled())
             {
                 // The .avs path is derived by replacing the last four characters of the output
                 // path, the ".mp4". It must match the name written by PrepareAvs and deleted in
@@ -564,7 +564,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             }
             else
             {
-                executableArguements = executableArguements.Replace("<%inputfile%>", _session.GetQueueItem().GetInputFile());
+                executableArguements = executableArguements.Replace("<%inputfile%>", _session.GetQueueItem().GetFile());
             }
 
             executableArguements = executableArguements.Replace("<%title%>", EscapeArgumentValue(_session.GetQueueItem().GetTitle()));
@@ -577,38 +577,38 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             }
             else
             {
-                executableArguements = executableArguements.Replace("<%resolution%>", _session.GetProfile().GetWidth().ToString() + "x" + _session.GetProfile().GetHeight().ToString());
+                executableArguements = executableArguements.Replace("<%resolution%>", _session.GetProfile().GetVideoWidth().ToString() + "x" + _session.GetProfile().GetVideoHeight().ToString());
             }
             
-            executableArguements = executableArguements.Replace("<%aspect%>", _session.GetProfile().GetAspectRatio());
+            executableArguements = executableArguements.Replace("<%aspect%>", _session.GetProfile().GetVideoAspectRatio());
             // The frame rate is formatted with the en-US number format, so a decimal point is
             // always used regardless of the user's locale.
             CultureInfo usCulture = new CultureInfo("en-US");
             NumberFormatInfo nfi = usCulture.NumberFormat;
-            string framerate = _session.GetProfile().GetFrameRate().ToString(nfi);
+            string framerate = _session.GetProfile().GetVideoFramerate().ToString(nfi);
             executableArguements = executableArguements.Replace("<%framerate%>", framerate);
 
-            executableArguements = executableArguements.Replace("<%croptop%>", _session.GetProfile().GetCropTop().ToString());
-            executableArguements = executableArguements.Replace("<%cropbottom%>", _session.GetProfile().GetCropBottom().ToString());
-            executableArguements = executableArguements.Replace("<%cropleft%>", _session.GetProfile().GetCropLeft().ToString());
-            executableArguements = executableArguements.Replace("<%cropright%>", _session.GetProfile().GetCropRight().ToString());
+            executableArguements = executableArguements.Replace("<%croptop%>", _session.GetProfile().GetVideoCropTop().ToString());
+            executableArguements = executableArguements.Replace("<%cropbottom%>", _session.GetProfile().GetVideoCropBottom().ToString());
+            executableArguements = executableArguements.Replace("<%cropleft%>", _session.GetProfile().GetVideoCropLeft().ToString());
+            executableArguements = executableArguements.Replace("<%cropright%>", _session.GetProfile().GetVideoCropRight().ToString());
 
-            executableArguements = executableArguements.Replace("<%padtop%>", _session.GetProfile().GetPadTop().ToString());
-            executableArguements = executableArguements.Replace("<%padbottom%>", _session.GetProfile().GetPadBottom().ToString());
-            executableArguements = executableArguements.Replace("<%padleft%>", _session.GetProfile().GetPadLeft().ToString());
-            executableArguements = executableArguements.Replace("<%padright%>", _session.GetProfile().GetPadRight().ToString());
+            executableArguements = executableArguements.Replace("<%padtop%>", _session.GetProfile().GetVideoPadTop().ToString());
+            executableArguements = executableArguements.Replace("<%padbottom%>", _session.GetProfile().GetVideoPadBottom().ToString());
+            executableArguements = executableArguements.Replace("<%padleft%>", _session.GetProfile().GetVideoPadLeft().ToString());
+            executableArguements = executableArguements.Replace("<%padright%>", _session.GetProfile().GetVideoPadRight().ToString());
 
-            executableArguements = executableArguements.Replace("<%bufsize%>", _session.GetProfile().GetBufferSize().ToString());
-            executableArguements = executableArguements.Replace("<%minrate%>", _session.GetProfile().GetMinRate().ToString());
-            executableArguements = executableArguements.Replace("<%maxrate%>", _session.GetProfile().GetMaxRate().ToString());
-            executableArguements = executableArguements.Replace("<%keyint%>", _session.GetProfile().GetKeyInterval().ToString());
+            executableArguements = executableArguements.Replace("<%bufsize%>", _session.GetProfile().GetVideoBufferSize().ToString());
+            executableArguements = executableArguements.Replace("<%minrate%>", _session.GetProfile().GetVideoMinimumBitrate().ToString());
+            executableArguements = executableArguements.Replace("<%maxrate%>", _session.GetProfile().GetVideoMaximumBitrate().ToString());
+            executableArguements = executableArguements.Replace("<%keyint%>", _session.GetProfile().GetVideoKeyframeInterval().ToString());
 
             // Pass 1 of H.264 swaps the profile's expensive analysis options for cheaper ones,
             // because that pass only gathers statistics. The replace matches the exact option
             // text. Any other wording passes through unchanged.
             if (pass == 1 && _session.GetProfile().GetVideoCodec() == CodecH264)
             {
-                string firstPassVideoCLI = _session.GetProfile().GetVideoCommandLine();
+                string firstPassVideoCLI = _session.GetProfile().GetVideoCli();
 
                 if (_session.GetProfile().GetVideoLevel() == "Level 1.3")
                 {
@@ -622,25 +622,25 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 executableArguements = executableArguements.Replace("<%videocli%>", firstPassVideoCLI);
             }
             else {
-                executableArguements = executableArguements.Replace("<%videocli%>", _session.GetProfile().GetVideoCommandLine());
+                executableArguements = executableArguements.Replace("<%videocli%>", _session.GetProfile().GetVideoCli());
             }
 
-            executableArguements = executableArguements.Replace("<%threads%>", _session.GetProfile().GetThreads().ToString());
+            executableArguements = executableArguements.Replace("<%threads%>", _session.GetProfile().GetVideoThreads().ToString());
 
-            executableArguements = executableArguements.Replace("<%position%>", _session.GetProfile().GetStartPosition().ToString());
+            executableArguements = executableArguements.Replace("<%position%>", _session.GetProfile().GetPosition().ToString());
             executableArguements = executableArguements.Replace("<%duration%>", _session.GetProfile().GetDuration().ToString());
 
             int FFmpegAudioBitrate = _session.GetProfile().GetAudioBitrate();
             executableArguements = executableArguements.Replace("<%abitrate%>", FFmpegAudioBitrate.ToString());
             executableArguements = executableArguements.Replace("<%stereo%>", _session.GetProfile().GetAudioChannels().ToString());
-            executableArguements = executableArguements.Replace("<%samplerate%>", _session.GetProfile().GetSampleRate().ToString());
+            executableArguements = executableArguements.Replace("<%samplerate%>", _session.GetProfile().GetAudioSampleRate().ToString());
 
             // Volume percent maps to FFmpeg's 256-based scale. Example: 150% gives 384, and 100%
             // would give 256, but -vol is then omitted.
-            double volumeAdjust = (_session.GetProfile().GetVolume() / 100.00) * 256;
+            double volumeAdjust = (_session.GetProfile().GetAudioVolume() / 100.00) * 256;
             int FFmpegVolumeAdjust = (int)volumeAdjust;
             executableArguements = executableArguements.Replace("<%volume%>", FFmpegVolumeAdjust.ToString());
-            executableArguements = executableArguements.Replace("<%audiocli%>", _session.GetProfile().GetAudioCommandLine());
+            executableArguements = executableArguements.Replace("<%audiocli%>", _session.GetProfile().GetAudioCli());
 
             //h264 video codec
             if (_session.GetProfile().GetVideoCodec() == CodecH264 && _session.GetProfile().GetVideoLevel() == Level3)
@@ -780,12 +780,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 if (_FrameRate == -1) _FrameRate = 0;
 
                 // The .avs is written before any FFmpeg pass, because the passes read it as input.
-                if (_session.GetProfile().GetUseAviSynth())
+                if (_session.GetProfile().IsVideoAviSynthEnabled())
                     PrepareAvs();
 
                 // After this step, a nonzero _Width and _Height always mean "resize to this".
                 // Without AutoResize they are cleared, so the source size is not forced.
-                if (_session.GetProfile().GetAutoResize())
+                if (_session.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     ResizeResolution(_AspectRatio);
                 }
@@ -797,10 +797,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 
                 // An undetected size falls back to the profile's "WxH" maximum. A malformed value
                 // leaves 0x0, which means no forced size.
-                if (needCantFindResolutionMessage && _session.GetProfile().GetAutoResize())
+                if (needCantFindResolutionMessage && _session.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     _session.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
-                    string[] maxResolution = _session.GetProfile().GetMaxResolution().Split('x');
+                    string[] maxResolution = _session.GetProfile().GetVideoAutoResizeMaxRes().Split('x');
                     try
                     {
                         _Width = int.Parse(maxResolution[0]);
@@ -854,19 +854,19 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             // The input path is embedded as-is in an AviSynth string literal. The frame rate uses
             // current-culture formatting, so a comma decimal separator would produce an invalid
             // script.
-            string avsContent = "DirectShowSource(\"" + _session.GetQueueItem().GetInputFile() + "\"";
+            string avsContent = "DirectShowSource(\"" + _session.GetQueueItem().GetFile() + "\"";
 
-            if (_session.GetProfile().GetUseSourceFrameRate() && _FrameRate != 0)
+            if (_session.GetProfile().IsVideoAviSynthAutoFps() && _FrameRate != 0)
             {
                 avsContent = avsContent + ", fps=" + _FrameRate + "";
             }
 
-            if (!_session.GetProfile().GetUseSourceFrameRate() && _session.GetProfile().GetAviSynthFrameRate() != 0)
+            if (!_session.GetProfile().IsVideoAviSynthAutoFps() && _session.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                avsContent = avsContent + ", fps=" + _session.GetProfile().GetAviSynthFrameRate().ToString();
+                avsContent = avsContent + ", fps=" + _session.GetProfile().GetVideoAviSynthManualFps().ToString();
             }
 
-            if (_session.GetProfile().GetConvertFps())
+            if (_session.GetProfile().IsVideoAviSynthConvertFps())
             {
                 avsContent = avsContent + ", convertfps=true";
             }
@@ -876,7 +876,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             string secondLineAvsContent = "";
 
             //20081209: [Bug #331] Wrong framerate in AutoConverting
-            if (_session.GetProfile().GetAutoFrameRate() && _FrameRate != 0)
+            if (_session.GetProfile().IsVideoAutoFramerateEnabled() && _FrameRate != 0)
             {
                 _session.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (_FrameRate == 23.976)
@@ -914,7 +914,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 return;
 
             //640x480 Resize
-            if (_session.GetProfile().GetMaxResolution() == "640x480")
+            if (_session.GetProfile().GetVideoAutoResizeMaxRes() == "640x480")
             {
                 //640x480 or smaller video, don't bother
                 if (_Width <= 640 && _Height <= 480)
@@ -960,7 +960,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 }
 
                 //PSP: If width or height are not divisible by 16 then put black bars so that both of them are!
-                if ((_Height % 16 != 0) && (_session.GetProfile().GetPadToMultipleOf16()) && (_AspectRatio == 1.778))
+                if ((_Height % 16 != 0) && (_session.GetProfile().IsVideoAutoResizeMod16()) && (_AspectRatio == 1.778))
                 {
                     _Width = 624;
                     _Height = 352;
@@ -968,7 +968,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             }
 
             //320x240 Resize
-            if (_session.GetProfile().GetMaxResolution() == "320x240")
+            if (_session.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
             {
                 //320x240 or smaller video, don't bother
                 if (_Width <= 320 && _Height <= 240)
@@ -1013,7 +1013,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 }
 
                 //PSP: If width or height are not divisible by 16 then put black bars so that both of them are!
-                if ((_Height % 16 != 0) && (_session.GetProfile().GetPadToMultipleOf16()) && (_AspectRatio == 1.778) && (_session.GetProfile().GetPadLowResolution()))
+                if ((_Height % 16 != 0) && (_session.GetProfile().IsVideoAutoResizeMod16()) && (_AspectRatio == 1.778) && (_session.GetProfile().IsVideoAutoResizeTotalPixels()))
                 {
                     _Width = 368;
                     _Height = 208;

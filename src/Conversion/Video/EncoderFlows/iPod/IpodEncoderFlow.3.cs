@@ -64,11 +64,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
         {
             // Any codec other than MPEG-4 or H.264 leaves the extension empty.
             string                              extension   = "";
-            if (session.GetProfile().bkm() == m_ENCODING_AV_MPEG4)
+            if (session.GetProfile().GetVideoCodec() == m_ENCODING_AV_MPEG4)
             {
                 extension = ".mp4";
             }
-            if (session.GetProfile().bkm() == m_ENCODING_VIDEO_H264)
+            if (session.GetProfile().GetVideoCodec() == m_ENCODING_VIDEO_H264)
             {
                 extension = ".mp4";
             }
@@ -79,18 +79,18 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             // define vars
             m_LaunchTime                        = DateTime.Now;
             // define file name and destination
-            if (m_EncoderFlow.GetQueueItem().ed11f64e0cd28588().Length > 59)
+            if (m_EncoderFlow.GetQueueItem().GetTitle().Length > 59)
             {
-                m_EncoderFlow.GetQueueItem().afa88cc29887a9e6(
-                    m_EncoderFlow.GetQueueItem().ed11f64e0cd28588().Substring(0, 59)
+                m_EncoderFlow.GetQueueItem().SetTitle(
+                    m_EncoderFlow.GetQueueItem().GetTitle().Substring(0, 59)
                     );
             }
             // The output path is the engine folder for this product and codec plus the title and
             // extension; the .avs and "-1" files are derived from this path.
             m_OutputFile                        = m_EncoderFlow.ResolveEnginePath(
                 m_PRODUCT_IPOD,
-                m_EncoderFlow.GetProfile().bkm()
-                ) + "\\" + m_EncoderFlow.GetQueueItem().ed11f64e0cd28588() + extension;
+                m_EncoderFlow.GetProfile().GetVideoCodec()
+                ) + "\\" + m_EncoderFlow.GetQueueItem().GetTitle() + extension;
             m_StreamLength                      = -1;
             m_Width                             = -1;
             m_Height                            = -1;
@@ -237,7 +237,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 
                     // Only H.264 at Level 3 takes the muxing stage; there FFmpeg writes "-1"
                     // beside the output and MP4Box muxes it into the final file.
-                    if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().bko() == m_ENCODING_VIDEO_L30)
+                    if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().GetVideoLevel() == m_ENCODING_VIDEO_L30)
                     {
                         return 3;
                     }
@@ -345,7 +345,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 
             // In the two-step Level 3 H.264 flow, a cancel deletes the intermediate FFmpeg file,
             // not the final muxed one.
-            if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().bko() == m_ENCODING_VIDEO_L30)
+            if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().GetVideoLevel() == m_ENCODING_VIDEO_L30)
             {
                 inputName = m_OutputFile + "-1";
             }
@@ -365,7 +365,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
         // optionally delete extra files
         public void CleanUpFiles()
         {
-            if (m_EncoderFlow.GetProfile().bkv())
+            if (m_EncoderFlow.GetProfile().IsVideoAviSynthEnabled())
             {
                 string       avsName         = m_OutputFile;
                 // The last four characters are assumed to be the ".mp4" extension; this is the
@@ -384,7 +384,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 }
             }
 
-            if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().bko() == m_ENCODING_VIDEO_L30)
+            if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().GetVideoLevel() == m_ENCODING_VIDEO_L30)
             {
                 try
                 {
@@ -451,7 +451,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             cliLine = cliLine + "\"" + m_EncoderFlow.GetGuiTitle() + "\\Tools\\MediaInfo\\parameters.txt" + "\" ";
             cliLine = cliLine + "\"" + "<%inputfile%>" + "\"";
 
-            cliLine = cliLine.Replace("<%inputfile%>", m_EncoderFlow.GetQueueItem().e00cdf0b4bd2b335());
+            cliLine = cliLine.Replace("<%inputfile%>", m_EncoderFlow.GetQueueItem().GetFile());
 
             return cliLine;
         }
@@ -465,64 +465,64 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             cliLine = "-y -i \"<%inputfile%>\" ";
 
             // set the container format
-            if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_AV_MPEG4)
+            if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_AV_MPEG4)
             {
                 cliLine = cliLine + "-f mp4 ";
             }
-            if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_VIDEO_H264)
+            if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_VIDEO_H264)
             {
                 cliLine = cliLine + "-f mp4 ";
             }
 
             // set mp4 related properties
-            if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_AV_MPEG4 || m_EncoderFlow.GetProfile().bkm() == m_ENCODING_VIDEO_H264)
+            if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_AV_MPEG4 || m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_VIDEO_H264)
             {
                 cliLine = cliLine + "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             }
 
             // For AviSynth or .avs input the MPEG-4 encoder is "mpeg4"; other input uses "xvid".
-            if (m_EncoderFlow.GetQueueItem().e00cdf0b4bd2b335().EndsWith(".avs") || m_EncoderFlow.GetProfile().bkv())
+            if (m_EncoderFlow.GetQueueItem().GetFile().EndsWith(".avs") || m_EncoderFlow.GetProfile().IsVideoAviSynthEnabled())
             {
-                if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_AV_MPEG4)
+                if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_AV_MPEG4)
                 {
                     cliLine = cliLine + "-vcodec mpeg4 ";
                 }
             }
             else
             {
-                if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_AV_MPEG4)
+                if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_AV_MPEG4)
                 {
                     cliLine = cliLine + "-vcodec xvid ";
                 }
             }
-            if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_VIDEO_H264)
+            if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_VIDEO_H264)
             {
                 cliLine = cliLine + "-vcodec h264 ";
             }
             
             // misc options for backwards compatibility
-            if (m_EncoderFlow.GetProfile().bko() == m_ENCODING_VIDEO_L13)
+            if (m_EncoderFlow.GetProfile().GetVideoLevel() == m_ENCODING_VIDEO_L13)
             {
                 cliLine = cliLine + "-level 13 ";
             }
-            if (m_EncoderFlow.GetProfile().bko() == m_ENCODING_VIDEO_L30)
+            if (m_EncoderFlow.GetProfile().GetVideoLevel() == m_ENCODING_VIDEO_L30)
             {
                 cliLine = cliLine + "-level 30 ";
             }
             
             // apply video options
-            if (m_EncoderFlow.GetProfile().blo())
+            if (m_EncoderFlow.GetProfile().HasVideoCrop())
                 cliLine = cliLine + "-croptop <%croptop%> -cropbottom <%cropbottom%> -cropleft <%cropleft%> -cropright <%cropright%> ";
-            if (m_EncoderFlow.GetProfile().blp())
+            if (m_EncoderFlow.GetProfile().HasVideoPad())
                 cliLine = cliLine + "-padtop <%padtop%> -padbottom <%padbottom%> -padleft <%padleft%> -padright <%padright%> ";
             // -s is added whenever a size is known, and <%resolution%> below prefers the detected
             // or auto-resized size over the profile's size.
-            if (m_EncoderFlow.GetProfile().blq() || (m_Width != 0 && m_Height != 0))
+            if (m_EncoderFlow.GetProfile().HasVideoDimensions() || (m_Width != 0 && m_Height != 0))
                 cliLine = cliLine + "-s <%resolution%> ";
             // The auto frame rate only acts on exact 23.976 or 29.97 values, which are mapped to
             // NTSC fractions. Any other detected rate adds no -r at all, and the profile's frame
             // rate is then ignored.
-            if (m_EncoderFlow.GetProfile().bku() && m_Framerate != 0)
+            if (m_EncoderFlow.GetProfile().IsVideoAutoFramerateEnabled() && m_Framerate != 0)
             {
                 m_EncoderFlow.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (m_Framerate == 23.976)
@@ -532,77 +532,77 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             }
             else
             {
-                if (m_EncoderFlow.GetProfile().b4c38442ede6a7f0() != 0)
+                if (m_EncoderFlow.GetProfile().GetVideoFramerate() != 0)
                 cliLine = cliLine + "-r <%framerate%> ";
             }
-            if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_VIDEO_H264)
+            if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_VIDEO_H264)
             {
                 cliLine = cliLine + "-b <%vbitrate%>k -bt <%vbitrate%>k ";
             }
-            if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_AV_MPEG4)
+            if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_AV_MPEG4)
             {
                 cliLine = cliLine + "-b <%vbitrate%>k ";
             }
-            if (m_EncoderFlow.GetProfile().f114999c7dfb5073() != "Original")
+            if (m_EncoderFlow.GetProfile().GetVideoAspectRatio() != "Original")
                 cliLine = cliLine + "-aspect <%aspect%> ";
-            if (m_EncoderFlow.GetProfile().dfbb32aba581c446() != 0)
+            if (m_EncoderFlow.GetProfile().GetPosition() != 0)
             {
                 cliLine = cliLine + "-ss <%position%> ";
             }
-            if (m_EncoderFlow.GetProfile().db5f4b5f97fe6764() != 0)
+            if (m_EncoderFlow.GetProfile().GetDuration() != 0)
             {
                 cliLine = cliLine + "-t <%duration%> ";
             }
-            if (m_EncoderFlow.GetProfile().c74b0406ce92c2f5() != 0)
+            if (m_EncoderFlow.GetProfile().GetVideoBufferSize() != 0)
             {
                 cliLine = cliLine + "-bufsize <%bufsize%>k ";
             }
-            if (m_EncoderFlow.GetProfile().ble() != 0)
+            if (m_EncoderFlow.GetProfile().GetVideoMinimumBitrate() != 0)
             {
                 cliLine = cliLine + "-minrate <%minrate%>k ";
             }
-            if (m_EncoderFlow.GetProfile().blf() != 0)
+            if (m_EncoderFlow.GetProfile().GetVideoMaximumBitrate() != 0)
             {
                 cliLine = cliLine + "-maxrate <%maxrate%>k ";
             }
-            if (m_EncoderFlow.GetProfile().blg() != 0)
+            if (m_EncoderFlow.GetProfile().GetVideoKeyframeInterval() != 0)
             {
                 cliLine = cliLine + "-g <%keyint%> ";
             }
-            if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().bkx())
+            if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().IsVideoCabac())
             {
                 cliLine = cliLine + "-coder 1 ";
             }
-            else if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().bkx() == false)
+            else if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().IsVideoCabac() == false)
             {
                 cliLine = cliLine + "-coder 0 ";
             }
 
-            if (m_EncoderFlow.GetProfile().bkq() != "")
+            if (m_EncoderFlow.GetProfile().GetVideoCli() != "")
                 cliLine = cliLine + "<%videocli%> ";
-            if (m_EncoderFlow.GetProfile().b0c420b377acda5b() != 1)
+            if (m_EncoderFlow.GetProfile().GetVideoThreads() != 1)
                 cliLine = cliLine + "-threads <%threads%> ";
 
             // apply audio options
-            if (m_EncoderFlow.GetProfile().blh() == m_ENCODING_AUDIO_LC)
+            if (m_EncoderFlow.GetProfile().GetAudioCodec() == m_ENCODING_AUDIO_LC)
             {
                 cliLine = cliLine + "-acodec aac ";
             }
-            if (m_EncoderFlow.GetProfile().bll() != 0)
+            if (m_EncoderFlow.GetProfile().GetAudioChannels() != 0)
                 cliLine = cliLine + "-ac <%stereo%> ";
-            if (m_EncoderFlow.GetProfile().bab16a37044bab91() != 0)
+            if (m_EncoderFlow.GetProfile().GetAudioSampleRate() != 0)
                 cliLine = cliLine + "-ar <%samplerate%> ";
             cliLine = cliLine + "-ab <%abitrate%>k ";
-            if (m_EncoderFlow.GetProfile().blm() != 100)
+            if (m_EncoderFlow.GetProfile().GetAudioVolume() != 100)
                 cliLine = cliLine + "-vol <%volume%> ";
 
-            if (m_EncoderFlow.GetProfile().blj() != "")
+            if (m_EncoderFlow.GetProfile().GetAudioCli() != "")
                 cliLine = cliLine + "<%audiocli%> ";
 
             cliLine = cliLine + "\"<%outputfile%>\"";
 
             // apply the input source
-            if (m_EncoderFlow.GetProfile().bkv())
+            if (m_EncoderFlow.GetProfile().IsVideoAviSynthEnabled())
             {
                 string                              avsName         = m_OutputFile;
                 avsName         = avsName.Substring(0, avsName.Length - 4) + ".avs";
@@ -610,74 +610,74 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             }
             else
             {
-                cliLine     = cliLine.Replace("<%inputfile%>", m_EncoderFlow.GetQueueItem().e00cdf0b4bd2b335());
+                cliLine     = cliLine.Replace("<%inputfile%>", m_EncoderFlow.GetQueueItem().GetFile());
             }
 
             // Double quotes in the title are backslash-escaped because the value is put inside a
             // quoted argument.
-            cliLine = cliLine.Replace("<%title%>", m_EncoderFlow.GetQueueItem().ed11f64e0cd28588().Replace("\"", "\\\""));
+            cliLine = cliLine.Replace("<%title%>", m_EncoderFlow.GetQueueItem().GetTitle().Replace("\"", "\\\""));
 
             // set the video necessities
-            cliLine = cliLine.Replace("<%vbitrate%>", m_EncoderFlow.GetProfile().d808ba949e7a6e42().ToString());
+            cliLine = cliLine.Replace("<%vbitrate%>", m_EncoderFlow.GetProfile().GetVideoBitrate().ToString());
             if (m_Width != 0 && m_Height != 0)
             {
                 cliLine = cliLine.Replace("<%resolution%>", m_Width.ToString() + "x" + m_Height.ToString());
             }
             else
             {
-                cliLine = cliLine.Replace("<%resolution%>", m_EncoderFlow.GetProfile().bky().ToString() + "x" + m_EncoderFlow.GetProfile().bkz().ToString());
+                cliLine = cliLine.Replace("<%resolution%>", m_EncoderFlow.GetProfile().GetVideoWidth().ToString() + "x" + m_EncoderFlow.GetProfile().GetVideoHeight().ToString());
             }
-            cliLine = cliLine.Replace("<%aspect%>", m_EncoderFlow.GetProfile().f114999c7dfb5073());
+            cliLine = cliLine.Replace("<%aspect%>", m_EncoderFlow.GetProfile().GetVideoAspectRatio());
             // en-US formatting keeps a '.' decimal separator in the frame rate whatever the system
             // culture, so FFmpeg can parse it.
             CultureInfo                             ci          = new CultureInfo("en-US");
             NumberFormatInfo                        nfi         = ci.NumberFormat;
-            string                                  framerate   = m_EncoderFlow.GetProfile().b4c38442ede6a7f0().ToString(nfi);
+            string                                  framerate   = m_EncoderFlow.GetProfile().GetVideoFramerate().ToString(nfi);
             cliLine = cliLine.Replace("<%framerate%>", framerate);
 
             // apply crop/pad values
-            cliLine = cliLine.Replace("<%croptop%>", m_EncoderFlow.GetProfile().bla().ToString());
-            cliLine = cliLine.Replace("<%cropbottom%>", m_EncoderFlow.GetProfile().a447bb35ef75d07c().ToString());
-            cliLine = cliLine.Replace("<%cropleft%>", m_EncoderFlow.GetProfile().d32e1eaf8fb5678f().ToString());
-            cliLine = cliLine.Replace("<%cropright%>", m_EncoderFlow.GetProfile().blb().ToString());
-            cliLine = cliLine.Replace("<%padtop%>", m_EncoderFlow.GetProfile().blc().ToString());
-            cliLine = cliLine.Replace("<%padbottom%>", m_EncoderFlow.GetProfile().ca41f9eca49a4c07().ToString());
-            cliLine = cliLine.Replace("<%padleft%>", m_EncoderFlow.GetProfile().eaa556558d4ea74f().ToString());
-            cliLine = cliLine.Replace("<%padright%>", m_EncoderFlow.GetProfile().bld().ToString());
+            cliLine = cliLine.Replace("<%croptop%>", m_EncoderFlow.GetProfile().GetVideoCropTop().ToString());
+            cliLine = cliLine.Replace("<%cropbottom%>", m_EncoderFlow.GetProfile().GetVideoCropBottom().ToString());
+            cliLine = cliLine.Replace("<%cropleft%>", m_EncoderFlow.GetProfile().GetVideoCropLeft().ToString());
+            cliLine = cliLine.Replace("<%cropright%>", m_EncoderFlow.GetProfile().GetVideoCropRight().ToString());
+            cliLine = cliLine.Replace("<%padtop%>", m_EncoderFlow.GetProfile().GetVideoPadTop().ToString());
+            cliLine = cliLine.Replace("<%padbottom%>", m_EncoderFlow.GetProfile().GetVideoPadBottom().ToString());
+            cliLine = cliLine.Replace("<%padleft%>", m_EncoderFlow.GetProfile().GetVideoPadLeft().ToString());
+            cliLine = cliLine.Replace("<%padright%>", m_EncoderFlow.GetProfile().GetVideoPadRight().ToString());
 
             // set the encoding process if variable rate
-            cliLine = cliLine.Replace("<%bufsize%>", m_EncoderFlow.GetProfile().c74b0406ce92c2f5().ToString());
-            cliLine = cliLine.Replace("<%minrate%>", m_EncoderFlow.GetProfile().ble().ToString());
-            cliLine = cliLine.Replace("<%maxrate%>", m_EncoderFlow.GetProfile().blf().ToString());
+            cliLine = cliLine.Replace("<%bufsize%>", m_EncoderFlow.GetProfile().GetVideoBufferSize().ToString());
+            cliLine = cliLine.Replace("<%minrate%>", m_EncoderFlow.GetProfile().GetVideoMinimumBitrate().ToString());
+            cliLine = cliLine.Replace("<%maxrate%>", m_EncoderFlow.GetProfile().GetVideoMaximumBitrate().ToString());
 
             // important keyframe placement
-            cliLine = cliLine.Replace("<%keyint%>", m_EncoderFlow.GetProfile().blg().ToString());
+            cliLine = cliLine.Replace("<%keyint%>", m_EncoderFlow.GetProfile().GetVideoKeyframeInterval().ToString());
 
             // user defined cli for backwards compatibility
-            cliLine = cliLine.Replace("<%videocli%>", m_EncoderFlow.GetProfile().bkq());
-            cliLine = cliLine.Replace("<%threads%>", m_EncoderFlow.GetProfile().b0c420b377acda5b().ToString());
+            cliLine = cliLine.Replace("<%videocli%>", m_EncoderFlow.GetProfile().GetVideoCli());
+            cliLine = cliLine.Replace("<%threads%>", m_EncoderFlow.GetProfile().GetVideoThreads().ToString());
 
             // trimming
-            cliLine = cliLine.Replace("<%position%>", m_EncoderFlow.GetProfile().dfbb32aba581c446().ToString());
-            cliLine = cliLine.Replace("<%duration%>", m_EncoderFlow.GetProfile().db5f4b5f97fe6764().ToString());
+            cliLine = cliLine.Replace("<%position%>", m_EncoderFlow.GetProfile().GetPosition().ToString());
+            cliLine = cliLine.Replace("<%duration%>", m_EncoderFlow.GetProfile().GetDuration().ToString());
 
             // set the audio necessities
-            int                                     audioBitrate        = m_EncoderFlow.GetProfile().blk();
+            int                                     audioBitrate        = m_EncoderFlow.GetProfile().GetAudioBitrate();
             cliLine = cliLine.Replace("<%abitrate%>", audioBitrate.ToString());
-            cliLine     = cliLine.Replace("<%stereo%>", m_EncoderFlow.GetProfile().bll().ToString());
-            cliLine     = cliLine.Replace("<%samplerate%>", m_EncoderFlow.GetProfile().bab16a37044bab91().ToString());
+            cliLine     = cliLine.Replace("<%stereo%>", m_EncoderFlow.GetProfile().GetAudioChannels().ToString());
+            cliLine     = cliLine.Replace("<%samplerate%>", m_EncoderFlow.GetProfile().GetAudioSampleRate().ToString());
             // The volume percent is mapped to a 256-based scale with 100% meaning 256: 150% gives
             // 384 and 33% gives 84.48, truncated to 84.
-            double                                  vol                 = (m_EncoderFlow.GetProfile().blm() / 100d) * 256d;
+            double                                  vol                 = (m_EncoderFlow.GetProfile().GetAudioVolume() / 100d) * 256d;
             int                                     intVol              = (int) vol;
             cliLine = cliLine.Replace("<%volume%>", intVol.ToString());
 
             // user defined cli for backwards compatibility
-            cliLine = cliLine.Replace("<%audiocli%>", m_EncoderFlow.GetProfile().blj());
+            cliLine = cliLine.Replace("<%audiocli%>", m_EncoderFlow.GetProfile().GetAudioCli());
 
             // The Level 3 H.264 output goes to the intermediate "-1" file, which Stage 3 reads
             // back for muxing.
-            if (m_EncoderFlow.GetProfile().bkm() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().bko() == m_ENCODING_VIDEO_L30)
+            if (m_EncoderFlow.GetProfile().GetVideoCodec() == m_ENCODING_VIDEO_H264 && m_EncoderFlow.GetProfile().GetVideoLevel() == m_ENCODING_VIDEO_L30)
             {
                 cliLine = cliLine.Replace("<%outputfile%>", m_OutputFile + "-1");
             }
@@ -698,7 +698,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             cliLine = "-itags \"Name=<%title%>\" -add \"<%inputfile%>\" \"<%outputfile%>\"";
 
             // apply character replaces
-            cliLine = cliLine.Replace("<%title%>", m_EncoderFlow.GetQueueItem().ed11f64e0cd28588().Replace("\"", "\\\""));
+            cliLine = cliLine.Replace("<%title%>", m_EncoderFlow.GetQueueItem().GetTitle().Replace("\"", "\\\""));
             // MP4Box reads FFmpeg's intermediate "-1" file and writes the final output path,
             // adding the title as the Name tag.
             cliLine = cliLine.Replace("<%inputfile%>", m_OutputFile + "-1");
@@ -750,9 +750,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 
                 // A nonzero value from db5f4b5f97fe6764 is also passed to FFmpeg as -t, so it
                 // replaces the source length for progress.
-                if (m_EncoderFlow.GetProfile().db5f4b5f97fe6764() != 0)
+                if (m_EncoderFlow.GetProfile().GetDuration() != 0)
                 {
-                    m_StreamLength = m_EncoderFlow.GetProfile().db5f4b5f97fe6764();
+                    m_StreamLength = m_EncoderFlow.GetProfile().GetDuration();
                 }
             }
             if (line.StartsWith(@"Width"))
@@ -815,12 +815,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             // must already be set when it arrives.
             if (line.StartsWith(@"MediaInfo Command line"))
             {
-                m_EncoderFlow.SetGuiTitle("Converting " + m_EncoderFlow.GetQueueItem().ed11f64e0cd28588());
+                m_EncoderFlow.SetGuiTitle("Converting " + m_EncoderFlow.GetQueueItem().GetTitle());
                 m_EncoderFlow.SetGuiProgress(0);
                 m_EncoderFlow.SetStatus("MSG - OS - Version: " + Environment.OSVersion.ToString());
                 m_EncoderFlow.SetStatus("MSG - Converter - Version: " + m_EncoderFlow.GetGuiStatus());
 
-                m_EncoderFlow.SetStatus("MSG - Converter - Profile: " + m_EncoderFlow.GetProfile().bkk());
+                m_EncoderFlow.SetStatus("MSG - Converter - Profile: " + m_EncoderFlow.GetProfile().GetName());
                 m_EncoderFlow.SetStatus("MSG - MediaInfo - Length: " + m_StreamLength.ToString() + "s");
                 m_EncoderFlow.SetStatus("MSG - MediaInfo - Width: " + m_Width.ToString() + " pixels");
                 m_EncoderFlow.SetStatus("MSG - MediaInfo - Height: " + m_Height.ToString() + " pixels");
@@ -847,12 +847,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                     m_Framerate = 0;
 
                 // generate an avisynth script
-                if (m_EncoderFlow.GetProfile().bkv())
+                if (m_EncoderFlow.GetProfile().IsVideoAviSynthEnabled())
                 {
                     GenerateAviSynthScript();
                 }
 
-                if (m_EncoderFlow.GetProfile().bks())
+                if (m_EncoderFlow.GetProfile().IsVideoAutoResizeEnabled())
                 {
                      AutoResize(m_AspectRatio);
                 }
@@ -864,11 +864,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 
                 // This runs after AutoResize, so a source with no reported size gets the
                 // AutoResize max resolution string, expected as "WxH", instead of staying 0.
-                if (ResolutionNotFound && m_EncoderFlow.GetProfile().bks())
+                if (ResolutionNotFound && m_EncoderFlow.GetProfile().IsVideoAutoResizeEnabled())
                 {
                     m_EncoderFlow.SetStatus("MSG - Converter - Resolution not detected. Using AutoResize Max Resolution as default.");
 
-                    string                                  maxResolution   = m_EncoderFlow.GetProfile().db22c4c8e8385601();
+                    string                                  maxResolution   = m_EncoderFlow.GetProfile().GetVideoAutoResizeMaxRes();
                     string[]                                resArray        = maxResolution.Split('x');
 
                     try
@@ -928,25 +928,25 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             string                                  avsName     = m_OutputFile;
             avsName =  avsName.Substring(0, avsName.Length - 4) + ".avs";
 
-            string                                  line1       = "DirectShowSource(\"" + m_EncoderFlow.GetQueueItem().e00cdf0b4bd2b335() + "\"";
+            string                                  line1       = "DirectShowSource(\"" + m_EncoderFlow.GetQueueItem().GetFile() + "\"";
             // With bkw set, the detected frame rate is passed to DirectShowSource; otherwise the
             // profile's rate from bkr is used when it is nonzero.
-            if (m_EncoderFlow.GetProfile().bkw() && m_Framerate != 0)
+            if (m_EncoderFlow.GetProfile().IsVideoAviSynthAutoFps() && m_Framerate != 0)
             {
                 line1   = line1 + ", fps=" + m_Framerate;
             }
-            if (m_EncoderFlow.GetProfile().bkw() == false && m_EncoderFlow.GetProfile().bkr() != 0)
+            if (m_EncoderFlow.GetProfile().IsVideoAviSynthAutoFps() == false && m_EncoderFlow.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                line1   = line1 + ", fps=" + m_EncoderFlow.GetProfile().bkr().ToString();
+                line1   = line1 + ", fps=" + m_EncoderFlow.GetProfile().GetVideoAviSynthManualFps().ToString();
             }
-            if (m_EncoderFlow.GetProfile().ebd1048a714fcaa8())
+            if (m_EncoderFlow.GetProfile().IsVideoAviSynthConvertFps())
             {
                 line1   = line1 + ", convertfps=true";
             }
             line1       = line1 + ")";
 
             string                                  line2       = "";
-            if (m_EncoderFlow.GetProfile().bku() && m_Framerate != 0)
+            if (m_EncoderFlow.GetProfile().IsVideoAutoFramerateEnabled() && m_Framerate != 0)
             {
                 m_EncoderFlow.SetStatus("MSG - Converter - Automatically Generating Framerate");
                 if (m_Framerate == 23.976)
@@ -989,7 +989,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 
             // Only the "640x480" and "320x240" max resolutions resize. Any other value keeps the
             // source size and still logs it as the new size.
-            if (m_EncoderFlow.GetProfile().db22c4c8e8385601() == "640x480")
+            if (m_EncoderFlow.GetProfile().GetVideoAutoResizeMaxRes() == "640x480")
             {
                 // skip resizing if both width and height are already smaller
                 if (m_Width <= 640 && m_Height <= 480)
@@ -1035,13 +1035,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 
                 // redefine resolution if making a 16:9
                 if (m_Height % 16 != 0)
-                    if (m_EncoderFlow.GetProfile().bkt() && aspectRatio == 1.778)
+                    if (m_EncoderFlow.GetProfile().IsVideoAutoResizeMod16() && aspectRatio == 1.778)
                     {
                         m_Width     = 624;
                         m_Height    = 352;
                     }
             }
-            if (m_EncoderFlow.GetProfile().db22c4c8e8385601() == "320x240")
+            if (m_EncoderFlow.GetProfile().GetVideoAutoResizeMaxRes() == "320x240")
             {
                 // skip resizing if both width and height are already smaller
                 if (m_Width <= 320 && m_Height <= 240)
@@ -1084,7 +1084,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 
                 // redefine resolution if making a 16:9
                 if (m_Height % 16 != 0)
-                    if (m_EncoderFlow.GetProfile().bkt() && aspectRatio == 1.778 && m_EncoderFlow.GetProfile().fdf9ced3d34ee72d())
+                    if (m_EncoderFlow.GetProfile().IsVideoAutoResizeMod16() && aspectRatio == 1.778 && m_EncoderFlow.GetProfile().IsVideoAutoResizeTotalPixels())
                     {
                         m_Width     = 368;
                         m_Height    = 208;
@@ -1109,7 +1109,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             {
                 if (sSerialize.StartsWith("  Duration"))
                 {
-                    m_EncoderFlow.SetGuiTitle("Converting " + m_EncoderFlow.GetQueueItem().ed11f64e0cd28588());
+                    m_EncoderFlow.SetGuiTitle("Converting " + m_EncoderFlow.GetQueueItem().GetTitle());
 
                     Match                               rm              = Regex.Match(@sSerialize, @"Duration:\s*(\d\d):(\d\d):(\d\d)", RegexOptions.Compiled);
                     try
@@ -1126,9 +1126,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 
                     // A nonzero value from db5f4b5f97fe6764 is also passed to FFmpeg as -t, so
                     // progress is measured against that length rather than the whole source.
-                    if (m_EncoderFlow.GetProfile().db5f4b5f97fe6764() != 0)
+                    if (m_EncoderFlow.GetProfile().GetDuration() != 0)
                     {
-                        m_StreamLength = m_EncoderFlow.GetProfile().db5f4b5f97fe6764();
+                        m_StreamLength = m_EncoderFlow.GetProfile().GetDuration();
                     }
 
                     m_EncoderFlow.SetStatus("MSG - FFmpeg - Video Length is " + m_StreamLength + "s");
@@ -1167,13 +1167,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                     int                                     CP          = (int) ((M / m_StreamLength) * 100);
                     m_EncoderFlow.SetGuiProgress(CP);
                     string                                  status      = "Converting: ";
-                    if (m_EncoderFlow.GetQueueItem().ed11f64e0cd28588().Length > 30)
+                    if (m_EncoderFlow.GetQueueItem().GetTitle().Length > 30)
                     {
-                        status     = status + m_EncoderFlow.GetQueueItem().ed11f64e0cd28588().Substring(0, 30);
+                        status     = status + m_EncoderFlow.GetQueueItem().GetTitle().Substring(0, 30);
                     }
                     else
                     {
-                        status     = status + m_EncoderFlow.GetQueueItem().ed11f64e0cd28588();
+                        status     = status + m_EncoderFlow.GetQueueItem().GetTitle();
                     }
                     status          = status + " - " + CP.ToString() + "%";
                     m_EncoderFlow.ShowGuiNotice(status);
@@ -1230,12 +1230,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             {
                 if (Serializer.StartsWith("Importing"))
                 {
-                    m_EncoderFlow.SetGuiTitle("Muxing - Reading A/V Streams of " + m_EncoderFlow.GetQueueItem().ed11f64e0cd28588());
+                    m_EncoderFlow.SetGuiTitle("Muxing - Reading A/V Streams of " + m_EncoderFlow.GetQueueItem().GetTitle());
                 }
 
                 if (Serializer.StartsWith("ISO"))
                 {
-                    m_EncoderFlow.SetGuiTitle("Muxing - Writing A/V Streams of " + m_EncoderFlow.GetQueueItem().ed11f64e0cd28588());
+                    m_EncoderFlow.SetGuiTitle("Muxing - Writing A/V Streams of " + m_EncoderFlow.GetQueueItem().GetTitle());
                 }
             }
 
