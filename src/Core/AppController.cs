@@ -109,46 +109,46 @@ namespace Zalnetra.Core
         {
            Zalnetra.XML.RootTypes.Settings setting = Zalnetra.XML.RootTypes.Settings.loadSettings(gui.GetLastFolder(), "Settings\\Program.xml"); // Loads all settings in this file
            guiSettings = setting.getSettings();
-           if (guiSettings.getGenSettings().DoesUseDefaultDirectories())
+           if (guiSettings.GetMainSettings().GetFirstRun())
            {
                String home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-               guiSettings.getDownloadSettings().getGeneralDownloadDirectory().setDefaultDownloadDirectory(home + "\\Video Downloads");
+               guiSettings.GetRunSettings().GetDownloadOptionsSettings().SetDownloadFolder(home + "\\Video Downloads");
 
-               guiSettings.getDownloadSettings().getIpodDownloadDirectory().SetMp4Directory(home + "\\Converted Videos\\iPod\\MPEG4");
-               guiSettings.getDownloadSettings().getIpodDownloadDirectory().SetH264Directory(home + "\\Converted Videos\\iPod\\H264");
+               guiSettings.GetRunSettings().GetIpodMine().SetFolderMp4(home + "\\Converted Videos\\iPod\\MPEG4");
+               guiSettings.GetRunSettings().GetIpodMine().SetFolderH264(home + "\\Converted Videos\\iPod\\H264");
 
-               guiSettings.getDownloadSettings().getIphoneDownloadDirectory().SetMp4Directory(home + "\\Converted Videos\\iPhone\\MPEG4");
-               guiSettings.getDownloadSettings().getIphoneDownloadDirectory().SetH264Directory(home + "\\Converted Videos\\iPhone\\H264");
+               guiSettings.GetRunSettings().GetIphoneMine().SetFolderMp4(home + "\\Converted Videos\\iPhone\\MPEG4");
+               guiSettings.GetRunSettings().GetIphoneMine().SetFolderH264(home + "\\Converted Videos\\iPhone\\H264");
 
-               guiSettings.getDownloadSettings().getAppleTvDownloadDirectory().SetMp4Directory(home + "\\Converted Videos\\AppleTV\\MPEG4");
-               guiSettings.getDownloadSettings().getAppleTvDownloadDirectory().SetH264Directory(home + "\\Converted Videos\\AppleTV\\H264");
+               guiSettings.GetRunSettings().GetApppleTvMine().SetFolderMp4(home + "\\Converted Videos\\AppleTV\\MPEG4");
+               guiSettings.GetRunSettings().GetApppleTvMine().SetFolderH264(home + "\\Converted Videos\\AppleTV\\H264");
 
-               guiSettings.getDownloadSettings().getPSPDownloadDirectory().SetMp4Directory(home + "\\Converted Videos\\PSP\\MPEG4");
-               guiSettings.getDownloadSettings().getPSPDownloadDirectory().SetMp4AvcDirectory(home + "\\Converted Videos\\PSP\\MPEG4-AVC");
-               guiSettings.getDownloadSettings().getPSPDownloadDirectory().SetMjpgDirectory(home + "\\Converted Videos\\PSP\\MJPEG");
-               guiSettings.getDownloadSettings().getPSPDownloadDirectory().SetPmpDirectory(home + "\\Converted Videos\\PSP\\PMP");
-               guiSettings.getDownloadSettings().getPSPDownloadDirectory().SetPmpAvcDirectory(home + "\\Converted Videos\\PSP\\PMP-AVC");
+               guiSettings.GetRunSettings().GetPspMine().SetFolderMp4(home + "\\Converted Videos\\PSP\\MPEG4");
+               guiSettings.GetRunSettings().GetPspMine().SetFolderAvc(home + "\\Converted Videos\\PSP\\MPEG4-AVC");
+               guiSettings.GetRunSettings().GetPspMine().SetFolderMJpg(home + "\\Converted Videos\\PSP\\MJPEG");
+               guiSettings.GetRunSettings().GetPspMine().SetFolderPMP(home + "\\Converted Videos\\PSP\\PMP");
+               guiSettings.GetRunSettings().GetPspMine().SetFolderPMPAVC(home + "\\Converted Videos\\PSP\\PMP-AVC");
 
-               guiSettings.getDownloadSettings().getPs3DownloadDirectory().SetMpeg1Directory(home + "\\Converted Videos\\PS3\\MPEG1");
-               guiSettings.getDownloadSettings().getPs3DownloadDirectory().SetMpeg2PsDirectory(home + "\\Converted Videos\\PS3\\MPEG2-PS");
-               guiSettings.getDownloadSettings().getPs3DownloadDirectory().SetMpeg2TsDirectory(home + "\\Converted Videos\\PS3\\MPEG2-TS");
-               guiSettings.getDownloadSettings().getPs3DownloadDirectory().SetMp4Directory(home + "\\Converted Videos\\PS3\\MPEG4");
-               guiSettings.getDownloadSettings().getPs3DownloadDirectory().SetMp4AvcDirectory(home + "\\Converted Videos\\PS3\\MPEG4-AVC");
-               guiSettings.getDownloadSettings().getPs3DownloadDirectory().SetFlvDirectory(home + "\\Converted Videos\\PS3\\FLV");
+               guiSettings.GetRunSettings().GetPs3Mine().SetFolderMp1(home + "\\Converted Videos\\PS3\\MPEG1");
+               guiSettings.GetRunSettings().GetPs3Mine().SetFolderMp2Ps(home + "\\Converted Videos\\PS3\\MPEG2-PS");
+               guiSettings.GetRunSettings().GetPs3Mine().SetFolderMp2Ts(home + "\\Converted Videos\\PS3\\MPEG2-TS");
+               guiSettings.GetRunSettings().GetPs3Mine().SetFolderMp4(home + "\\Converted Videos\\PS3\\MPEG4");
+               guiSettings.GetRunSettings().GetPs3Mine().SetFolderAvc(home + "\\Converted Videos\\PS3\\MPEG4-AVC");
+               guiSettings.GetRunSettings().GetPs3Mine().SetFolderFlv(home + "\\Converted Videos\\PS3\\FLV");
 
-               guiSettings.getDownloadSettings().getDsDownloadDirectory().SetMp4Directory(home + "\\Converted Videos\\DS\\MPEG4");
+               guiSettings.GetRunSettings().GetDsMine().SetFolderMp4(home + "\\Converted Videos\\DS\\MPEG4");
 
-               guiSettings.getDownloadSettings().getWiiDownloadDirectory().SetMjpgDirectory(home + "\\Converted Videos\\Wii\\MJPEG");
-               guiSettings.getDownloadSettings().getWiiDownloadDirectory().SetFlvDirectory(home + "\\Converted Videos\\Wii\\FLV");
+               guiSettings.GetRunSettings().GetWiiMine().SetFolderMjpg(home + "\\Converted Videos\\Wii\\MJPEG");
+               guiSettings.GetRunSettings().GetWiiMine().SetFolderFlv(home + "\\Converted Videos\\Wii\\FLV");
 
-               guiSettings.getDownloadSettings().getXbox360DownloadDirectory().SetMp4Directory(home + "\\Converted Videos\\Xbox360\\MPEG4");
-               guiSettings.getDownloadSettings().getXbox360DownloadDirectory().SetH264Directory(home + "\\Converted Videos\\Xbox360\\H264");
-               guiSettings.getDownloadSettings().getXbox360DownloadDirectory().SetMpeg2PsDirectory(home + "\\Converted Videos\\Xbox360\\MPEG2-PS");
-               guiSettings.getDownloadSettings().getXbox360DownloadDirectory().SetWmvDirectory(home + "\\Converted Videos\\Xbox360\\WMV");
+               guiSettings.GetRunSettings().GetXbox360Mine().SetFolderMp4(home + "\\Converted Videos\\Xbox360\\MPEG4");
+               guiSettings.GetRunSettings().GetXbox360Mine().SetFolderH264(home + "\\Converted Videos\\Xbox360\\H264");
+               guiSettings.GetRunSettings().GetXbox360Mine().SetFolderMp2Ps(home + "\\Converted Videos\\Xbox360\\MPEG2-PS");
+               guiSettings.GetRunSettings().GetXbox360Mine().SetFolderWmv(home + "\\Converted Videos\\Xbox360\\WMV");
 
                // The flag is cleared and saved right away, so the default folders are filled in
                // only on the first start and later edits are not overwritten.
-               guiSettings.getGenSettings().setUsesDefaultDirectories(false);
+               guiSettings.GetMainSettings().SetFirstRun(false);
                SaveSettings();
                gui.ClearUi();
             }
@@ -190,10 +190,10 @@ namespace Zalnetra.Core
             // When nothing is running, the file goes straight to the encoder and never enters the
             // queue, so no queue entry is shown for it.
             if (conversionJob == null)
-                conversionJob = new EncodingJob(gui, this, new ConversionJob(file, guiSettings.getDownloadSettings().getConverterDownloadDirectory().GetDownloadDirectory(), guiSettings.getDownloadSettings().getConverterDownloadDirectory().GetFileNameConvention())); // Start a new Conversion, and pass it the current queue
+                conversionJob = new EncodingJob(gui, this, new ConversionJob(file, guiSettings.GetRunSettings().GetMainRuntimeSettings().GetDevice(), guiSettings.GetRunSettings().GetMainRuntimeSettings().GetProfile())); // Start a new Conversion, and pass it the current queue
             else
             {
-                ConversionJob tag = conversionQueue.AddItem(file, guiSettings.getDownloadSettings().getConverterDownloadDirectory().GetDownloadDirectory(), guiSettings.getDownloadSettings().getConverterDownloadDirectory().GetFileNameConvention());
+                ConversionJob tag = conversionQueue.AddItem(file, guiSettings.GetRunSettings().GetMainRuntimeSettings().GetDevice(), guiSettings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
                 gui.ShowConversionInfo(tag);
             }
         }
@@ -206,12 +206,12 @@ namespace Zalnetra.Core
             // queued in their given order.
             if (conversionJob == null)
             {
-                conversionJob = new EncodingJob(gui, this, new ConversionJob(files[0], guiSettings.getDownloadSettings().getConverterDownloadDirectory().GetDownloadDirectory(), guiSettings.getDownloadSettings().getConverterDownloadDirectory().GetFileNameConvention())); // Start a new Conversion, and pass it the current queue
+                conversionJob = new EncodingJob(gui, this, new ConversionJob(files[0], guiSettings.GetRunSettings().GetMainRuntimeSettings().GetDevice(), guiSettings.GetRunSettings().GetMainRuntimeSettings().GetProfile())); // Start a new Conversion, and pass it the current queue
                 start = 1;
             }
             for (int x = start; x < files.Length; x++)
             {
-                ConversionJob tag = conversionQueue.AddItem(files[x], guiSettings.getDownloadSettings().getConverterDownloadDirectory().GetDownloadDirectory(), guiSettings.getDownloadSettings().getConverterDownloadDirectory().GetFileNameConvention());
+                ConversionJob tag = conversionQueue.AddItem(files[x], guiSettings.GetRunSettings().GetMainRuntimeSettings().GetDevice(), guiSettings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
                 gui.ShowConversionInfo(tag);
             }
         }
@@ -396,7 +396,7 @@ namespace Zalnetra.Core
         // File download methods
         public void StartDownload(string url, string origionalurl)
         {
-            DownloadItem item = downloadQueue.AddItem(url, guiSettings.getDownloadSettings().getGeneralDownloadDirectory().getDefaultDownloadDirectory(), origionalurl);
+            DownloadItem item = downloadQueue.AddItem(url, guiSettings.GetRunSettings().GetDownloadOptionsSettings().GetDownloadFolder(), origionalurl);
             gui.ShowDownload(item);
             new WebDownloader(this, item); // start our thread to download the file
            
@@ -412,7 +412,7 @@ namespace Zalnetra.Core
         // Opening and modifying the library
         public void OpenDownloadFolder(DownloadItem source)
         {
-            if (guiSettings.getDownloadSettings().getGeneralDownloadDirectory().GetEmbededTagEditorStatus())
+            if (guiSettings.GetRunSettings().GetDownloadOptionsSettings().GetAutoConvert())
             {
                 // The file opens in the library view only when the embedded tag editor setting is
                 // on.
@@ -904,7 +904,7 @@ namespace Zalnetra.Core
         }
         public string GetDefaultFormat()
         {
-            return guiSettings.getDownloadSettings().getConverterDownloadDirectory().GetDefaultFormat();
+            return guiSettings.GetRunSettings().GetMainRuntimeSettings().GetPriority();
         }
 
         public string GetOutputPath(string device_type, string format)
@@ -913,26 +913,26 @@ namespace Zalnetra.Core
         }
         public bool IsIpodEnabled()
         {
-            return guiSettings.getDownloadSettings().getIpodDownloadDirectory().GetExportToiTunesStatus();
+            return guiSettings.GetRunSettings().GetIpodMine().GetAutoItunesAdd();
         }
 
         public bool IsAppleTvEnabled()
         {
-            return guiSettings.getDownloadSettings().getAppleTvDownloadDirectory().GetExportToiTunesStatus();
+            return guiSettings.GetRunSettings().GetApppleTvMine().GetAutoItunesAdd();
         }
 
         public bool IsPspEnabled()
         {
             // This reports the PSP auto-numbering setting.
-            return guiSettings.getDownloadSettings().getPSPDownloadDirectory().GetAutoNumberFilesStatus();
+            return guiSettings.GetRunSettings().GetPspMine().GetLegacyVideo();
         }
 
         public string NextPspCounter()
         {
             // The number is advanced and saved before it is returned, so a restart does not hand
             // it out again. For example, a stored 7 returns "7" and stores 8.
-            int x = guiSettings.getDownloadSettings().getPSPDownloadDirectory().GetNextFileNumber();
-            guiSettings.getDownloadSettings().getPSPDownloadDirectory().SetNextFileNumber(x+1);
+            int x = guiSettings.GetRunSettings().GetPspMine().GetChan();
+            guiSettings.GetRunSettings().GetPspMine().SetVideoChan(x+1);
             gui.UpdateDisplayName(guiSettings);
             SaveSettings(); // Save our progress!
             return x.ToString();

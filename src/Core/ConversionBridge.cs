@@ -95,10 +95,10 @@ namespace Zalnetra.Core
         {
             Zalnetra.Settings.AppSettings appSettings = m_pluginLoader.GetSettings();
 
-            appSettings.GetPreferences().GetDefaults().SetQuality(sOutputFilename);
-            appSettings.GetPreferences().GetPsp().SetDrive(sTitle);
-            appSettings.GetPreferences().GetPsp().SetProfile(sAuthor);
-            appSettings.GetPreferences().GetPsp().SetEnabled(bShowConversionWindow);
+            appSettings.GetRunSettings().GetMainRuntimeSettings().SetProfile(sOutputFilename);
+            appSettings.GetRunSettings().GetPspMine().SetDeviceFolder(sTitle);
+            appSettings.GetRunSettings().GetPspMine().SetFirmware(sAuthor);
+            appSettings.GetRunSettings().GetPspMine().SetLegacyVideo(bShowConversionWindow);
 
             // The settings are saved before the form is updated, so a failure in
             // SaveSettingsToForm does not lose the stored values.
@@ -791,17 +791,17 @@ namespace Zalnetra.Core
 
             Zalnetra.Settings.AppSettings appSettings = m_pluginLoader.GetSettings();
 
-            appSettings.GetPreferences().GetDefaults().SetFormat(format);
-            appSettings.GetPreferences().GetDefaults().SetQuality(quality);
-            appSettings.GetPreferences().GetDefaults().SetAudio(audio);
-            appSettings.GetPreferences().GetGeneral().SetInstallPath(installPath);
-            appSettings.GetPreferences().GetGeneral().SetAutoQueue(autoQueue);
-            appSettings.GetPreferences().GetGeneral().SetSourcePath(sourcePath);
+            appSettings.GetRunSettings().GetMainRuntimeSettings().SetDevice(format);
+            appSettings.GetRunSettings().GetMainRuntimeSettings().SetProfile(quality);
+            appSettings.GetRunSettings().GetMainRuntimeSettings().SetPriority(audio);
+            appSettings.GetRunSettings().GetGeneralOptionsSettings().SetZalnetraDirectory(installPath);
+            appSettings.GetRunSettings().GetGeneralOptionsSettings().SetAutoQueue(autoQueue);
+            appSettings.GetRunSettings().GetGeneralOptionsSettings().SetAutoQueueFolder(sourcePath);
             // int.Parse runs after the defaults and general settings above it are set, so if it
             // throws, those earlier values remain changed in memory but are not saved.
-            appSettings.GetPreferences().GetGeneral().SetInterval(int.Parse(interval));
-            appSettings.GetPreferences().GetExtras().SetPath(extraPath);
-            appSettings.GetPreferences().GetExtras().SetEnabled(extraEnabled);
+            appSettings.GetRunSettings().GetGeneralOptionsSettings().SetAutoQueueDelay(int.Parse(interval));
+            appSettings.GetRunSettings().GetDownloadOptionsSettings().SetDownloadFolder(extraPath);
+            appSettings.GetRunSettings().GetDownloadOptionsSettings().SetAutoconvert(extraEnabled);
 
             m_pluginLoader.SaveSettings();
         }
@@ -817,42 +817,42 @@ namespace Zalnetra.Core
             // Each add and remove check compares the drive that is still stored with the new
             // value, so all of these checks must run before the setters below overwrite the stored
             // drives. Moved after them, no device would ever be added or removed.
-            if (appSettings.GetPreferences().GetPsp().GetDrive() == "" && pspDrive != "")
+            if (appSettings.GetRunSettings().GetPspMine().GetDeviceFolder() == "" && pspDrive != "")
             {
                 m_frmMainForm.AddPspDevice();
             }
 
-            if (appSettings.GetPreferences().GetPs3().GetDrive() == "" && ps3Drive != "")
+            if (appSettings.GetRunSettings().GetPs3Mine().GetDeviceFolder() == "" && ps3Drive != "")
             {
                 m_frmMainForm.AddPs3Device();
             }
 
-            if (appSettings.GetPreferences().GetDs().GetDrive() == "" && dsDrive != "")
+            if (appSettings.GetRunSettings().GetDsMine().GetDeviceFolder() == "" && dsDrive != "")
             {
                 m_frmMainForm.AddDsDevice();
             }
 
-            if (appSettings.GetPreferences().GetWii().GetDrive() == "" && wiiDrive != "")
+            if (appSettings.GetRunSettings().GetWiiMine().GetDeviceFolder() == "" && wiiDrive != "")
             {
                 m_frmMainForm.AddWiiDevice();
             }
 
-            if (appSettings.GetPreferences().GetXbox360().GetDrive() == "" && xboxDrive != "")
+            if (appSettings.GetRunSettings().GetXbox360Mine().GetDeviceFolder() == "" && xboxDrive != "")
             {
                 m_frmMainForm.AddXbox360Device();
             }
 
-            if (appSettings.GetPreferences().GetIPod().GetDrive() == "" && ipodDrive != "")
+            if (appSettings.GetRunSettings().GetIpodMine().GetDeviceFolder() == "" && ipodDrive != "")
             {
                 m_frmMainForm.AddIPodDevice();
             }
 
-            if (appSettings.GetPreferences().GetIPhone().GetDrive() == "" && iphoneDrive != "")
+            if (appSettings.GetRunSettings().GetIphoneMine().GetDeviceFolder() == "" && iphoneDrive != "")
             {
                 m_frmMainForm.AddIPhoneDevice();
             }
 
-            if (appSettings.GetPreferences().GetAppleTv().GetDrive() == "" && appleTvDrive != "")
+            if (appSettings.GetRunSettings().GetApppleTvMine().GetDeviceFolder() == "" && appleTvDrive != "")
             {
                 m_frmMainForm.AddAppleTvDevice();
             }
@@ -860,94 +860,94 @@ namespace Zalnetra.Core
             // A device is removed only when a stored drive is cleared, and added only when an
             // empty drive gets a value. Changing one non-empty drive to another adds and removes
             // nothing.
-            if (appSettings.GetPreferences().GetPsp().GetDrive() != "" && pspDrive == "")
+            if (appSettings.GetRunSettings().GetPspMine().GetDeviceFolder() != "" && pspDrive == "")
             {
                 m_frmMainForm.RemovePspDevice();
             }
 
-            if (appSettings.GetPreferences().GetPs3().GetDrive() != "" && ps3Drive == "")
+            if (appSettings.GetRunSettings().GetPs3Mine().GetDeviceFolder() != "" && ps3Drive == "")
             {
                 m_frmMainForm.RemovePs3Device();
             }
 
-            if (appSettings.GetPreferences().GetDs().GetDrive() != "" && dsDrive == "")
+            if (appSettings.GetRunSettings().GetDsMine().GetDeviceFolder() != "" && dsDrive == "")
             {
                 m_frmMainForm.RemoveDsDevice();
             }
 
-            if (appSettings.GetPreferences().GetWii().GetDrive() != "" && wiiDrive == "")
+            if (appSettings.GetRunSettings().GetWiiMine().GetDeviceFolder() != "" && wiiDrive == "")
             {
                 m_frmMainForm.RemoveWiiDevice();
             }
 
-            if (appSettings.GetPreferences().GetXbox360().GetDrive() != "" && xboxDrive == "")
+            if (appSettings.GetRunSettings().GetXbox360Mine().GetDeviceFolder() != "" && xboxDrive == "")
             {
                 m_frmMainForm.RemoveXbox360Device();
             }
 
-            if (appSettings.GetPreferences().GetIPod().GetDrive() != "" && ipodDrive == "")
+            if (appSettings.GetRunSettings().GetIpodMine().GetDeviceFolder() != "" && ipodDrive == "")
             {
                 m_frmMainForm.RemoveIPodDevice();
             }
 
-            if (appSettings.GetPreferences().GetIPhone().GetDrive() != "" && iphoneDrive == "")
+            if (appSettings.GetRunSettings().GetIphoneMine().GetDeviceFolder() != "" && iphoneDrive == "")
             {
                 m_frmMainForm.RemoveIPhoneDevice();
             }
 
-            if (appSettings.GetPreferences().GetAppleTv().GetDrive() != "" && appleTvDrive == "")
+            if (appSettings.GetRunSettings().GetApppleTvMine().GetDeviceFolder() != "" && appleTvDrive == "")
             {
                 m_frmMainForm.RemoveAppleTvDevice();
             }
 
-            appSettings.GetPreferences().GetIPod().SetName(ipodName);
-            appSettings.GetPreferences().GetIPod().SetFolder(ipodFolder);
-            appSettings.GetPreferences().GetIPod().SetDrive(ipodDrive);
-            appSettings.GetPreferences().GetIPod().SetEnabled(ipodEnabled);
+            appSettings.GetRunSettings().GetIpodMine().SetFolderMp4(ipodName);
+            appSettings.GetRunSettings().GetIpodMine().SetFolderH264(ipodFolder);
+            appSettings.GetRunSettings().GetIpodMine().SetDeviceFolder(ipodDrive);
+            appSettings.GetRunSettings().GetIpodMine().SetAutoItunesAdd(ipodEnabled);
 
-            appSettings.GetPreferences().GetIPhone().SetName(iphoneName);
-            appSettings.GetPreferences().GetIPhone().SetFolder(iphoneFolder);
-            appSettings.GetPreferences().GetIPhone().SetDrive(iphoneDrive);
-            appSettings.GetPreferences().GetIPhone().SetEnabled(iphoneEnabled);
+            appSettings.GetRunSettings().GetIphoneMine().SetFolderMp4(iphoneName);
+            appSettings.GetRunSettings().GetIphoneMine().SetFolderH264(iphoneFolder);
+            appSettings.GetRunSettings().GetIphoneMine().SetDeviceFolder(iphoneDrive);
+            appSettings.GetRunSettings().GetIphoneMine().SetAutoItunesAdd(iphoneEnabled);
 
-            appSettings.GetPreferences().GetAppleTv().SetName(appleTvName);
-            appSettings.GetPreferences().GetAppleTv().SetFolder(appleTvFolder);
-            appSettings.GetPreferences().GetAppleTv().SetDrive(appleTvDrive);
-            appSettings.GetPreferences().GetAppleTv().SetEnabled(appleTvEnabled);
+            appSettings.GetRunSettings().GetApppleTvMine().SetFolderMp4(appleTvName);
+            appSettings.GetRunSettings().GetApppleTvMine().SetFolderH264(appleTvFolder);
+            appSettings.GetRunSettings().GetApppleTvMine().SetDeviceFolder(appleTvDrive);
+            appSettings.GetRunSettings().GetApppleTvMine().SetAutoItunesAdd(appleTvEnabled);
 
-            appSettings.GetPreferences().GetPsp().SetName(pspName);
-            appSettings.GetPreferences().GetPsp().SetFolder(pspFolder);
-            appSettings.GetPreferences().GetPsp().SetSubfolder(pspSubfolder);
-            appSettings.GetPreferences().GetPsp().SetNaming(pspNaming);
-            appSettings.GetPreferences().GetPsp().SetPrefix(pspPrefix);
-            appSettings.GetPreferences().GetPsp().SetDrive(pspDrive);
-            appSettings.GetPreferences().GetPsp().SetProfile(pspProfile);
-            appSettings.GetPreferences().GetPsp().SetEnabled(pspEnabled);
+            appSettings.GetRunSettings().GetPspMine().SetFolderMp4(pspName);
+            appSettings.GetRunSettings().GetPspMine().SetFolderAvc(pspFolder);
+            appSettings.GetRunSettings().GetPspMine().SetFolderMJpg(pspSubfolder);
+            appSettings.GetRunSettings().GetPspMine().SetFolderPMP(pspNaming);
+            appSettings.GetRunSettings().GetPspMine().SetFolderPMPAVC(pspPrefix);
+            appSettings.GetRunSettings().GetPspMine().SetDeviceFolder(pspDrive);
+            appSettings.GetRunSettings().GetPspMine().SetFirmware(pspProfile);
+            appSettings.GetRunSettings().GetPspMine().SetLegacyVideo(pspEnabled);
             // int.Parse throws on an empty or non-numeric limit. All setters above have run by
             // then, so the in-memory settings hold the new values but SaveSettings is never
             // reached.
-            appSettings.GetPreferences().GetPsp().SetLimit(int.Parse(pspLimit));
+            appSettings.GetRunSettings().GetPspMine().SetVideoChan(int.Parse(pspLimit));
 
-            appSettings.GetPreferences().GetPs3().SetName(ps3Name);
-            appSettings.GetPreferences().GetPs3().SetFirstValue(ps3FirstValue);
-            appSettings.GetPreferences().GetPs3().SetSecondValue(ps3SecondValue);
-            appSettings.GetPreferences().GetPs3().SetThirdValue(ps3ThirdValue);
-            appSettings.GetPreferences().GetPs3().SetFolder(ps3Folder);
-            appSettings.GetPreferences().GetPs3().SetExtension(ps3Extension);
-            appSettings.GetPreferences().GetPs3().SetDrive(ps3Drive);
+            appSettings.GetRunSettings().GetPs3Mine().SetFolderMp1(ps3Name);
+            appSettings.GetRunSettings().GetPs3Mine().SetFolderMp2Ps(ps3FirstValue);
+            appSettings.GetRunSettings().GetPs3Mine().SetFolderMp2Ts(ps3SecondValue);
+            appSettings.GetRunSettings().GetPs3Mine().SetFolderMp4(ps3ThirdValue);
+            appSettings.GetRunSettings().GetPs3Mine().SetFolderAvc(ps3Folder);
+            appSettings.GetRunSettings().GetPs3Mine().SetFolderFlv(ps3Extension);
+            appSettings.GetRunSettings().GetPs3Mine().SetDeviceFolder(ps3Drive);
 
-            appSettings.GetPreferences().GetDs().SetName(dsName);
-            appSettings.GetPreferences().GetDs().SetDrive(dsDrive);
+            appSettings.GetRunSettings().GetDsMine().SetFolderMp4(dsName);
+            appSettings.GetRunSettings().GetDsMine().SetDeviceFolder(dsDrive);
 
-            appSettings.GetPreferences().GetWii().SetSubfolder(wiiSubfolder);
-            appSettings.GetPreferences().GetWii().SetExtension(wiiExtension);
-            appSettings.GetPreferences().GetWii().SetDrive(wiiDrive);
+            appSettings.GetRunSettings().GetWiiMine().SetFolderMjpg(wiiSubfolder);
+            appSettings.GetRunSettings().GetWiiMine().SetFolderFlv(wiiExtension);
+            appSettings.GetRunSettings().GetWiiMine().SetDeviceFolder(wiiDrive);
 
-            appSettings.GetPreferences().GetXbox360().SetFirstValue(xboxFirstValue);
-            appSettings.GetPreferences().GetXbox360().SetName(xboxName);
-            appSettings.GetPreferences().GetXbox360().SetFolder(xboxFolder);
-            appSettings.GetPreferences().GetXbox360().SetSecondValue(xboxSecondValue);
-            appSettings.GetPreferences().GetXbox360().SetDrive(xboxDrive);
+            appSettings.GetRunSettings().GetXbox360Mine().SetFolderMp2Ps(xboxFirstValue);
+            appSettings.GetRunSettings().GetXbox360Mine().SetFolderMp4(xboxName);
+            appSettings.GetRunSettings().GetXbox360Mine().SetFolderH264(xboxFolder);
+            appSettings.GetRunSettings().GetXbox360Mine().SetFolderWmv(xboxSecondValue);
+            appSettings.GetRunSettings().GetXbox360Mine().SetDeviceFolder(xboxDrive);
 
             m_pluginLoader.SaveSettings();
         }
@@ -965,15 +965,15 @@ namespace Zalnetra.Core
             // screen. Column widths are stored either way.
             if (top != -32000)
             {
-                appSettings.GetWindowSettings().GetBounds().SetTop(top);
-                appSettings.GetWindowSettings().GetBounds().SetLeft(left);
-                appSettings.GetWindowSettings().GetBounds().SetWidth(width);
-                appSettings.GetWindowSettings().GetBounds().SetHeight(height);
+                appSettings.GetMainSettings().GetMainWindowSettings().SetWindowTop(top);
+                appSettings.GetMainSettings().GetMainWindowSettings().SetWindowLeft(left);
+                appSettings.GetMainSettings().GetMainWindowSettings().SetWindowWidth(width);
+                appSettings.GetMainSettings().GetMainWindowSettings().SetWindowHeight(height);
             }
 
-            appSettings.GetWindowSettings().GetColumns().SetFirstWidth(firstColumnWidth);
-            appSettings.GetWindowSettings().GetColumns().SetSecondWidth(secondColumnWidth);
-            appSettings.GetWindowSettings().GetColumns().SetThirdWidth(thirdColumnWidth);
+            appSettings.GetMainSettings().GetSortColumnSettings().SetSortColumnTitle(firstColumnWidth);
+            appSettings.GetMainSettings().GetSortColumnSettings().SetSortColumnDevice(secondColumnWidth);
+            appSettings.GetMainSettings().GetSortColumnSettings().SetSortColumnProfile(thirdColumnWidth);
 
             m_pluginLoader.SaveSettings();
         }
@@ -1331,32 +1331,32 @@ namespace Zalnetra.Core
         public void ApplySettingsVisibility(Zalnetra.Settings.AppSettings settings)
         {
             // Only devices with a non-empty drive are added.
-            if (settings.GetPreferences().GetPsp().GetDrive() != "")
+            if (settings.GetRunSettings().GetPspMine().GetDeviceFolder() != "")
             {
                 m_frmMainForm.AddPspDevice();
             }
 
-            if (settings.GetPreferences().GetPs3().GetDrive() != "")
+            if (settings.GetRunSettings().GetPs3Mine().GetDeviceFolder() != "")
             {
                 m_frmMainForm.AddPs3Device();
             }
 
-            if (settings.GetPreferences().GetDs().GetDrive() != "")
+            if (settings.GetRunSettings().GetDsMine().GetDeviceFolder() != "")
             {
                 m_frmMainForm.AddDsDevice();
             }
 
-            if (settings.GetPreferences().GetWii().GetDrive() != "")
+            if (settings.GetRunSettings().GetWiiMine().GetDeviceFolder() != "")
             {
                 m_frmMainForm.AddWiiDevice();
             }
 
-            if (settings.GetPreferences().GetXbox360().GetDrive() != "")
+            if (settings.GetRunSettings().GetXbox360Mine().GetDeviceFolder() != "")
             {
                 m_frmMainForm.AddXbox360Device();
             }
 
-            if (settings.GetPreferences().GetIPod().GetDrive() != "")
+            if (settings.GetRunSettings().GetIpodMine().GetDeviceFolder() != "")
             {
                 m_frmMainForm.AddIPodDevice();
             }
@@ -1405,83 +1405,83 @@ namespace Zalnetra.Core
         {
             // Every value is pushed to its control before RestartQueueTimer, so the timer restarts
             // with the loaded values in place.
-            m_frmMainForm.SetTrayTooltip(settings.GetWindowSettings().GetTitle());
-            m_frmMainForm.SetFormTop(settings.GetWindowSettings().GetBounds().GetTop());
-            m_frmMainForm.SetFormLeft(settings.GetWindowSettings().GetBounds().GetLeft());
-            m_frmMainForm.SetFormWidth(settings.GetWindowSettings().GetBounds().GetWidth());
-            m_frmMainForm.SetFormHeight(settings.GetWindowSettings().GetBounds().GetHeight());
+            m_frmMainForm.SetTrayTooltip(settings.GetMainSettings().GetTitle());
+            m_frmMainForm.SetFormTop(settings.GetMainSettings().GetMainWindowSettings().GetWindowTop());
+            m_frmMainForm.SetFormLeft(settings.GetMainSettings().GetMainWindowSettings().GetWindowLeft());
+            m_frmMainForm.SetFormWidth(settings.GetMainSettings().GetMainWindowSettings().GetWindowWidth());
+            m_frmMainForm.SetFormHeight(settings.GetMainSettings().GetMainWindowSettings().GetWindowHeight());
 
-            m_frmMainForm.SetFirstColumnWidth(settings.GetWindowSettings().GetColumns().GetFirstWidth());
-            m_frmMainForm.SetSecondColumnWidth(settings.GetWindowSettings().GetColumns().GetSecondWidth());
-            m_frmMainForm.SetThirdColumnWidth(settings.GetWindowSettings().GetColumns().GetThirdWidth());
+            m_frmMainForm.SetFirstColumnWidth(settings.GetMainSettings().GetSortColumnSettings().GetSortColumnTitle());
+            m_frmMainForm.SetSecondColumnWidth(settings.GetMainSettings().GetSortColumnSettings().GetSortColumnDevice());
+            m_frmMainForm.SetThirdColumnWidth(settings.GetMainSettings().GetSortColumnSettings().GetSortColumnProfile());
 
-            m_frmMainForm.SelectFormat(settings.GetPreferences().GetDefaults().GetFormat());
-            m_frmMainForm.SelectQuality(settings.GetPreferences().GetDefaults().GetQuality());
-            m_frmMainForm.SelectAudio(settings.GetPreferences().GetDefaults().GetAudio());
+            m_frmMainForm.SelectFormat(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
+            m_frmMainForm.SelectQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
+            m_frmMainForm.SelectAudio(settings.GetRunSettings().GetMainRuntimeSettings().GetPriority());
 
-            m_frmMainForm.SetInstallPath(settings.GetPreferences().GetGeneral().GetInstallPath());
-            m_frmMainForm.SetAutoQueueChecked(settings.GetPreferences().GetGeneral().IsAutoQueue());
-            m_frmMainForm.SetSourcePath(settings.GetPreferences().GetGeneral().GetSourcePath());
-            m_frmMainForm.SetIntervalText(settings.GetPreferences().GetGeneral().GetInterval().ToString());
+            m_frmMainForm.SetInstallPath(settings.GetRunSettings().GetGeneralOptionsSettings().GetZalnetraDirectory());
+            m_frmMainForm.SetAutoQueueChecked(settings.GetRunSettings().GetGeneralOptionsSettings().GetAutoQueue());
+            m_frmMainForm.SetSourcePath(settings.GetRunSettings().GetGeneralOptionsSettings().GetAutoQueueFolder());
+            m_frmMainForm.SetIntervalText(settings.GetRunSettings().GetGeneralOptionsSettings().GetAutoQueueDelay().ToString());
 
-            m_frmMainForm.SetIPhoneTextBoxFour(settings.GetPreferences().GetExtras().GetPath());
-            m_frmMainForm.SetIPhoneCheckBoxTwo(settings.GetPreferences().GetExtras().IsEnabled());
+            m_frmMainForm.SetIPhoneTextBoxFour(settings.GetRunSettings().GetDownloadOptionsSettings().GetDownloadFolder());
+            m_frmMainForm.SetIPhoneCheckBoxTwo(settings.GetRunSettings().GetDownloadOptionsSettings().GetAutoConvert());
 
-            m_frmMainForm.SetIPodTextBoxOne(settings.GetPreferences().GetIPod().GetName());
-            m_frmMainForm.SetIPodTextBoxTwo(settings.GetPreferences().GetIPod().GetFolder());
-            m_frmMainForm.SetXboxTextBoxFour(settings.GetPreferences().GetIPod().GetDrive());
-            m_frmMainForm.SetXboxCheckBoxTwo(settings.GetPreferences().GetIPod().IsEnabled());
+            m_frmMainForm.SetIPodTextBoxOne(settings.GetRunSettings().GetIpodMine().GetFolderMp4());
+            m_frmMainForm.SetIPodTextBoxTwo(settings.GetRunSettings().GetIpodMine().GetFolderH264());
+            m_frmMainForm.SetXboxTextBoxFour(settings.GetRunSettings().GetIpodMine().GetDeviceFolder());
+            m_frmMainForm.SetXboxCheckBoxTwo(settings.GetRunSettings().GetIpodMine().GetAutoItunesAdd());
 
-            m_frmMainForm.SetIPhoneTextBoxTwo(settings.GetPreferences().GetIPhone().GetName());
-            m_frmMainForm.SetIPhoneTextBoxThree(settings.GetPreferences().GetIPhone().GetFolder());
-            m_frmMainForm.SetIPhoneTextBoxOne(settings.GetPreferences().GetIPhone().GetDrive());
-            m_frmMainForm.SetIPhoneCheckBoxOne(settings.GetPreferences().GetIPhone().IsEnabled());
+            m_frmMainForm.SetIPhoneTextBoxTwo(settings.GetRunSettings().GetIphoneMine().GetFolderMp4());
+            m_frmMainForm.SetIPhoneTextBoxThree(settings.GetRunSettings().GetIphoneMine().GetFolderH264());
+            m_frmMainForm.SetIPhoneTextBoxOne(settings.GetRunSettings().GetIphoneMine().GetDeviceFolder());
+            m_frmMainForm.SetIPhoneCheckBoxOne(settings.GetRunSettings().GetIphoneMine().GetAutoItunesAdd());
 
-            m_frmMainForm.SetAppleTvTextBoxTwo(settings.GetPreferences().GetAppleTv().GetName());
-            m_frmMainForm.SetAppleTvTextBoxThree(settings.GetPreferences().GetAppleTv().GetFolder());
-            m_frmMainForm.SetAppleTvTextBoxOne(settings.GetPreferences().GetAppleTv().GetDrive());
-            m_frmMainForm.SetAppleTvCheckBox(settings.GetPreferences().GetAppleTv().IsEnabled());
+            m_frmMainForm.SetAppleTvTextBoxTwo(settings.GetRunSettings().GetApppleTvMine().GetFolderMp4());
+            m_frmMainForm.SetAppleTvTextBoxThree(settings.GetRunSettings().GetApppleTvMine().GetFolderH264());
+            m_frmMainForm.SetAppleTvTextBoxOne(settings.GetRunSettings().GetApppleTvMine().GetDeviceFolder());
+            m_frmMainForm.SetAppleTvCheckBox(settings.GetRunSettings().GetApppleTvMine().GetAutoItunesAdd());
 
-            m_frmMainForm.SetPspTextBoxOne(settings.GetPreferences().GetPsp().GetName());
-            m_frmMainForm.SetPspTextBoxTwo(settings.GetPreferences().GetPsp().GetFolder());
-            m_frmMainForm.SetPspTextBoxThree(settings.GetPreferences().GetPsp().GetSubfolder());
-            m_frmMainForm.SetPspTextBoxFour(settings.GetPreferences().GetPsp().GetNaming());
-            m_frmMainForm.SetExtraTextBoxThree(settings.GetPreferences().GetPsp().GetPrefix());
-            m_frmMainForm.SetXboxTextBoxFive(settings.GetPreferences().GetPsp().GetDrive());
-            m_frmMainForm.SetIPhoneComboBox(settings.GetPreferences().GetPsp().GetProfile());
-            m_frmMainForm.SetXboxCheckBoxOne(settings.GetPreferences().GetPsp().IsEnabled());
-            m_frmMainForm.SetXboxTextBoxSix(settings.GetPreferences().GetPsp().GetLimit().ToString());
+            m_frmMainForm.SetPspTextBoxOne(settings.GetRunSettings().GetPspMine().GetFolderMp4());
+            m_frmMainForm.SetPspTextBoxTwo(settings.GetRunSettings().GetPspMine().GetFolderAvc());
+            m_frmMainForm.SetPspTextBoxThree(settings.GetRunSettings().GetPspMine().GetFolderMJpg());
+            m_frmMainForm.SetPspTextBoxFour(settings.GetRunSettings().GetPspMine().GetFolderPMP());
+            m_frmMainForm.SetExtraTextBoxThree(settings.GetRunSettings().GetPspMine().GetFolderPMPAV());
+            m_frmMainForm.SetXboxTextBoxFive(settings.GetRunSettings().GetPspMine().GetDeviceFolder());
+            m_frmMainForm.SetIPhoneComboBox(settings.GetRunSettings().GetPspMine().GetFirmware());
+            m_frmMainForm.SetXboxCheckBoxOne(settings.GetRunSettings().GetPspMine().GetLegacyVideo());
+            m_frmMainForm.SetXboxTextBoxSix(settings.GetRunSettings().GetPspMine().GetChan().ToString());
 
-            m_frmMainForm.SetPs3TextBoxOne(settings.GetPreferences().GetPs3().GetName());
-            m_frmMainForm.SetPs3TextBoxTwo(settings.GetPreferences().GetPs3().GetFirstValue());
-            m_frmMainForm.SetXboxTextBoxEleven(settings.GetPreferences().GetPs3().GetSecondValue());
-            m_frmMainForm.SetPs3TextBoxThree(settings.GetPreferences().GetPs3().GetThirdValue());
-            m_frmMainForm.SetPs3TextBoxFour(settings.GetPreferences().GetPs3().GetFolder());
-            m_frmMainForm.SetXboxTextBoxTen(settings.GetPreferences().GetPs3().GetExtension());
-            m_frmMainForm.SetXboxTextBoxSeven(settings.GetPreferences().GetPs3().GetDrive());
+            m_frmMainForm.SetPs3TextBoxOne(settings.GetRunSettings().GetPs3Mine().GetFolderMp1());
+            m_frmMainForm.SetPs3TextBoxTwo(settings.GetRunSettings().GetPs3Mine().GetFolderMp2Ps());
+            m_frmMainForm.SetXboxTextBoxEleven(settings.GetRunSettings().GetPs3Mine().GetFolderMp2Ts());
+            m_frmMainForm.SetPs3TextBoxThree(settings.GetRunSettings().GetPs3Mine().GetFolderMp4());
+            m_frmMainForm.SetPs3TextBoxFour(settings.GetRunSettings().GetPs3Mine().GetFolderAvc());
+            m_frmMainForm.SetXboxTextBoxTen(settings.GetRunSettings().GetPs3Mine().GetFolderFlv());
+            m_frmMainForm.SetXboxTextBoxSeven(settings.GetRunSettings().GetPs3Mine().GetDeviceFolder());
 
-            m_frmMainForm.SetPs3TextBoxFive(settings.GetPreferences().GetDs().GetName());
-            m_frmMainForm.SetXboxTextBoxThree(settings.GetPreferences().GetDs().GetDrive());
+            m_frmMainForm.SetPs3TextBoxFive(settings.GetRunSettings().GetDsMine().GetFolderMp4());
+            m_frmMainForm.SetXboxTextBoxThree(settings.GetRunSettings().GetDsMine().GetDeviceFolder());
 
-            m_frmMainForm.SetWiiTextBoxOne(settings.GetPreferences().GetWii().GetSubfolder());
-            m_frmMainForm.SetWiiTextBoxTwo(settings.GetPreferences().GetWii().GetExtension());
-            m_frmMainForm.SetXboxTextBoxEight(settings.GetPreferences().GetWii().GetDrive());
+            m_frmMainForm.SetWiiTextBoxOne(settings.GetRunSettings().GetWiiMine().GetFolderMjpg());
+            m_frmMainForm.SetWiiTextBoxTwo(settings.GetRunSettings().GetWiiMine().GetFolderFlv());
+            m_frmMainForm.SetXboxTextBoxEight(settings.GetRunSettings().GetWiiMine().GetDeviceFolder());
 
-            m_frmMainForm.SetExtraTextBoxOne(settings.GetPreferences().GetXbox360().GetName());
-            m_frmMainForm.SetExtraTextBoxTwo(settings.GetPreferences().GetXbox360().GetFolder());
-            m_frmMainForm.SetXboxTextBoxOne(settings.GetPreferences().GetXbox360().GetFirstValue());
-            m_frmMainForm.SetXboxTextBoxTwo(settings.GetPreferences().GetXbox360().GetSecondValue());
-            m_frmMainForm.SetXboxTextBoxNine(settings.GetPreferences().GetXbox360().GetDrive());
+            m_frmMainForm.SetExtraTextBoxOne(settings.GetRunSettings().GetXbox360Mine().GetFolderMp4());
+            m_frmMainForm.SetExtraTextBoxTwo(settings.GetRunSettings().GetXbox360Mine().GetFolderH264());
+            m_frmMainForm.SetXboxTextBoxOne(settings.GetRunSettings().GetXbox360Mine().GetFolderMp2Ps());
+            m_frmMainForm.SetXboxTextBoxTwo(settings.GetRunSettings().GetXbox360Mine().GetFolderWmv());
+            m_frmMainForm.SetXboxTextBoxNine(settings.GetRunSettings().GetXbox360Mine().GetDeviceFolder());
 
             // The same default format and quality are also selected in the list and device
             // controls, so those controls start out matching the stored defaults.
-            m_frmMainForm.SelectListFormat(settings.GetPreferences().GetDefaults().GetFormat());
-            m_frmMainForm.SelectListQuality(settings.GetPreferences().GetDefaults().GetQuality());
+            m_frmMainForm.SelectListFormat(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
+            m_frmMainForm.SelectListQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
 
-            m_frmMainForm.SelectDeviceTab(settings.GetPreferences().GetDefaults().GetFormat());
-            m_frmMainForm.SelectPspListTab(settings.GetPreferences().GetDefaults().GetFormat());
-            m_frmMainForm.SelectDeviceFormat(settings.GetPreferences().GetDefaults().GetFormat());
-            m_frmMainForm.SelectDeviceQuality(settings.GetPreferences().GetDefaults().GetQuality());
+            m_frmMainForm.SelectDeviceTab(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
+            m_frmMainForm.SelectPspListTab(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
+            m_frmMainForm.SelectDeviceFormat(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
+            m_frmMainForm.SelectDeviceQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
 
             m_frmMainForm.RestartQueueTimer();
         }
@@ -1491,13 +1491,13 @@ namespace Zalnetra.Core
         /// </summary>
         public void SaveSettingsToForm(Zalnetra.Settings.AppSettings settings)
         {
-            m_frmMainForm.SelectQuality(settings.GetPreferences().GetDefaults().GetQuality());
-            m_frmMainForm.SelectListQuality(settings.GetPreferences().GetDefaults().GetQuality());
-            m_frmMainForm.SelectDeviceQuality(settings.GetPreferences().GetDefaults().GetQuality());
+            m_frmMainForm.SelectQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
+            m_frmMainForm.SelectListQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
+            m_frmMainForm.SelectDeviceQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
 
-            m_frmMainForm.SetXboxTextBoxFive(settings.GetPreferences().GetPsp().GetDrive());
-            m_frmMainForm.SetIPhoneComboBox(settings.GetPreferences().GetPsp().GetProfile());
-            m_frmMainForm.SetXboxCheckBoxOne(settings.GetPreferences().GetPsp().IsEnabled());
+            m_frmMainForm.SetXboxTextBoxFive(settings.GetRunSettings().GetPspMine().GetDeviceFolder());
+            m_frmMainForm.SetIPhoneComboBox(settings.GetRunSettings().GetPspMine().GetFirmware());
+            m_frmMainForm.SetXboxCheckBoxOne(settings.GetRunSettings().GetPspMine().GetLegacyVideo());
 
             // This runs unconditionally, whatever the stored PSP drive.
             m_frmMainForm.AddPspDevice();
@@ -1508,7 +1508,7 @@ namespace Zalnetra.Core
         /// </summary>
         public void UpdateDisplayName(Zalnetra.Settings.AppSettings settings)
         {
-            m_frmMainForm.SetXboxTextBoxSix(settings.GetPreferences().GetPsp().GetLimit().ToString());
+            m_frmMainForm.SetXboxTextBoxSix(settings.GetRunSettings().GetPspMine().GetChan().ToString());
         }
         #endregion
     }

@@ -1360,67 +1360,67 @@ namespace Zalnetra.Conversion.Video
 		public static string GetSetting(string deviceMode, string deviceVideoFormat, AppSettings settings)
 		{
 			if(deviceMode == iPod && deviceVideoFormat == MPEG4)
-				return settings.GetDeviceSettings().GetIPodSettings().GetMpeg4Setting();
+				return settings.GetRunSettings().GetIpodMine().GetFolderMp4();
 			
 			if(deviceMode == iPod && deviceVideoFormat == H264X)
-				return settings.GetDeviceSettings().GetIPodSettings().GetH264Setting();
+				return settings.GetRunSettings().GetIpodMine().GetFolderH264();
 			
 			if(deviceMode == iPhone && deviceVideoFormat == MPEG4)
-				return settings.GetDeviceSettings().GetIPhoneSettings().GetMpeg4Setting();
+				return settings.GetRunSettings().GetIphoneMine().GetFolderMp4();
 			
 			if(deviceMode == iPhone && deviceVideoFormat == H264X)
-				return settings.GetDeviceSettings().GetIPhoneSettings().GetH264Setting();
+				return settings.GetRunSettings().GetIphoneMine().GetFolderH264();
 
 			if(deviceMode == AppleTV && deviceVideoFormat == MPEG4)
-				return settings.GetDeviceSettings().GetAppleTVSettings().GetMpeg4Setting();
+				return settings.GetRunSettings().GetApppleTvMine().GetFolderMp4();
 			
 			if(deviceMode == AppleTV && deviceVideoFormat == H264X)
-				return settings.GetDeviceSettings().GetAppleTVSettings().GetH264Setting();
+				return settings.GetRunSettings().GetApppleTvMine().GetFolderH264();
 
 			if(deviceMode == PSP && deviceVideoFormat == MPEG4)
-				return settings.GetDeviceSettings().GetPSPSettings().GetMpeg4Setting();
+				return settings.GetRunSettings().GetPspMine().GetFolderMp4();
 			
 			if(deviceMode == PSP && deviceVideoFormat == H264)
-				return settings.GetDeviceSettings().GetPSPSettings().GetAvcSetting();
+				return settings.GetRunSettings().GetPspMine().GetFolderAvc();
 			
 			if(deviceMode == PSP && deviceVideoFormat == MJPEG)
-				return settings.GetDeviceSettings().GetPSPSettings().GetMjpegSetting();
+				return settings.GetRunSettings().GetPspMine().GetFolderMJpg();
 
 			if(deviceMode == PS3 && deviceVideoFormat == MPEG1)
-				return settings.GetDeviceSettings().GetPS3Settings().GetMpeg1Setting();
+				return settings.GetRunSettings().GetPs3Mine().GetFolderMp1();
 			
 			if(deviceMode == PS3 && deviceVideoFormat == MPEG2PS)
-				return settings.GetDeviceSettings().GetPS3Settings().GetMpeg2PsSetting();
+				return settings.GetRunSettings().GetPs3Mine().GetFolderMp2Ps();
 
 			if(deviceMode == PS3 && deviceVideoFormat == MPEG2TS)
-				return settings.GetDeviceSettings().GetPS3Settings().GetMpeg2TsSetting();
+				return settings.GetRunSettings().GetPs3Mine().GetFolderMp2Ts();
 
 			if(deviceMode == PS3 && deviceVideoFormat == MPEG4)
-				return settings.GetDeviceSettings().GetPS3Settings().GetMpeg4Setting();
+				return settings.GetRunSettings().GetPs3Mine().GetFolderMp4();
 			
 			if(deviceMode == PS3 && deviceVideoFormat == H264)
-				return settings.GetDeviceSettings().GetPS3Settings().GetAvcSetting();
+				return settings.GetRunSettings().GetPs3Mine().GetFolderAvc();
 			
 			if(deviceMode == PS3 && deviceVideoFormat == FLV)
-				return settings.GetDeviceSettings().GetPS3Settings().GetFlvSetting();
+				return settings.GetRunSettings().GetPs3Mine().GetFolderFlv();
 
 			if(deviceMode == DS && deviceVideoFormat == MPEG4)
-				return settings.GetDeviceSettings().GetDSSettings().GetMpeg4Setting();
+				return settings.GetRunSettings().GetDsMine().GetFolderMp4();
 
 			if(deviceMode == Wii && deviceVideoFormat == MJPEG)
-				return settings.GetDeviceSettings().GetWiiSettings().GetMjpegSetting();
+				return settings.GetRunSettings().GetWiiMine().GetFolderMjpg();
 			
 			if(deviceMode == Wii && deviceVideoFormat == FLV)
-				return settings.GetDeviceSettings().GetWiiSettings().GetFlvSetting();
+				return settings.GetRunSettings().GetWiiMine().GetFolderFlv();
 
 			if(deviceMode == Xbox360 && deviceVideoFormat == MPEG4)
-				return settings.GetDeviceSettings().GetXbox360Settings().GetMpeg4Setting();
+				return settings.GetRunSettings().GetXbox360Mine().GetFolderMp4();
 			
 			if(deviceMode == Xbox360 && deviceVideoFormat == H264X)
-				return settings.GetDeviceSettings().GetXbox360Settings().GetH264Setting();
+				return settings.GetRunSettings().GetXbox360Mine().GetFolderH264();
 			
 			if(deviceMode == Xbox360 && deviceVideoFormat == MPEG2PS)
-				return settings.GetDeviceSettings().GetXbox360Settings().GetMpeg2PsSetting();
+				return settings.GetRunSettings().GetXbox360Mine().GetFolderMp2Ps();
 
 			return null;
 		}
@@ -1437,62 +1437,62 @@ namespace Zalnetra.Conversion.Video
 			if(deviceMode == iPod)
 			{
 				values = new string[2];
-				values[0] = settings.GetDeviceSettings().GetIPodSettings().GetMpeg4Setting();
-				values[1] = settings.GetDeviceSettings().GetIPodSettings().GetH264Setting();
+				values[0] = settings.GetRunSettings().GetIpodMine().GetFolderMp4();
+				values[1] = settings.GetRunSettings().GetIpodMine().GetFolderH264();
 			}
 
 			if(deviceMode == iPhone)
 			{
 				values = new string[2];
-				values[0] = settings.GetDeviceSettings().GetIPhoneSettings().GetMpeg4Setting();
-				values[1] = settings.GetDeviceSettings().GetIPhoneSettings().GetH264Setting();
+				values[0] = settings.GetRunSettings().GetIphoneMine().GetFolderMp4();
+				values[1] = settings.GetRunSettings().GetIphoneMine().GetFolderH264();
 			}
 
 			if(deviceMode == AppleTV)
 			{
 				values = new string[2];
-				values[0] = settings.GetDeviceSettings().GetAppleTVSettings().GetMpeg4Setting();
-				values[1] = settings.GetDeviceSettings().GetAppleTVSettings().GetH264Setting();
+				values[0] = settings.GetRunSettings().GetApppleTvMine().GetFolderMp4();
+				values[1] = settings.GetRunSettings().GetApppleTvMine().GetFolderH264();
 			}
 
 			if(deviceMode == PSP)
 			{
 				values = new string[3];
-				values[0] = settings.GetDeviceSettings().GetPSPSettings().GetMpeg4Setting();
-				values[1] = settings.GetDeviceSettings().GetPSPSettings().GetAvcSetting();
-				values[2] = settings.GetDeviceSettings().GetPSPSettings().GetMjpegSetting();
+				values[0] = settings.GetRunSettings().GetPspMine().GetFolderMp4();
+				values[1] = settings.GetRunSettings().GetPspMine().GetFolderAvc();
+				values[2] = settings.GetRunSettings().GetPspMine().GetFolderMJpg();
 			}
 
 			if(deviceMode == PS3)
 			{
 				values = new string[6];
-				values[0] = settings.GetDeviceSettings().GetPS3Settings().GetMpeg1Setting();
-				values[1] = settings.GetDeviceSettings().GetPS3Settings().GetMpeg2PsSetting();
-				values[2] = settings.GetDeviceSettings().GetPS3Settings().GetMpeg2TsSetting();
-				values[3] = settings.GetDeviceSettings().GetPS3Settings().GetMpeg4Setting();
-				values[4] = settings.GetDeviceSettings().GetPS3Settings().GetAvcSetting();
-				values[5] = settings.GetDeviceSettings().GetPS3Settings().GetFlvSetting();
+				values[0] = settings.GetRunSettings().GetPs3Mine().GetFolderMp1();
+				values[1] = settings.GetRunSettings().GetPs3Mine().GetFolderMp2Ps();
+				values[2] = settings.GetRunSettings().GetPs3Mine().GetFolderMp2Ts();
+				values[3] = settings.GetRunSettings().GetPs3Mine().GetFolderMp4();
+				values[4] = settings.GetRunSettings().GetPs3Mine().GetFolderAvc();
+				values[5] = settings.GetRunSettings().GetPs3Mine().GetFolderFlv();
 			}
 
 			if(deviceMode == DS)
 			{
 				values = new string[1];
-				values[0] = settings.GetDeviceSettings().GetDSSettings().GetMpeg4Setting();
+				values[0] = settings.GetRunSettings().GetDsMine().GetFolderMp4();
 			}
 
 			if(deviceMode == Wii)
 			{
 				values = new string[2];
-				values[0] = settings.GetDeviceSettings().GetWiiSettings().GetMjpegSetting();
-				values[1] = settings.GetDeviceSettings().GetWiiSettings().GetFlvSetting();
+				values[0] = settings.GetRunSettings().GetWiiMine().GetFolderMjpg();
+				values[1] = settings.GetRunSettings().GetWiiMine().GetFolderFlv();
 			}
 
 			if(deviceMode == Xbox360)
 			{
 				values = new string[3];
-				values[0] = settings.GetDeviceSettings().GetXbox360Settings().GetMpeg4Setting();
-				values[1] = settings.GetDeviceSettings().GetXbox360Settings().GetH264Setting();
-				values[2] = settings.GetDeviceSettings().GetXbox360Settings().GetMpeg2PsSetting();
+				values[0] = settings.GetRunSettings().GetXbox360Mine().GetFolderMp4();
+				values[1] = settings.GetRunSettings().GetXbox360Mine().GetFolderH264();
+				values[2] = settings.GetRunSettings().GetXbox360Mine().GetFolderMp2Ps();
 			}
 
 			return values;
@@ -1504,21 +1504,21 @@ namespace Zalnetra.Conversion.Video
 		public static string GetDefaultSetting(string deviceMode, AppSettings settings)
 		{
 			if(deviceMode == iPod)
-				return settings.GetDeviceSettings().GetIPodSettings().GetDefaultSetting();
+				return settings.GetRunSettings().GetIpodMine().GetDeviceFolder();
 			else if(deviceMode == iPhone)
-				return settings.GetDeviceSettings().GetIPhoneSettings().GetDefaultSetting();
+				return settings.GetRunSettings().GetIphoneMine().GetDeviceFolder();
 			else if(deviceMode == AppleTV)
-				return settings.GetDeviceSettings().GetAppleTVSettings().GetDefaultSetting();
+				return settings.GetRunSettings().GetApppleTvMine().GetDeviceFolder();
 			else if(deviceMode == PSP)
-				return settings.GetDeviceSettings().GetPSPSettings().GetDefaultSetting();
+				return settings.GetRunSettings().GetPspMine().GetDeviceFolder();
 			else if(deviceMode == PS3)
-				return settings.GetDeviceSettings().GetPS3Settings().GetDefaultSetting();
+				return settings.GetRunSettings().GetPs3Mine().GetDeviceFolder();
 			else if(deviceMode == DS)
-				return settings.GetDeviceSettings().GetDSSettings().GetDefaultSetting();
+				return settings.GetRunSettings().GetDsMine().GetDeviceFolder();
 			else if(deviceMode == Wii)
-				return settings.GetDeviceSettings().GetWiiSettings().GetDefaultSetting();
+				return settings.GetRunSettings().GetWiiMine().GetDeviceFolder();
 			else if(deviceMode == Xbox360)
-				return settings.GetDeviceSettings().GetXbox360Settings().GetDefaultSetting();
+				return settings.GetRunSettings().GetXbox360Mine().GetDeviceFolder();
 
 			return null;
 		}
