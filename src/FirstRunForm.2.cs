@@ -326,7 +326,7 @@ namespace Zalnetra
 			this.Controls.Add(this.webHome);
 			this.Controls.Add(this.grpPSP);
 			this.Controls.Add(this.cmdFinish);
-			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.Icon = System.Drawing.SystemIcons.Application;
 			this.Name = "FirstRunForm";
 			this.Text = "Initial Setup";
 			this.TopMost = true;

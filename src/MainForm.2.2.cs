@@ -13,11 +13,11 @@ namespace Zalnetra
 			bool queueSelected = false;
 			bool liveSelected = false;
 			
-			if (tv.SelectedItems.Count == 1)
+			if (logList.SelectedItems.Count == 1)
 			{
 				queueSelected = true;
 			}
-			if (aaa0241f25fe259f.SelectedItems.Count == 1)
+			if (recentList.SelectedItems.Count == 1)
 			{
 				liveSelected = true;
 			}
@@ -32,12 +32,12 @@ namespace Zalnetra
 			
 			if (queueSelected == true)
 			{
-				path = my.GetProgressText(tv.SelectedItems[0].Index);
+				path = conversionQueue.GetProgressText(logList.SelectedItems[0].Index);
 			}
 			
 			if (liveSelected == true)
 			{
-				path = my.GetLiveProgressText(aaa0241f25fe259f.SelectedItems[0].Index);
+				path = conversionQueue.GetLiveProgressText(recentList.SelectedItems[0].Index);
 			}
 			
 			// An empty progress text means the item has no file to open yet.
@@ -68,11 +68,11 @@ namespace Zalnetra
 			bool queueSelected = true;
 			bool liveSelected = true;
 			
-			if (tv.SelectedItems.Count == 0)
+			if (logList.SelectedItems.Count == 0)
 			{
 				queueSelected = false;
 			}
-			if (aaa0241f25fe259f.SelectedItems.Count == 0)
+			if (recentList.SelectedItems.Count == 0)
 			{
 				liveSelected = false;
 			}
@@ -87,8 +87,8 @@ namespace Zalnetra
 			{
 				if (liveSelected == true)
 				{
-					tv.SelectedItems.Clear();
-					aaa0241f25fe259f.SelectedItems.Clear();
+					logList.SelectedItems.Clear();
+					recentList.SelectedItems.Clear();
 					
 					System.Windows.Forms.MessageBox.Show("Please re-select file to delete again", "Delete Files", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
 					return;
@@ -97,317 +97,317 @@ namespace Zalnetra
 			
 			if (queueSelected == true)
 			{
-				int[] indices = new int[tv.SelectedItems.Count];
-				for (int i = 0; i < tv.SelectedItems.Count; i++)
+				int[] indices = new int[logList.SelectedItems.Count];
+				for (int i = 0; i < logList.SelectedItems.Count; i++)
 				{
-					indices[i] = tv.SelectedItems[i].Index;
+					indices[i] = logList.SelectedItems[i].Index;
 				}
-				my.SetRanges(d6b4b8d473327913.Text, indices);
+				conversionQueue.SetRanges(profileLabel.Text, indices);
 			}
 			if (liveSelected == true)
 			{
-				int[] indices = new int[aaa0241f25fe259f.SelectedItems.Count];
-				for (int i = 0; i < aaa0241f25fe259f.SelectedItems.Count; i++)
+				int[] indices = new int[recentList.SelectedItems.Count];
+				for (int i = 0; i < recentList.SelectedItems.Count; i++)
 				{
-					indices[i] = aaa0241f25fe259f.SelectedItems[i].Index;
+					indices[i] = recentList.SelectedItems[i].Index;
 				}
-				my.SetLiveRanges(fb53b0ddfa9b271e.Text, indices);
+				conversionQueue.SetLiveRanges(outputInfoLabel.Text, indices);
 			}
 		}
 		
 		void OnSetTrackClick(object sender, System.EventArgs e)
 		{
-			// An empty fb53b0ddfa9b271e.Text stops the call before any indices are collected.
-			if (fb53b0ddfa9b271e.Text == "")
+			// An empty outputInfoLabel.Text stops the call before any indices are collected.
+			if (outputInfoLabel.Text == "")
 			{
 				return;
 			}
-			if (tv.SelectedItems.Count == 0)
+			if (logList.SelectedItems.Count == 0)
 			{
 				return;
 			}
 			
-			int[] indices = new int[tv.SelectedItems.Count];
+			int[] indices = new int[logList.SelectedItems.Count];
 			
-			for (int i = 0; i < tv.SelectedItems.Count; i++)
+			for (int i = 0; i < logList.SelectedItems.Count; i++)
 			{
-				indices[i] = tv.SelectedItems[i].Index;
+				indices[i] = logList.SelectedItems[i].Index;
 			}
-			my.SetTrack(d6b4b8d473327913.Text, fb53b0ddfa9b271e.Text, indices);
+			conversionQueue.SetTrack(profileLabel.Text, outputInfoLabel.Text, indices);
 		}
 		
 		void OnSetTrackAltClick(object sender, System.EventArgs e)
 		{
-			if (fb53b0ddfa9b271e.Text == "")
+			if (outputInfoLabel.Text == "")
 			{
 				return;
 			}
-			if (tv.SelectedItems.Count == 0)
+			if (logList.SelectedItems.Count == 0)
 			{
 				return;
 			}
 			
-			int[] indices = new int[tv.SelectedItems.Count];
+			int[] indices = new int[logList.SelectedItems.Count];
 			
-			for (int i = 0; i < tv.SelectedItems.Count; i++)
+			for (int i = 0; i < logList.SelectedItems.Count; i++)
 			{
-				indices[i] = tv.SelectedItems[i].Index;
+				indices[i] = logList.SelectedItems[i].Index;
 			}
-			my.SetTrackAlt(d6b4b8d473327913.Text, fb53b0ddfa9b271e.Text, indices);
+			conversionQueue.SetTrackAlt(profileLabel.Text, outputInfoLabel.Text, indices);
 		}
 		
 		void OnSetMappingClick(object sender, System.EventArgs e)
 		{
 			
-			if (aaa0241f25fe259f.SelectedItems.Count == 0)
+			if (recentList.SelectedItems.Count == 0)
 			{
 				return;
 			}
 			
-			int[] indices = new int[aaa0241f25fe259f.SelectedItems.Count];
+			int[] indices = new int[recentList.SelectedItems.Count];
 			
-			for (int i = 0; i < aaa0241f25fe259f.SelectedItems.Count; i++)
+			for (int i = 0; i < recentList.SelectedItems.Count; i++)
 			{
-				indices[i] = aaa0241f25fe259f.SelectedItems[i].Index;
+				indices[i] = recentList.SelectedItems[i].Index;
 			}
-			// Unlike the track handlers, the mapping calls pass fb53b0ddfa9b271e.Text first and
-			// d6b4b8d473327913.Text second, and take their indices from the live list.
-			my.SetMapping(fb53b0ddfa9b271e.Text, d6b4b8d473327913.Text, indices);
+			// Unlike the track handlers, the mapping calls pass outputInfoLabel.Text first and
+			// profileLabel.Text second, and take their indices from the live list.
+			conversionQueue.SetMapping(outputInfoLabel.Text, profileLabel.Text, indices);
 		}
 		
 		void OnSetMappingAltClick(object sender, System.EventArgs e)
 		{
 			
-			if (aaa0241f25fe259f.SelectedItems.Count == 0)
+			if (recentList.SelectedItems.Count == 0)
 			{
 				return;
 			}
 			
-			int[] indices = new int[aaa0241f25fe259f.SelectedItems.Count];
+			int[] indices = new int[recentList.SelectedItems.Count];
 			
-			for (int i = 0; i < aaa0241f25fe259f.SelectedItems.Count; i++)
+			for (int i = 0; i < recentList.SelectedItems.Count; i++)
 			{
-				indices[i] = aaa0241f25fe259f.SelectedItems[i].Index;
+				indices[i] = recentList.SelectedItems[i].Index;
 			}
-			my.SetMappingAlt(fb53b0ddfa9b271e.Text, d6b4b8d473327913.Text, indices);
+			conversionQueue.SetMappingAlt(outputInfoLabel.Text, profileLabel.Text, indices);
 		}
 		
 		void OnSourceFormatChanged(object sender, System.EventArgs e)
 		{
-			// The selection can change while my is still null, so there is nothing to queue yet.
-			if (my == null)
+			// The selection can change while conversionQueue is still null, so there is nothing to queue yet.
+			if (conversionQueue == null)
 			{
 				return;
 			}
 			
 			// Sub-categories added later by AddSubCategoryItem start from an empty list rather
 			// than being appended to the previous format's entries.
-			e07f43d573fc94c7.Items.Clear();
-			my.EnqueueLast(c9ec1f360639a6c5.SelectedItem.ToString());
+			qualityComboBox.Items.Clear();
+			conversionQueue.EnqueueLast(formatComboBox.SelectedItem.ToString());
 		}
 		
 		void OnBrowseOutputFolderClick(object sender, System.EventArgs e)
 		{
-			a742ec18a7989b7a.Text = BrowseForFolder(a742ec18a7989b7a.Text);
+			installPathTextBox.Text = BrowseForFolder(installPathTextBox.Text);
 			// The warning is refreshed here because the output folder may have just changed.
 			UpdateInstallWarning();
 		}
 		
 		void OnCustomFolderCheckedChanged(object sender, System.EventArgs e)
 		{
-			if (dad600c533dde564.Checked == true)
+			if (autoQueueCheckBox.Checked == true)
 			{
-				oq.Enabled = true;
-				ef0f42a4b6e3a90e.Enabled = true;
-				oq.Enabled = true;
+				sourceTextBox.Enabled = true;
+				ffmpegPathBox.Enabled = true;
+				sourceTextBox.Enabled = true;
 			}
 			else
 			{
 				// Unchecking empties both boxes as well as disabling them, so a later save stores
 				// empty strings for them.
-				oq.Text = "";
-				ef0f42a4b6e3a90e.Text = "";
-				oq.Enabled = false;
-				ef0f42a4b6e3a90e.Enabled = false;
-				oq.Enabled = false;
+				sourceTextBox.Text = "";
+				ffmpegPathBox.Text = "";
+				sourceTextBox.Enabled = false;
+				ffmpegPathBox.Enabled = false;
+				sourceTextBox.Enabled = false;
 			}
 		}
 		
 		void OnBrowseCustomFolderClick(object sender, System.EventArgs e)
 		{
-			oq.Text = BrowseForFolder(oq.Text);
+			sourceTextBox.Text = BrowseForFolder(sourceTextBox.Text);
 		}
 
 		void OnBrowseExtraFolderClick(object sender, System.EventArgs e)
 		{
-			xa.Text = BrowseForFolder(xa.Text);
+			iPhoneTextBoxFour.Text = BrowseForFolder(iPhoneTextBoxFour.Text);
 		}
 
 		void OnBrowseSetting1Click(object sender, System.EventArgs e)
 		{
-			pi.Text = BrowseForFolder(pi.Text);
+			feedbackBox.Text = BrowseForFolder(feedbackBox.Text);
 		}
 
 		void OnBrowseSetting2Click(object sender, System.EventArgs e)
 		{
-			f6cedad548f90a76.Text = BrowseForFolder(f6cedad548f90a76.Text);
+			emailBox.Text = BrowseForFolder(emailBox.Text);
 		}
 
 		void OnBrowseSetting3Click(object sender, System.EventArgs e)
 		{
-			rm.Text = BrowseForFolder(rm.Text);
+			cacheFolderBox.Text = BrowseForFolder(cacheFolderBox.Text);
 		}
 
 		void OnBrowseSetting4Click(object sender, System.EventArgs e)
 		{
-			wc.Text = BrowseForFolder(wc.Text);
+			iPhoneTextBoxTwo.Text = BrowseForFolder(iPhoneTextBoxTwo.Text);
 		}
 
 		void OnBrowseSetting5Click(object sender, System.EventArgs e)
 		{
-			we.Text = BrowseForFolder(we.Text);
+			iPhoneTextBoxThree.Text = BrowseForFolder(iPhoneTextBoxThree.Text);
 		}
 
 		void OnBrowseSetting6Click(object sender, System.EventArgs e)
 		{
-			dae8e81c7cf84c86.Text = BrowseForFolder(dae8e81c7cf84c86.Text);
+			attachPathBox.Text = BrowseForFolder(attachPathBox.Text);
 		}
 
 		void OnBrowseSetting7Click(object sender, System.EventArgs e)
 		{
-			ti.Text = BrowseForFolder(ti.Text);
+			appleTvTextBoxTwo.Text = BrowseForFolder(appleTvTextBoxTwo.Text);
 		}
 
 		void OnBrowseSetting8Click(object sender, System.EventArgs e)
 		{
-			tk.Text = BrowseForFolder(tk.Text);
+			appleTvTextBoxThree.Text = BrowseForFolder(appleTvTextBoxThree.Text);
 		}
 
 		void OnBrowseSetting9Click(object sender, System.EventArgs e)
 		{
-			eb8bf439d0d55b5f.Text = BrowseForFolder(eb8bf439d0d55b5f.Text);
+			appleTvTextBoxOne.Text = BrowseForFolder(appleTvTextBoxOne.Text);
 		}
 
 		void OnBrowseSetting10Click(object sender, System.EventArgs e)
 		{
-			pq.Text = BrowseForFolder(pq.Text);
+			pspTextBoxOne.Text = BrowseForFolder(pspTextBoxOne.Text);
 		}
 
 		void OnBrowseSetting11Click(object sender, System.EventArgs e)
 		{
-			pt.Text = BrowseForFolder(pt.Text);
+			nameBox.Text = BrowseForFolder(nameBox.Text);
 		}
 
 		void OnBrowseSetting12Click(object sender, System.EventArgs e)
 		{
-			pu.Text = BrowseForFolder(pu.Text);
+			companyBox.Text = BrowseForFolder(companyBox.Text);
 		}
 
 		void OnBrowseSetting13Click(object sender, System.EventArgs e)
 		{
-			pw.Text = BrowseForFolder(pw.Text);
+			keyBox.Text = BrowseForFolder(keyBox.Text);
 		}
 
 		void OnBrowseSetting14Click(object sender, System.EventArgs e)
 		{
-			fa2f0e354a41c236.Text = BrowseForFolder(fa2f0e354a41c236.Text);
+			extraTextBoxThree.Text = BrowseForFolder(extraTextBoxThree.Text);
 		}
 
 		void OnBrowseSetting15Click(object sender, System.EventArgs e)
 		{
-			rq.Text = BrowseForFolder(rq.Text);
+			shortcutsBox.Text = BrowseForFolder(shortcutsBox.Text);
 		}
 
 		void OnBrowseSetting16Click(object sender, System.EventArgs e)
 		{
-			qf.Text = BrowseForFolder(qf.Text);
+			latestVersionBox.Text = BrowseForFolder(latestVersionBox.Text);
 		}
 
 		void OnBrowseSetting17Click(object sender, System.EventArgs e)
 		{
-			qi.Text = BrowseForFolder(qi.Text);
+			changelogBox.Text = BrowseForFolder(changelogBox.Text);
 		}
 		
 		void OnBrowseSetting18Click(object sender, System.EventArgs e)
 		{
-			d30720006a923cd3.Text = BrowseForFolder(d30720006a923cd3.Text);
+			sourcePathBox.Text = BrowseForFolder(sourcePathBox.Text);
 		}
 
 		void OnBrowseSetting19Click(object sender, System.EventArgs e)
 		{
-			qj.Text = BrowseForFolder(qj.Text);
+			downloadUrlBox.Text = BrowseForFolder(downloadUrlBox.Text);
 		}
 
 		void OnBrowseSetting20Click(object sender, System.EventArgs e)
 		{
-			b5564620e1d751ae.Text = BrowseForFolder(b5564620e1d751ae.Text);
+			checksumBox.Text = BrowseForFolder(checksumBox.Text);
 		}
 
 		void OnBrowseSetting21Click(object sender, System.EventArgs e)
 		{
-			e8550d5f41f1a530.Text = BrowseForFolder(e8550d5f41f1a530.Text);
+			statusDetailBox.Text = BrowseForFolder(statusDetailBox.Text);
 		}
 
 		void OnBrowseSetting22Click(object sender, System.EventArgs e)
 		{
-			ru.Text = BrowseForFolder(ru.Text);
+			proxyHostBox.Text = BrowseForFolder(proxyHostBox.Text);
 		}
 
 		void OnBrowseSetting23Click(object sender, System.EventArgs e)
 		{
-			qp.Text = BrowseForFolder(qp.Text);
+			creditsBox.Text = BrowseForFolder(creditsBox.Text);
 		}
 
 		void OnBrowseSetting24Click(object sender, System.EventArgs e)
 		{
-			rh.Text = BrowseForFolder(rh.Text);
+			cacheSizeBox.Text = BrowseForFolder(cacheSizeBox.Text);
 		}
 
 		void OnBrowseSetting25Click(object sender, System.EventArgs e)
 		{
-			bdb1726a836923b3.Text = BrowseForFolder(bdb1726a836923b3.Text);
+			logFilterBox.Text = BrowseForFolder(logFilterBox.Text);
 		}
 
 		void OnBrowseSetting26Click(object sender, System.EventArgs e)
 		{
-			qw.Text = BrowseForFolder(qw.Text);
+			logDateBox.Text = BrowseForFolder(logDateBox.Text);
 		}
 
 		void OnBrowseSetting27Click(object sender, System.EventArgs e)
 		{
-			ry.Text = BrowseForFolder(ry.Text);
+			proxyUserBox.Text = BrowseForFolder(proxyUserBox.Text);
 		}
 
 		void OnBrowseSetting28Click(object sender, System.EventArgs e)
 		{
-			vq.Text = BrowseForFolder(vq.Text);
+			extraTextBoxOne.Text = BrowseForFolder(extraTextBoxOne.Text);
 		}
 
 		void OnBrowseSetting29Click(object sender, System.EventArgs e)
 		{
-			vr.Text = BrowseForFolder(vr.Text);
+			extraTextBoxTwo.Text = BrowseForFolder(extraTextBoxTwo.Text);
 		}
 
 		void OnBrowseSetting30Click(object sender, System.EventArgs e)
 		{
-			fe70a759972d6ddb.Text = BrowseForFolder(fe70a759972d6ddb.Text);
+			diagnosticsBox.Text = BrowseForFolder(diagnosticsBox.Text);
 		}
 
 		void OnBrowseSetting31Click(object sender, System.EventArgs e)
 		{
-			rf.Text = BrowseForFolder(rf.Text);
+			memoryInfoBox.Text = BrowseForFolder(memoryInfoBox.Text);
 		}
 
 		void OnBrowseSetting32Click(object sender, System.EventArgs e)
 		{
-			sb.Text = BrowseForFolder(sb.Text);
+			notificationsBox.Text = BrowseForFolder(notificationsBox.Text);
 		}
 
 		void OnSaveSourceSettingsClick(object sender, System.EventArgs e)
 		{
-			my.SaveSourceSettings(c9ec1f360639a6c5.Text, e07f43d573fc94c7.Text, ok.Text, a742ec18a7989b7a.Text, dad600c533dde564.Checked, oq.Text, ef0f42a4b6e3a90e.Text, xa.Text, xf.Checked);
+			conversionQueue.SaveSourceSettings(formatComboBox.Text, qualityComboBox.Text, audioCodecCombo.Text, installPathTextBox.Text, autoQueueCheckBox.Checked, sourceTextBox.Text, ffmpegPathBox.Text, iPhoneTextBoxFour.Text, iPhoneCheckBoxTwo.Checked);
 			
-			// The timer restarts only after the new source settings have been handed to my.
+			// The timer restarts only after the new source settings have been handed to conversionQueue.
 			RestartQueueTimer();
 		}
 		
@@ -415,7 +415,7 @@ namespace Zalnetra
 		{
 			// Values are matched by position only, so this order must follow the parameter list of
 			// SaveAllSettings exactly.
-			my.SaveAllSettings(pi.Text, f6cedad548f90a76.Text, rm.Text, ta.Checked, wc.Text, we.Text, dae8e81c7cf84c86.Text, vv.Checked, ti.Text, tk.Text, eb8bf439d0d55b5f.Text, e36891be44d218ae.Checked, pq.Text, pt.Text, pu.Text, pw.Text, fa2f0e354a41c236.Text, rq.Text, wi.Text, b9949d3d2c03e3ab.Checked, e97bb3fb1994a6d2.Text, qf.Text, qi.Text, d30720006a923cd3.Text, qj.Text, b5564620e1d751ae.Text, e8550d5f41f1a530.Text, ru.Text, qp.Text, rh.Text, bdb1726a836923b3.Text, qw.Text, ry.Text, vq.Text, vr.Text, fe70a759972d6ddb.Text, rf.Text, sb.Text);
+			conversionQueue.SaveAllSettings(feedbackBox.Text, emailBox.Text, cacheFolderBox.Text, autoUpdateCheck.Checked, iPhoneTextBoxTwo.Text, iPhoneTextBoxThree.Text, attachPathBox.Text, iPhoneCheckBoxOne.Checked, appleTvTextBoxTwo.Text, appleTvTextBoxThree.Text, appleTvTextBoxOne.Text, appleTvCheckBox.Checked, pspTextBoxOne.Text, nameBox.Text, companyBox.Text, keyBox.Text, extraTextBoxThree.Text, shortcutsBox.Text, iPhoneComboBox.Text, shortcutsEnabledCheck.Checked, shortcutKeyBox.Text, latestVersionBox.Text, changelogBox.Text, sourcePathBox.Text, downloadUrlBox.Text, checksumBox.Text, statusDetailBox.Text, proxyHostBox.Text, creditsBox.Text, cacheSizeBox.Text, logFilterBox.Text, logDateBox.Text, proxyUserBox.Text, extraTextBoxOne.Text, extraTextBoxTwo.Text, diagnosticsBox.Text, memoryInfoBox.Text, notificationsBox.Text);
 		}
 
 		
@@ -423,39 +423,39 @@ namespace Zalnetra
 		{
 			// The help browser is shown and docked only when the page loaded is the index page;
 			// other pages leave its visibility unchanged.
-			if (vm.DocumentTitle == "Help - Index")
+			if (helpBrowser.DocumentTitle == "Help - Index")
 			{
-				vm.Visible = true;
-				vm.Dock = DockStyle.Fill;
+				helpBrowser.Visible = true;
+				helpBrowser.Dock = DockStyle.Fill;
 			}
 		}
 
 		void OnHelpBackClick(object sender, System.EventArgs e)
 		{
-			vm.GoBack();
+			helpBrowser.GoBack();
 		}
 
 		void OnHelpForwardClick(object sender, System.EventArgs e)
 		{
-			vm.GoForward();
+			helpBrowser.GoForward();
 		}
 
 		void OnHelpRefreshClick(object sender, System.EventArgs e)
 		{
-			vm.Refresh();
+			helpBrowser.Refresh();
 		}
 		
 		void OnHelpHomeClick(object sender, System.EventArgs e)
 		{
-			vm.Navigate("http://www.converter-help.example/software/videoconverters/" + GetProfileKey() + "/help/main.php" + GetVersionQuery());
+			helpBrowser.Navigate("http://www.converter-help.example/software/videoconverters/" + GetProfileKey() + "/help/main.php" + GetVersionQuery());
 		}
 		
 		public void OpenProfileEditor()
 		{
 			// Show is modeless, so this form is disabled to block input until SetFormEnabled(true)
 			// is called. Status output goes to the new form meanwhile.
-			FirstRunForm form = new FirstRunForm(my);
-			my.SetStatusSink(form);
+			FirstRunForm form = new FirstRunForm(conversionQueue);
+			conversionQueue.SetStatusSink(form);
 			form.Show();
 			this.Enabled = false;
 		}
@@ -467,62 +467,62 @@ namespace Zalnetra
 		
 		public bool IsOverwriteChecked()
 		{
-			return nm.Checked;
+			return useDefaultsCheck.Checked;
 		}
 		
 		public void SetMessage(string text)
 		{
-			dfe2905a00f64d9f.Text = text;
+			speedBox.Text = text;
 		}
 
 		public void SetHeaderText(string text)
 		{
-			oc.Text = text;
+			remainingLabel.Text = text;
 		}
 		
 		public void SetProgress(int value)
 		{
 			// The label reads the stored value back. A value of 0 clears the label, and 45 shows
 			// "45%".
-			nv.Value = value;
-			if (nv.Value == 0)
+			conversionProgress.Value = value;
+			if (conversionProgress.Value == 0)
 			{
-				oa.Text = "";
+				elapsedLabel.Text = "";
 			}
 			else
 			{
-				oa.Text = nv.Value.ToString() + "%";
+				elapsedLabel.Text = conversionProgress.Value.ToString() + "%";
 			}
 		}
 
 		public void SetInfoText(string text)
 		{
-			nx.Text = text;
+			statusBox.Text = text;
 		}
 
 		public void SetDialogTitleText(string text)
 		{
-			nq.Text = text;
+			outputFolderBox.Text = text;
 		}
 
 		public void SetStatusText(string text)
 		{
-			bd6f1e1d599f4b03.Text = text;
+			outputNameBox.Text = text;
 		}
 
 		public void SetOutputName(string text)
 		{
-			nr.Text = text;
+			widthBox.Text = text;
 		}
 
 		public void SetDetailText(string text)
 		{
-			fc38f50b4d563739.Text = text;
+			heightBox.Text = text;
 		}
 
 		public void SetPath(string text)
 		{
-			ns.Text = text;
+			durationBox.Text = text;
 		}
 
 		/// <summary>
@@ -539,162 +539,162 @@ namespace Zalnetra
 			item.SubItems.Add(formatItem);
 			item.SubItems.Add(statusItem);
 
-			c2b091c610830994.Items.Add(item);
+			fileList.Items.Add(item);
 		}
 
 		public void RemoveFirstQueueItem()
 		{
 			// The list must not be empty, because RemoveAt(0) on an empty collection throws.
-			c2b091c610830994.Items.RemoveAt(0);
+			fileList.Items.RemoveAt(0);
 		}
 
 		public void AddFormatItem(string item)
 		{
 			// The same entry goes into all three lists so their contents stay in step.
-			nl.Items.Add((object)item);
-			e489a7279fb2bf5c.Items.Add((object)item);
-			c9ec1f360639a6c5.Items.Add((object)item);
+			presetCombo.Items.Add((object)item);
+			sourceFormatCombo.Items.Add((object)item);
+			formatComboBox.Items.Add((object)item);
 		}
 		
 		public void AddSubFormatItem(string item)
 		{
-			e8b102eba2049711.Items.Add((object)item);
+			resolutionCombo.Items.Add((object)item);
 			// Selecting index 0 after every add keeps the first entry selected whatever is added
 			// later.
-			e8b102eba2049711.SelectedIndex = 0;
+			resolutionCombo.SelectedIndex = 0;
 		}
 
 		public void AddSubCategoryItem(string item)
 		{
-			e07f43d573fc94c7.Items.Add((object)item);
-			e07f43d573fc94c7.SelectedIndex = 0;
+			qualityComboBox.Items.Add((object)item);
+			qualityComboBox.SelectedIndex = 0;
 		}
 
 		public void SelectProfile(string item)
 		{
 			// A missing item gives IndexOf -1, which leaves nothing selected in the list.
-			e489a7279fb2bf5c.SelectedIndex = e489a7279fb2bf5c.Items.IndexOf((object)item);
+			sourceFormatCombo.SelectedIndex = sourceFormatCombo.Items.IndexOf((object)item);
 		}
 
 		public void SelectItem(string item)
 		{
-			sr.SelectedIndex = sr.Items.IndexOf((object)item);
+			targetPresetCombo.SelectedIndex = targetPresetCombo.Items.IndexOf((object)item);
 		}
 
 		public void SelectFormat2(string item)
 		{
-			nl.SelectedIndex = nl.Items.IndexOf((object)item);
+			presetCombo.SelectedIndex = presetCombo.Items.IndexOf((object)item);
 		}
 
 		public void SelectSubFormat(string item)
 		{
-			e8b102eba2049711.SelectedIndex = e8b102eba2049711.Items.IndexOf((object)item);
+			resolutionCombo.SelectedIndex = resolutionCombo.Items.IndexOf((object)item);
 		}
 
 		public void AddItem(string item)
 		{
-			sr.Items.Add((object)item);
-			sr.SelectedIndex = 0;
+			targetPresetCombo.Items.Add((object)item);
+			targetPresetCombo.SelectedIndex = 0;
 		}
 
 		public void AddItemToLists(string item)
 		{
-			int index = sr.Items.Add((object)item);
-			sr.SelectedIndex = index;
+			int index = targetPresetCombo.Items.Add((object)item);
+			targetPresetCombo.SelectedIndex = index;
 			// The new item is mirrored only into the list whose format matches the current profile
 			// text.
-			if (e489a7279fb2bf5c.Text == nl.Text)
+			if (sourceFormatCombo.Text == presetCombo.Text)
 			{
-				e8b102eba2049711.Items.Add((object)item);
+				resolutionCombo.Items.Add((object)item);
 			}
-			if (e489a7279fb2bf5c.Text == c9ec1f360639a6c5.Text)
+			if (sourceFormatCombo.Text == formatComboBox.Text)
 			{
-				e07f43d573fc94c7.Items.Add((object)item);
+				qualityComboBox.Items.Add((object)item);
 			}
 		}
 
 		public void ReplaceItem(string item)
 		{
-			// sr must have a selection, since RemoveAt(-1) throws. The replacement is appended at
+			// targetPresetCombo must have a selection, since RemoveAt(-1) throws. The replacement is appended at
 			// the end, and the selection moves to it.
-			sr.Items.RemoveAt(sr.SelectedIndex);
-			int index = sr.Items.Add((object)item);
-			sr.SelectedIndex = index;
-			if (e489a7279fb2bf5c.Text == nl.Text)
+			targetPresetCombo.Items.RemoveAt(targetPresetCombo.SelectedIndex);
+			int index = targetPresetCombo.Items.Add((object)item);
+			targetPresetCombo.SelectedIndex = index;
+			if (sourceFormatCombo.Text == presetCombo.Text)
 			{
-				e8b102eba2049711.Items.RemoveAt(sr.SelectedIndex);
-				e8b102eba2049711.Items.Add((object)item);
+				resolutionCombo.Items.RemoveAt(targetPresetCombo.SelectedIndex);
+				resolutionCombo.Items.Add((object)item);
 			}
-			if (e489a7279fb2bf5c.Text == c9ec1f360639a6c5.Text)
+			if (sourceFormatCombo.Text == formatComboBox.Text)
 			{
-				e07f43d573fc94c7.Items.RemoveAt(sr.SelectedIndex);
-				e07f43d573fc94c7.Items.Add((object)item);
+				qualityComboBox.Items.RemoveAt(targetPresetCombo.SelectedIndex);
+				qualityComboBox.Items.Add((object)item);
 			}
 		}
 		
 		public void ClearBusyFlag()
 		{
-			mz = false;
+			isReady = false;
 		}
 
 		public void AppendLog(string text)
 		{
 			// Text is dropped rather than held back while logging is unchecked, so checking it
 			// later shows nothing from before.
-			if (eae8c6a164b029fc.Checked == true)
+			if (overwriteCheck.Checked == true)
 			{
-				fa027cc408499ac7.AppendText(text);
+				logBox.AppendText(text);
 			}
 		}
 
 		public void AppendLogLine(string text)
 		{
-			if (eae8c6a164b029fc.Checked == true)
+			if (overwriteCheck.Checked == true)
 			{
-				fa027cc408499ac7.AppendText(text + System.Environment.NewLine);
+				logBox.AppendText(text + System.Environment.NewLine);
 			}
 		}
 
 		public void AppendBoldLogLine(string text)
 		{
-			if (eae8c6a164b029fc.Checked == true)
+			if (overwriteCheck.Checked == true)
 			{
 				// SelectionFont must be set before AppendText for the new text to take the style.
 				// It is reset afterwards so later lines come out in the regular style.
-				fa027cc408499ac7.SelectionFont = new System.Drawing.Font(fa027cc408499ac7.Font, fa027cc408499ac7.Font.Style | FontStyle.Bold);
-				fa027cc408499ac7.AppendText(text + System.Environment.NewLine);
-				fa027cc408499ac7.SelectionFont = new System.Drawing.Font(fa027cc408499ac7.Font, fa027cc408499ac7.Font.Style);
+				logBox.SelectionFont = new System.Drawing.Font(logBox.Font, logBox.Font.Style | FontStyle.Bold);
+				logBox.AppendText(text + System.Environment.NewLine);
+				logBox.SelectionFont = new System.Drawing.Font(logBox.Font, logBox.Font.Style);
 			}
 		}
 
 		public void AppendErrorLogLine(string text)
 		{
-			if (eae8c6a164b029fc.Checked == true)
+			if (overwriteCheck.Checked == true)
 			{
-				fa027cc408499ac7.SelectionFont = new System.Drawing.Font(fa027cc408499ac7.Font, fa027cc408499ac7.Font.Style | FontStyle.Bold);
+				logBox.SelectionFont = new System.Drawing.Font(logBox.Font, logBox.Font.Style | FontStyle.Bold);
 				// The colour is reset to black afterwards so only this line shows in red.
-				fa027cc408499ac7.SelectionColor = Color.Red;
-				fa027cc408499ac7.AppendText(text + System.Environment.NewLine);
-				fa027cc408499ac7.SelectionFont = new System.Drawing.Font(fa027cc408499ac7.Font, fa027cc408499ac7.Font.Style);
-				fa027cc408499ac7.SelectionColor = Color.Black;
+				logBox.SelectionColor = Color.Red;
+				logBox.AppendText(text + System.Environment.NewLine);
+				logBox.SelectionFont = new System.Drawing.Font(logBox.Font, logBox.Font.Style);
+				logBox.SelectionColor = Color.Black;
 			}
 		}
 
 		public void OpenVideoWizard(string length)
 		{
 			// The length is put into the query exactly as given.
-			string query = "?version=" + sg.Text + "&length=" + length;
-			uu.Navigate("http://www.converter-help.example/software/videoconverters/" + GetProfileKey() + "/videowizard/3.php" + query);
+			string query = "?version=" + versionLabel.Text + "&length=" + length;
+			videoBrowser.Navigate("http://www.converter-help.example/software/videoconverters/" + GetProfileKey() + "/videowizard/3.php" + query);
 		}
 		
 		void ResetWizardTab()
 		{
-			// Returns the wizard to this tab with its fields cleared and vf hidden.
-			uz.SelectedTab = a897e55995b24b2c;
-			a83c54069e0cfffa.Text = "";
-			df3e817517740f9a.Text = "";
-			vh.Text = "";
-			vf.Visible = false;
+			// Returns the wizard to this tab with its fields cleared and browserOpenButton hidden.
+			helpTabs.SelectedTab = helpOverviewTab;
+			browserLoadingLabel.Text = "";
+			browserAddressBox.Text = "";
+			browserTitleBox.Text = "";
+			browserOpenButton.Visible = false;
 		}
 
 	}

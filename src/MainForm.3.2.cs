@@ -7,7 +7,7 @@ namespace Zalnetra
 	{
 		/// <summary>
 		/// Builds the "VideoWizard" preset for the device chosen in formatComboBox and writes it
-		/// back through conversionQueue.SavePreset. Every field is first loaded from the stored
+		/// back through conversionQueue.UpdateConversion. Every field is first loaded from the stored
 		/// preset, and then only the fields a branch assigns are changed. Any field, device or
 		/// selection value that no branch matches is saved back unchanged. The selection strings
 		/// are compared with ==, which is exact and case-sensitive. For example, "H264" or "VGA"
@@ -21,54 +21,54 @@ namespace Zalnetra
 			string Device = formatComboBox.Text;
 			string Preset_Name = "VideoWizard";
 			// These reads seed the fields that no branch touches. Dropping any one of them would
-			// leave nothing to pass for that position in SavePreset. Preset_Name is both the key
+			// leave nothing to pass for that position in UpdateConversion. Preset_Name is both the key
 			// read from here and the name saved at the end, so the wizard always overwrites its
 			// own preset.
-			string Input_Encoder_Value = conversionQueue.GetEncoder(Device, Preset_Name);
-			string Input_Setting_02_Value = conversionQueue.GetSetting02(Device, Preset_Name);
-			string Input_Setting_03_Value = conversionQueue.GetSetting03(Device, Preset_Name);
-			string Input_Codec_Value = conversionQueue.GetVideoCodec(Device, Preset_Name);
-			string Input_Profile_Value = conversionQueue.GetProfile(Device, Preset_Name);
-			string Input_Level_Value = conversionQueue.GetLevel(Device, Preset_Name);
-			string Input_Setting_07_Value = conversionQueue.GetSetting07(Device, Preset_Name);
-			string Input_Video_Bitrate_Value = conversionQueue.GetVideoBitrate(Device, Preset_Name);
-			string Input_Setting_09_Value = conversionQueue.GetSetting09(Device, Preset_Name);
-			string Input_Setting_10_Value = conversionQueue.GetSetting10(Device, Preset_Name);
-			string Input_Width_Value = conversionQueue.GetWidth(Device, Preset_Name);
-			string Input_Height_Value = conversionQueue.GetHeight(Device, Preset_Name);
-			string Input_Setting_13_Value = conversionQueue.GetSetting13(Device, Preset_Name);
-			string Input_Framerate_Value = conversionQueue.GetFramerate(Device, Preset_Name);
-			bool Input_Setting_15_Value = conversionQueue.GetSetting15(Device, Preset_Name);
-			string Input_Resolution_Value = conversionQueue.GetResolution(Device, Preset_Name);
-			bool Input_Setting_17_Value = conversionQueue.GetSetting17(Device, Preset_Name);
-			bool Input_Setting_18_Value = conversionQueue.GetSetting18(Device, Preset_Name);
-			bool Input_Setting_19_Value = conversionQueue.GetSetting19(Device, Preset_Name);
-			string Input_Setting_20_Value = conversionQueue.GetSetting20(Device, Preset_Name);
-			string Input_Setting_21_Value = conversionQueue.GetSetting21(Device, Preset_Name);
-			string Input_Setting_22_Value = conversionQueue.GetSetting22(Device, Preset_Name);
-			string Input_Setting_23_Value = conversionQueue.GetSetting23(Device, Preset_Name);
-			string Input_Setting_24_Value = conversionQueue.GetSetting24(Device, Preset_Name);
-			string Input_Setting_25_Value = conversionQueue.GetSetting25(Device, Preset_Name);
-			string Input_Setting_26_Value = conversionQueue.GetSetting26(Device, Preset_Name);
-			string Input_Setting_27_Value = conversionQueue.GetSetting27(Device, Preset_Name);
-			string Input_Extra_Arguments_Value = conversionQueue.GetExtraArguments(Device, Preset_Name);
-			bool Input_Setting_29_Value = conversionQueue.GetSetting29(Device, Preset_Name);
-			bool Input_Setting_30_Value = conversionQueue.GetSetting30(Device, Preset_Name);
-			string Input_Setting_31_Value = conversionQueue.GetSetting31(Device, Preset_Name);
-			bool Input_Setting_32_Value = conversionQueue.GetSetting32(Device, Preset_Name);
-			string Input_Buffer_Size_Value = conversionQueue.GetBufferSize(Device, Preset_Name);
-			string Input_Setting_34_Value = conversionQueue.GetSetting34(Device, Preset_Name);
-			string Input_Max_Bitrate_Value = conversionQueue.GetMaxBitrate(Device, Preset_Name);
-			string Input_Keyframe_Interval_Value = conversionQueue.GetKeyframeInterval(Device, Preset_Name);
-			string Input_Setting_37_Value = conversionQueue.GetSetting37(Device, Preset_Name);
-			bool Input_CABAC_Value = conversionQueue.GetCabac(Device, Preset_Name);
-			string Input_Setting_39_Value = conversionQueue.GetSetting39(Device, Preset_Name);
-			string Input_Setting_40_Value = conversionQueue.GetSetting40(Device, Preset_Name);
-			string Input_Audio_Bitrate_Value = conversionQueue.GetAudioBitrate(Device, Preset_Name);
-			string Input_Setting_42_Value = conversionQueue.GetSetting42(Device, Preset_Name);
-			string Input_Audio_Samplerate_Value = conversionQueue.GetAudioSampleRate(Device, Preset_Name);
-			string Input_Setting_44_Value = conversionQueue.GetSetting44(Device, Preset_Name);
-			string Input_Setting_45_Value = conversionQueue.GetSetting45(Device, Preset_Name);
+			string Input_Encoder_Value = conversionQueue.GetOutputPath(Device, Preset_Name);
+			string Input_Setting_02_Value = conversionQueue.GetDuration(Device, Preset_Name);
+			string Input_Setting_03_Value = conversionQueue.GetFrameRate(Device, Preset_Name);
+			string Input_Codec_Value = conversionQueue.GetFormat(Device, Preset_Name);
+			string Input_Profile_Value = conversionQueue.GetCodec(Device, Preset_Name);
+			string Input_Level_Value = conversionQueue.GetContainer(Device, Preset_Name);
+			string Input_Setting_07_Value = conversionQueue.GetSource(Device, Preset_Name);
+			string Input_Video_Bitrate_Value = conversionQueue.GetWidth(Device, Preset_Name);
+			string Input_Setting_09_Value = conversionQueue.GetHeight(Device, Preset_Name);
+			string Input_Setting_10_Value = conversionQueue.GetFileSize(Device, Preset_Name);
+			string Input_Width_Value = conversionQueue.GetAudioBitrate(Device, Preset_Name);
+			string Input_Height_Value = conversionQueue.GetVideoBitrate(Device, Preset_Name);
+			string Input_Setting_13_Value = conversionQueue.GetPreset(Device, Preset_Name);
+			string Input_Framerate_Value = conversionQueue.GetVolume(Device, Preset_Name);
+			bool Input_Setting_15_Value = conversionQueue.IsEnabled(Device, Preset_Name);
+			string Input_Resolution_Value = conversionQueue.GetTitle(Device, Preset_Name);
+			bool Input_Setting_17_Value = conversionQueue.IsLocked(Device, Preset_Name);
+			bool Input_Setting_18_Value = conversionQueue.IsDeinterlaced(Device, Preset_Name);
+			bool Input_Setting_19_Value = conversionQueue.IsTwoPass(Device, Preset_Name);
+			string Input_Setting_20_Value = conversionQueue.GetRotation(Device, Preset_Name);
+			string Input_Setting_21_Value = conversionQueue.GetCropTop(Device, Preset_Name);
+			string Input_Setting_22_Value = conversionQueue.GetCropBottom(Device, Preset_Name);
+			string Input_Setting_23_Value = conversionQueue.GetCropLeft(Device, Preset_Name);
+			string Input_Setting_24_Value = conversionQueue.GetCropRight(Device, Preset_Name);
+			string Input_Setting_25_Value = conversionQueue.GetDelay(Device, Preset_Name);
+			string Input_Setting_26_Value = conversionQueue.GetStartTime(Device, Preset_Name);
+			string Input_Setting_27_Value = conversionQueue.GetEndTime(Device, Preset_Name);
+			string Input_Extra_Arguments_Value = conversionQueue.GetAspect(Device, Preset_Name);
+			bool Input_Setting_29_Value = conversionQueue.IsAutoCrop(Device, Preset_Name);
+			bool Input_Setting_30_Value = conversionQueue.IsCopyAudio(Device, Preset_Name);
+			string Input_Setting_31_Value = conversionQueue.GetSubtitleIndex(Device, Preset_Name);
+			bool Input_Setting_32_Value = conversionQueue.IsSubtitleBurned(Device, Preset_Name);
+			string Input_Buffer_Size_Value = conversionQueue.GetQuality(Device, Preset_Name);
+			string Input_Setting_34_Value = conversionQueue.GetThreads(Device, Preset_Name);
+			string Input_Max_Bitrate_Value = conversionQueue.GetSampleRate(Device, Preset_Name);
+			string Input_Keyframe_Interval_Value = conversionQueue.GetDeblock(Device, Preset_Name);
+			string Input_Setting_37_Value = conversionQueue.GetProfile(Device, Preset_Name);
+			bool Input_CABAC_Value = conversionQueue.IsMuxed(Device, Preset_Name);
+			string Input_Setting_39_Value = conversionQueue.GetOutputFolder(Device, Preset_Name);
+			string Input_Setting_40_Value = conversionQueue.GetAudioCodec(Device, Preset_Name);
+			string Input_Audio_Bitrate_Value = conversionQueue.GetAudioTrack(Device, Preset_Name);
+			string Input_Setting_42_Value = conversionQueue.GetChannelLayout(Device, Preset_Name);
+			string Input_Audio_Samplerate_Value = conversionQueue.GetSampleFormat(Device, Preset_Name);
+			string Input_Setting_44_Value = conversionQueue.GetLevel(Device, Preset_Name);
+			string Input_Setting_45_Value = conversionQueue.GetLanguage(Device, Preset_Name);
 			// The device blocks below are a chain of independent ifs, not else-ifs. Within a
 			// block, a later assignment silently overwrites an earlier one. Several overrides
 			// depend on that order, so moving lines changes the result. The & operator evaluates
@@ -827,7 +827,7 @@ namespace Zalnetra
 			// The arguments are positional and must stay in the same order as the Get… calls
 			// above. Preset_Name is passed twice, as the stored key and as the saved name. The
 			// write happens even when no branch changed anything.
-			conversionQueue.SavePreset(Device, Preset_Name, Preset_Name, Input_Encoder_Value, Input_Setting_02_Value, Input_Setting_03_Value, Input_Codec_Value, Input_Profile_Value, Input_Level_Value, Input_Setting_07_Value, Input_Video_Bitrate_Value, Input_Setting_09_Value, Input_Setting_10_Value, Input_Width_Value, Input_Height_Value, Input_Setting_13_Value, Input_Framerate_Value, Input_Setting_15_Value, Input_Resolution_Value, Input_Setting_17_Value, Input_Setting_18_Value, Input_Setting_19_Value, Input_Setting_20_Value, Input_Setting_21_Value, Input_Setting_22_Value, Input_Setting_23_Value, Input_Setting_24_Value, Input_Setting_25_Value, Input_Setting_26_Value, Input_Setting_27_Value, Input_Extra_Arguments_Value, Input_Setting_29_Value, Input_Setting_30_Value, Input_Setting_31_Value, Input_Setting_32_Value, Input_Buffer_Size_Value, Input_Setting_34_Value, Input_Max_Bitrate_Value, Input_Keyframe_Interval_Value, Input_Setting_37_Value, Input_CABAC_Value, Input_Setting_39_Value, Input_Setting_40_Value, Input_Audio_Bitrate_Value, Input_Setting_42_Value, Input_Audio_Samplerate_Value, Input_Setting_44_Value, Input_Setting_45_Value);
+			conversionQueue.UpdateConversion(Device, Preset_Name, Preset_Name, Input_Encoder_Value, Input_Setting_02_Value, Input_Setting_03_Value, Input_Codec_Value, Input_Profile_Value, Input_Level_Value, Input_Setting_07_Value, Input_Video_Bitrate_Value, Input_Setting_09_Value, Input_Setting_10_Value, Input_Width_Value, Input_Height_Value, Input_Setting_13_Value, Input_Framerate_Value, Input_Setting_15_Value, Input_Resolution_Value, Input_Setting_17_Value, Input_Setting_18_Value, Input_Setting_19_Value, Input_Setting_20_Value, Input_Setting_21_Value, Input_Setting_22_Value, Input_Setting_23_Value, Input_Setting_24_Value, Input_Setting_25_Value, Input_Setting_26_Value, Input_Setting_27_Value, Input_Extra_Arguments_Value, Input_Setting_29_Value, Input_Setting_30_Value, Input_Setting_31_Value, Input_Setting_32_Value, Input_Buffer_Size_Value, Input_Setting_34_Value, Input_Max_Bitrate_Value, Input_Keyframe_Interval_Value, Input_Setting_37_Value, Input_CABAC_Value, Input_Setting_39_Value, Input_Setting_40_Value, Input_Audio_Bitrate_Value, Input_Setting_42_Value, Input_Audio_Samplerate_Value, Input_Setting_44_Value, Input_Setting_45_Value);
 		}
 	}
 }

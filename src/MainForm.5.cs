@@ -483,7 +483,7 @@ namespace Zalnetra
 			homeBrowser.DocumentTitleChanged += new EventHandler(OnHomeTitleChanged);
 			videoBrowser.DocumentTitleChanged += new EventHandler(OnWizardDocumentCompleted);
 			onlineVideoBrowser.DocumentTitleChanged += new EventHandler(OnOnlineDocumentCompleted);
-			helpBrowser.DocumentTitleChanged += new EventHandler(OnHelpTitleChanged);
+			helpBrowser.DocumentTitleChanged += new EventHandler(OnHelpDocumentCompleted);
 
 
 		}

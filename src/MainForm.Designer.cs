@@ -40,7 +40,7 @@ namespace Zalnetra
         {                        
             if (presetGroup.Text == "New Video to Convert")
             {
-                conversionQueue.AddFileToQueue(settingsStatusLabel.Text, presetCombo.Text, resolutionCombo.Text, presetNameBox.Text);
+                conversionQueue.UpdateEntry(settingsStatusLabel.Text, presetCombo.Text, resolutionCombo.Text, presetNameBox.Text);
                 presetGroup.Enabled = false;             
             }
             else
@@ -49,7 +49,7 @@ namespace Zalnetra
                 fileList.SelectedItems[0].SubItems[1].Text = presetCombo.Text;
                 fileList.SelectedItems[0].SubItems[2].Text = resolutionCombo.Text;
 
-                conversionQueue.UpdateFileInQueue(fileList.SelectedIndices[0], presetNameBox.Text, presetCombo.Text, resolutionCombo.Text);
+                conversionQueue.UpdateEntryById(fileList.SelectedIndices[0], presetCombo.Text, resolutionCombo.Text, presetNameBox.Text);
             }
         }
 
@@ -58,7 +58,7 @@ namespace Zalnetra
             if (conversionQueue != null)
             {
                 resolutionCombo.Items.Clear();
-                conversionQueue.UpdateProfileCombo(presetCombo.SelectedItem.ToString());
+                conversionQueue.EnqueueFirst(presetCombo.SelectedItem.ToString());
             }
         }
 
@@ -107,7 +107,7 @@ namespace Zalnetra
 
             result = MessageBox.Show("Are you sure?", "Abort Conversion", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (result == DialogResult.Yes)
-                conversionQueue.AbortConversions();
+                conversionQueue.ClearAll();
         }
 
         private void MoveQueueItemUp(object sender, System.EventArgs e)
@@ -119,7 +119,7 @@ namespace Zalnetra
             tmp = fileList.Items[selIndex];
             fileList.Items.RemoveAt(selIndex);
             fileList.Items.Insert(selIndex - 1, tmp);
-            conversionQueue.DecreaseListItem(selIndex);
+            conversionQueue.RetryEntry(selIndex);
         }
 
         private void MoveQueueItemDown(object sender, System.EventArgs e)
@@ -132,14 +132,14 @@ namespace Zalnetra
             fileList.Items.RemoveAt(selIndex);
             fileList.Items.Insert(selIndex + 1, tmp);
 
-            conversionQueue.IncreaseListItem(selIndex);
+            conversionQueue.CancelEntry(selIndex);
         }
 
         private void RemoveQueueItems(object sender, System.EventArgs e)
         {
             while (fileList.SelectedItems.Count > 0)
             {
-                conversionQueue.RemoveFileFromQueue(fileList.SelectedIndices[fileList.SelectedItems.Count - 1]);
+                conversionQueue.RemoveAt(fileList.SelectedIndices[fileList.SelectedItems.Count - 1]);
                 fileList.Items.Remove(fileList.SelectedItems[fileList.SelectedItems.Count - 1]);
             }            
 
@@ -152,7 +152,7 @@ namespace Zalnetra
             if (conversionQueue == null) { return; }
 
             targetPresetCombo.Items.Clear();
-            conversionQueue.UpdateOptProfileCombo(sourceFormatCombo.SelectedItem.ToString());
+            conversionQueue.EnqueueSelected(sourceFormatCombo.SelectedItem.ToString());
         }
 
         private void AddProfile(object sender, EventArgs e)
@@ -161,7 +161,7 @@ namespace Zalnetra
             if (isReady == false)
             {                
                 ProfileForm frm = new ProfileForm(conversionQueue, sourceFormatCombo.Text, targetPresetCombo.Text, true);
-                conversionQueue.SetProgressValues(frm);
+                conversionQueue.SetPlaylist(frm);
                 frm.Show();                
                 isReady = true;
             }
@@ -174,7 +174,7 @@ namespace Zalnetra
             if (isReady == false)
             {
                 ProfileForm frm = new ProfileForm(conversionQueue, sourceFormatCombo.Text, targetPresetCombo.Text, false);
-                conversionQueue.SetProgressValues(frm);
+                conversionQueue.SetPlaylist(frm);
                 frm.Show();
                 isReady = true;
             }
@@ -190,7 +190,7 @@ namespace Zalnetra
             DialogResult result = MessageBox.Show("Are you sure you want to delete the profile: " + targetPresetCombo.SelectedItem.ToString(), "Delete Profile", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if ( result == DialogResult.No) { return; }
 
-            conversionQueue.RemoveProfileFolder(sourceFormatCombo.SelectedItem.ToString(), targetPresetCombo.SelectedItem.ToString());
+            conversionQueue.RenameEntry(sourceFormatCombo.SelectedItem.ToString(), targetPresetCombo.SelectedItem.ToString());
             bool sourceProfileChanged = false;
             if (targetPresetCombo.SelectedItem.ToString() == qualityComboBox.SelectedItem.ToString())
             {
@@ -235,7 +235,7 @@ namespace Zalnetra
             }
             if (sourceProfileChanged)
             {
-                conversionQueue.UpdateSourceProfile(formatComboBox.Text, qualityComboBox.Text, audioCodecCombo.Text, installPathTextBox.Text, autoQueueCheckBox.Checked, sourceTextBox.Text, ffmpegPathBox.Text, iPhoneTextBoxFour.Text, iPhoneCheckBoxTwo.Checked);
+                conversionQueue.SaveSourceSettings(formatComboBox.Text, qualityComboBox.Text, audioCodecCombo.Text, installPathTextBox.Text, autoQueueCheckBox.Checked, sourceTextBox.Text, ffmpegPathBox.Text, iPhoneTextBoxFour.Text, iPhoneCheckBoxTwo.Checked);
             }
         }
 
@@ -284,7 +284,7 @@ namespace Zalnetra
         private void OpenWizardIndex(object sender, EventArgs e)
         {
             videoBrowser.Navigate("http://www.videotools.example/software/videoconverters/" + GetProfileKey() + "/videowizard/1.php" + GetVersionQuery());
-            StoreLastTabIndex();
+            ResetWizardTab();
         }
 
         private void BrowseWizardSource(object sender, EventArgs e)
@@ -308,15 +308,15 @@ namespace Zalnetra
                 browserLoadingLabel.Text = dlg.FileName;
                 browserAddressBox.Text = System.IO.Path.GetFileName(dlg.FileName);
                 browserTitleBox.Text = System.IO.Path.GetFileNameWithoutExtension(dlg.FileName);
-                conversionQueue.UpdateRemSrcProperties(dlg.FileName);
+                conversionQueue.RemoveByName(dlg.FileName);
             }
         }
 
         private void StartWizardConversion(object sender, EventArgs e)
         {
-            conversionQueue.AddFileToQueue(browserLoadingLabel.Text, formatComboBox.Text, "VideoWizard", browserTitleBox.Text);
+            conversionQueue.UpdateEntry(browserLoadingLabel.Text, formatComboBox.Text, "VideoWizard", browserTitleBox.Text);
             convertSubTabs.SelectedTab = queueTab;
-            StoreLastTabIndex();
+            ResetWizardTab();
         }
 
         private void WizardGoBack(object sender, EventArgs e)
@@ -337,7 +337,7 @@ namespace Zalnetra
         private void OpenWizardMain(object sender, EventArgs e)
         {
             videoBrowser.Navigate("http://www.videotools.example/software/videoconverters/" + GetProfileKey() + "/videowizard/main.php" + GetVersionQuery());
-            StoreLastTabIndex();
+            ResetWizardTab();
         }
 
         private void OnOnlineDocumentCompleted(object sender, EventArgs e)
@@ -411,7 +411,7 @@ namespace Zalnetra
                 if (notesBox.Text != "")
                 {
                     notesBox.Text = "";
-                    conversionQueue.AddToDownloadList(url, title);
+                    conversionQueue.SetTitleOf(url, title);
                 }
             }
         }
@@ -499,7 +499,7 @@ namespace Zalnetra
                     {
                         int Index = jobListView.SelectedItems[0].Index;
                         jobListView.Items.Remove(jobListView.SelectedItems[0]);
-                        conversionQueue.RemoveDownloadFromQueue(Index);
+                        conversionQueue.SetState(Index);
                     }
                     catch (Exception ex)
                     {
@@ -531,7 +531,7 @@ namespace Zalnetra
                 Int32 selIndex = jobListView.SelectedItems[0].Index;
 
                 jobListView.SelectedItems[0].SubItems[3].Text = "Cancelled";
-                conversionQueue.SetDownloadCancel(selIndex);
+                conversionQueue.SetPriority(selIndex);
             }
         }
 
@@ -560,7 +560,7 @@ namespace Zalnetra
                 {
                     Int32 Index = jobListView.Items[0].Index;
                     jobListView.Items.Remove(jobListView.Items[0]);
-                    conversionQueue.RemoveDownloadFromQueue(Index);
+                    conversionQueue.SetState(Index);
                 }
             }
             jobListView.Invalidate();
@@ -569,7 +569,7 @@ namespace Zalnetra
         private void OnLibraryItemSelected(object sender, EventArgs e)
         {
             if (disabledListView.SelectedItems.Count != 1) { return; }
-            conversionQueue.load_custom_xml(disabledListView.SelectedItems[0].Text);
+            conversionQueue.SetMessage(disabledListView.SelectedItems[0].Text);
             profileLabel.Text = disabledListView.SelectedItems[0].Text;
             detailsInfoLabel.Text = disabledListView.SelectedItems[0].Text;
         }
@@ -584,7 +584,7 @@ namespace Zalnetra
 
             String file = "";
 
-            file = conversionQueue.GetUtilityFileName(logList.SelectedItems[0].Index);
+            file = conversionQueue.GetProgressText(logList.SelectedItems[0].Index);
 
             if (file == "") { return; }
 
@@ -606,7 +606,7 @@ namespace Zalnetra
 
             String file = "";
 
-            file = conversionQueue.GetUtilityFileName(logList.SelectedItems[0].Index);
+            file = conversionQueue.GetProgressText(logList.SelectedItems[0].Index);
 
             if (file == "") { return; }
 
@@ -640,7 +640,7 @@ namespace Zalnetra
                 {
                     selIndices[jj] = logList.SelectedItems[jj].Index;
                 }
-                conversionQueue.RemoveUtilityFiles(profileLabel.Text, selIndices);
+                conversionQueue.SetRanges(profileLabel.Text, selIndices);
             }
         }
 
@@ -654,11 +654,11 @@ namespace Zalnetra
 
             String file = "";
 
-            file = conversionQueue.GetUtilityFileName(logList.SelectedItems[0].Index);
+            file = conversionQueue.GetProgressText(logList.SelectedItems[0].Index);
 
             if (file == "") { return; }
 
-            conversionQueue.RemoveCustomOutput(file);
+            conversionQueue.RemoveFile(file);
         }
 
         private void AddSelectedItems(object sender, EventArgs e)
@@ -672,7 +672,7 @@ namespace Zalnetra
             {
                 selIndices[jj] = logList.SelectedItems[jj].Index;
             }
-            conversionQueue.MoveUtilities(profileLabel.Text, outputInfoLabel.Text, selIndices);
+            conversionQueue.SetTrack(profileLabel.Text, outputInfoLabel.Text, selIndices);
         }
 
         private void RemoveSelectedItems(object sender, EventArgs e)
@@ -684,14 +684,14 @@ namespace Zalnetra
             {
                 selIndices[jj] = logList.SelectedItems[jj].Index;
             }
-            conversionQueue.CopyUtilities(profileLabel.Text, outputInfoLabel.Text, selIndices);
+            conversionQueue.SetTrackAlt(profileLabel.Text, outputInfoLabel.Text, selIndices);
         }
 
         private void OnCategorySelected(object sender, EventArgs e)
         {
             if (deviceListView.SelectedItems.Count != 1) { return; }
 
-            conversionQueue.load_devpc_xml(deviceListView.SelectedItems[0].Text);
+            conversionQueue.SetLabel(deviceListView.SelectedItems[0].Text);
 
             outputInfoLabel.Text = deviceListView.SelectedItems[0].Text;
             detailsStatusLabel.Text = deviceListView.SelectedItems[0].Text;
@@ -707,7 +707,7 @@ namespace Zalnetra
 
             String file = "";
 
-            file = conversionQueue.GetDevPCFileName(recentList.SelectedItems[0].Index);
+            file = conversionQueue.GetLiveProgressText(recentList.SelectedItems[0].Index);
 
             if (file == "") { return; }
 
@@ -729,7 +729,7 @@ namespace Zalnetra
 
             String file = "";
 
-            file = conversionQueue.GetDevPCFileName(recentList.SelectedItems[0].Index);
+            file = conversionQueue.GetLiveProgressText(recentList.SelectedItems[0].Index);
 
             if (file == "") { return; }
 
@@ -763,7 +763,7 @@ namespace Zalnetra
                 {
                     selIndices[jj] = recentList.SelectedItems[jj].Index;
                 }
-                conversionQueue.RemoveDevPCUtilityFiles(outputInfoLabel.Text, selIndices);
+                conversionQueue.SetLiveRanges(outputInfoLabel.Text, selIndices);
             }
         }
 
@@ -775,7 +775,7 @@ namespace Zalnetra
             {
                 selIndices[jj] = recentList.SelectedItems[jj].Index;
             }
-            conversionQueue.CopyUtilitiesFromDevPC(outputInfoLabel.Text, profileLabel.Text, selIndices);
+            conversionQueue.SetMappingAlt(outputInfoLabel.Text, profileLabel.Text, selIndices);
         }
 
         private void MoveClips(object sender, EventArgs e)
@@ -786,14 +786,14 @@ namespace Zalnetra
             {
                 selIndices[jj] = recentList.SelectedItems[jj].Index;
             }
-            conversionQueue.MoveUtilitiesFromDevPC(outputInfoLabel.Text, profileLabel.Text, selIndices);
+            conversionQueue.SetMapping(outputInfoLabel.Text, profileLabel.Text, selIndices);
         }
 
         private void OnFormatSelected(object sender, EventArgs e)
         {
             if (disabledCopyListView.SelectedItems.Count != 1) { return; }
             
-            conversionQueue.load_custom_xml(disabledCopyListView.SelectedItems[0].Text);
+            conversionQueue.SetMessage(disabledCopyListView.SelectedItems[0].Text);
 
             detailsInfoLabel.Text = disabledCopyListView.SelectedItems[0].Text;
         }
@@ -802,7 +802,7 @@ namespace Zalnetra
         {
             if (deviceCopyListView.SelectedItems.Count != 1) { return; }
 
-            conversionQueue.load_devpc_xml(deviceCopyListView.SelectedItems[0].Text);
+            conversionQueue.SetLabel(deviceCopyListView.SelectedItems[0].Text);
 
             detailsStatusLabel.Text = deviceCopyListView.SelectedItems[0].Text;
         }
@@ -828,10 +828,10 @@ namespace Zalnetra
             if (sendRecipientLabel.Text == "DeviceN" || sendStatusLabel.Text == "IndexN") { return; }
 
             if ( sendRecipientLabel.Text == "PC"  )
-                conversionQueue.grab_remote_ul(detailsInfoLabel.Text, Int32.Parse(sendStatusLabel.Text), sendStatusBox.Text);
+                conversionQueue.SetProgress(detailsInfoLabel.Text, Int32.Parse(sendStatusLabel.Text), sendStatusBox.Text);
 
             if ( sendRecipientLabel.Text == "Device"  )
-                conversionQueue.grab_remote_file(detailsStatusLabel.Text, Int32.Parse(sendStatusLabel.Text), sendStatusBox.Text);
+                conversionQueue.SetLiveProgress(detailsStatusLabel.Text, Int32.Parse(sendStatusLabel.Text), sendStatusBox.Text);
         }
 	}
 }

@@ -3077,7 +3077,7 @@ namespace Zalnetra
             // 
             this.tsbGeneral.Checked = true;
             this.tsbGeneral.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.tsbGeneral.Image = ((System.Drawing.Image)(resources.GetObject("tsbGeneral.Image")));
+            this.tsbGeneral.Image = new System.Drawing.Bitmap(16, 16);
             this.tsbGeneral.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.tsbGeneral.Name = "tsbGeneral";
             this.tsbGeneral.Size = new System.Drawing.Size(64, 22);
@@ -3086,7 +3086,7 @@ namespace Zalnetra
             // 
             // tsbVideo
             // 
-            this.tsbVideo.Image = ((System.Drawing.Image)(resources.GetObject("tsbVideo.Image")));
+            this.tsbVideo.Image = new System.Drawing.Bitmap(16, 16);
             this.tsbVideo.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.tsbVideo.Name = "tsbVideo";
             this.tsbVideo.Size = new System.Drawing.Size(53, 22);
@@ -3095,7 +3095,7 @@ namespace Zalnetra
             // 
             // tsbAudio
             // 
-            this.tsbAudio.Image = ((System.Drawing.Image)(resources.GetObject("tsbAudio.Image")));
+            this.tsbAudio.Image = new System.Drawing.Bitmap(16, 16);
             this.tsbAudio.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.tsbAudio.Name = "tsbAudio";
             this.tsbAudio.Size = new System.Drawing.Size(54, 22);
@@ -3112,7 +3112,7 @@ namespace Zalnetra
             this.Controls.Add(this.cmdCancel);
             this.Controls.Add(this.cmdOk);
             this.Controls.Add(this.tabMain);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Icon = System.Drawing.SystemIcons.Application;
             this.MinimumSize = new System.Drawing.Size(800, 488);
             this.Name = "ProfileForm";
             this.Text = "Add Profile";

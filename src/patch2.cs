@@ -999,7 +999,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 
 namespace Zalnetra.CommandLine.ToolFlows.Tools
 {
-	class MediaInfoToolFlow: ConsoleJob
+	class MediaInfoToolFlow: ToolHandler
 	{
 		private ToolSession runner;
 		
@@ -1056,7 +1056,7 @@ namespace Zalnetra.CommandLine.ToolFlows.Tools
 			
 			if(currentState == 1)
 			{
-				path = runner.GetApplicationPath()+"\\Tools\\MediaInfo\\mediainfobatch.bat";
+				path = runner.GetGui().GetLastFolder()+"\\Tools\\MediaInfo\\mediainfobatch.bat";
 			}
 			
 			return path;
@@ -1141,8 +1141,8 @@ namespace Zalnetra.CommandLine.ToolFlows.Tools
 		{
 			String r = "";
 
-			r = "\"" + runner.GetApplicationPath() + "\\Tools\\MediaInfo\\MediaInfo.exe\" ";
-			r = r + "\"" + runner.GetApplicationPath() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
+			r = "\"" + runner.GetGui().GetLastFolder() + "\\Tools\\MediaInfo\\MediaInfo.exe\" ";
+			r = r + "\"" + runner.GetGui().GetLastFolder() + "\\Tools\\MediaInfo\\parameters.txt\" \"<%inputfile%>\"";
 			r = r.Replace("<%inputfile%>", toolItem.InputFile());
 
 			return r;
@@ -1162,14 +1162,14 @@ namespace Zalnetra.CommandLine.ToolFlows.Tools
 				}
 				catch (Exception)
 				{ 
-					runner.LogError("ERROR 2001 - PlayTime could not be read from MediaInfo");
+					runner.ReportError("ERROR 2001 - PlayTime could not be read from MediaInfo");
 					videoLength = 0;
 				}
 			}
 
 			if (line.StartsWith("MediaInfo Command line"))
 			{
-				runner.LogMessage("MSG - MediaInfo - Length: " + videoLength + "s");
+				runner.ShowStatus("MSG - MediaInfo - Length: " + videoLength + "s");
 
 				// -1 means no PlayTime line was seen; it is reported as 0 so the result string is
 				// never negative.
@@ -1180,7 +1180,7 @@ namespace Zalnetra.CommandLine.ToolFlows.Tools
 				
 				// The result is the length in whole seconds as text; a PlayTime line that fails to
 				// parse also gives "0".
-				runner.SetResult(videoLength.ToString());
+				runner.GetGui().OpenVideoWizard(videoLength.ToString());
 
 				mediaInfoDone = true;
 
@@ -1188,9 +1188,9 @@ namespace Zalnetra.CommandLine.ToolFlows.Tools
 				// deferred step is started here once the data is complete.
 				if (runPending)
 				{
-					runner.LogMessage("MSG - Converter - Out of Order Execution Detected");
+					runner.ShowStatus("MSG - Converter - Out of Order Execution Detected");
 					runPending = false;
-					runner.RunProcess(1);
+					runner.SetProgress(1);
 				}
 			}
 		}

@@ -43,27 +43,27 @@ namespace Zalnetra.CommandLine {
 
 		public void Log(string fileSelectionLine)
 		{
-			m_zalnetraGUI.LogDebug(fileSelectionLine);
+			m_zalnetraGUI.ShowDialog(fileSelectionLine);
 		}
 
 		public void ShowStatus(string fileSelectionLine)
 		{
-			m_zalnetraGUI.ShowStatus(fileSelectionLine);
+			m_zalnetraGUI.ShowTip(fileSelectionLine);
 		}
 
 		public void ReportError(string fileSelectionLine)
 		{
-			m_zalnetraGUI.ReportError(fileSelectionLine);
+			m_zalnetraGUI.ShowDetail(fileSelectionLine);
 		}
 
 		public void ReportWarning(string fileSelectionLine)
 		{
-			m_zalnetraGUI.ReportError(fileSelectionLine);
+			m_zalnetraGUI.ShowDetail(fileSelectionLine);
 		}
 
 		public void ShowMessage(string col1, string col2, string col3, string col4)
 		{
-			m_zalnetraGUI.ShowMessage(col1, col2, col3, col4);
+			m_zalnetraGUI.ApplyFilter(col1, col2, col3, col4);
 		}
 
 		public string GetExecutable(int state){
@@ -78,11 +78,15 @@ namespace Zalnetra.CommandLine {
 		}
 
 		public bool IsReady() {
-			return this.m_zalnetra.IsSingleFileConversion();
+			return this.m_zalnetra.IsConverterIdle();
 		}
 
 		public string GetWorkFolder() {
 			return this.m_zalnetra.GetWorkFolder();
+		}
+
+		public string GetPriority() {
+			return this.m_zalnetra.GetDefaultFormat();
 		}
 
 		public CommandLineItem GetToolItem(){
@@ -98,15 +102,13 @@ namespace Zalnetra.CommandLine {
 		}
 
 		/// <summary>
-		/// The state is passed to the process runner as the state whose console output handling is
-		/// turned on.
+		/// The process runner asks the flow which state follows the given one and runs it.
 		/// </summary>
 		public void SetProgress(int state){
-			this.m_process.setOutputHandlingOn(state);
+			this.m_process.SetCurrentStep(state);
 		}
 
 		public void Start(){
-			this.m_process.ExecuteCommand();
 		}
 
 		public void Cancel(){
@@ -118,15 +120,15 @@ namespace Zalnetra.CommandLine {
 		}
 
 		public void WriteLine(string fileSelectionLine) {
-			this.m_process.ShellExecute(fileSelectionLine);
+			this.m_process.SendInput(fileSelectionLine);
 		}
 
 		public string GetGuiVersion() {
-			return this.m_zalnetraGUI.GetVersion();
+			return this.m_zalnetraGUI.GetLastPath();
 		}
 
 		public void AddQueueItem(string fileFullpath, string videoFormat, string fileDestination, string fileProgress, string fileStatus, string fileSize, string fileSubtitle) {
-			this.m_zalnetraGUI.AddQueueItem(fileFullpath,videoFormat,fileDestination,fileProgress,fileStatus,fileSize,fileSubtitle);
+			this.m_zalnetraGUI.GetMainForm().AddJobRow(fileFullpath,videoFormat,fileDestination,fileProgress,fileStatus,fileSize,fileSubtitle);
 		}
 	}
 }

@@ -907,6 +907,14 @@ namespace Zalnetra.Core
             return guiSettings.GetRunSettings().GetMainRuntimeSettings().GetPriority();
         }
 
+        /// <summary>
+        /// The folder the outside programs run in (two-pass encoders write their log there).
+        /// </summary>
+        public string GetWorkFolder()
+        {
+            return gui.GetLastFolder();
+        }
+
         public string GetOutputPath(string device_type, string format)
         {
             return DeviceCapabilities.GetSetting(device_type, format, guiSettings);

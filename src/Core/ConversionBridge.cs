@@ -985,7 +985,7 @@ namespace Zalnetra.Core
 
         public void ShowError(string text)
         {
-            m_frmMainForm.ShowError(text);
+            m_frmMainForm.AddFormatItem(text);
         }
 
         /// <summary>
@@ -996,33 +996,33 @@ namespace Zalnetra.Core
             // Only the indexes 0, 1 and 2 have a status line; any other index is ignored.
             if (index == 0)
             {
-                m_frmMainForm.SetStatusTextOne(text);
+                m_frmMainForm.AddSubFormatItem(text);
             }
 
             if (index == 1)
             {
-                m_frmMainForm.SetStatusTextTwo(text);
+                m_frmMainForm.AddItem(text);
             }
 
             if (index == 2)
             {
-                m_frmMainForm.SetStatusTextThree(text);
+                m_frmMainForm.AddSubCategoryItem(text);
             }
         }
 
         public void ClearUi()
         {
-            m_frmMainForm.ClearStatus();
+            m_frmMainForm.OpenProfileEditor();
         }
 
         public void SetBusy(bool busy)
         {
-            m_frmMainForm.SetBusy(busy);
+            m_frmMainForm.SetFormEnabled(busy);
         }
 
         public void ShowPath(string path)
         {
-            m_frmMainForm.ShowPath(path);
+            m_frmMainForm.OpenVideoWizard(path);
         }
 
         public void SetHeader(string text)
@@ -1032,42 +1032,42 @@ namespace Zalnetra.Core
 
         public void SetFooter(string text)
         {
-            m_frmMainForm.SetFooterText(text);
+            m_frmMainForm.SetMessage(text);
         }
 
         public void SetCount(int value)
         {
-            m_frmMainForm.SetCountValue(value);
+            m_frmMainForm.SetProgress(value);
         }
 
         public void SetTime(string text)
         {
-            m_frmMainForm.SetTimeText(text);
+            m_frmMainForm.SetInfoText(text);
         }
 
         public void SetSize(string text)
         {
-            m_frmMainForm.SetSizeText(text);
+            m_frmMainForm.SetDialogTitleText(text);
         }
 
         public void SetCodecName(string text)
         {
-            m_frmMainForm.SetCodecText(text);
+            m_frmMainForm.SetStatusText(text);
         }
 
         public void SetFormatName(string text)
         {
-            m_frmMainForm.SetFormatText(text);
+            m_frmMainForm.SetOutputName(text);
         }
 
         public void SetDurationText(string text)
         {
-            m_frmMainForm.SetDurationText(text);
+            m_frmMainForm.SetDetailText(text);
         }
 
         public void SetNote(string text)
         {
-            m_frmMainForm.SetNoteText(text);
+            m_frmMainForm.SetPath(text);
         }
 
         /// <summary>
@@ -1078,19 +1078,19 @@ namespace Zalnetra.Core
             // These calls set every conversion detail back to its empty state, and the header to
             // its idle text.
             m_frmMainForm.SetHeaderText("No Active Conversion");
-            m_frmMainForm.SetFooterText("");
-            m_frmMainForm.SetCountValue(0);
-            m_frmMainForm.SetTimeText("");
-            m_frmMainForm.SetSizeText("");
-            m_frmMainForm.SetCodecText("");
-            m_frmMainForm.SetFormatText("");
-            m_frmMainForm.SetDurationText("");
-            m_frmMainForm.SetNoteText("");
+            m_frmMainForm.SetMessage("");
+            m_frmMainForm.SetProgress(0);
+            m_frmMainForm.SetInfoText("");
+            m_frmMainForm.SetDialogTitleText("");
+            m_frmMainForm.SetStatusText("");
+            m_frmMainForm.SetOutputName("");
+            m_frmMainForm.SetDetailText("");
+            m_frmMainForm.SetPath("");
         }
 
         public bool IsActive()
         {
-            return m_frmMainForm.IsActive();
+            return m_frmMainForm.IsOverwriteChecked();
         }
 
         /// <summary>
@@ -1098,12 +1098,12 @@ namespace Zalnetra.Core
         /// </summary>
         public void ShowConversionInfo(Zalnetra.Conversion.Video.ConversionJob job)
         {
-            m_frmMainForm.ShowConversionInfo(job.GetTitle(), job.GetDevice(), job.GetProfile());
+            m_frmMainForm.AddQueueItem(job.GetTitle(), job.GetDevice(), job.GetProfile());
         }
 
         public void RefreshView()
         {
-            m_frmMainForm.RefreshView();
+            m_frmMainForm.RemoveFirstQueueItem();
         }
 
         public void AddFiles(string[] values)
@@ -1239,37 +1239,37 @@ namespace Zalnetra.Core
 
         public void ShowWarning(string text)
         {
-            m_frmMainForm.ShowWarning(text);
+            m_frmMainForm.AddItemToLists(text);
         }
 
         public void ShowInfo(string text)
         {
-            m_frmMainForm.ShowInfo(text);
+            m_frmMainForm.ReplaceItem(text);
         }
 
         public void ClearLog()
         {
-            m_frmMainForm.ClearLog();
+            m_frmMainForm.ClearBusyFlag();
         }
 
         public void ShowDialog(string text)
         {
-            m_frmMainForm.ShowDialogText(text);
+            m_frmMainForm.AppendLog(text);
         }
 
         public void ShowNotice(string text)
         {
-            m_frmMainForm.ShowNotice(text);
+            m_frmMainForm.AppendBoldLogLine(text);
         }
 
         public void ShowTip(string text)
         {
-            m_frmMainForm.ShowTip(text);
+            m_frmMainForm.AppendLogLine(text);
         }
 
         public void ShowDetail(string text)
         {
-            m_frmMainForm.ShowDetail(text);
+            m_frmMainForm.AppendErrorLogLine(text);
         }
 
         /// <summary>
@@ -1475,13 +1475,13 @@ namespace Zalnetra.Core
 
             // The same default format and quality are also selected in the list and device
             // controls, so those controls start out matching the stored defaults.
-            m_frmMainForm.SelectListFormat(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
-            m_frmMainForm.SelectListQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
+            m_frmMainForm.SelectFormat2(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
+            m_frmMainForm.SelectSubFormat(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
 
             m_frmMainForm.SelectDeviceTab(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
             m_frmMainForm.SelectPspListTab(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
-            m_frmMainForm.SelectDeviceFormat(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
-            m_frmMainForm.SelectDeviceQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
+            m_frmMainForm.SelectProfile(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
+            m_frmMainForm.SelectItem(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
 
             m_frmMainForm.RestartQueueTimer();
         }
@@ -1492,8 +1492,8 @@ namespace Zalnetra.Core
         public void SaveSettingsToForm(Zalnetra.Settings.AppSettings settings)
         {
             m_frmMainForm.SelectQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
-            m_frmMainForm.SelectListQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
-            m_frmMainForm.SelectDeviceQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
+            m_frmMainForm.SelectSubFormat(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
+            m_frmMainForm.SelectItem(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
 
             m_frmMainForm.SetXboxTextBoxFive(settings.GetRunSettings().GetPspMine().GetDeviceFolder());
             m_frmMainForm.SetIPhoneComboBox(settings.GetRunSettings().GetPspMine().GetFirmware());

@@ -33,17 +33,17 @@ namespace Zalnetra.ShellProcess
 
 
             executable = this.session.GetExecutable(this.currentStep);
-            arguments = this.session.GetArguments(this.currentStep);
+            arguments = this.session.GetExecutableArguments(this.currentStep);
 
 
 
-            this.session.WriteLog("EXEC: " + executable + " " + arguments + Environment.NewLine);
+            this.session.AddOutputLine("EXEC: " + executable + " " + arguments + Environment.NewLine);
 
 
 
             // Each step gets a new runner. Cancel and SendInput reach only the runner of the
             // current step.
-            this.runner = new ProcessRunner2(this.session.GetSettings().GetProcessPriority());
+            this.runner = new ProcessRunner2(this.session.GetEngineStatus());
             this.runner.Executable = executable;
             this.runner.Arguments = arguments;
             this.runner.WorkingDirectory = this.session.GetWorkingDirectory();
@@ -80,7 +80,7 @@ namespace Zalnetra.ShellProcess
         /// </summary>
         public void Advance(int step)
         {
-            this.currentStep = this.session.NextStep(step);
+            this.currentStep = this.session.ChangeFlowState(step);
 
             if (this.currentStep != -1)
             {
@@ -97,13 +97,13 @@ namespace Zalnetra.ShellProcess
         private void OnOutput(object sender, ProcessOutputEventArgs e)
         {
             ProcessRunner2 process = (ProcessRunner2)sender;
-            this.session.WriteOutput(e.Output);
-            this.session.ParseOutput(this.currentStep, process.Executable, e.Output);
+            this.session.ShowInfo(e.Output);
+            this.session.HandleConsoleLine(this.currentStep, process.Executable, e.Output);
         }
 
         private void OnExited(object sender, EventArgs e)
         {
-            this.currentStep = this.session.NextStep(this.currentStep);
+            this.currentStep = this.session.ChangeFlowState(this.currentStep);
             if (this.currentStep != -1)
             {
                 if (this.currentStep == 0)
@@ -120,31 +120,31 @@ namespace Zalnetra.ShellProcess
         {
             // Unlike Complete, this shows the queue notification without checking the queue.
             this.currentStep = 0;
-            this.session.CancelCurrent();
-            this.session.ResetProgress();
+            this.session.NotifyCanceled();
+            this.session.RefreshGui();
             this.session.SetStatus("Conversion Canceled");
-            this.session.StartNextConversion();
-            this.session.ShowNotification("Converter Queue Empty");
+            this.session.StopEngine();
+            this.session.ShowGuiNotice("Converter Queue Empty");
         }
 
         private void Complete()
         {
             this.currentStep = 0;
-            this.session.CompleteCurrent();
-            this.session.ResetProgress();
+            this.session.NotifyFinished();
+            this.session.RefreshGui();
             this.session.SetStatus("Conversion Complete");
             // The next conversion is started before the queue checks, so they see the queue after
             // it has been taken.
-            this.session.StartNextConversion();
+            this.session.StopEngine();
 
-            if (this.session.IsQueueEmpty())
+            if (this.session.IsEngineBusy())
             {
-                this.session.ShowNotification("Converter Queue Empty");
+                this.session.ShowGuiNotice("Converter Queue Empty");
             }
 
             // The computer shuts down only when the queue is empty and the session's shutdown
             // setting is on.
-            if (this.session.IsQueueEmpty() && this.session.GetShutdownWhenDone())
+            if (this.session.IsEngineBusy() && this.session.IsEngineReady())
             {
                 PowerControl.Shutdown();
             }

@@ -27,16 +27,16 @@ namespace Zalnetra.ShellProcess
             string applicationPath = "";
             string arguments = "";
 
-            applicationPath = commandLineSession.d6769a300c1a1842(currentCommand);
-            arguments = commandLineSession.cao(currentCommand);
-            commandLineSession.cal("EXEC: " + applicationPath + " " + arguments + Environment.NewLine);
+            applicationPath = commandLineSession.GetExecutable(currentCommand);
+            arguments = commandLineSession.GetExecutableArguments(currentCommand);
+            commandLineSession.Log("EXEC: " + applicationPath + " " + arguments + Environment.NewLine);
 
             // A new process object is made for each step, replacing the previous one, so Stop and
             // SendInput always act on the latest step only.
-            shell = new ProcessRunner2(commandLineSession.d1c1ca7fdeda25bd().b32016f28bc90e58());
+            shell = new ProcessRunner2(commandLineSession.GetPriority());
             shell.Executable = applicationPath;
             shell.Arguments = arguments;
-            shell.WorkingDirectory = commandLineSession.c947938e63138cb8();
+            shell.WorkingDirectory = commandLineSession.GetWorkFolder();
 
             // Both output events go to the same handler, so the two streams reach the session
             // interleaved in arrival order.
@@ -68,7 +68,7 @@ namespace Zalnetra.ShellProcess
         /// </summary>
         public void SetCurrentStep(int qualityPos)
         {
-            currentCommand = commandLineSession.car(qualityPos);
+            currentCommand = commandLineSession.ChangeState(qualityPos);
             if (currentCommand != -1)
             {
                 if (currentCommand == 0)
@@ -80,15 +80,15 @@ namespace Zalnetra.ShellProcess
 
         private void shell_StandardOutputData(object sender, ProcessOutputEventArgs e)
         {
-            commandLineSession.cak(e.Output);
-            commandLineSession.caq(currentCommand, shell.Executable,e.Output);
+            commandLineSession.ShowStatus(e.Output);
+            commandLineSession.ParseConsoleLine(currentCommand, shell.Executable,e.Output);
         }
 
         private void shell_Exited(object sender, EventArgs e)
         {
             // On exit the next step comes from the session. The same three-way rule as in
             // SetCurrentStep applies; with -1 no new process starts and the runner stays idle.
-            currentCommand = commandLineSession.car(currentCommand);
+            currentCommand = commandLineSession.ChangeState(currentCommand);
             if (currentCommand != -1)
             {
                 if (currentCommand == 0)
@@ -103,8 +103,8 @@ namespace Zalnetra.ShellProcess
             // A timeout sets the step to 0 before notifying the session, so no later command is
             // started from this run.
             currentCommand = 0;
-            commandLineSession.d674415062c2b55f();
-            commandLineSession.bc13914359462815();   
+            commandLineSession.Cancel();
+            commandLineSession.Initialize();   
         }
 
 
@@ -113,8 +113,8 @@ namespace Zalnetra.ShellProcess
         {
             // Step 0 marks the session as finished.
             currentCommand = 0;
-            commandLineSession.cat();
-            commandLineSession.bc13914359462815();
+            commandLineSession.Finish();
+            commandLineSession.Initialize();
             
         }
 

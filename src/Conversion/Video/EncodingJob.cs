@@ -131,6 +131,11 @@ namespace Zalnetra.Conversion.Video
             return controller.GetDefaultFormat();
         }
 
+        public string GetWorkingDirectory()
+        {
+            return controller.GetWorkFolder();
+        }
+
         public string ResolveEnginePath(string name, string extension)
         {
             return controller.GetOutputPath(name, extension);
