@@ -1180,7 +1180,7 @@ namespace Zalnetra.CommandLine.ToolFlows.Tools
 				
 				// The result is the length in whole seconds as text; a PlayTime line that fails to
 				// parse also gives "0".
-				runner.GetGui().OpenVideoWizard(videoLength.ToString());
+				runner.GetGui().ShowPath(videoLength.ToString());
 
 				mediaInfoDone = true;
 
