@@ -1,5 +1,4 @@
 using System.Collections;
-using System.IO;
 using Xunit;
 using Zalnetra.Conversion.Video;
 using Zalnetra.XML.RootTypes;
@@ -8,27 +7,20 @@ namespace Zalnetra.Tests
 {
     public class DataFileTests
     {
-        static readonly string AppFolder = Path.GetDirectoryName(typeof(DataFileTests).Assembly.Location);
-
         [Fact]
         public void ShippedDeviceListNamesTheEightDevicesAndEachHasItsProfiles()
         {
-            Hashtable devices = DeviceList.loadDeviceList(AppFolder, "Settings\\Devices.xml");
-            Assert.Equal(new[] { "AppleTV", "DS", "PS3", "PSP", "Wii", "Xbox360", "iPhone", "iPod" }, Sorted(devices.Keys));
+            Hashtable devices = DeviceList.loadDeviceList(TestApp.Folder, "Settings\\Devices.xml");
+            string[] names = new string[devices.Count];
+            devices.Keys.CopyTo(names, 0);
+            System.Array.Sort(names, System.StringComparer.Ordinal);
+            Assert.Equal(new[] { "AppleTV", "DS", "PS3", "PSP", "Wii", "Xbox360", "iPhone", "iPod" }, names);
             foreach (DeviceInfo device in devices.Values)
             {
                 Assert.True(device.IsActive());
-                Hashtable profiles = ProfileList.loadProfileList(AppFolder, "Profiles\\Video\\" + device.GetDeviceName() + ".xml");
+                Hashtable profiles = ProfileList.loadProfileList(TestApp.Folder, "Profiles\\Video\\" + device.GetDeviceName() + ".xml");
                 Assert.NotEmpty(profiles);
             }
-        }
-
-        static string[] Sorted(ICollection keys)
-        {
-            string[] names = new string[keys.Count];
-            keys.CopyTo(names, 0);
-            System.Array.Sort(names, System.StringComparer.Ordinal);
-            return names;
         }
     }
 }
