@@ -617,17 +617,18 @@ namespace Zalnetra
 		{
 			// targetPresetCombo must have a selection, since RemoveAt(-1) throws. The replacement is appended at
 			// the end, and the selection moves to it.
+			object old = targetPresetCombo.SelectedItem;
 			targetPresetCombo.Items.RemoveAt(targetPresetCombo.SelectedIndex);
 			int index = targetPresetCombo.Items.Add((object)item);
 			targetPresetCombo.SelectedIndex = index;
 			if (sourceFormatCombo.Text == presetCombo.Text)
 			{
-				resolutionCombo.Items.RemoveAt(targetPresetCombo.SelectedIndex);
+				resolutionCombo.Items.Remove(old);
 				resolutionCombo.Items.Add((object)item);
 			}
 			if (sourceFormatCombo.Text == formatComboBox.Text)
 			{
-				qualityComboBox.Items.RemoveAt(targetPresetCombo.SelectedIndex);
+				qualityComboBox.Items.Remove(old);
 				qualityComboBox.Items.Add((object)item);
 			}
 		}

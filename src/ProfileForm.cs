@@ -179,6 +179,8 @@ namespace Zalnetra
         /// </summary>
         private void cmdOk_Click(object sender, EventArgs e)
         {
+            if (!checkForErrors()) return;
+
             if (this.Text == "Add Profile")
             {
                 // m_profileNameOld is passed even when adding. It is the profile whose values were
@@ -380,8 +382,8 @@ namespace Zalnetra
             test = m_zalnetraGUI.UpdateFromOutput(m_deviceName, cmbV1CCodec.Text,
                                                         cmbV1CProfile.Text,
                                                         cmbV1CLevel.Text,
-                                                        cmbV1RWidth.Text,
-                                                        cmbV1RHeight.Text);
+                                                        cmbV1RWidth.Text == "Original" ? "0" : cmbV1RWidth.Text,
+                                                        cmbV1RHeight.Text == "Original" ? "0" : cmbV1RHeight.Text);
             if (!test)
             {
                 MessageBox.Show("The resolution you have chosen is not supported. Please use a smaller resolution.", "Cannot Add/Edit Profile", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

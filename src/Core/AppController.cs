@@ -146,6 +146,11 @@ namespace Zalnetra.Core
                guiSettings.GetRunSettings().GetXbox360Mine().SetFolderMp2Ps(home + "\\Converted Videos\\Xbox360\\MPEG2-PS");
                guiSettings.GetRunSettings().GetXbox360Mine().SetFolderWmv(home + "\\Converted Videos\\Xbox360\\WMV");
 
+               foreach (string device in devices.Keys)
+                   foreach (string folder in DeviceCapabilities.GetSettings(device, guiSettings))
+                       Directory.CreateDirectory(folder);
+               Directory.CreateDirectory(home + "\\Video Downloads");
+
                // The flag is cleared and saved right away, so the default folders are filled in
                // only on the first start and later edits are not overwritten.
                guiSettings.GetMainSettings().SetFirstRun(false);
@@ -406,7 +411,9 @@ namespace Zalnetra.Core
         {
             // The position in the queue is used to update that row in the window.
             int index = downloadQueue.IndexOfItem(item);
-            gui.ShowDownloadAt(index, item);
+            // A download removed from the list while it runs has no row left.
+            if (index != -1)
+                gui.ShowDownloadAt(index, item);
         }
 
         // Opening and modifying the library
@@ -446,7 +453,7 @@ namespace Zalnetra.Core
                
                 if (FileDeleter.Exists(dir_list[i])) // Check the directory of this item
                 {
-                    if (i > 1)
+                    if (i > 0)
                     {
                         // If this directory appears already EARLIER in this array, ouput nothing
                         bool isDupe=false;

@@ -16,6 +16,7 @@ namespace Zalnetra.Download
         private string totalText = "";
         private string progressText = "";
         private string statusText = "Queued";
+        private volatile string mark;
         private string percentText = "";
         private string speedText = "";
         private string timeLeftText = "";
@@ -28,7 +29,8 @@ namespace Zalnetra.Download
         {
             this.url = url;
             this.directory = directory;
-            string extension = Path.GetExtension(new Uri(url).AbsolutePath);
+            Uri address;
+            string extension = Uri.TryCreate(url, UriKind.Absolute, out address) ? Path.GetExtension(address.AbsolutePath) : "";
             foreach (char c in Path.GetInvalidFileNameChars())
                 title = title.Replace(c, '_');
             fileName = title.EndsWith(extension, StringComparison.OrdinalIgnoreCase) ? title : title + extension;
@@ -49,12 +51,15 @@ namespace Zalnetra.Download
         public string GetTitle() { return fileName; }
         public string GetSize() { return totalText; }
         public string GetDownloaded() { return progressText; }
-        public string GetStatus() { return statusText; }
+        public string GetStatus() { return mark ?? statusText; }
         public string GetSpeed() { return percentText; }
         public string GetTimeRemaining() { return speedText; }
         public string GetSource() { return timeLeftText; }
 
-        public void SetStatus(string status) { statusText = status; }
+        /// <summary>
+        /// The controller's mark ("Cancelled") outlasts the texts the downloader keeps setting.
+        /// </summary>
+        public void SetStatus(string status) { mark = status; }
         public void setDownloadStatusText(string text) { statusText = text; }
         public void setDownloadingTotalText(string text) { totalText = text; }
         public void setDownloadingProgressText(string text) { progressText = text; }

@@ -80,7 +80,7 @@ namespace Zalnetra.Tests
         /// </summary>
         public static string TempFolder(string name)
         {
-            string path = Path.Combine(Path.GetTempPath(), "zalnetra-tests", name);
+            string path = Path.Combine(Path.GetTempPath(), "zalnetra-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id, name);
             if (Directory.Exists(path))
                 Directory.Delete(path, true);
             Directory.CreateDirectory(path);

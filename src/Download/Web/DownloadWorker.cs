@@ -42,6 +42,8 @@ namespace Zalnetra.Download.Web
                     {
                         if (item.GetStatus() == "Cancelled")
                         {
+                            // Closing the response would first read it to its end.
+                            request.Abort();
                             aborted = true;
                             break;
                         }

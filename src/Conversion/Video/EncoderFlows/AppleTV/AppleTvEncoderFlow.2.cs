@@ -338,8 +338,6 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
 
             if (_session.GetProfile().GetVideoCodec() == MPEG4 || _session.GetProfile().GetVideoCodec() == H264)
             {
-                // The hh format gives a 12-hour clock with no AM/PM marker, so afternoon times are
-                // written as morning times.
                 cmd = cmd + "-title \"<%title%>\" -timestamp \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             }
 

@@ -96,7 +96,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
             if (session.GetProfile().GetVideoCodec() == igMPEG2TS)
             {
-                eFilename = ".mpg";
+                eFilename = ".ts";
             }
             if (session.GetProfile().GetVideoCodec() == igMPEG4)
             {

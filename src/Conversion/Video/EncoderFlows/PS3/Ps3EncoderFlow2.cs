@@ -64,10 +64,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
             //get extension
             if(session.GetProfile().GetVideoCodec() == "MPEG-1") { extension = ".mpg"; }
-            // The three MPEG variants share ".mpg". Every extension here is four characters, and
-            // the ".avs" path built elsewhere relies on that by cutting the last four characters.
+            // MPEG-1 and MPEG-2 PS share ".mpg"; for MPEG-2 TS the ".ts" name picks FFmpeg's
+            // container. The ".avs" path built elsewhere cuts the last four characters.
             if (session.GetProfile().GetVideoCodec() == "MPEG-2 PS") { extension = ".mpg"; }
-            if (session.GetProfile().GetVideoCodec()=="MPEG-2 TS") { extension=".mpg"; }
+            if (session.GetProfile().GetVideoCodec()=="MPEG-2 TS") { extension=".ts"; }
             if (session.GetProfile().GetVideoCodec() == "MPEG-4") { extension = ".mp4"; }
             if (session.GetProfile().GetVideoCodec()=="MPEG-4 AVC") { extension=".mp4"; }
             if (session.GetProfile().GetVideoCodec() == "FLV") { extension = ".flv"; }
@@ -587,7 +587,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             args = args.Replace("<%samplerate%>", job.GetProfile().GetAudioSampleRate().ToString());
 
             //audio volume - default is 100, optimal is 256. 
-            double volume = (job.GetProfile().GetAudioVolume() / 100) * 256;
+            double volume = (job.GetProfile().GetAudioVolume() / 100.0) * 256;
             // Converts the percentage into FFmpeg's volume scale, where 256 means unchanged. For
             // example, 100 gives 256, 150 gives 384 and 50 gives 128. Any fraction is cut off by
             // the cast.

@@ -324,8 +324,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             // Pass 1
             if (pass == 1)
             {
-                // Pass 1 drops audio with -an. Every audio option below is only added on pass 2.
-                argue += "-an -pass 1 ";
+                // Every audio option below is only added on pass 2.
+                argue += "-pass 1 ";
             }
 
             // Pass 2

@@ -361,8 +361,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 				theArgs += "-f mp4 ";
 			else if(ourSession.GetProfile().GetVideoCodec() == ourVideoCodecH264)
 				theArgs += "-f mp4 ";
-			// Title and timestamp are only written for the MP4 codecs. The timestamp uses the
-			// 12-hour "hh" format.
+			// Title and timestamp are only written for the MP4 codecs.
 			if ((ourSession.GetProfile().GetVideoCodec() == ourVideoCodecMPEG4) || (ourSession.GetProfile().GetVideoCodec() == ourVideoCodecH264))
 				theArgs += "-title \"<%title%>\" " + "-timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
 

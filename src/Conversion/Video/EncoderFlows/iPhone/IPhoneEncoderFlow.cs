@@ -324,8 +324,6 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             else if (this.session.GetProfile().GetVideoCodec() == VideoFormatH264) { command += "-f mp4 "; }
             if (this.session.GetProfile().GetVideoCodec() == VideoFormatMP4 || this.session.GetProfile().GetVideoCodec() == VideoFormatH264)
             {
-                // The timestamp uses "hh", a 12-hour clock with no AM/PM, so 14:05 and 02:05 give
-                // the same string.
                 command = command + "-title \"<%title%>\" -timestamp \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\" ";
             }
             // When AviSynth is used, ffmpeg reads the .avs script, so MPEG-4 uses the mpeg4

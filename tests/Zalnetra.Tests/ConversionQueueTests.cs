@@ -1,0 +1,118 @@
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+using Zalnetra.Conversion.Video;
+using Zalnetra.Core;
+using Zalnetra.Win32;
+
+namespace Zalnetra.Tests
+{
+    public class ConversionQueueTests
+    {
+        static string Probe(string file, string entries = "stream=codec_name,width,height")
+        {
+            ProcessStartInfo info = new ProcessStartInfo("ffprobe", "-v error -select_streams v:0 -show_entries " + entries + " -of csv=p=0 \"" + file + "\"");
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            Process p = Process.Start(info);
+            string result = p.StandardOutput.ReadToEnd().Trim();
+            p.WaitForExit();
+            return result;
+        }
+
+        static string Titles(AppController controller)
+        {
+            System.Collections.ArrayList jobs = (System.Collections.ArrayList)TestApp.Field(TestApp.Field(controller, "conversionQueue"), "jobs");
+            string titles = "";
+            foreach (ConversionJob job in jobs)
+                titles += job.GetTitle() + " ";
+            return titles.Trim();
+        }
+
+        [Fact]
+        public void TwoOpenedFilesConvertOneAfterTheOtherWithTheDefaultProfile()
+        {
+            MainForm form = TestApp.Start();
+            try
+            {
+                string input = TestApp.TempFolder("queue-in");
+                string output = TestApp.TempFolder("queue-out");
+                AppController controller = TestApp.Controller(form);
+                controller.GetSettings().GetRunSettings().GetIpodMine().SetFolderH264(output);
+                ((CheckBox)TestApp.Field(form, "useDefaultsCheck")).Checked = true;
+                ((CheckBox)TestApp.Field(form, "overwriteCheck")).Checked = true;
+                ProgressBar bar = (ProgressBar)TestApp.Field(form, "conversionProgress");
+                int progress = 0;
+                int powerOffs = PowerControl.PowerOffRequests;
+                string a = TestApp.MakeClip(input, "a.avi");
+                string b = TestApp.MakeClip(input, "b.avi");
+
+                TestApp.Bridge(form).RemoveItems(new string[] { a, b });
+                Assert.False(controller.IsConverterIdle());
+                Assert.Single(((ListView)TestApp.Field(form, "fileList")).Items);
+
+                TestApp.WaitFor(() => { progress = System.Math.Max(progress, bar.Value); return controller.IsConverterIdle(); }, 120);
+                Assert.True(progress > 0);
+                Assert.Equal("h264,320,240", Probe(Path.Combine(output, "a.mp4")));
+                Assert.Equal("h264,320,240", Probe(Path.Combine(output, "b.mp4")));
+                Assert.True(File.GetLastWriteTime(Path.Combine(output, "a.mp4")) <= File.GetLastWriteTime(Path.Combine(output, "b.mp4")));
+                Assert.Equal(powerOffs + 1, PowerControl.PowerOffRequests);
+                string log = ((Control)TestApp.Field(form, "logBox")).Text;
+                Assert.Contains("EXEC:", log);
+                Assert.Contains("Conversion Complete", log);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void QueueEditsTakeEffectCancelStartsTheNextAndInputReachesTheProgram()
+        {
+            MainForm form = TestApp.Start();
+            try
+            {
+                string input = TestApp.TempFolder("edits-in");
+                string output = TestApp.TempFolder("edits-out");
+                AppController controller = TestApp.Controller(form);
+                ConversionBridge bridge = TestApp.Bridge(form);
+                controller.GetSettings().GetRunSettings().GetIpodMine().SetFolderH264(output);
+                ProgressBar bar = (ProgressBar)TestApp.Field(form, "conversionProgress");
+                int powerOffs = PowerControl.PowerOffRequests;
+                string longClip = Path.Combine(input, "long.avi");
+                Process.Start(new ProcessStartInfo("ffmpeg", "-y -v error -f lavfi -i testsrc=duration=120:size=320x240:rate=25 -f lavfi -i sine=duration=120 -shortest \"" + longClip + "\"") { UseShellExecute = false }).WaitForExit();
+                string b = TestApp.MakeClip(input, "b.avi");
+                string c = TestApp.MakeClip(input, "c.avi");
+
+                bridge.RemoveItem(longClip);
+                bridge.UpdateEntry(longClip, "iPod", "Standard", "second");
+                bridge.RemoveItems(new string[] { b, c });
+                Assert.Equal("second b c", Titles(controller));
+                bridge.RetryEntry(2);
+                Assert.Equal("second c b", Titles(controller));
+                bridge.CancelEntry(0);
+                Assert.Equal("c second b", Titles(controller));
+                bridge.RemoveAt(2);
+                bridge.UpdateEntryById(0, "iPod", "Standard", "renamed");
+                Assert.Equal("renamed second", Titles(controller));
+
+                TestApp.WaitFor(() => bar.Value > 0);
+                bridge.ClearAll();
+                TestApp.WaitFor(() => Titles(controller) == "" && bar.Value > 0);
+                Assert.False(File.Exists(Path.Combine(output, "long.mp4")));
+                Assert.Equal("h264,320,240", Probe(Path.Combine(output, "renamed.mp4")));
+                bridge.RemoveKey("q");
+                TestApp.WaitFor(() => controller.IsConverterIdle());
+                Assert.True(double.Parse(Probe(Path.Combine(output, "second.mp4"), "format=duration"), System.Globalization.CultureInfo.InvariantCulture) < 60);
+                Assert.False(File.Exists(Path.Combine(output, "b.mp4")));
+                Assert.Equal(powerOffs, PowerControl.PowerOffRequests);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+    }
+}
