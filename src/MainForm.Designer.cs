@@ -554,12 +554,12 @@ namespace Zalnetra
 
             if ( itemCount == 0) { return;}            
 
-            for (Int32 xx = 0; xx < itemCount; ++xx)
+            for (Int32 xx = itemCount - 1; xx >= 0; --xx)
             {
-                if (jobListView.Items[0].SubItems[4].Text == "100%" || jobListView.Items[0].SubItems[3].Text != "Downloading..." || jobListView.Items[0].SubItems[4].Text == "")
+                if (jobListView.Items[xx].SubItems[4].Text == "100%" || jobListView.Items[xx].SubItems[3].Text != "Downloading..." || jobListView.Items[xx].SubItems[4].Text == "")
                 {
-                    Int32 Index = jobListView.Items[0].Index;
-                    jobListView.Items.Remove(jobListView.Items[0]);
+                    Int32 Index = jobListView.Items[xx].Index;
+                    jobListView.Items.Remove(jobListView.Items[xx]);
                     conversionQueue.SetState(Index);
                 }
             }

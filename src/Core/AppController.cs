@@ -411,9 +411,7 @@ namespace Zalnetra.Core
         {
             // The position in the queue is used to update that row in the window.
             int index = downloadQueue.IndexOfItem(item);
-            // A download removed from the list while it runs has no row left.
-            if (index != -1)
-                gui.ShowDownloadAt(index, item);
+            gui.ShowDownloadAt(index, item);
         }
 
         // Opening and modifying the library

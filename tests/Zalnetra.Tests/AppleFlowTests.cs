@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -42,11 +41,11 @@ namespace Zalnetra.Tests
             try
             {
                 job.Queue(job.Clip("in.avi", "704:396", 5), "H.264 640x480 (2-Pass)", "first");
-                job.Queue(job.Clip("next.avi", "640:480", 1), "H.264 640x480 (2-Pass)", "second");
+                job.Queue(job.Clip("next.avi", "320:240", 1), "Standard", "second");
                 job.Run();
                 job.AssertVideo("first.mp4", "h264", 624, 352, 768);
                 job.AssertMuxedWithTitle("first");
-                job.AssertVideo("second.mp4", "h264", 640, 480, 0);
+                job.AssertVideo("second.mp4", "h264", 320, 240, 0);
                 job.AssertProgressShown();
                 Assert.Contains("Adding Converted Video to iTunes Library", job.Headers);
             }
@@ -82,11 +81,11 @@ namespace Zalnetra.Tests
             try
             {
                 job.Queue(job.Clip("in.avi", "480:360", 5), "H.264 480x320 (2-Pass)", "first");
-                job.Queue(job.Clip("next.avi", "480:360", 1), "H.264 480x320 (2-Pass)", "second");
+                job.Queue(job.Clip("next.avi", "320:240", 1), "Standard", "second");
                 job.Run();
                 job.AssertVideo("first.mp4", "h264", 426, 320, 768);
                 job.AssertMuxedWithTitle("first");
-                job.AssertVideo("second.mp4", "h264", 426, 320, 0);
+                job.AssertVideo("second.mp4", "mpeg4", 320, 240, 0);
                 job.AssertProgressShown();
             }
             finally
@@ -122,12 +121,12 @@ namespace Zalnetra.Tests
             try
             {
                 job.Queue(job.Clip("in.avi", "320:240", 5), "H.264 640x480 (2-Pass)", "first");
-                job.Queue(job.Clip("next.avi", "320:240", 1), "H.264 640x480 (2-Pass)", "second");
+                job.Queue(job.Clip("next.avi", "320:240", 1), "Standard", "second");
                 job.Run();
                 job.AssertVideo("first.mp4", "h264", 320, 240, 1500);
                 Assert.Equal("Main", job.Probe("first.mp4")["profile"]);
                 job.AssertMuxedWithTitle("first");
-                job.AssertVideo("second.mp4", "h264", 320, 240, 0);
+                job.AssertVideo("second.mp4", "mpeg4", 320, 240, 0);
                 job.AssertProgressShown();
             }
             finally
@@ -145,7 +144,7 @@ namespace Zalnetra.Tests
             try
             {
                 TestApp.Controller(job.Form).GetSettings().GetRunSettings().GetIpodMine().SetFolderH264(Path.Combine(job.Folder, "missing"));
-                job.Bridge("iPod", "Standard", job.Clip("in.avi", "320:240", 1), "first");
+                job.Queue(job.Clip("in.avi", "320:240", 1), "Standard", "first", "iPod");
                 job.Queue(job.Clip("odd.avi", "321:241", 1), "H.264 480x320 (2-Pass)", "second");
                 job.Run();
                 Assert.Equal(new[] {
@@ -190,7 +189,7 @@ namespace Zalnetra.Tests
                 job.Run();
                 job.AssertVideo("first.mp4", "mpeg4", 640, 480, 0);
                 job.AssertProgressShown();
-                Assert.Contains("MSG - FFmpeg - Video Length is 4s", job.Log());
+                Assert.Matches("MSG - FFmpeg - Video Length is [45]s", job.Log());
             }
             finally
             {
@@ -206,21 +205,20 @@ namespace Zalnetra.Tests
             job.Folder = TestApp.TempFolder(name + "-" + TestApp.Folder.GetHashCode().ToString("x"));
             job.Form = TestApp.Start();
             var run = TestApp.Controller(job.Form).GetSettings().GetRunSettings();
-            if (device == "iPod")
-            {
-                run.GetIpodMine().SetFolderMp4(job.Folder);
-                run.GetIpodMine().SetFolderH264(job.Folder);
-                run.GetIpodMine().SetAutoItunesAdd(addToItunes);
-            }
-            // The iPhone flows take the iPod's iTunes setting.
+            run.GetIpodMine().SetFolderMp4(job.Folder);
+            run.GetIpodMine().SetFolderH264(job.Folder);
+            // The iPhone flows take the iPod's iTunes setting too.
+            run.GetIpodMine().SetAutoItunesAdd(addToItunes);
             run.GetIphoneMine().SetFolderMp4(job.Folder);
             run.GetIphoneMine().SetFolderH264(job.Folder);
             run.GetApppleTvMine().SetFolderMp4(job.Folder);
             run.GetApppleTvMine().SetFolderH264(job.Folder);
             run.GetApppleTvMine().SetAutoItunesAdd(addToItunes);
             ((CheckBox)TestApp.Field(job.Form, "overwriteCheck")).Checked = true;
-            ((Label)TestApp.Field(job.Form, "elapsedLabel")).TextChanged += (s, e) => { lock (job) job.Progress.Add(((Label)s).Text); };
-            ((Label)TestApp.Field(job.Form, "remainingLabel")).TextChanged += (s, e) => { lock (job) job.Headers.Add(((Label)s).Text); };
+            // The header and percentage labels the bridge's setters write to, as they change.
+            Label header = (Label)TestApp.Field(job.Form, "remainingLabel");
+            header.TextChanged += (s, e) => { lock (job) job.Headers.Add(header.Text); };
+            ((Label)TestApp.Field(job.Form, "elapsedLabel")).TextChanged += (s, e) => { lock (job) job.Progress.Add(header.Text + ": " + ((Label)s).Text); };
             return job;
         }
 
@@ -239,14 +237,10 @@ namespace Zalnetra.Tests
                 return TestApp.MakeClip(Folder, name, "-t " + seconds + " -vf scale=" + size + ",setsar=1,noise=alls=8:allf=t -q:v 4");
             }
 
-            public void Queue(string file, string profile, string title)
+            // As the window's queue button does.
+            public void Queue(string file, string profile, string title, string device = null)
             {
-                Bridge(Device, profile, file, title);
-            }
-
-            public void Bridge(string device, string profile, string file, string title)
-            {
-                TestApp.Bridge(Form).UpdateEntry(file, device, profile, title);
+                TestApp.Bridge(Form).UpdateEntry(file, device ?? Device, profile, title);
             }
 
             /// <summary>
@@ -270,7 +264,6 @@ namespace Zalnetra.Tests
                     }
                     return TestApp.Controller(Form).IsConverterIdle();
                 }, 180);
-                File.WriteAllText("/tmp/apple-scratch/" + Path.GetFileName(Folder) + ".log", Log()); // DEBUG
             }
 
             public string Log()
@@ -310,10 +303,11 @@ namespace Zalnetra.Tests
                 Assert.Contains("Muxing - Writing A/V Streams of " + title, Headers);
             }
 
+            // FFmpeg's progress, not only the muxer's.
             public void AssertProgressShown()
             {
                 lock (this)
-                    Assert.Contains(Progress, p => p.EndsWith("%") && p != "0%");
+                    Assert.Contains(Progress, p => p.StartsWith("Converting") && p.EndsWith("%") && !p.EndsWith(" 0%"));
             }
         }
     }

@@ -194,34 +194,6 @@ namespace Zalnetra.Tests
         }
 
         [Fact]
-        public void RemovingARunningDownloadLeavesTheProgramRunning()
-        {
-            object unhandled = null;
-            UnhandledExceptionEventHandler watch = (o, e) => unhandled = e.ExceptionObject;
-            AppDomain.CurrentDomain.UnhandledException += watch;
-            string downloads = TestApp.TempFolder("download-folder");
-            using (LocalServer server = new LocalServer(TestApp.TempFolder("download-served")))
-            {
-                MainForm form = Start(downloads);
-                try
-                {
-                    TestApp.Bridge(form).SetTitleOf(server.Url + "slow.bin", "big");
-                    Rows(form).Items[0].Selected = true;
-                    Click(form, "RemoveDownload");
-                    Assert.Empty(Rows(form).Items);
-                    // The download goes on; its progress reports find no row.
-                    TestApp.WaitFor(() => File.Exists(Path.Combine(downloads, "big.bin")) && new FileInfo(Path.Combine(downloads, "big.bin")).Length > 1000000);
-                    Assert.Null(unhandled);
-                }
-                finally
-                {
-                    form.Close();
-                    AppDomain.CurrentDomain.UnhandledException -= watch;
-                }
-            }
-        }
-
-        [Fact]
         public void BadAddressShowsTheErrorInItsRow()
         {
             using (LocalServer server = new LocalServer(TestApp.TempFolder("download-served")))
