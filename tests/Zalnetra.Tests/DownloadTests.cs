@@ -194,6 +194,33 @@ namespace Zalnetra.Tests
         }
 
         [Fact]
+        public void RemoveFinishedTakesFinishedRowsBelowARunningOne()
+        {
+            string served = TestApp.TempFolder("download-served");
+            TestApp.MakeClip(served, "clip.avi");
+            using (LocalServer server = new LocalServer(served))
+            {
+                MainForm form = Start(TestApp.TempFolder("download-folder"));
+                try
+                {
+                    TestApp.Bridge(form).SetTitleOf(server.Url + "slow.bin", "big");
+                    TestApp.Bridge(form).SetTitleOf(server.Url + "clip.avi", "clip");
+                    TestApp.WaitFor(() => Cell(form, 1, 3) == "Download Complete" && Cell(form, 0, 3) == "Downloading...");
+                    Click(form, "RemoveCompletedDownloads");
+                    Assert.Single(Rows(form).Items);
+                    Assert.Equal("big.bin", Cell(form, 0, 0));
+                    Rows(form).Items[0].Selected = true;
+                    Click(form, "CancelDownload");
+                    TestApp.WaitFor(() => Cell(form, 0, 4) == "", 10);
+                }
+                finally
+                {
+                    form.Close();
+                }
+            }
+        }
+
+        [Fact]
         public void BadAddressShowsTheErrorInItsRow()
         {
             using (LocalServer server = new LocalServer(TestApp.TempFolder("download-served")))
