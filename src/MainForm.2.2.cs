@@ -457,7 +457,12 @@ namespace Zalnetra
 			FirstRunForm form = new FirstRunForm(conversionQueue);
 			conversionQueue.SetStatusSink(form);
 			form.Show();
-			this.Enabled = false;
+			// Under Mono a form disabled before its window exists takes no mouse input once it is
+			// enabled again, so a form still being built is disabled when its window is made.
+			if (IsHandleCreated)
+				this.Enabled = false;
+			else
+				Shown += delegate { this.Enabled = false; };
 		}
 		
 		public void SetFormEnabled(bool enabled)

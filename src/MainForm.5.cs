@@ -464,9 +464,8 @@ namespace Zalnetra
 			
 			string strFile = "";
 			
-			// The first command-line argument is the device switch and a second one the file to
-			// convert. With no arguments, an empty string is passed on and ApplyProfile receives
-			// no file.
+			// Only the first command-line argument is used and any others are ignored. With no
+			// arguments, an empty string is passed on and ApplyProfile receives no file.
 			if (args.Length == 0)
 				strFile = "";
 			else
@@ -474,8 +473,6 @@ namespace Zalnetra
 				
 			
 			ApplyProfile(strFile);
-			if (args.Length > 1)
-				conversionQueue.RemoveItem(args[1]);
 		}
 		public void WireBrowserEvents()
 		{

@@ -88,13 +88,14 @@ namespace Zalnetra.Core
         }
 
         /// <summary>
-        /// This method stores the default quality and the PSP settings,
+        /// This method stores the PSP as the default device with the default quality, and the PSP settings,
         /// saves them and applies them to the main form.
         /// </summary>
         public void SaveConversionSettings(string sAuthor, string sTitle, bool bShowConversionWindow, string sOutputFilename)
         {
             Zalnetra.Settings.AppSettings appSettings = m_pluginLoader.GetSettings();
 
+            appSettings.GetRunSettings().GetMainRuntimeSettings().SetDevice("PSP");
             appSettings.GetRunSettings().GetMainRuntimeSettings().SetProfile(sOutputFilename);
             appSettings.GetRunSettings().GetPspMine().SetDeviceFolder(sTitle);
             appSettings.GetRunSettings().GetPspMine().SetFirmware(sAuthor);
@@ -1491,6 +1492,7 @@ namespace Zalnetra.Core
         /// </summary>
         public void SaveSettingsToForm(Zalnetra.Settings.AppSettings settings)
         {
+            m_frmMainForm.SelectFormat(settings.GetRunSettings().GetMainRuntimeSettings().GetDevice());
             m_frmMainForm.SelectQuality(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
             m_frmMainForm.SelectSubFormat(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());
             m_frmMainForm.SelectItem(settings.GetRunSettings().GetMainRuntimeSettings().GetProfile());

@@ -70,7 +70,7 @@ namespace Zalnetra.ShellProcess
         {
             if (this.runner != null)
             {
-                this.runner.WriteInput(input);
+                this.runner.SetPriority(input);
             }
         }
 

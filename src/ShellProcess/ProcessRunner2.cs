@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Windows.Forms;
 
 namespace Zalnetra.ShellProcess
 {
@@ -7,7 +8,8 @@ namespace Zalnetra.ShellProcess
     /// Runs one outside program with its arguments, working folder and priority. Each line the
     /// program writes to standard output or standard error is raised as an event; Exited is raised
     /// once the program has ended and both streams are read to the end, or Canceled instead when
-    /// the run was cancelled.
+    /// the run was cancelled. When the runner is made on a window's thread, the events come there in
+    /// order (through the first window open on it), as their handlers use the window's controls.
     /// </summary>
     class ProcessRunner2
     {
@@ -15,6 +17,7 @@ namespace Zalnetra.ShellProcess
         private Process process;
         private bool canceled;
         private int openParts;
+        private Control window;
 
         public string Executable;
         public string Arguments;
@@ -28,6 +31,9 @@ namespace Zalnetra.ShellProcess
         public ProcessRunner2(string priority)
         {
             this.priority = priority;
+            foreach (Form form in Application.OpenForms)
+                if (window == null && !form.InvokeRequired)
+                    window = form;
         }
 
         public void Start()
@@ -50,7 +56,7 @@ namespace Zalnetra.ShellProcess
             process.ErrorDataReceived += delegate(object sender, DataReceivedEventArgs e) { OnData(e.Data, ErrorDataReceived); };
             process.Exited += delegate(object sender, EventArgs e) { ClosePart(); };
             process.Start();
-            SetPriority();
+            SetPriority(priority);
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
         }
@@ -84,8 +90,7 @@ namespace Zalnetra.ShellProcess
                 ClosePart();
                 return;
             }
-            if (handler != null)
-                handler(this, new ProcessOutputEventArgs(line));
+            Raise(handler, new ProcessOutputEventArgs(line));
         }
 
         private void ClosePart()
@@ -96,18 +101,31 @@ namespace Zalnetra.ShellProcess
                 if (openParts != 0)
                     return;
             }
-            EventHandler handler = canceled ? Canceled : Exited;
-            if (handler != null)
-                handler(this, EventArgs.Empty);
+            Raise(canceled ? Canceled : Exited, EventArgs.Empty);
         }
 
-        private void SetPriority()
+        private void Raise(Delegate handler, EventArgs e)
+        {
+            if (handler == null)
+                return;
+            if (window == null)
+                handler.DynamicInvoke(this, e);
+            else if (window.IsHandleCreated)
+                window.BeginInvoke(handler, this, e);
+        }
+
+        /// <summary>
+        /// Sets the running program's priority from its name, as the runner's priority is set at
+        /// start.
+        /// </summary>
+        public void SetPriority(string priority)
         {
             ProcessPriorityClass priorityClass;
             switch (priority)
             {
                 case "Low": priorityClass = ProcessPriorityClass.Idle; break;
                 case "BelowNormal": priorityClass = ProcessPriorityClass.BelowNormal; break;
+                case "Normal": priorityClass = ProcessPriorityClass.Normal; break;
                 case "AboveNormal": priorityClass = ProcessPriorityClass.AboveNormal; break;
                 case "High": priorityClass = ProcessPriorityClass.High; break;
                 default: return;

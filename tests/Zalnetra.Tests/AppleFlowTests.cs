@@ -245,25 +245,29 @@ namespace Zalnetra.Tests
 
             /// <summary>
             /// Waits until the queue is done. The flows' failure dialogs are modal message boxes
-            /// shown on the process's thread, which hold the job until closed: each is recorded
-            /// ("title: first line") and closed.
+            /// on the window's thread, which hold the job until closed: a timer there records each
+            /// ("title: first line") and closes it.
             /// </summary>
             public void Run()
             {
                 HashSet<Form> seen = new HashSet<Form>();
-                TestApp.WaitFor(() =>
+                using (Timer closer = new Timer { Interval = 100 })
                 {
-                    for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+                    closer.Tick += delegate
                     {
-                        Form box = Application.OpenForms[i];
-                        if (box is MainForm || !box.Visible || !seen.Add(box))
-                            continue;
-                        string text = (string)TestApp.Field(box, "msgbox_text");
-                        Dialogs.Add(box.Text + ": " + text.Split('\n')[0]);
-                        box.BeginInvoke(new MethodInvoker(box.Close));
-                    }
-                    return TestApp.Controller(Form).IsConverterIdle();
-                }, 180);
+                        for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+                        {
+                            Form box = Application.OpenForms[i];
+                            if (box is MainForm || !box.Visible || !seen.Add(box))
+                                continue;
+                            string text = (string)TestApp.Field(box, "msgbox_text");
+                            Dialogs.Add(box.Text + ": " + text.Split('\n')[0]);
+                            box.Close();
+                        }
+                    };
+                    closer.Start();
+                    TestApp.WaitFor(() => TestApp.Controller(Form).IsConverterIdle(), 180);
+                }
             }
 
             public string Log()

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using Zalnetra.Conversion.Video;
@@ -21,6 +22,18 @@ namespace Zalnetra.Tests
             return result;
         }
 
+        // The nice value of the running ffmpeg.
+        static string EncoderNice()
+        {
+            ProcessStartInfo info = new ProcessStartInfo("ps", "-o ni= -C ffmpeg");
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            Process p = Process.Start(info);
+            string result = p.StandardOutput.ReadToEnd().Trim();
+            p.WaitForExit();
+            return result;
+        }
+
         static string Titles(AppController controller)
         {
             System.Collections.ArrayList jobs = (System.Collections.ArrayList)TestApp.Field(TestApp.Field(controller, "conversionQueue"), "jobs");
@@ -31,7 +44,7 @@ namespace Zalnetra.Tests
         }
 
         [Fact]
-        public void TwoOpenedFilesConvertOneAfterTheOtherWithTheDefaultProfile()
+        public void TwoOpenedFilesConvertOneAfterTheOtherWithTheDefaultProfileAndTheConsoleShowsTheToolsLines()
         {
             MainForm form = TestApp.Start();
             try
@@ -47,6 +60,11 @@ namespace Zalnetra.Tests
                 int powerOffs = PowerControl.PowerOffRequests;
                 string a = TestApp.MakeClip(input, "a.avi");
                 string b = TestApp.MakeClip(input, "b.avi");
+                // The tools' lines reach the log box (the console) on the window's thread only.
+                Control logBox = (Control)TestApp.Field(form, "logBox");
+                int windowThread = Thread.CurrentThread.ManagedThreadId;
+                bool offThread = false;
+                logBox.TextChanged += delegate { offThread |= Thread.CurrentThread.ManagedThreadId != windowThread; };
 
                 TestApp.Bridge(form).RemoveItems(new string[] { a, b });
                 Assert.False(controller.IsConverterIdle());
@@ -58,9 +76,11 @@ namespace Zalnetra.Tests
                 Assert.Equal("h264,320,240", Probe(Path.Combine(output, "b.mp4")));
                 Assert.True(File.GetLastWriteTime(Path.Combine(output, "a.mp4")) <= File.GetLastWriteTime(Path.Combine(output, "b.mp4")));
                 Assert.Equal(powerOffs + 1, PowerControl.PowerOffRequests);
-                string log = ((Control)TestApp.Field(form, "logBox")).Text;
+                string log = logBox.Text;
                 Assert.Contains("EXEC:", log);
+                Assert.Contains("Stream mapping:", log);
                 Assert.Contains("Conversion Complete", log);
+                Assert.False(offThread);
             }
             finally
             {
@@ -69,7 +89,7 @@ namespace Zalnetra.Tests
         }
 
         [Fact]
-        public void QueueEditsTakeEffectCancelStartsTheNextAndInputReachesTheProgram()
+        public void QueueEditsTakeEffectCancelStartsTheNextAndCpuUsageSetsTheEncodersPriority()
         {
             MainForm form = TestApp.Start();
             try
@@ -103,9 +123,13 @@ namespace Zalnetra.Tests
                 TestApp.WaitFor(() => Titles(controller) == "" && bar.Value > 0);
                 Assert.False(File.Exists(Path.Combine(output, "long.mp4")));
                 Assert.Equal("h264,320,240", Probe(Path.Combine(output, "renamed.mp4")));
-                bridge.RemoveKey("q");
+                ComboBox cpuUsage = (ComboBox)TestApp.Field(form, "presetComboBox");
+                cpuUsage.SelectedItem = "BelowNormal";
+                TestApp.WaitFor(() => EncoderNice() == "10");
+                cpuUsage.SelectedItem = "Low";
+                TestApp.WaitFor(() => EncoderNice() == "19");
                 TestApp.WaitFor(() => controller.IsConverterIdle());
-                Assert.True(double.Parse(Probe(Path.Combine(output, "second.mp4"), "format=duration"), System.Globalization.CultureInfo.InvariantCulture) < 60);
+                Assert.True(double.Parse(Probe(Path.Combine(output, "second.mp4"), "format=duration"), System.Globalization.CultureInfo.InvariantCulture) > 110);
                 Assert.False(File.Exists(Path.Combine(output, "b.mp4")));
                 Assert.Equal(powerOffs, PowerControl.PowerOffRequests);
             }

@@ -48,6 +48,16 @@ namespace Zalnetra.Tests
                 Assert.Equal(pspFolder, Get(form, "shortcutsBox").Text);
                 Assert.Equal("2.50", Get(form, "iPhoneComboBox").Text);
                 Assert.True(((CheckBox)Get(form, "shortcutsEnabledCheck")).Checked);
+                Assert.Equal("PSP", Get(form, "formatComboBox").Text);
+                Assert.Equal("Fw2.00+ AVC 320x240 768kbps Stereo/128kbps", Get(form, "qualityComboBox").Text);
+
+                // "Add Videos..." converts with the wizard's profile into the PSP's AVC folder.
+                string output = TestApp.TempFolder("first-run-out");
+                Zalnetra.Core.AppController controller = TestApp.Controller(form);
+                controller.GetSettings().GetRunSettings().GetPspMine().SetFolderAvc(output);
+                TestApp.Bridge(form).RemoveItems(new[] { TestApp.MakeClip(TestApp.TempFolder("first-run-in"), "clip.avi") });
+                TestApp.WaitFor(() => controller.IsConverterIdle(), 120);
+                Assert.Single(Directory.GetFiles(output, "MAQ1000?.mp4"));
             }
             finally
             {

@@ -76,7 +76,10 @@ namespace Zalnetra.Tests
         {
             string path = Path.Combine(Path.GetTempPath(), "zalnetra-tests", "psp-25s.avi");
             if (!File.Exists(path))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
                 Run("ffmpeg", "-y -v error -f lavfi -i testsrc=duration=25:size=320x240:rate=25 -f lavfi -i sine=duration=25 -shortest \"" + path + "\"");
+            }
             return path;
         }
 

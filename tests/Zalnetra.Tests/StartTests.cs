@@ -40,32 +40,20 @@ namespace Zalnetra.Tests
         }
 
         [Fact]
-        public void DeviceSwitchBrandsTheWindowAndTheFileNamedAfterItIsConverted()
+        public void DeviceSwitchBrandsTheWindow()
         {
-            string dir = TestApp.TempFolder("start-args");
-            string clip = TestApp.MakeClip(dir, "clip.avi");
-            MainForm form = TestApp.Start();
-            TestApp.Controller(form).GetSettings().GetRunSettings().GetIpodMine().SetFolderH264(dir);
-            TestApp.Controller(form).SaveSettings();
-            form.Close();
-
-            form = new MainForm(new[] { "-PSP", clip });
+            TestApp.Start().Close();
+            MainForm form = new MainForm(new[] { "-PSP" });
             form.Show();
             try
             {
                 Assert.Equal("PSP Video 9", form.Text);
                 Assert.Equal("PSP Video 9", ((NotifyIcon)Field(form, "trayIcon")).Text);
-                Assert.False(TestApp.Controller(form).IsConverterIdle());
-                TestApp.WaitFor(() => TestApp.Controller(form).IsConverterIdle(), 120);
             }
             finally
             {
                 form.Close();
             }
-            Process p = Process.Start(new ProcessStartInfo("ffprobe", "-v error -select_streams v:0 -show_entries stream=codec_name -of csv=p=0 \"" + Path.Combine(dir, "clip.mp4") + "\"")
-                { UseShellExecute = false, RedirectStandardOutput = true });
-            Assert.Equal("h264", p.StandardOutput.ReadToEnd().Trim());
-            p.WaitForExit();
         }
 
         [Fact]
