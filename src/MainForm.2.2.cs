@@ -457,9 +457,9 @@ namespace Zalnetra
 			FirstRunForm form = new FirstRunForm(conversionQueue);
 			conversionQueue.SetStatusSink(form);
 			form.Show();
-			// Under Mono a form disabled before its window exists takes no mouse input once it is
-			// enabled again, so a form still being built is disabled when its window is made.
-			if (IsHandleCreated)
+			// Under Mono a form disabled before it is shown takes no mouse input once it is enabled
+			// again, so a form still being built is disabled when it is first shown.
+			if (Visible)
 				this.Enabled = false;
 			else
 				Shown += delegate { this.Enabled = false; };

@@ -13,19 +13,18 @@ namespace Zalnetra.Tests
     {
         static string Probe(string file, string entries = "stream=codec_name,width,height")
         {
-            ProcessStartInfo info = new ProcessStartInfo("ffprobe", "-v error -select_streams v:0 -show_entries " + entries + " -of csv=p=0 \"" + file + "\"");
-            info.UseShellExecute = false;
-            info.RedirectStandardOutput = true;
-            Process p = Process.Start(info);
-            string result = p.StandardOutput.ReadToEnd().Trim();
-            p.WaitForExit();
-            return result;
+            return Output("ffprobe", "-v error -select_streams v:0 -show_entries " + entries + " -of csv=p=0 \"" + file + "\"");
         }
 
         // The nice value of the running ffmpeg.
         static string EncoderNice()
         {
-            ProcessStartInfo info = new ProcessStartInfo("ps", "-o ni= -C ffmpeg");
+            return Output("ps", "-o ni= -C ffmpeg");
+        }
+
+        static string Output(string program, string arguments)
+        {
+            ProcessStartInfo info = new ProcessStartInfo(program, arguments);
             info.UseShellExecute = false;
             info.RedirectStandardOutput = true;
             Process p = Process.Start(info);

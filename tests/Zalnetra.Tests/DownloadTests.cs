@@ -139,7 +139,7 @@ namespace Zalnetra.Tests
         }
 
         [Fact]
-        public void FinishedDownloadIsConvertedWhenAutoConvertIsOn()
+        public void FinishedDownloadIsConvertedWhenAutoConvertIsOnWithTheConsoleOn()
         {
             string served = TestApp.TempFolder("download-served");
             TestApp.MakeClip(served, "clip.avi");
@@ -153,8 +153,10 @@ namespace Zalnetra.Tests
                     var iPod = TestApp.Controller(form).GetSettings().GetRunSettings().GetIpodMine();
                     iPod.SetFolderMp4(converted);
                     iPod.SetFolderH264(converted);
+                    ((CheckBox)TestApp.Field(form, "overwriteCheck")).Checked = true;
                     TestApp.Bridge(form).SetTitleOf(server.Url + "clip.avi", "clip");
-                    TestApp.WaitFor(() => Directory.GetFiles(converted).Length > 0);
+                    TestApp.WaitFor(() => Directory.GetFiles(converted).Length > 0 && TestApp.Controller(form).IsConverterIdle());
+                    Assert.Contains("Conversion Complete", ((Control)TestApp.Field(form, "logBox")).Text);
                 }
                 finally
                 {

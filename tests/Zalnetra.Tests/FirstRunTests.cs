@@ -24,7 +24,13 @@ namespace Zalnetra.Tests
         public void FirstPspStartShowsTheWizardItsFinishSavesFirmwareAndFolderAndTheNextStartSkipsIt()
         {
             string pspFolder = TestApp.TempFolder("first-run-psp");
-            MainForm form = TestApp.Start(true, "-PSP");
+            // The window is disabled while the wizard is open, but only once it is shown: under
+            // Mono a window disabled before it exists takes no mouse input when enabled again.
+            TestApp.WriteSettings(true);
+            MainForm form = new MainForm(new[] { "-PSP" });
+            Assert.True(form.Enabled);
+            form.Show();
+            Application.DoEvents();
             try
             {
                 FirstRunForm wizard = OpenWizard();

@@ -36,14 +36,19 @@ namespace Zalnetra.Tests
         /// </summary>
         public static MainForm Start(bool firstRun = false, params string[] args)
         {
-            string shipped = File.ReadAllText(SourceFile("src/Settings/Program.xml"));
-            if (!firstRun)
-                shipped = shipped.Replace("<firstRun>true</firstRun>", "<firstRun>false</firstRun>");
-            File.WriteAllText(Path.Combine(Folder, "Settings/Program.xml"), shipped);
+            WriteSettings(firstRun);
             MainForm form = new MainForm(args);
             form.Show();
             Application.DoEvents();
             return form;
+        }
+
+        public static void WriteSettings(bool firstRun)
+        {
+            string shipped = File.ReadAllText(SourceFile("src/Settings/Program.xml"));
+            if (!firstRun)
+                shipped = shipped.Replace("<firstRun>true</firstRun>", "<firstRun>false</firstRun>");
+            File.WriteAllText(Path.Combine(Folder, "Settings/Program.xml"), shipped);
         }
 
         public static ConversionBridge Bridge(MainForm form)
