@@ -458,11 +458,12 @@ namespace Zalnetra
 			conversionQueue.SetStatusSink(form);
 			form.Show();
 			// Under Mono a form disabled before it is shown takes no mouse input once it is enabled
-			// again, so a form still being built is disabled when it is first shown.
+			// again, so a form still being built is disabled when it is first shown, if the wizard
+			// has not closed by then.
 			if (Visible)
 				this.Enabled = false;
 			else
-				Shown += delegate { this.Enabled = false; };
+				Shown += delegate { if (form.Visible) this.Enabled = false; };
 		}
 		
 		public void SetFormEnabled(bool enabled)

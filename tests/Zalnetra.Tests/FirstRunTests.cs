@@ -21,6 +21,21 @@ namespace Zalnetra.Tests
         }
 
         [Fact]
+        public void FirstStartWithoutTheDeviceSwitchShowsNoWizardAndLeavesTheWindowEnabled()
+        {
+            MainForm form = TestApp.Start(true);
+            try
+            {
+                Assert.Null(OpenWizard());
+                Assert.True(form.Enabled);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void FirstPspStartShowsTheWizardItsFinishSavesFirmwareAndFolderAndTheNextStartSkipsIt()
         {
             string pspFolder = TestApp.TempFolder("first-run-psp");
