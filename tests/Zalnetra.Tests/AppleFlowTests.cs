@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -277,13 +276,11 @@ namespace Zalnetra.Tests
 
             public Dictionary<string, string> Probe(string name)
             {
-                var p = Process.Start(new ProcessStartInfo("ffprobe", "-v error -select_streams v:0 -show_entries stream=codec_name,profile,width,height,bit_rate:format_tags=title -of default=nw=1 \"" + Path.Combine(Folder, name) + "\"")
-                    { UseShellExecute = false, RedirectStandardOutput = true });
+                string text = TestApp.Output("ffprobe", "-v error -select_streams v:0 -show_entries stream=codec_name,profile,width,height,bit_rate:format_tags=title -of default=nw=1 \"" + Path.Combine(Folder, name) + "\"");
                 var values = new Dictionary<string, string>();
-                foreach (string line in p.StandardOutput.ReadToEnd().Split('\n'))
+                foreach (string line in text.Split('\n'))
                     if (line.Contains("="))
                         values[line.Substring(0, line.IndexOf('=')).Replace("TAG:", "")] = line.Substring(line.IndexOf('=') + 1);
-                p.WaitForExit();
                 return values;
             }
 

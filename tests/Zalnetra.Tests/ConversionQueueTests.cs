@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -13,24 +12,13 @@ namespace Zalnetra.Tests
     {
         static string Probe(string file, string entries = "stream=codec_name,width,height")
         {
-            return Output("ffprobe", "-v error -select_streams v:0 -show_entries " + entries + " -of csv=p=0 \"" + file + "\"");
+            return TestApp.Output("ffprobe", "-v error -select_streams v:0 -show_entries " + entries + " -of csv=p=0 \"" + file + "\"").Trim();
         }
 
-        // The nice value of the running ffmpeg.
+        // The nice value of the running ffmpeg (ps ends with 1 while none runs).
         static string EncoderNice()
         {
-            return Output("ps", "-o ni= -C ffmpeg");
-        }
-
-        static string Output(string program, string arguments)
-        {
-            ProcessStartInfo info = new ProcessStartInfo(program, arguments);
-            info.UseShellExecute = false;
-            info.RedirectStandardOutput = true;
-            Process p = Process.Start(info);
-            string result = p.StandardOutput.ReadToEnd().Trim();
-            p.WaitForExit();
-            return result;
+            return TestApp.Output("ps", "-o ni= -C ffmpeg", false).Trim();
         }
 
         static string Titles(AppController controller)
@@ -100,8 +88,7 @@ namespace Zalnetra.Tests
                 controller.GetSettings().GetRunSettings().GetIpodMine().SetFolderH264(output);
                 ProgressBar bar = (ProgressBar)TestApp.Field(form, "conversionProgress");
                 int powerOffs = PowerControl.PowerOffRequests;
-                string longClip = Path.Combine(input, "long.avi");
-                Process.Start(new ProcessStartInfo("ffmpeg", "-y -v error -f lavfi -i testsrc=duration=120:size=320x240:rate=25 -f lavfi -i sine=duration=120 -shortest \"" + longClip + "\"") { UseShellExecute = false }).WaitForExit();
+                string longClip = TestApp.MakeClip(input, "long.avi", "", 120);
                 string b = TestApp.MakeClip(input, "b.avi");
                 string c = TestApp.MakeClip(input, "c.avi");
 

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using Xunit;
 using Zalnetra.Settings;
@@ -34,11 +33,7 @@ namespace Zalnetra.Tests
 
         static string Probe(string file)
         {
-            var p = Process.Start(new ProcessStartInfo("ffprobe", "-v error -count_frames -show_entries stream=codec_name,width,height,nb_read_frames:format=format_name -of compact \"" + file + "\"")
-                { UseShellExecute = false, RedirectStandardOutput = true });
-            string text = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
-            return text;
+            return TestApp.Output("ffprobe", "-v error -count_frames -show_entries stream=codec_name,width,height,nb_read_frames:format=format_name -of compact \"" + file + "\"");
         }
 
         // The whole 5 s clip decodes from the file (125 frames, 126 where ffmpeg doubles one).

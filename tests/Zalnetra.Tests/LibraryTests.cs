@@ -217,11 +217,7 @@ namespace Zalnetra.Tests
                 Assert.Equal(new[] { "Sea side" }, Titles(form, "recentList"));
 
                 // The retagged video still plays to its end.
-                var probe = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("ffprobe",
-                    "-v error -show_entries format=duration -of csv=p=0 \"" + Path.Combine(computer, "M4V10001.mp4") + "\"")
-                    { UseShellExecute = false, RedirectStandardOutput = true });
-                Assert.StartsWith("5.0", probe.StandardOutput.ReadToEnd());
-                probe.WaitForExit();
+                Assert.StartsWith("5.0", TestApp.Output("ffprobe", "-v error -show_entries format=duration -of csv=p=0 \"" + Path.Combine(computer, "M4V10001.mp4") + "\""));
             }
             finally
             {

@@ -34,11 +34,7 @@ namespace Zalnetra.Tests
             }
             string file = Path.Combine(dir, "clip" + output);
             Assert.True(File.Exists(file), file);
-            var p = Process.Start(new ProcessStartInfo("ffprobe", "-v error -show_entries stream=codec_name,profile,level,width,height:format=format_name -of compact \"" + file + "\"")
-                { UseShellExecute = false, RedirectStandardOutput = true });
-            string text = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
-            return text;
+            return TestApp.Output("ffprobe", "-v error -show_entries stream=codec_name,profile,level,width,height:format=format_name -of compact \"" + file + "\"");
         }
 
         // One profile per format the 1-pass flow branches on; MPEG-2 TS is written as a .ts.

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.IO;
 using Xunit;
 using Zalnetra.Core;
@@ -74,27 +73,19 @@ namespace Zalnetra.Tests
         // The thumbnail is taken 20 s in, so the clip is longer than TestApp's.
         static string Clip()
         {
-            string path = Path.Combine(Path.GetTempPath(), "zalnetra-tests", "psp-25s.avi");
+            string folder = Path.Combine(Path.GetTempPath(), "zalnetra-tests");
+            string path = Path.Combine(folder, "psp-25s.avi");
             if (!File.Exists(path))
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
-                Run("ffmpeg", "-y -v error -f lavfi -i testsrc=duration=25:size=320x240:rate=25 -f lavfi -i sine=duration=25 -shortest \"" + path + "\"");
+                Directory.CreateDirectory(folder);
+                TestApp.MakeClip(folder, "psp-25s.avi", "", 25);
             }
             return path;
         }
 
         static string Probe(string file, string entries)
         {
-            return Run("ffprobe", "-v error " + entries + " -of csv=p=0 \"" + file + "\"").Trim();
-        }
-
-        static string Run(string program, string args)
-        {
-            var p = Process.Start(new ProcessStartInfo(program, args) { UseShellExecute = false, RedirectStandardOutput = true });
-            string output = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
-            Assert.Equal(0, p.ExitCode);
-            return output;
+            return TestApp.Output("ffprobe", "-v error " + entries + " -of csv=p=0 \"" + file + "\"").Trim();
         }
     }
 }

@@ -93,17 +93,28 @@ namespace Zalnetra.Tests
         }
 
         /// <summary>
-        /// A short test clip made with ffmpeg (5 s, 320x240, with sound) in the given format.
+        /// A test clip made with ffmpeg (5 s unless told, 320x240, with sound) in the given format.
         /// </summary>
-        public static string MakeClip(string folder, string name, string extraArgs = "")
+        public static string MakeClip(string folder, string name, string extraArgs = "", int seconds = 5)
         {
             string path = Path.Combine(folder, name);
-            var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("ffmpeg",
-                "-y -v error -f lavfi -i testsrc=duration=5:size=320x240:rate=25 -f lavfi -i sine=duration=5 -shortest " + extraArgs + " \"" + path + "\"")
-                { UseShellExecute = false });
-            p.WaitForExit();
-            Assert.Equal(0, p.ExitCode);
+            Output("ffmpeg", "-y -v error -f lavfi -i testsrc=duration=" + seconds + ":size=320x240:rate=25 -f lavfi -i sine=duration=" + seconds + " -shortest " + extraArgs + " \"" + path + "\"");
             return path;
+        }
+
+        /// <summary>
+        /// What a program (ffmpeg, ffprobe, ps) writes to standard output; unless told otherwise,
+        /// it must end with 0.
+        /// </summary>
+        public static string Output(string program, string arguments, bool mustSucceed = true)
+        {
+            var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(program, arguments)
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            if (mustSucceed)
+                Assert.Equal(0, p.ExitCode);
+            return output;
         }
 
         static string SourceFile(string relative, [CallerFilePath] string me = "")
