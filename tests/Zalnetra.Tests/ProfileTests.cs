@@ -9,11 +9,13 @@ namespace Zalnetra.Tests
     public class ProfileTests
     {
         static readonly string IpodFile = Path.Combine(TestApp.Folder, "Profiles/Video/iPod.xml");
+        static readonly string PspFile = Path.Combine(TestApp.Folder, "Profiles/Video/PSP.xml");
 
         [Fact]
         public void IpodProfileIsAddedRenamedAndDeletedFromTheSettingsPage()
         {
             string shipped = File.ReadAllText(IpodFile);
+            string pspShipped = File.ReadAllText(PspFile);
             MainForm form = TestApp.Start();
             try
             {
@@ -47,11 +49,18 @@ namespace Zalnetra.Tests
                 Assert.DoesNotContain("Test", File.ReadAllText(IpodFile));
                 Assert.False(profiles.Items.Contains("Test C"));
                 Assert.Null(TestApp.Controller(form).GetProfile("iPod|Test C"));
+
+                // The PSP's AVC level 2.1 offers 480x272, so its shipped profile at that size saves.
+                ShowDevice(form, "PSP");
+                ProfileForm editor = OpenEditor(form, "EditProfile", "AVC 480x272");
+                Assert.Null(Dialogs.Answer(DialogResult.OK, ((Button)TestApp.Field(editor, "cmdOk")).PerformClick));
+                Assert.False(editor.Visible);
             }
             finally
             {
                 form.Close();
                 File.WriteAllText(IpodFile, shipped);
+                File.WriteAllText(PspFile, pspShipped);
             }
         }
 

@@ -1303,9 +1303,9 @@ namespace Zalnetra.Conversion.Video
 			if(deviceMode == iPod && deviceVideoFormat == H264X && level == LEVEL_1_3 && (w * h) > 320 * 240)
 				return false;
 			
-			// The PSP cap of 76800 pixels applies to every PSP format and level. For example,
-			// 480x272 = 130560 fails.
-			if (deviceMode == PSP && (w * h) > 320 * 240)
+			// The PSP cap of 76800 pixels applies to MPEG-4 and H.264 level 1.3. For example,
+			// 480x272 = 130560 fails there.
+			if (deviceMode == PSP && (deviceVideoFormat == MPEG4 || (deviceVideoFormat == H264 && level == LEVEL_1_3)) && (w * h) > 320 * 240)
                 return false;
 			
 			// The DS cap is 352*288 = 101376 pixels, so 320x240 = 76800 passes.
