@@ -355,7 +355,7 @@
 				{
 					if (this.session.afl().adx() == "CBR")
 					{
-						line += @"-b <%vbitrate%> -bufsize <%vbitrate%> ";
+						line += @"-bufsize <%vbitrate%>k ";
 					}
 
 					if (this.session.afl().adx() == "FQ-VBR")
