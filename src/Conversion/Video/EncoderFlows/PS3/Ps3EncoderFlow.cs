@@ -1002,7 +1002,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             // used if it is set.
             if (Conversion.GetProfile().IsVideoAviSynthAutoFps() && FrameRate != 0)
             {
-                AVSLine1 = AVSLine1 + ", fps=" + FrameRate;
+                AVSLine1 = AVSLine1 + ", fps=" + FrameRate.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
             if (!Conversion.GetProfile().IsVideoAviSynthAutoFps() && Conversion.GetProfile().GetVideoFramerate() != 0)
