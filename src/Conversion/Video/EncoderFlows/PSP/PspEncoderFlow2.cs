@@ -886,9 +886,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             string line1 = "DirectShowSource(\"" + wopr.GetQueueItem().GetFile() + "\"";
             if (wopr.GetProfile().IsVideoAviSynthAutoFps() && framerate != 0)
             {
-                // The source rate is written with the current culture's default formatting and may
-                // use a comma as the decimal point.
-                line1 = line1 + ", fps=" + framerate;
+                // The source rate is written with invariant formatting and always uses a decimal
+                // point.
+                line1 = line1 + ", fps=" + framerate.ToString(CultureInfo.InvariantCulture);
             }
 
             if (wopr.GetProfile().IsVideoAviSynthAutoFps() == false && wopr.GetProfile().GetVideoAviSynthManualFps() != 0)
