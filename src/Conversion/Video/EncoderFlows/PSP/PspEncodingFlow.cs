@@ -772,7 +772,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			// With a variable-rate source, the detected frame rate is forced onto
 			// DirectShowSource. Otherwise the profile's fixed source rate is used, if it is set.
 			if(ourSession.GetProfile().IsVideoAviSynthAutoFps() && (framerate != 0))
-				outputOne += ", fps=" + framerate ;
+				outputOne += ", fps=" + framerate.ToString(CultureInfo.InvariantCulture) ;
 			if (!(ourSession.GetProfile().IsVideoAviSynthAutoFps()) && (ourSession.GetProfile().GetVideoAviSynthManualFps() != 0))
 				outputOne += ", fps=" + ourSession.GetProfile().GetVideoAviSynthManualFps().ToString();
 
