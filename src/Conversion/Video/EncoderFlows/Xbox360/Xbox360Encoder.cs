@@ -564,7 +564,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
             string Line1 = "DirectShowSource(\"" + this.job.GetQueueItem().GetFile() + "\"";
             // Input fps
             if (this.job.GetProfile().IsVideoAviSynthAutoFps() && this.frameRate != 0)
-                Line1 = Line1 + ", fps=" + this.frameRate;
+                Line1 = Line1 + ", fps=" + this.frameRate.ToString(CultureInfo.InvariantCulture);
             if (!this.job.GetProfile().IsVideoAviSynthAutoFps() && this.job.GetProfile().GetVideoAviSynthManualFps() != 0)
                 Line1 = Line1 + ", fps=" + this.job.GetProfile().GetVideoAviSynthManualFps().ToString();
             // ConvertFPS
