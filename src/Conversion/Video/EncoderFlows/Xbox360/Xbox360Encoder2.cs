@@ -720,7 +720,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             String line1 = "DirectShowSource(\""+this.session.GetQueueItem().GetFile()+"\"";
 
             if (this.session.GetProfile().IsVideoAviSynthAutoFps() && this.framerate != 0)
-                line1 = line1 + ", fps=" + this.framerate;
+                line1 = line1 + ", fps=" + this.framerate.ToString(CultureInfo.InvariantCulture);
 
             if (!this.session.GetProfile().IsVideoAviSynthAutoFps() && this.session.GetProfile().GetVideoAviSynthManualFps() != 0)
                 line1 = line1 + ", fps=" + this.session.GetProfile().GetVideoAviSynthManualFps().ToString();
