@@ -700,8 +700,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             string avisynth1 = "DirectShowSource(\"" + this.session.GetQueueItem().GetFile() + "\"";
             if (this.session.GetProfile().IsVideoAviSynthAutoFps() == true && this.frameRate != 0)
             {
-                // The frame rate is added with the current culture's decimal separator.
-                avisynth1 = avisynth1 + ", fps=" + this.frameRate;
+                // The frame rate is added with a decimal point, whatever the current culture.
+                avisynth1 = avisynth1 + ", fps=" + this.frameRate.ToString(CultureInfo.InvariantCulture);
             }
             if (this.session.GetProfile().IsVideoAviSynthAutoFps() == false && this.session.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
