@@ -851,14 +851,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             string newOutputFile = _OutputFile;
             newOutputFile = newOutputFile.Substring(0, newOutputFile.Length - 4) + ".avs";
 
-            // The input path is embedded as-is in an AviSynth string literal. The frame rate uses
-            // current-culture formatting, so a comma decimal separator would produce an invalid
-            // script.
+            // The input path is embedded as-is in an AviSynth string literal. The source frame
+            // rate uses invariant formatting, so a decimal point is always written.
             string avsContent = "DirectShowSource(\"" + _session.GetQueueItem().GetFile() + "\"";
 
             if (_session.GetProfile().IsVideoAviSynthAutoFps() && _FrameRate != 0)
             {
-                avsContent = avsContent + ", fps=" + _FrameRate + "";
+                avsContent = avsContent + ", fps=" + _FrameRate.ToString(CultureInfo.InvariantCulture) + "";
             }
 
             if (!_session.GetProfile().IsVideoAviSynthAutoFps() && _session.GetProfile().GetVideoAviSynthManualFps() != 0)
