@@ -982,9 +982,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 
                 try
                 {
-                    // For example, "VideoAspectRatio=1.778" gives 1 + getDecimalCount(778) =
+                    // For example, "VideoAspectRatio=1.778" gives 1 + getDecimalCount("778") =
                     // 1.778.
-                    this._videoAspect = double.Parse(m.Groups[1].Value) + getDecimalCount(double.Parse(m.Groups[2].Value));
+                    this._videoAspect = double.Parse(m.Groups[1].Value) + getDecimalCount(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -1000,7 +1000,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 
                 try
                 {
-                    this._videoFramerate = double.Parse(m.Groups[1].Value) + getDecimalCount(double.Parse(m.Groups[2].Value));
+                    this._videoFramerate = double.Parse(m.Groups[1].Value) + getDecimalCount(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -1154,24 +1154,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
         }
 
         /// <summary>
-        /// Turns the digits after a decimal point into a fraction by dividing by 10000, 1000, 100
-        /// and 10 until the result reaches 0.1. For example, 976 gives 0.976, and 97 gives 0.97
-        /// because 97/1000 = 0.097 is still below 0.1. 0 returns 0.
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double getDecimalCount(double d)
+        private double getDecimalCount(string digits)
         {
-            double r = 0.00;
-            
-            for(double c = 10000;c >= 10;c /= 10)
-            {
-                r = d / c;
-                
-                if (r >= .1)
-                {
-                    return r;
-                }
-            }
-            return r;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
         
         
