@@ -615,7 +615,8 @@ namespace Zalnetra.Core
 
         public bool IsVideoFile(string file)
         {
-            // The comparison is case-sensitive, so ".MP4" does not match ".mp4".
+            // The comparison ignores case, so ".MP4" matches ".mp4".
+            file = file.ToLowerInvariant();
             if (file.EndsWith(".mp4"))
                 return true;
             if (file.EndsWith(".mpg"))

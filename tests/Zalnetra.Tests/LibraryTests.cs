@@ -158,7 +158,8 @@ namespace Zalnetra.Tests
 
         // A PSP set up with its MPEG-4 and AVC output folders on the computer and its device
         // folder under the PSP root: on the computer a tagged M4V video and a plain one, each
-        // with its thumbnail; on the device's MP_ROOT a tagged M4V video.
+        // with its thumbnail; on the device's MP_ROOT a tagged M4V video named as a PSP names it,
+        // with an upper-case extension.
         static MainForm StartPsp(string computer, string avc)
         {
             foreach (string folder in new[] { PspVideo, PspRoot + "/MP_ROOT" })
@@ -170,7 +171,7 @@ namespace Zalnetra.Tests
             File.WriteAllText(Path.Combine(computer, "M4V10001.thm"), "thumbnail");
             TestApp.MakeClip(computer, "walk.mp4");
             File.WriteAllText(Path.Combine(computer, "walk.jpg"), "thumbnail");
-            TestApp.MakeClip(PspMpeg4, "M4V10002.mp4", "-f psp -metadata title=Beach");
+            TestApp.MakeClip(PspMpeg4, "M4V10002.MP4", "-f psp -metadata title=Beach");
             File.WriteAllText(Path.Combine(PspMpeg4, "M4V10002.thm"), "thumbnail");
 
             MainForm form = TestApp.Start();
@@ -237,7 +238,7 @@ namespace Zalnetra.Tests
                 ConversionBridge bridge = TestApp.Bridge(form);
                 bridge.SetTrack("PSP", "PSP", new[] { Row(form, "logList", "My Holiday"), Row(form, "logList", "walk.mp4") });
                 Assert.Empty(Files(computer));
-                Assert.Equal(new[] { "M4V10001.mp4", "M4V10001.thm", "M4V10002.mp4", "M4V10002.thm" }, Files(PspMpeg4));
+                Assert.Equal(new[] { "M4V10001.mp4", "M4V10001.thm", "M4V10002.MP4", "M4V10002.thm" }, Files(PspMpeg4));
                 Assert.Equal(new[] { "walk.jpg", "walk.mp4" }, Files(PspVideo));
                 Assert.Equal(new[] { "Beach", "My Holiday", "walk.mp4" }, Titles(form, "recentList"));
 
