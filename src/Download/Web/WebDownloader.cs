@@ -46,10 +46,17 @@ namespace Zalnetra.Download.Web
 
 				// Time left is remaining KB over KB/s: with 5000 KB left at 250 KB/s it shows
 				// 00:00:20. Hours roll past 24 without a day field.
-				int timeleft = (int)((finalSize-currentSize)/cps);
+				if( cps > 0 )
+				{
+					int timeleft = (int)((finalSize-currentSize)/cps);
 
-				TimeSpan ts = new TimeSpan(0,0,timeleft);
-				item.setDownloadTimeLeftText( ts.Hours.ToString("00") + ":" +ts.Minutes.ToString("00") + ":" +ts.Seconds.ToString("00") + "");
+					TimeSpan ts = new TimeSpan(0,0,timeleft);
+					item.setDownloadTimeLeftText( ts.Hours.ToString("00") + ":" +ts.Minutes.ToString("00") + ":" +ts.Seconds.ToString("00") + "");
+				}
+				else
+				{
+					item.setDownloadTimeLeftText( "");
+				}
 			}
 			else
 			{
