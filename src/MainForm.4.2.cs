@@ -54,9 +54,9 @@ namespace Zalnetra
 		}
 		private void InvokeJobUpdate(string[] e)
 		{
-			// Overwrites the shared settings field on every call, so this and InvokeEnqueueFile
-			// share it. Invoke blocks until the UI thread has run the callback.
-			settings = new ConversionSettings(UpdateJobRow);
+			// Uses a local delegate, so concurrent calls here and in InvokeEnqueueFile do not
+			// share one. Invoke blocks until the UI thread has run the callback.
+			ConversionSettings settings = new ConversionSettings(UpdateJobRow);
 			// Marshals the update onto the thread that owns jobListView. Calls from worker threads
 			// must go through here rather than touching the list directly.
 			jobListView.Invoke(settings, new Object[] { e});	
@@ -77,7 +77,7 @@ namespace Zalnetra
 
 		private void InvokeEnqueueFile(string selectedItem)
 		{
-			settings = new ConversionSettings(EnqueueFileCallback);
+			ConversionSettings settings = new ConversionSettings(EnqueueFileCallback);
 			jobListView.Invoke(settings, new Object[] { selectedItem});	
 		}
 
@@ -772,8 +772,8 @@ namespace Zalnetra
 		private void OnQueueTimerTick(object sender, System.EventArgs e)
 		{
 			// Stops the timer while the scan runs so a slow scan or an open message box cannot
-			// start an overlapping tick. It restarts at the end even after an error, but not on
-			// the early return for a missing folder, which leaves the timer stopped.
+			// start an overlapping tick. It restarts at the end even after an error, and also on
+			// the early return for a missing folder.
 			queueTimer.Stop();
 			AppendLog("* Automated Queue Tick *");
 			string path = sourceTextBox.Text;
@@ -781,6 +781,7 @@ namespace Zalnetra
 			{
 				if(!Directory.Exists(path))
 				{
+					queueTimer.Start();
 					return;
 				}
 				// Counts every file in the folder and one level of subfolders to size the array.

@@ -10,7 +10,6 @@ namespace Zalnetra
 	{
 		private ConversionBridge conversionQueue;
 		private Boolean isReady;
-		private ConversionSettings settings;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.TabControl mainTabs;
 		private System.Windows.Forms.TabPage convertTab;

@@ -76,6 +76,24 @@ namespace Zalnetra.Tests
         }
 
         [Fact]
+        public void WatchedFolderMissingForOneTickStillGetsTheNextTick()
+        {
+            MainForm form = TestApp.Start();
+            try
+            {
+                System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)TestApp.Field(form, "queueTimer");
+                ((TextBox)TestApp.Field(form, "sourceTextBox")).Text = Path.Combine(TestApp.TempFolder("watched"), "not-there");
+                timer.Start();
+                form.GetType().GetMethod("OnQueueTimerTick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { timer, System.EventArgs.Empty });
+                Assert.True(timer.Enabled);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void QueueEditsTakeEffectCancelStartsTheNextAndCpuUsageSetsTheEncodersPriority()
         {
             MainForm form = TestApp.Start();
