@@ -263,17 +263,18 @@ namespace Zalnetra {
 
 		public void ReplaceSelectedFile(string name)
 		{
-			fileListCombo.Items.RemoveAt(fileListCombo.SelectedIndex);
+			int oldIndex = fileListCombo.SelectedIndex;
+			fileListCombo.Items.RemoveAt(oldIndex);
 			int fname = fileListCombo.Items.Add(name);
 			fileListCombo.SelectedIndex = fname;
 			if (retriesComboBox.Text == cpuComboBox.Text)
 			{
-				audioCodecCombo.Items.RemoveAt(fileListCombo.SelectedIndex);
+				audioCodecCombo.Items.RemoveAt(oldIndex);
 				audioCodecCombo.Items.Add(name);
 			}
 			if (retriesComboBox.Text == categoryComboBox.Text)
 			{
-				sortComboBox.Items.RemoveAt(fileListCombo.SelectedIndex);
+				sortComboBox.Items.RemoveAt(oldIndex);
 				sortComboBox.Items.Add(name);
 			}
 		}
