@@ -1532,8 +1532,8 @@ namespace Zalnetra.Conversion.Video
 			// An unmatched extension returns this empty string, not null.
 			string format = "";
 
-			// EndsWith here is case-sensitive and culture-sensitive, so ".MP4" matches nothing. A
-			// null fileName throws.
+			// The name is compared in lower case, so ".MP4" matches ".mp4". A null fileName throws.
+			fileName = fileName.ToLowerInvariant();
 			if(fileName.EndsWith(".avi"))
 				format = MJPEG;
 			if(fileName.EndsWith(".mpg"))
