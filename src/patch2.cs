@@ -696,12 +696,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 			// read; a manual non-zero rate is used otherwise.
 			if (job.GetProfile().IsVideoAviSynthAutoFps() && frameRate != 0)
 			{
-				avsLine1 = avsLine1 + ", fps=" + frameRate;
+				avsLine1 = avsLine1 + ", fps=" + frameRate.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			}
 
 			if (!job.GetProfile().IsVideoAviSynthAutoFps() && job.GetProfile().GetVideoAviSynthManualFps() != 0)
 			{
-				avsLine1 = avsLine1 + ", fps=" + job.GetProfile().GetVideoAviSynthManualFps().ToString();
+				avsLine1 = avsLine1 + ", fps=" + job.GetProfile().GetVideoAviSynthManualFps().ToString(System.Globalization.CultureInfo.InvariantCulture);
 			}
 
 			if (job.GetProfile().IsVideoAviSynthConvertFps())

@@ -767,11 +767,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             string text2 = "DirectShowSource(\"" + job.GetQueueItem().GetFile() + "\"";
             if (job.GetProfile().IsVideoAviSynthAutoFps() && frameRate != 0.0)
             {
-                text2 = text2 + ", fps=" + frameRate;
+                text2 = text2 + ", fps=" + frameRate.ToString(CultureInfo.InvariantCulture);
             }
             if (!job.GetProfile().IsVideoAviSynthAutoFps() && job.GetProfile().GetVideoAviSynthManualFps() != 0.0)
             {
-                text2 = text2 + ", fps=" + job.GetProfile().GetVideoAviSynthManualFps();
+                text2 = text2 + ", fps=" + job.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
             }
             if (job.GetProfile().IsVideoAviSynthConvertFps())
             {

@@ -800,11 +800,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             {
                 // With avsFPS, the detected frame rate is written into the script. Otherwise the
                 // profile's avsframerate is used, if it is set.
-                line1 += ", fps=" + this.videoFrameRate;
+                line1 += ", fps=" + this.videoFrameRate.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             if (!this._session.GetProfile().IsVideoAviSynthAutoFps() && _session.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                line1 += ", fps=" + _session.GetProfile().GetVideoAviSynthManualFps();
+                line1 += ", fps=" + _session.GetProfile().GetVideoAviSynthManualFps().ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             if (this._session.GetProfile().IsVideoAviSynthConvertFps())
             {

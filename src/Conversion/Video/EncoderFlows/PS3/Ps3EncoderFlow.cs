@@ -1007,7 +1007,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
 
             if (!Conversion.GetProfile().IsVideoAviSynthAutoFps() && Conversion.GetProfile().GetVideoFramerate() != 0)
             {
-                AVSLine1 = AVSLine1 + ", fps=" + Conversion.GetProfile().GetVideoFramerate().ToString();
+                AVSLine1 = AVSLine1 + ", fps=" + Conversion.GetProfile().GetVideoFramerate().ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
 
             if (Conversion.GetProfile().IsVideoAviSynthConvertFps())

@@ -893,7 +893,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
             if (wopr.GetProfile().IsVideoAviSynthAutoFps() == false && wopr.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                line1 = line1 + ", fps=" + wopr.GetProfile().GetVideoAviSynthManualFps().ToString();
+                line1 = line1 + ", fps=" + wopr.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
             }
 
             if (wopr.GetProfile().IsVideoAviSynthConvertFps())

@@ -774,7 +774,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			if(ourSession.GetProfile().IsVideoAviSynthAutoFps() && (framerate != 0))
 				outputOne += ", fps=" + framerate.ToString(CultureInfo.InvariantCulture) ;
 			if (!(ourSession.GetProfile().IsVideoAviSynthAutoFps()) && (ourSession.GetProfile().GetVideoAviSynthManualFps() != 0))
-				outputOne += ", fps=" + ourSession.GetProfile().GetVideoAviSynthManualFps().ToString();
+				outputOne += ", fps=" + ourSession.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
 
 			if (ourSession.GetProfile().IsVideoAviSynthConvertFps())
 				outputOne += ", convertfps=true";

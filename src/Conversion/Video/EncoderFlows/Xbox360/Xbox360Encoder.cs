@@ -566,7 +566,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
             if (this.job.GetProfile().IsVideoAviSynthAutoFps() && this.frameRate != 0)
                 Line1 = Line1 + ", fps=" + this.frameRate.ToString(CultureInfo.InvariantCulture);
             if (!this.job.GetProfile().IsVideoAviSynthAutoFps() && this.job.GetProfile().GetVideoAviSynthManualFps() != 0)
-                Line1 = Line1 + ", fps=" + this.job.GetProfile().GetVideoAviSynthManualFps().ToString();
+                Line1 = Line1 + ", fps=" + this.job.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
             // ConvertFPS
             if (this.job.GetProfile().IsVideoAviSynthConvertFps())
                 Line1 = Line1 + ", convertfps=true";

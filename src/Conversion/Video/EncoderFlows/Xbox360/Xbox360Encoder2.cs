@@ -723,7 +723,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                 line1 = line1 + ", fps=" + this.framerate.ToString(CultureInfo.InvariantCulture);
 
             if (!this.session.GetProfile().IsVideoAviSynthAutoFps() && this.session.GetProfile().GetVideoAviSynthManualFps() != 0)
-                line1 = line1 + ", fps=" + this.session.GetProfile().GetVideoAviSynthManualFps().ToString();
+                line1 = line1 + ", fps=" + this.session.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
 
             if (this.session.GetProfile().IsVideoAviSynthConvertFps())
                 line1 = line1 + ", convertfps=true";

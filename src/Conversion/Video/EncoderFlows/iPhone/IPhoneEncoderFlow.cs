@@ -705,7 +705,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             }
             if (this.session.GetProfile().IsVideoAviSynthAutoFps() == false && this.session.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                avisynth1 = avisynth1 + ", fps=" + this.session.GetProfile().GetVideoAviSynthManualFps().ToString();
+                avisynth1 = avisynth1 + ", fps=" + this.session.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
             }
             if (this.session.GetProfile().IsVideoAviSynthConvertFps())
             {

@@ -862,7 +862,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
 
             if (!_session.GetProfile().IsVideoAviSynthAutoFps() && _session.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                avsContent = avsContent + ", fps=" + _session.GetProfile().GetVideoAviSynthManualFps().ToString();
+                avsContent = avsContent + ", fps=" + _session.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
             }
 
             if (_session.GetProfile().IsVideoAviSynthConvertFps())

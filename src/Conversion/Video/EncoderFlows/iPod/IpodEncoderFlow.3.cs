@@ -933,11 +933,11 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             // profile's rate from bkr is used when it is nonzero.
             if (m_EncoderFlow.GetProfile().IsVideoAviSynthAutoFps() && m_Framerate != 0)
             {
-                line1   = line1 + ", fps=" + m_Framerate;
+                line1   = line1 + ", fps=" + m_Framerate.ToString(CultureInfo.InvariantCulture);
             }
             if (m_EncoderFlow.GetProfile().IsVideoAviSynthAutoFps() == false && m_EncoderFlow.GetProfile().GetVideoAviSynthManualFps() != 0)
             {
-                line1   = line1 + ", fps=" + m_EncoderFlow.GetProfile().GetVideoAviSynthManualFps().ToString();
+                line1   = line1 + ", fps=" + m_EncoderFlow.GetProfile().GetVideoAviSynthManualFps().ToString(CultureInfo.InvariantCulture);
             }
             if (m_EncoderFlow.GetProfile().IsVideoAviSynthConvertFps())
             {
