@@ -549,7 +549,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 				m = Regex.Match(line, @"AspectRatio=(\d+).(\d+)", RegexOptions.Compiled);
 				try
 				{
-					aspectRatio = Double.Parse(m.Groups[1].Value) + ToFraction(Double.Parse(m.Groups[2].Value));
+					aspectRatio = Double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
 				}
 				catch (Exception)
 				{ 
@@ -563,7 +563,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 				m = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
 				try
 				{
-					frameRate = Double.Parse(m.Groups[1].Value) + ToFraction(Double.Parse(m.Groups[2].Value));
+					frameRate = Double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
 				}
 				catch (Exception)
 				{ 
@@ -668,22 +668,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
 		}
 
 		/// <summary>
-		/// Turns the digits after the decimal point into a fraction by dividing by 10000, 1000,
-		/// 100, then 10 until the result reaches 0.1: 778 gives 0.778, 97 gives 0.97. Leading zeros
-		/// are lost, so "05" gives 0.5, and 0 gives 0.
+		/// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+		/// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
 		/// </summary>
-		private double ToFraction(double value)
+		private double ToFraction(string digits)
 		{
-			double result = 0;
-			for (double divisor = 10000; divisor >= 10; divisor /= 10)
-			{
-				result = value / divisor;
-				if (result >= .1)
-				{
-					return result;
-				}
-			}
-			return result;
+			return double.Parse(digits) / Math.Pow(10, digits.Length);
 		}
 
 		private void WriteAviSynthScript()

@@ -620,7 +620,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     // The digits after the separator are turned into a fraction by ToFraction, so
                     // "AspectRatio=1.778" gives 1 + 0.778 = 1.778, which is what AutoResize
                     // compares against.
-                    aspectRatio = Double.Parse(match4.Groups[1].Value) + ToFraction(Double.Parse(match4.Groups[2].Value));
+                    aspectRatio = Double.Parse(match4.Groups[1].Value) + ToFraction(match4.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -635,7 +635,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                 {
                     // Same split as the aspect ratio, so "FrameRate=23.976" gives 23 + 0.976 =
                     // 23.976, matching the exact comparisons used for automatic frame rate.
-                    frameRate = Double.Parse(match5.Groups[1].Value) + ToFraction(Double.Parse(match5.Groups[2].Value));
+                    frameRate = Double.Parse(match5.Groups[1].Value) + ToFraction(match5.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -740,22 +740,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
         }
 
         /// <summary>
-        /// Scales a whole number of digits into the range 0.1 to 1 by dividing by 10000, 1000, 100
-        /// and then 10. For example 976 / 1000 = 0.976 and 5 / 10 = 0.5. A leading zero is lost in
-        /// parsing, so "05" also gives 0.5. Zero returns 0.
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double ToFraction(double digits)
+        private double ToFraction(string digits)
         {
-            double num = 0;
-            for (double num2 = 10000.0; num2 >= 10.0; num2 /= 10.0)
-            {
-                num = digits / num2;
-                if (num >= 0.1)
-                {
-                    return num;
-                }
-            }
-            return num;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         private void WriteAviSynthScript()

@@ -660,9 +660,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                 try
                 {
                     // The regex dot matches any character, so "1.778" splits into the groups 1 and
-                    // 778, and this adds 1 + 0.778. A fraction with leading zeros loses them:
-                    // "2.05" becomes 2.5.
-                    videoAspectRatio = double.Parse(res.Groups[1].Value) + GetDecimalValue(double.Parse(res.Groups[2].Value));
+                    // 778, and this adds 1 + 0.778. Leading zeros count: "2.05" gives 2 + 0.05.
+                    videoAspectRatio = double.Parse(res.Groups[1].Value) + GetDecimalValue(res.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -678,7 +677,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     // Rebuilt the same way as the aspect ratio. "23.976" gives 23 + 0.976, and the
                     // exact equality tests against 23.976 and 29.97 depend on this sum matching
                     // those literals.
-                    videoFrameRate = double.Parse(res.Groups[1].Value) + GetDecimalValue(double.Parse(res.Groups[2].Value));
+                    videoFrameRate = double.Parse(res.Groups[1].Value) + GetDecimalValue(res.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -773,22 +772,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
             }//end mediainfo parse
         }
         /// <summary>
-        /// Turns the digits after a decimal point back into a fraction by dividing by 10000, 1000,
-        /// 100 and then 10 until the result is at least 0.1. For example, 976 gives 0.976 and 97
-        /// gives 0.97. A value under 10 is still divided by 10, so 5 gives 0.5, and 0 gives 0.
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double GetDecimalValue(double value)
+        private double GetDecimalValue(string digits)
         {
-            double division = 0.000;
-            for (double power = 10000; power >= 10; power = power / 10)
-            {
-                division = value / power;
-                if (division >= 0.100)
-                {
-                    return division;
-                }
-            }
-            return division;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
         private void CreateAVSfile()
         {

@@ -529,8 +529,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                 Match res = Regex.Match(strStdOut, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    // For example, "FrameRate=23.976" gives 23 + ToFraction(976) = 23.976.
-                    frameRate = Double.Parse(res.Groups[1].Value) + ToFraction(Double.Parse(res.Groups[2].Value));
+                    // For example, "FrameRate=23.976" gives 23 + ToFraction("976") = 23.976.
+                    frameRate = Double.Parse(res.Groups[1].Value) + ToFraction(res.Groups[2].Value);
                 }
                 catch (Exception e1)
                 {
@@ -586,22 +586,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
         }
 
         /// <summary>
-        /// Turns the digits after the decimal point into a fraction by dividing by the largest
-        /// power of ten, from 10000 down to 10, that still leaves a result of at least 0.1. For
-        /// example, "976" gives 976 / 10000 = 0.0976, which is too small, then 976 / 1000 = 0.976.
-        /// A value of 0 falls through every divisor and returns 0.
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double ToFraction(double number)
+        private double ToFraction(string digits)
         {
-            double dResult = 0;
-            for (double i = 10000; i >= 10; i /= 10)
-            {
-                dResult = number / i;
-                if (dResult >= .1)
-                    return dResult;
-            }
-
-            return dResult;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         /// <summary>

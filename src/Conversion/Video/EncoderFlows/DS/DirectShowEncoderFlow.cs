@@ -571,7 +571,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
                 Match m = Regex.Match(line, @"AspectRatio=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    videoAspectRatio = double.Parse(m.Groups[1].Value) + getDecimalPlacement(double.Parse(m.Groups[2].Value));
+                    videoAspectRatio = double.Parse(m.Groups[1].Value) + getDecimalPlacement(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -585,7 +585,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
                 Match m = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    videoFramerate = double.Parse(m.Groups[1].Value) + getDecimalPlacement(double.Parse(m.Groups[2].Value));
+                    videoFramerate = double.Parse(m.Groups[1].Value) + getDecimalPlacement(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -696,18 +696,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
 
         }
 
-        private double getDecimalPlacement(double input)
+        private double getDecimalPlacement(string digits)
         {
-            double val = 0;
-            for (double count = 10000; count >= 10; count /= 10)
-            {
-                val = input / count;
-                if (val >= 0.1)
-                {
-                    return val;
-                }
-            }
-            return val;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         private void createAVSynthScript()

@@ -448,9 +448,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 m1 = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    // For example, "FrameRate=23.976" gives 23 + getBestDecimal(976), which is
+                    // For example, "FrameRate=23.976" gives 23 + getBestDecimal("976"), which is
                     // 23.976.
-                    framerate = double.Parse(m1.Groups[1].Value) + getBestDecimal(double.Parse(m1.Groups[2].Value));
+                    framerate = double.Parse(m1.Groups[1].Value) + getBestDecimal(m1.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -505,21 +505,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
         }
 
         /// <summary>
-        /// This turns the digits after the decimal point into a fraction by dividing by the first
-        /// power of ten, from 10000 down to 10, that gives at least 0.1. For example, 976 / 1000 is
-        /// 0.976 and 5 / 10 is 0.5. Leading zeros are lost, because a ".05" part arrives here as 5
-        /// and becomes 0.5.
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double getBestDecimal(double number)
+        private double getBestDecimal(string digits)
         {
-            double result = 0;
-            for (double factor=10000; factor >= 10; factor /= 10)
-            {
-                result = number / factor;
-                if (result >= 0.1)
-                    return result;
-            }
-            return result;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         private void getMkvInfoStreamsData(string line)

@@ -850,7 +850,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 Match regExp = Regex.Match(line, @"AspectRatio=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    AspectRatio = double.Parse(regExp.Groups[1].Value) + findPlaces(double.Parse(regExp.Groups[2].Value));
+                    AspectRatio = double.Parse(regExp.Groups[1].Value) + findPlaces(regExp.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -863,7 +863,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 Match regExp = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    FrameRate = double.Parse(regExp.Groups[1].Value) + findPlaces(double.Parse(regExp.Groups[2].Value));
+                    FrameRate = double.Parse(regExp.Groups[1].Value) + findPlaces(regExp.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -969,24 +969,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
         }
 
         /// <summary>
-        /// Scales a digit group down into a fraction below 1 by dividing by 10000, then 1000, 100
-        /// and 10, until the result is at least 0.1. For example, 976 gives 0.976 and 333 gives
-        /// 0.333. If the value is still below 0.1 after dividing by 10, that last result is
-        /// returned; for example, 0 gives 0.
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double findPlaces(double pattern)
+        private double findPlaces(string digits)
         {
-            double buffer = 0.0;
-            for (double div = 10000.0; div >= 10.0; div /= 10.0)
-            {
-                buffer = pattern / div;
-                if (buffer >= 0.1)
-                {
-                    return (buffer);
-                }
-            }
-
-            return (buffer);
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         private void createAVS()

@@ -677,7 +677,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 {
                     // The integer and fractional digits are parsed separately and then recombined.
                     // For example, "1.778" becomes 1 + 0.778.
-                    aspectRatio = double.Parse(match.Groups[1].Value) + DigitsToFraction(double.Parse(match.Groups[2].Value));
+                    aspectRatio = double.Parse(match.Groups[1].Value) + DigitsToFraction(match.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -692,7 +692,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 Match match = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    frameRate = double.Parse(match.Groups[1].Value) + DigitsToFraction(double.Parse(match.Groups[2].Value));
+                    frameRate = double.Parse(match.Groups[1].Value) + DigitsToFraction(match.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -798,25 +798,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
         }
 
         /// <summary>
-        /// Returns the digits after the decimal point as a fraction i.e 5432 = 0.5432
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        /// <param name="digits"></param>
-        /// <returns></returns>
-        private double DigitsToFraction(double digits)
+        private double DigitsToFraction(string digits)
         {
-            // Turns a string of up to four digits into the fraction it stood for, by dividing by
-            // the largest power of ten that still gives at least 0.1. For example, 778 / 10000 =
-            // 0.0778 is too small, so it tries 778 / 1000 = 0.778. A value of 0 runs through every
-            // divisor and returns 0.
-            double ret = 0;
-            for (double divisor = 10000; divisor >= 10; divisor /= 10)
-            {
-                ret = digits / divisor;
-                if (ret >= 0.1) { return ret; }
-            }
-
-            return ret;
-
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         /// <summary>

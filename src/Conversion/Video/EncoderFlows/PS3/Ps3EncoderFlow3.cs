@@ -443,7 +443,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     // accepted by the "." in the pattern. If the line has no match, Groups hold
                     // empty strings, Double.Parse throws, and the rate falls back to 0, which
                     // means no -fps argument is passed to the mux step.
-                    myFrameRate = Double.Parse(maFrameRate.Groups[1].Value) + myDecimalPlacesForDouble(Double.Parse(maFrameRate.Groups[2].Value));
+                    myFrameRate = Double.Parse(maFrameRate.Groups[1].Value) + myDecimalPlacesForDouble(maFrameRate.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -508,22 +508,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
         }
 
-        private double myDecimalPlacesForDouble(double value)
+        private double myDecimalPlacesForDouble(string digits)
         {
-            double myDecimalTemp = 0;
-            // Divides by 10000, 1000, 100, then 10 and returns the first quotient that is at least
-            // 0.1, so 976 gives 0.976 and 5 gives 0.5. A value of 0 never reaches 0.1 and returns
-            // 0/10 = 0. Leading zeros are lost before this point, so "25.04" yields 25 + 0.4
-            // rather than 25.04.
-            for (double myPower = 10000; myPower >= 10; myPower /= 10)
-            {
-                myDecimalTemp = value / myPower;
-
-                if(myDecimalTemp >= 0.1)
-                    return myDecimalTemp;
-            }
-
-            return myDecimalTemp;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         private void MyConfigCaptureTSMuxer(string strLine, int Mode)

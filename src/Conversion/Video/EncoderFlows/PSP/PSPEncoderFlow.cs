@@ -891,7 +891,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 {
                     // The "." in the pattern matches any character. The fraction comes from
                     // getDouble, so "1.778" gives 1 + 0.778.
-                    _originalAspectRatio = Double.Parse(videoAspectRatioRegex.Groups[1].Value) + getDouble(Double.Parse(videoAspectRatioRegex.Groups[2].Value));
+                    _originalAspectRatio = Double.Parse(videoAspectRatioRegex.Groups[1].Value) + getDouble(videoAspectRatioRegex.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -905,7 +905,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 Match videoFrameRateRegex = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    _originalFramerate = Double.Parse(videoFrameRateRegex.Groups[1].Value) + getDouble(Double.Parse(videoFrameRateRegex.Groups[2].Value));
+                    _originalFramerate = Double.Parse(videoFrameRateRegex.Groups[1].Value) + getDouble(videoFrameRateRegex.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -1015,30 +1015,13 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
             #endregion
         }
 
-        ///<summary>
-        ///Turns the digits after the decimal point into their fraction.
-        /// For example: 5 returns 0.5, 812 returns 0.812
-        ///</summary>
-        ///<param name="num">The digits after the decimal point.</param>
-        private double getDouble(double num)
+        /// <summary>
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
+        /// </summary>
+        private double getDouble(string digits)
         {
-            // This starts at 10000, so up to five digits are scaled. Example: 976 / 10000 = 0.0976
-            // is under 0.1, so it tries 976 / 1000 = 0.976. Leading zeros are lost because the
-            // input is already a number: "03" gives 0.3. A value of 0 returns 0 after the loop.
-            double result = 0;
-            double divideVar = 10000;
-
-            while (divideVar >= 10)
-            {
-                result = num / divideVar;
-
-                if (result >= 0.1)
-                {
-                    return result;
-                }
-                divideVar = divideVar / 10;
-            }
-            return result;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         /// <summary>

@@ -740,7 +740,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 {
                     // The fraction digits are converted back into a fraction; for example "1.778"
                     // gives 1 + 778/1000 = 1.778.
-                    aspectratio = double.Parse(m.Groups[1].Value) + CalculateDecimalPlaces(double.Parse(m.Groups[2].Value));
+                    aspectratio = double.Parse(m.Groups[1].Value) + CalculateDecimalPlaces(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -755,7 +755,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
                 try
                 {
-                    framerate = double.Parse(m.Groups[1].Value) + CalculateDecimalPlaces(double.Parse(m.Groups[2].Value));
+                    framerate = double.Parse(m.Groups[1].Value) + CalculateDecimalPlaces(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -857,21 +857,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
         }
 
         /// <summary>
-        /// Scales a digit group into a fraction below 1 by trying 10^4 down to 10. For example 976
-        /// becomes 0.976, and 5 ends as 0.5. Leading zeros are lost, so "05" also gives 0.5.
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double CalculateDecimalPlaces(double val)
+        private double CalculateDecimalPlaces(string digits)
         {
-            double ret = 0;
-
-            for (double d = 10000; d >= 10; d /= 10)
-            {
-                ret = val / d;
-                if (ret >= .1)
-                    return ret;
-            }
-
-            return ret;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         /**

@@ -727,7 +727,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     // The regex dot matches any character, so group 2 holds only the digits after
                     // the separator. ToFraction rebuilds the decimal part, so 1.778 becomes 1 +
                     // 0.778.
-                    aspectRatio = Double.Parse(m.Groups[1].Value) + ToFraction(Double.Parse(m.Groups[2].Value));
+                    aspectRatio = Double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -744,7 +744,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                     // Built the same way as the aspect ratio, so a reported 23.976 becomes 23 +
                     // 0.976. The exact comparisons against 23.976 and 29.97 later depend on this
                     // value.
-                    frameRate = Double.Parse(m.Groups[1].Value) + ToFraction(Double.Parse(m.Groups[2].Value));
+                    frameRate = Double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -854,23 +854,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
         }
 
         /// <summary>
-        /// Turns the digits after the decimal point into a fraction by trying divisors 10000, 1000,
-        /// 100 and 10 and taking the first result of at least 0.1. For example, 976 gives 0.0976 at
-        /// 10000, then 0.976 at 1000, which is returned. A single digit 5 gives 0.5 at divisor 10.
-        /// A value of 0 stays 0 through every divisor, so 0 is returned.
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double ToFraction(double value)
+        private double ToFraction(string digits)
         {
-            double result = 0;
-            for (double divisor = 10000.0; divisor >= 10; divisor /= 10.0)
-            {
-                result = value / divisor;
-                if (result >= 0.1)
-                {
-                    return result;
-                }
-            }
-            return result;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         /// <summary>

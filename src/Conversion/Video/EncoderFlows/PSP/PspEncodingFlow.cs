@@ -632,7 +632,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 				{
 					// Integer and fractional groups are joined by FractionalValue:
 					// "AspectRatio=1.778" gives 1 + 0.778 = 1.778.
-					aspect = Double.Parse(m.Groups[1].Value) + FractionalValue(Double.Parse(m.Groups[2].Value));
+					aspect = Double.Parse(m.Groups[1].Value) + FractionalValue(m.Groups[2].Value);
 				}
 				catch (Exception)
 				{
@@ -645,7 +645,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 				Match m = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
 				try
 				{
-					framerate = Double.Parse(m.Groups[1].Value) + FractionalValue(Double.Parse(m.Groups[2].Value));
+					framerate = Double.Parse(m.Groups[1].Value) + FractionalValue(m.Groups[2].Value);
 				}
 				catch (Exception)
 				{
@@ -741,20 +741,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 			}
 		}
 		/// <summary>
-		/// Divides the digits by 10000, 1000, 100 and then 10 until the result is at least 0.1.
-		/// Example: 778 / 1000 gives 0.778. An input of 0 returns 0.
+		/// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+		/// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
 		/// </summary>
-		private double FractionalValue(double percentage)
+		private double FractionalValue(string digits)
 		{
-			double temp = 0;
-			double divider = 10000;
-			for (double i = divider; i >= 10; i /= 10)
-			{
-				temp = percentage / i;
-				if (temp >= 0.1)
-					return (temp);
-			}
-			return (temp);
+			return double.Parse(digits) / Math.Pow(10, digits.Length);
 		}
 		/// <summary>
 		/// Creates an AviSynth Script file to be used as input for the conversion

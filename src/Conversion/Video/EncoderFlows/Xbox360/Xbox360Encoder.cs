@@ -457,7 +457,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
             if (line.StartsWith("AspectRatio")) {
                 Match match = Regex.Match(line, @"AspectRatio=(\d+).(\d+)", RegexOptions.Compiled);
                 try {
-                    this.aspectRatio = double.Parse(match.Groups[1].Value) + this.ToFraction(double.Parse(match.Groups[2].Value));
+                    this.aspectRatio = double.Parse(match.Groups[1].Value) + this.ToFraction(match.Groups[2].Value);
                 }
                 catch (Exception) {
                     this.job.SetStatus("MSG - MediaInfo - Video Aspect Ratio could not be read");
@@ -467,7 +467,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
             if (line.StartsWith("FrameRate")) {
                 Match match = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try {
-                    this.frameRate = double.Parse(match.Groups[1].Value) + this.ToFraction(double.Parse(match.Groups[2].Value));
+                    this.frameRate = double.Parse(match.Groups[1].Value) + this.ToFraction(match.Groups[2].Value);
                 }
                 catch (Exception) {
                     this.job.SetStatus("MSG - MediaInfo - Video Framerate could not be read");
@@ -546,14 +546,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360 {
             }
         }
 
-        private double ToFraction(double value) {
-            double fraction = 0;
-            for (double divisor = 10000.0; divisor >= 10.0; divisor /= 10.0) {
-                fraction = value / divisor;
-                if (fraction >= 0.1)
-                    return fraction;
-            }
-            return fraction;
+        private double ToFraction(string digits) {
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         private void WriteAviSynthScript() {

@@ -574,7 +574,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                 {
                     // The integer and fractional digits are captured separately and then joined by
                     // afterDotFunction. "1.778" gives 1 + 0.778.
-                    this.aspectratio = Double.Parse(match.Groups[1].Value) + afterDotFunction(Double.Parse(match.Groups[2].Value));
+                    this.aspectratio = Double.Parse(match.Groups[1].Value) + afterDotFunction(match.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -589,7 +589,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
 
                 try
                 {
-                    this.framerate = Double.Parse(match.Groups[1].Value) + afterDotFunction(Double.Parse(match.Groups[2].Value));
+                    this.framerate = Double.Parse(match.Groups[1].Value) + afterDotFunction(match.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -695,17 +695,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
         }
 
 		// calculates the after dot from the aspect ratio
-		private double afterDotFunction(double original)
+		private double afterDotFunction(string digits)
 		{
-            double output = 0.0;
-
-            for (double test = 10000.0; test >= 10.0; test = test / 10.0)
-            {
-                output = original / test;
-                if (output >= 0.1) return output;
-            }
-
-            return output;
+			return double.Parse(digits) / Math.Pow(10, digits.Length);
 		}
 
         // Creates a virtual dub script.  

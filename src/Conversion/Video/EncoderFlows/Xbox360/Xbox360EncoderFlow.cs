@@ -432,7 +432,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                 {
                     // Both parts are parsed separately and then rebuilt with ToFraction, so the
                     // result does not depend on the current culture's decimal separator.
-                    frameRate = Double.Parse(match.Groups[1].Value) + ToFraction(Double.Parse(match.Groups[2].Value));
+                    frameRate = Double.Parse(match.Groups[1].Value) + ToFraction(match.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -487,21 +487,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
             }
         }
 
-        private Double ToFraction(Double value)
+        private Double ToFraction(string digits)
         {
-            Double fraction = 0;
-            // The digits after the decimal point are scaled down until they reach at least 0.1.
-            // For example, "23.976" gives 976 / 1000 = 0.976, so the frame rate is 23.976.
-            // "25.000" never reaches 0.1 and returns 0 / 10 = 0.
-            for (Double divisor = 10000; divisor >= 10; divisor /= 10)
-            {
-                fraction = value / divisor;
-                if (fraction >= 0.1)
-                {
-                    return fraction;
-                }
-            }
-            return fraction;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         private void ParseMkvInfoLine(string line)

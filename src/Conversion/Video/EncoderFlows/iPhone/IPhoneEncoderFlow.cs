@@ -586,7 +586,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                     // The fraction digits are rescaled by ToFraction. For example,
                     // "AspectRatio=1.778" gives 1 + 0.778 = 1.778, which is the value that
                     // AutoResize compares exactly.
-                    this.aspectRatio = double.Parse(matchgrabber.Groups[1].Value) + this.ToFraction(double.Parse(matchgrabber.Groups[2].Value));
+                    this.aspectRatio = double.Parse(matchgrabber.Groups[1].Value) + this.ToFraction(matchgrabber.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -599,7 +599,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                 matchgrabber = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    this.frameRate = double.Parse(matchgrabber.Groups[1].Value) + this.ToFraction(double.Parse(matchgrabber.Groups[2].Value));
+                    this.frameRate = double.Parse(matchgrabber.Groups[1].Value) + this.ToFraction(matchgrabber.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -679,19 +679,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             }
         }
         /// <summary>
-        /// This turns the digits after the point into a fraction by dividing by 10000, 1000, 100
-        /// and then 10, and takes the first result that is at least 0.1. For example, 778 gives
-        /// 0.778 and 97 gives 0.97. Leading zeros are lost, so "05" gives 0.5, not 0.05.
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        double ToFraction(double value)
+        double ToFraction(string digits)
         {
-            double final = 0.0;
-            for (double mag = 10000.0; mag >= 10.0; mag /= 10.0)
-            {
-                final = value / mag;
-                if (final >= 0.1) { return final; }
-            }
-            return final;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
         void WriteAvisynthScript()
         {

@@ -696,7 +696,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                     // The integer and fraction parts are parsed apart and joined, so "1.778"
                     // becomes 1 + 0.778. The exact comparisons with 1.333 and 1.778 in AutoResize
                     // depend on this.
-                    aspectRatio = double.Parse(AspectRatioRegex.Groups[1].Value) + ToFraction(double.Parse(AspectRatioRegex.Groups[2].Value));
+                    aspectRatio = double.Parse(AspectRatioRegex.Groups[1].Value) + ToFraction(AspectRatioRegex.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -712,7 +712,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
                 {
                     // "23.976" becomes 23 + 0.976, which matches the exact 23.976 test in the
                     // automatic frame rate code.
-                    frameRate = double.Parse(FrameRateRegex.Groups[1].Value) + ToFraction(double.Parse(FrameRateRegex.Groups[2].Value));
+                    frameRate = double.Parse(FrameRateRegex.Groups[1].Value) + ToFraction(FrameRateRegex.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -787,23 +787,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             }  
         }
 
-        private double ToFraction(double digits)
+        private double ToFraction(string digits)
         {
-            double value = 0.0;
-
-            // Divides by 10000, 1000, 100, then 10 and returns the first result of at least 0.1,
-            // so the digits become a fraction. For example, 976 gives 0.976 and 97 gives 0.97.
-            // Zero ends the loop with 0.
-            for (double i = 10000; i >= 10; i /= 10)
-            {
-                value = digits / i;
-                if (value >= 0.1)
-                {
-                    return value;
-                }
-            }
-
-            return value;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         private void WriteAviSynthScript()

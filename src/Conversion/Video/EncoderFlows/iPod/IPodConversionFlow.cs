@@ -726,7 +726,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                     // The regex's "." matches any character, and the fraction is rebuilt by
                     // parseDecimal. Exact comparisons elsewhere against 1.333, 1.778, 23.976 and
                     // 29.97 rely on MediaInfo printing exactly those digits.
-                    _AspectRatio = Double.Parse(match.Groups[1].Value) + parseDecimal(Double.Parse(match.Groups[2].Value));
+                    _AspectRatio = Double.Parse(match.Groups[1].Value) + parseDecimal(match.Groups[2].Value);
                 }
                 catch (Exception) { _session.SetStatus("MSG - MediaInfo - Video Aspect Ratio could not be read"); _AspectRatio = 0; }
             }
@@ -736,7 +736,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 match = Regex.Match(e, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    _FrameRate = Double.Parse(match.Groups[1].Value) + parseDecimal(Double.Parse(match.Groups[2].Value));
+                    _FrameRate = Double.Parse(match.Groups[1].Value) + parseDecimal(match.Groups[2].Value);
                 }
                 catch (Exception) { _session.SetStatus("MSG - MediaInfo - Video Framerate could not be read"); _FrameRate = 0; }
             }
@@ -828,22 +828,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
         }
 
         /// <summary>
-        /// Turns the digits after the decimal point into a fraction by dividing by the largest
-        /// power of ten, from 10000 down to 10, that leaves a result of at least 0.1. Example:
-        /// "976" gives 976/1000 = 0.976, so FrameRate=23.976 becomes 23.976.
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private Double parseDecimal(double x)
+        private Double parseDecimal(string digits)
         {
-            double result = 0.0;
-            // Leading zeros are lost before this runs, because "05" parses to 5 and becomes 0.5.
-            // Zero returns 0.0. Values of 100000 or more return over 1 at the first divisor.
-            for (double i = 10000.00; i >= 10; i = i / 10)
-            {
-                result = x / i;
-                if (result >= 0.1)
-                    return result;
-            }
-            return result;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         private void PrepareAvs()

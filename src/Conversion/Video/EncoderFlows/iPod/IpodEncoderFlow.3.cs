@@ -789,7 +789,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 try
                 {
                     // reads the video aspect ratio
-                    m_AspectRatio = double.Parse(rm.Groups[1].Value) + ReturnAspectInDecimal(double.Parse(rm.Groups[2].Value));
+                    m_AspectRatio = double.Parse(rm.Groups[1].Value) + ReturnAspectInDecimal(rm.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -803,7 +803,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 try
                 {
                     // reads the video framerate
-                    m_Framerate = double.Parse(rm.Groups[1].Value) + ReturnAspectInDecimal(double.Parse(rm.Groups[2].Value));
+                    m_Framerate = double.Parse(rm.Groups[1].Value) + ReturnAspectInDecimal(rm.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -903,24 +903,10 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
         }
 
         private double ReturnAspectInDecimal(
-            double                              ratio
+            string                              digits
             )
         {
-            double                              divisor;
-            double                              result  = 0;
-
-            // Scales the digits after the decimal point down until the result is at least 0.1: 333
-            // becomes 0.333 and 7 becomes 0.7. The digits' leading zeros are lost in the double,
-            // so "1.05" reads as 1.5. Zero stays 0 after the loop ends at divisor 10.
-            for (divisor = 10000; divisor >= 10; divisor = divisor / 10)
-            {
-                result = ratio / divisor;
-                if (result >= 0.1)
-                {
-                    return result;
-                }
-            }
-            return result;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         private void GenerateAviSynthScript()

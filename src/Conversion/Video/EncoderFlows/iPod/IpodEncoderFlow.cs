@@ -842,9 +842,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 match = Regex.Match( line, @"VideoAspectRatio=(\d+).(\d+)", RegexOptions.Compiled );
                 try
                 {
-                    // "VideoAspectRatio=1.778" gives 1 + ToFraction(778) = 1.778. AutoResize
+                    // "VideoAspectRatio=1.778" gives 1 + ToFraction("778") = 1.778. AutoResize
                     // compares against this value.
-                    this.aspectRatio = double.Parse( match.Groups[ 1 ].Value ) + this.ToFraction( double.Parse( match.Groups[ 2 ].Value ) );
+                    this.aspectRatio = double.Parse( match.Groups[ 1 ].Value ) + this.ToFraction( match.Groups[ 2 ].Value );
                 }
                 catch ( Exception )
                 {
@@ -858,7 +858,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 match = Regex.Match( line, @"VideoFrameRate=(\d+).(\d+)", RegexOptions.Compiled );
                 try
                 {
-                    this.frameRate = double.Parse( match.Groups[ 1 ].Value ) + this.ToFraction( double.Parse( match.Groups[ 2 ].Value ) );
+                    this.frameRate = double.Parse( match.Groups[ 1 ].Value ) + this.ToFraction( match.Groups[ 2 ].Value );
                 }
                 catch ( Exception )
                 {
@@ -1024,23 +1024,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
         }
 
         /// <summary>
-        /// Turns the digits after the point back into a fraction. It divides by 10000, 1000, 100
-        /// and then 10, and keeps the first quotient of at least 0.1. So 976 gives 0.976, 97 gives
-        /// 0.97, 5 gives 0.5, and 0 gives 0.
+        /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
+        /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double ToFraction( double value )
+        private double ToFraction( string digits )
         {
-            double fraction = 0;
-            for ( double divisor = 10000; divisor >= 10; divisor /= 10 )
-            {
-                fraction = value / divisor;
-                if ( fraction >= 0.1 )
-                {
-                    return fraction;
-                }
-            }
-
-            return fraction;
+            return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
 
         private void WriteAviSynthScript()
