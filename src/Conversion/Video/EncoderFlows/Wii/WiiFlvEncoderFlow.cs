@@ -173,7 +173,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Wii
                                 this.m_session.Encoding = "1";
                                 this.m_session.EncodedFrames = data[1].Trim();
                                 this.m_session.EncodedTime = data[4].Trim() + "s";
-                                this.m_session.EncodedFPS = data[3].Trim();
+                                double fpsSeconds = DateTime.Now.Subtract(this.startTime).TotalSeconds;
+                                this.m_session.EncodedFPS = (fpsSeconds > 0 ? int.Parse(data[1].Trim()) / fpsSeconds : 0).ToString("0.0");
                                 this.m_session.EncodedBitrate = data[5].Trim();
 
                                 System.Globalization.CultureInfo provider = new System.Globalization.CultureInfo("en-US");
