@@ -415,15 +415,15 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
             }
 
             // -s is added when the profile asks for it or when a detected size survived
-            // AutoResize. The placeholder is filled with the detected size, or with bky x bkz when
-            // that size is 0.
+            // AutoResize. The placeholder is filled with the detected size, or with GetVideoWidth x
+            // GetVideoHeight when that size is 0.
             if (job.GetProfile().HasVideoDimensions() == true || (videoWidth != 0 && videoHeight != 0))
             {
                 argument += "-s <%resolution%> ";
             }
 
             // Only 23.976 and 29.97 are turned into exact NTSC ratios. Any other detected rate
-            // adds no -r here, and the profile's b4c38442ede6a7f0() rate is then not used.
+            // adds no -r here, and the profile's GetVideoFramerate() rate is then not used.
             if (job.GetProfile().IsVideoAutoFramerateEnabled() == true && frameRate != 0)
             {
                 job.SetStatus("MSG - Converter - Automatically Generating Framerate");
@@ -750,7 +750,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
 
                 if (job.GetProfile().IsVideoAviSynthEnabled() == true)                                 { WriteAviSynthScript(); }
                 // Without automatic resizing, the width and height are zeroed so the FFmpeg
-                // arguments fall back to the profile's bky x bkz resolution.
+                // arguments fall back to the profile's GetVideoWidth x GetVideoHeight resolution.
                 if (job.GetProfile().IsVideoAutoResizeEnabled())                                         { AutoResize(aspectRatio); }else{videoWidth = 0;videoHeight = 0;}
 
                 if (detectResolution == true && job.GetProfile().IsVideoAutoResizeEnabled() == true)
@@ -799,8 +799,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPhone
 
             string InputFile = "DirectShowSource(\"" + job.GetQueueItem().GetFile() + "\"" ;
 
-            // The script's fps is taken either from the detected rate when bkw() is set, or from
-            // the profile's bkr() value when it is not.
+            // The script's fps is taken either from the detected rate when IsVideoAviSynthAutoFps()
+            // is set, or from the profile's GetVideoAviSynthManualFps() value when it is not.
             if (job.GetProfile().IsVideoAviSynthAutoFps() == true && frameRate != 0)
             { 
                 InputFile += ", fps=" + frameRate.ToString(CultureInfo.InvariantCulture);

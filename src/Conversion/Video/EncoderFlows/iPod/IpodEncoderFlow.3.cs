@@ -748,7 +748,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                     m_StreamLength = 0;
                 }
 
-                // A nonzero value from db5f4b5f97fe6764 is also passed to FFmpeg as -t, so it
+                // A nonzero value from GetDuration is also passed to FFmpeg as -t, so it
                 // replaces the source length for progress.
                 if (m_EncoderFlow.GetProfile().GetDuration() != 0)
                 {
@@ -915,8 +915,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             avsName =  avsName.Substring(0, avsName.Length - 4) + ".avs";
 
             string                                  line1       = "DirectShowSource(\"" + m_EncoderFlow.GetQueueItem().GetFile() + "\"";
-            // With bkw set, the detected frame rate is passed to DirectShowSource; otherwise the
-            // profile's rate from bkr is used when it is nonzero.
+            // With IsVideoAviSynthAutoFps set, the detected frame rate is passed to DirectShowSource;
+            // otherwise the profile's rate from GetVideoAviSynthManualFps is used when it is nonzero.
             if (m_EncoderFlow.GetProfile().IsVideoAviSynthAutoFps() && m_Framerate != 0)
             {
                 line1   = line1 + ", fps=" + m_Framerate.ToString(CultureInfo.InvariantCulture);
@@ -1110,7 +1110,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                         m_StreamLength = 7200;
                     }
 
-                    // A nonzero value from db5f4b5f97fe6764 is also passed to FFmpeg as -t, so
+                    // A nonzero value from GetDuration is also passed to FFmpeg as -t, so
                     // progress is measured against that length rather than the whole source.
                     if (m_EncoderFlow.GetProfile().GetDuration() != 0)
                     {
