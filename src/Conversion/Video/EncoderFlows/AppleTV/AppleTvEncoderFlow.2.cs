@@ -661,7 +661,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                 {
                     // The regex dot matches any character, so "1.778" splits into the groups 1 and
                     // 778, and this adds 1 + 0.778. Leading zeros count: "2.05" gives 2 + 0.05.
-                    videoAspectRatio = double.Parse(res.Groups[1].Value) + GetDecimalValue(res.Groups[2].Value);
+                    videoAspectRatio = double.Parse(res.Groups[1].Value) + ToFraction(res.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -677,7 +677,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                     // Rebuilt the same way as the aspect ratio. "23.976" gives 23 + 0.976, and the
                     // exact equality tests against 23.976 and 29.97 depend on this sum matching
                     // those literals.
-                    videoFrameRate = double.Parse(res.Groups[1].Value) + GetDecimalValue(res.Groups[2].Value);
+                    videoFrameRate = double.Parse(res.Groups[1].Value) + ToFraction(res.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -775,7 +775,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
         /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
         /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double GetDecimalValue(string digits)
+        private double ToFraction(string digits)
         {
             return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
@@ -851,7 +851,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.AppleTV
                 }
                 else
                 {
-                    // Exact 4:3 and 16:9 ratios, as rebuilt by GetDecimalValue, get fixed sizes.
+                    // Exact 4:3 and 16:9 ratios, as rebuilt by ToFraction, get fixed sizes.
                     // Other ratios are scaled from the pixel size.
                     if (aspectRatio == 1.333)
                     {

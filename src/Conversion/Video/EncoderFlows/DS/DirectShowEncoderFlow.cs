@@ -571,7 +571,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
                 Match m = Regex.Match(line, @"AspectRatio=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    videoAspectRatio = double.Parse(m.Groups[1].Value) + getDecimalPlacement(m.Groups[2].Value);
+                    videoAspectRatio = double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -585,7 +585,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
                 Match m = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    videoFramerate = double.Parse(m.Groups[1].Value) + getDecimalPlacement(m.Groups[2].Value);
+                    videoFramerate = double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -696,7 +696,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
 
         }
 
-        private double getDecimalPlacement(string digits)
+        private double ToFraction(string digits)
         {
             return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
@@ -782,7 +782,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.DS
                     return;
                 }
 
-                // Compared exactly against the values produced by getDecimalPlacement, so only a
+                // Compared exactly against the values produced by ToFraction, so only a
                 // reported "1.333" or "1.778" matches.
                 if (aspectRatio == 1.333)
                 {

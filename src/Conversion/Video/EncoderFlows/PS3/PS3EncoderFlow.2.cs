@@ -448,9 +448,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 m1 = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    // For example, "FrameRate=23.976" gives 23 + getBestDecimal("976"), which is
+                    // For example, "FrameRate=23.976" gives 23 + ToFraction("976"), which is
                     // 23.976.
-                    framerate = double.Parse(m1.Groups[1].Value) + getBestDecimal(m1.Groups[2].Value);
+                    framerate = double.Parse(m1.Groups[1].Value) + ToFraction(m1.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -508,7 +508,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
         /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
         /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double getBestDecimal(string digits)
+        private double ToFraction(string digits)
         {
             return double.Parse(digits) / Math.Pow(10, digits.Length);
         }

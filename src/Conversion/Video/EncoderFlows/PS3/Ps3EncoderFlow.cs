@@ -577,7 +577,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 buffer = buffer + "-s <%resolution%> ";
             } 
 
-            // The frame-rate match is exact, so it depends on findPlaces producing 23.976 or
+            // The frame-rate match is exact, so it depends on ToFraction producing 23.976 or
             // 29.970 exactly. Any other detected rate adds no -r here, and the forced rate is not
             // used in that case either.
             if (Conversion.GetProfile().IsVideoAutoFramerateEnabled() && this.FrameRate != 0)
@@ -845,12 +845,12 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
             if (line.StartsWith("AspectRatio"))
             {
-                // The part after the separator is turned into a fraction by findPlaces. For
+                // The part after the separator is turned into a fraction by ToFraction. For
                 // example, "1.333" gives 1 + 0.333.
                 Match regExp = Regex.Match(line, @"AspectRatio=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    AspectRatio = double.Parse(regExp.Groups[1].Value) + findPlaces(regExp.Groups[2].Value);
+                    AspectRatio = double.Parse(regExp.Groups[1].Value) + ToFraction(regExp.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -863,7 +863,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 Match regExp = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    FrameRate = double.Parse(regExp.Groups[1].Value) + findPlaces(regExp.Groups[2].Value);
+                    FrameRate = double.Parse(regExp.Groups[1].Value) + ToFraction(regExp.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -972,7 +972,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
         /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
         /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double findPlaces(string digits)
+        private double ToFraction(string digits)
         {
             return double.Parse(digits) / Math.Pow(10, digits.Length);
         }
@@ -1062,7 +1062,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     return;
                 }
 
-                // Exact 4:3 and 16:9 ratios, as produced by findPlaces, get fixed sizes. Other
+                // Exact 4:3 and 16:9 ratios, as produced by ToFraction, get fixed sizes. Other
                 // ratios scale to the maximum width instead.
                 if (ar == 1.333)
                 {

@@ -677,7 +677,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 {
                     // The integer and fractional digits are parsed separately and then recombined.
                     // For example, "1.778" becomes 1 + 0.778.
-                    aspectRatio = double.Parse(match.Groups[1].Value) + DigitsToFraction(match.Groups[2].Value);
+                    aspectRatio = double.Parse(match.Groups[1].Value) + ToFraction(match.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -692,7 +692,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                 Match match = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    frameRate = double.Parse(match.Groups[1].Value) + DigitsToFraction(match.Groups[2].Value);
+                    frameRate = double.Parse(match.Groups[1].Value) + ToFraction(match.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -801,7 +801,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
         /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
         /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double DigitsToFraction(string digits)
+        private double ToFraction(string digits)
         {
             return double.Parse(digits) / Math.Pow(10, digits.Length);
         }

@@ -443,7 +443,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
                     // accepted by the "." in the pattern. If the line has no match, Groups hold
                     // empty strings, Double.Parse throws, and the rate falls back to 0, which
                     // means no -fps argument is passed to the mux step.
-                    myFrameRate = Double.Parse(maFrameRate.Groups[1].Value) + myDecimalPlacesForDouble(maFrameRate.Groups[2].Value);
+                    myFrameRate = Double.Parse(maFrameRate.Groups[1].Value) + ToFraction(maFrameRate.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -508,7 +508,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PS3
             }
         }
 
-        private double myDecimalPlacesForDouble(string digits)
+        private double ToFraction(string digits)
         {
             return double.Parse(digits) / Math.Pow(10, digits.Length);
         }

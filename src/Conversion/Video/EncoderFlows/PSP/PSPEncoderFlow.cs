@@ -890,8 +890,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 try
                 {
                     // The "." in the pattern matches any character. The fraction comes from
-                    // getDouble, so "1.778" gives 1 + 0.778.
-                    _originalAspectRatio = Double.Parse(videoAspectRatioRegex.Groups[1].Value) + getDouble(videoAspectRatioRegex.Groups[2].Value);
+                    // ToFraction, so "1.778" gives 1 + 0.778.
+                    _originalAspectRatio = Double.Parse(videoAspectRatioRegex.Groups[1].Value) + ToFraction(videoAspectRatioRegex.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -905,7 +905,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 Match videoFrameRateRegex = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    _originalFramerate = Double.Parse(videoFrameRateRegex.Groups[1].Value) + getDouble(videoFrameRateRegex.Groups[2].Value);
+                    _originalFramerate = Double.Parse(videoFrameRateRegex.Groups[1].Value) + ToFraction(videoFrameRateRegex.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -1019,7 +1019,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
         /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
         /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double getDouble(string digits)
+        private double ToFraction(string digits)
         {
             return double.Parse(digits) / Math.Pow(10, digits.Length);
         }

@@ -740,7 +740,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
                 {
                     // The fraction digits are converted back into a fraction; for example "1.778"
                     // gives 1 + 778/1000 = 1.778.
-                    aspectratio = double.Parse(m.Groups[1].Value) + CalculateDecimalPlaces(m.Groups[2].Value);
+                    aspectratio = double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -755,7 +755,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 
                 try
                 {
-                    framerate = double.Parse(m.Groups[1].Value) + CalculateDecimalPlaces(m.Groups[2].Value);
+                    framerate = double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -860,7 +860,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
         /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
         /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double CalculateDecimalPlaces(string digits)
+        private double ToFraction(string digits)
         {
             return double.Parse(digits) / Math.Pow(10, digits.Length);
         }

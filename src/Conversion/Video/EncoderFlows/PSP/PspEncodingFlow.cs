@@ -630,9 +630,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 				Match m = Regex.Match(line, @"AspectRatio=(\d+).(\d+)", RegexOptions.Compiled);
 				try
 				{
-					// Integer and fractional groups are joined by FractionalValue:
+					// Integer and fractional groups are joined by ToFraction:
 					// "AspectRatio=1.778" gives 1 + 0.778 = 1.778.
-					aspect = Double.Parse(m.Groups[1].Value) + FractionalValue(m.Groups[2].Value);
+					aspect = Double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
 				}
 				catch (Exception)
 				{
@@ -645,7 +645,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 				Match m = Regex.Match(line, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
 				try
 				{
-					framerate = Double.Parse(m.Groups[1].Value) + FractionalValue(m.Groups[2].Value);
+					framerate = Double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
 				}
 				catch (Exception)
 				{
@@ -744,7 +744,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.PSP
 		/// Turns the digits after a decimal point into their fraction by dividing by 10 to the
 		/// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
 		/// </summary>
-		private double FractionalValue(string digits)
+		private double ToFraction(string digits)
 		{
 			return double.Parse(digits) / Math.Pow(10, digits.Length);
 		}

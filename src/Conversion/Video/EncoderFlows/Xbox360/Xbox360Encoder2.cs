@@ -573,8 +573,8 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
                 try
                 {
                     // The integer and fractional digits are captured separately and then joined by
-                    // afterDotFunction. "1.778" gives 1 + 0.778.
-                    this.aspectratio = Double.Parse(match.Groups[1].Value) + afterDotFunction(match.Groups[2].Value);
+                    // ToFraction. "1.778" gives 1 + 0.778.
+                    this.aspectratio = Double.Parse(match.Groups[1].Value) + ToFraction(match.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -589,7 +589,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
 
                 try
                 {
-                    this.framerate = Double.Parse(match.Groups[1].Value) + afterDotFunction(match.Groups[2].Value);
+                    this.framerate = Double.Parse(match.Groups[1].Value) + ToFraction(match.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -695,7 +695,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.Xbox360
         }
 
 		// calculates the after dot from the aspect ratio
-		private double afterDotFunction(string digits)
+		private double ToFraction(string digits)
 		{
 			return double.Parse(digits) / Math.Pow(10, digits.Length);
 		}

@@ -724,9 +724,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 try
                 {
                     // The regex's "." matches any character, and the fraction is rebuilt by
-                    // parseDecimal. Exact comparisons elsewhere against 1.333, 1.778, 23.976 and
+                    // ToFraction. Exact comparisons elsewhere against 1.333, 1.778, 23.976 and
                     // 29.97 rely on MediaInfo printing exactly those digits.
-                    _AspectRatio = Double.Parse(match.Groups[1].Value) + parseDecimal(match.Groups[2].Value);
+                    _AspectRatio = Double.Parse(match.Groups[1].Value) + ToFraction(match.Groups[2].Value);
                 }
                 catch (Exception) { _session.SetStatus("MSG - MediaInfo - Video Aspect Ratio could not be read"); _AspectRatio = 0; }
             }
@@ -736,7 +736,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 match = Regex.Match(e, @"FrameRate=(\d+).(\d+)", RegexOptions.Compiled);
                 try
                 {
-                    _FrameRate = Double.Parse(match.Groups[1].Value) + parseDecimal(match.Groups[2].Value);
+                    _FrameRate = Double.Parse(match.Groups[1].Value) + ToFraction(match.Groups[2].Value);
                 }
                 catch (Exception) { _session.SetStatus("MSG - MediaInfo - Video Framerate could not be read"); _FrameRate = 0; }
             }
@@ -831,7 +831,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
         /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
         /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private Double parseDecimal(string digits)
+        private Double ToFraction(string digits)
         {
             return double.Parse(digits) / Math.Pow(10, digits.Length);
         }

@@ -982,9 +982,9 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 
                 try
                 {
-                    // For example, "VideoAspectRatio=1.778" gives 1 + getDecimalCount("778") =
+                    // For example, "VideoAspectRatio=1.778" gives 1 + ToFraction("778") =
                     // 1.778.
-                    this._videoAspect = double.Parse(m.Groups[1].Value) + getDecimalCount(m.Groups[2].Value);
+                    this._videoAspect = double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -1000,7 +1000,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 
                 try
                 {
-                    this._videoFramerate = double.Parse(m.Groups[1].Value) + getDecimalCount(m.Groups[2].Value);
+                    this._videoFramerate = double.Parse(m.Groups[1].Value) + ToFraction(m.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -1157,7 +1157,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
         /// Turns the digits after a decimal point into their fraction by dividing by 10 to the
         /// number of digits, so leading zeros count: "05" gives 0.05 and "976" gives 0.976.
         /// </summary>
-        private double getDecimalCount(string digits)
+        private double ToFraction(string digits)
         {
             return double.Parse(digits) / Math.Pow(10, digits.Length);
         }

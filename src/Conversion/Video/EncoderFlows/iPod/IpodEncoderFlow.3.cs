@@ -789,7 +789,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 try
                 {
                     // reads the video aspect ratio
-                    m_AspectRatio = double.Parse(rm.Groups[1].Value) + ReturnAspectInDecimal(rm.Groups[2].Value);
+                    m_AspectRatio = double.Parse(rm.Groups[1].Value) + ToFraction(rm.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -803,7 +803,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
                 try
                 {
                     // reads the video framerate
-                    m_Framerate = double.Parse(rm.Groups[1].Value) + ReturnAspectInDecimal(rm.Groups[2].Value);
+                    m_Framerate = double.Parse(rm.Groups[1].Value) + ToFraction(rm.Groups[2].Value);
                 }
                 catch (Exception)
                 {
@@ -902,7 +902,7 @@ namespace Zalnetra.Conversion.Video.EncoderFlows.iPod
             }
         }
 
-        private double ReturnAspectInDecimal(
+        private double ToFraction(
             string                              digits
             )
         {
