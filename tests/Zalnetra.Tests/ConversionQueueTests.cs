@@ -84,7 +84,7 @@ namespace Zalnetra.Tests
                 System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)TestApp.Field(form, "queueTimer");
                 ((TextBox)TestApp.Field(form, "sourceTextBox")).Text = Path.Combine(TestApp.TempFolder("watched"), "not-there");
                 timer.Start();
-                form.GetType().GetMethod("OnQueueTimerTick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { timer, System.EventArgs.Empty });
+                TestApp.Handle(form, "OnQueueTimerTick");
                 Assert.True(timer.Enabled);
             }
             finally

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -108,11 +107,6 @@ namespace Zalnetra.Tests
             return form;
         }
 
-        static void Click(MainForm form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-        }
-
         [Fact]
         public void ServedFileIsDownloadedIntoTheDownloadFolder()
         {
@@ -177,7 +171,7 @@ namespace Zalnetra.Tests
                     TestApp.Bridge(form).SetTitleOf(server.Url + "slow.bin", "big");
                     TestApp.WaitFor(() => Cell(form, 0, 3) == "Downloading...");
                     Rows(form).Items[0].Selected = true;
-                    Click(form, "CancelDownload");
+                    TestApp.Handle(form, "CancelDownload");
                     // The row is cleared once the download has stopped.
                     TestApp.WaitFor(() => Cell(form, 0, 4) == "", 10);
                     Assert.Equal("Cancelled", Cell(form, 0, 3));
@@ -208,11 +202,11 @@ namespace Zalnetra.Tests
                     TestApp.Bridge(form).SetTitleOf(server.Url + "slow.bin", "big");
                     TestApp.Bridge(form).SetTitleOf(server.Url + "clip.avi", "clip");
                     TestApp.WaitFor(() => Cell(form, 1, 3) == "Download Complete" && Cell(form, 0, 3) == "Downloading...");
-                    Click(form, "RemoveCompletedDownloads");
+                    TestApp.Handle(form, "RemoveCompletedDownloads");
                     Assert.Single(Rows(form).Items);
                     Assert.Equal("big.bin", Cell(form, 0, 0));
                     Rows(form).Items[0].Selected = true;
-                    Click(form, "CancelDownload");
+                    TestApp.Handle(form, "CancelDownload");
                     TestApp.WaitFor(() => Cell(form, 0, 4) == "", 10);
                 }
                 finally

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -44,7 +43,7 @@ namespace Zalnetra.Tests
                 foreach (string name in new[] { "Test B", "Test C" })
                 {
                     profiles.SelectedItem = name;
-                    Assert.Equal("Are you sure you want to delete the profile: " + name, Dialogs.Answer(DialogResult.Yes, () => Call(form, "DeleteProfile")));
+                    Assert.Equal("Are you sure you want to delete the profile: " + name, Dialogs.Answer(DialogResult.Yes, () => TestApp.Handle(form, "DeleteProfile")));
                 }
                 Assert.DoesNotContain("Test", File.ReadAllText(IpodFile));
                 Assert.False(profiles.Items.Contains("Test C"));
@@ -112,7 +111,7 @@ namespace Zalnetra.Tests
         static ProfileForm OpenEditor(MainForm form, string handler, string profile)
         {
             Combo(form, "targetPresetCombo").SelectedItem = profile;
-            Call(form, handler);
+            TestApp.Handle(form, handler);
             Application.DoEvents();
             foreach (Form open in Application.OpenForms)
                 if (open is ProfileForm)
@@ -138,11 +137,6 @@ namespace Zalnetra.Tests
         static ComboBox Combo(MainForm form, string name)
         {
             return (ComboBox)TestApp.Field(form, name);
-        }
-
-        static void Call(object owner, string handler)
-        {
-            owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });
         }
     }
 

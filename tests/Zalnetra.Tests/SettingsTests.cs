@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -70,8 +69,8 @@ namespace Zalnetra.Tests
                 ((Control)TestApp.Field(form, "iPhoneTextBoxFour")).Text = "/videos/downloads";
                 ((Control)TestApp.Field(form, "ffmpegPathBox")).Text = "7";
                 ((ColumnHeader)TestApp.Field(form, "fileNameColumn")).Width = 321;
-                typeof(MainForm).GetMethod("OnSaveAllSettingsClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-                typeof(MainForm).GetMethod("OnSaveSourceSettingsClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                TestApp.Handle(form, "OnSaveAllSettingsClick");
+                TestApp.Handle(form, "OnSaveSourceSettingsClick");
             }
             finally
             {

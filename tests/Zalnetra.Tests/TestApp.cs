@@ -67,6 +67,14 @@ namespace Zalnetra.Tests
         }
 
         /// <summary>
+        /// Calls a form's private event handler as its control would, with no sender.
+        /// </summary>
+        public static void Handle(object owner, string handler)
+        {
+            owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
         /// Runs the window's message loop until the condition holds; fails after the timeout.
         /// </summary>
         public static void WaitFor(Func<bool> condition, int seconds = 60)
