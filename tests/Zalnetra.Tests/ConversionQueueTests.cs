@@ -76,16 +76,41 @@ namespace Zalnetra.Tests
         }
 
         [Fact]
-        public void WatchedFolderMissingForOneTickStillGetsTheNextTick()
+        public void AutomaticQueueNeedsZalnetraExeThenATickConvertsANewClipAndAMissingFolderStillGetsTheNextTick()
         {
             MainForm form = TestApp.Start();
             try
             {
+                string watched = TestApp.TempFolder("watched");
+                string output = TestApp.TempFolder("watched-out");
+                TestApp.Controller(form).GetSettings().GetRunSettings().GetIpodMine().SetFolderH264(output);
                 System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)TestApp.Field(form, "queueTimer");
-                ((TextBox)TestApp.Field(form, "sourceTextBox")).Text = Path.Combine(TestApp.TempFolder("watched"), "not-there");
-                timer.Start();
+                CheckBox autoQueue = (CheckBox)TestApp.Field(form, "autoQueueCheckBox");
+                TextBox zalnetraFolder = (TextBox)TestApp.Field(form, "installPathTextBox");
+                TextBox watchedFolder = (TextBox)TestApp.Field(form, "sourceTextBox");
+
+                zalnetraFolder.Text = Path.Combine(TestApp.Folder, "Tools", "Zalnetra");
+                TestApp.Handle(form, "OnSaveSourceSettingsClick");
+                Assert.True(autoQueue.Enabled);
+                autoQueue.Checked = true;
+                watchedFolder.Text = watched;
+                ((TextBox)TestApp.Field(form, "ffmpegPathBox")).Text = "1";
+                TestApp.Handle(form, "OnSaveSourceSettingsClick");
+                Assert.True(timer.Enabled);
+                TestApp.MakeClip(watched, "new.avi");
+                TestApp.Handle(form, "OnQueueTimerTick");
+                AppController controller = TestApp.Controller(form);
+                TestApp.WaitFor(() => controller.IsConverterIdle(), 120);
+                Assert.Equal("h264,320,240", Probe(Path.Combine(output, "new.mp4")));
+
+                watchedFolder.Text = Path.Combine(watched, "not-there");
                 TestApp.Handle(form, "OnQueueTimerTick");
                 Assert.True(timer.Enabled);
+
+                zalnetraFolder.Text = TestApp.TempFolder("no-zalnetra");
+                TestApp.Handle(form, "OnSaveSourceSettingsClick");
+                Assert.False(autoQueue.Checked);
+                Assert.False(autoQueue.Enabled);
             }
             finally
             {
