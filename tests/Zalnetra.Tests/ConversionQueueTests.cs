@@ -83,7 +83,8 @@ namespace Zalnetra.Tests
             {
                 string watched = TestApp.TempFolder("watched");
                 string output = TestApp.TempFolder("watched-out");
-                TestApp.Controller(form).GetSettings().GetRunSettings().GetIpodMine().SetFolderH264(output);
+                AppController controller = TestApp.Controller(form);
+                controller.GetSettings().GetRunSettings().GetIpodMine().SetFolderH264(output);
                 System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)TestApp.Field(form, "queueTimer");
                 CheckBox autoQueue = (CheckBox)TestApp.Field(form, "autoQueueCheckBox");
                 TextBox zalnetraFolder = (TextBox)TestApp.Field(form, "installPathTextBox");
@@ -99,7 +100,6 @@ namespace Zalnetra.Tests
                 Assert.True(timer.Enabled);
                 TestApp.MakeClip(watched, "new.avi");
                 TestApp.Handle(form, "OnQueueTimerTick");
-                AppController controller = TestApp.Controller(form);
                 TestApp.WaitFor(() => controller.IsConverterIdle(), 120);
                 Assert.Equal("h264,320,240", Probe(Path.Combine(output, "new.mp4")));
 
