@@ -105,8 +105,7 @@ namespace Zalnetra.Core
             // SaveSettingsToForm does not lose the stored values.
             m_pluginLoader.SaveSettings();
 
-            // This always calls AddPspDevice through SaveSettingsToForm, even when the PSP drive
-            // is empty.
+            // SaveSettingsToForm adds the PSP device only when a PSP drive is set.
             SaveSettingsToForm(appSettings);
         }
 
@@ -1361,6 +1360,16 @@ namespace Zalnetra.Core
             {
                 m_frmMainForm.AddIPodDevice();
             }
+
+            if (settings.GetRunSettings().GetIphoneMine().GetDeviceFolder() != "")
+            {
+                m_frmMainForm.AddIPhoneDevice();
+            }
+
+            if (settings.GetRunSettings().GetApppleTvMine().GetDeviceFolder() != "")
+            {
+                m_frmMainForm.AddAppleTvDevice();
+            }
         }
 
         public bool CheckFiles(string[] files)
@@ -1501,8 +1510,11 @@ namespace Zalnetra.Core
             m_frmMainForm.SetIPhoneComboBox(settings.GetRunSettings().GetPspMine().GetFirmware());
             m_frmMainForm.SetXboxCheckBoxOne(settings.GetRunSettings().GetPspMine().GetLegacyVideo());
 
-            // This runs unconditionally, whatever the stored PSP drive.
-            m_frmMainForm.AddPspDevice();
+            // As in ApplySettingsVisibility, the PSP is added only with a non-empty drive.
+            if (settings.GetRunSettings().GetPspMine().GetDeviceFolder() != "")
+            {
+                m_frmMainForm.AddPspDevice();
+            }
         }
 
         /// <summary>

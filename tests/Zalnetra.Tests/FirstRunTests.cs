@@ -36,6 +36,22 @@ namespace Zalnetra.Tests
         }
 
         [Fact]
+        public void FinishWithNoPspFolderAddsNoPspToTheDeviceList()
+        {
+            MainForm form = TestApp.Start(true, "-PSP");
+            try
+            {
+                ((Button)Get(OpenWizard(), "cmdFinish")).PerformClick();
+                Application.DoEvents();
+                Assert.Empty(((ListView)Get(form, "deviceListView")).Items);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void FirstPspStartShowsTheWizardItsFinishSavesFirmwareAndFolderAndTheNextStartSkipsIt()
         {
             string pspFolder = TestApp.TempFolder("first-run-psp");
@@ -68,6 +84,7 @@ namespace Zalnetra.Tests
                 Assert.Contains("<Profile>Fw2.00+ AVC 320x240 768kbps Stereo/128kbps</Profile>", stored);
                 Assert.Equal(pspFolder, Get(form, "shortcutsBox").Text);
                 Assert.Equal("2.50", Get(form, "iPhoneComboBox").Text);
+                Assert.Equal("PSP", ((ListView)Get(form, "deviceListView")).Items[0].Text);
                 Assert.True(((CheckBox)Get(form, "shortcutsEnabledCheck")).Checked);
                 Assert.Equal("PSP", Get(form, "formatComboBox").Text);
                 Assert.Equal("Fw2.00+ AVC 320x240 768kbps Stereo/128kbps", Get(form, "qualityComboBox").Text);

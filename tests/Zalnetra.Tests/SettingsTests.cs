@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -68,6 +69,8 @@ namespace Zalnetra.Tests
                 ((Control)TestApp.Field(form, "shortcutKeyBox")).Text = "10042";
                 ((Control)TestApp.Field(form, "iPhoneTextBoxFour")).Text = "/videos/downloads";
                 ((Control)TestApp.Field(form, "ffmpegPathBox")).Text = "7";
+                ((Control)TestApp.Field(form, "attachPathBox")).Text = "/media/iphone";
+                ((Control)TestApp.Field(form, "appleTvTextBoxOne")).Text = "/media/appletv";
                 ((ColumnHeader)TestApp.Field(form, "fileNameColumn")).Width = 321;
                 TestApp.Handle(form, "OnSaveAllSettingsClick");
                 TestApp.Handle(form, "OnSaveSourceSettingsClick");
@@ -86,6 +89,8 @@ namespace Zalnetra.Tests
                 Assert.Equal("7", Box(form, "ffmpegPathBox"));
                 Assert.Equal("/videos/ipod", TestApp.Controller(form).GetOutputPath("iPod", "H.264"));
                 Assert.Equal(321, ((ColumnHeader)TestApp.Field(form, "fileNameColumn")).Width);
+                // Each device with a stored drive is listed on the library page.
+                Assert.Equal(new[] { "iPhone", "AppleTV" }, ((ListView)TestApp.Field(form, "deviceListView")).Items.Cast<ListViewItem>().Select(i => i.Text));
             }
             finally
             {
