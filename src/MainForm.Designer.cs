@@ -43,7 +43,7 @@ namespace Zalnetra
                 conversionQueue.UpdateEntry(settingsStatusLabel.Text, presetCombo.Text, resolutionCombo.Text, presetNameBox.Text);
                 presetGroup.Enabled = false;             
             }
-            else
+            else if (fileList.SelectedItems.Count > 0)
             {
                 fileList.SelectedItems[0].SubItems[0].Text = presetNameBox.Text;
                 fileList.SelectedItems[0].SubItems[1].Text = presetCombo.Text;
@@ -376,12 +376,14 @@ namespace Zalnetra
                 if (findStr != "" && endStr != "")
                 {
                     int index = notesBox.Text.IndexOf(findStr);
+                    if (index < 0) { return; }
                     int index2 = notesBox.Text.IndexOf(endStr, index);
+                    if (index2 < 0) { return; }
                     String urlVars = notesBox.Text.Substring(index, index2 - index);
                     urlVars = urlVars.Substring(findStr.Length, urlVars.Length - findStr.Length);
                     urlVars = urlVars.Replace("&", "|");
                     
-                    String queryStr = "?site="+site+"&title="+title+"&urlvars="+urlVars;
+                    String queryStr = "?site="+Uri.EscapeDataString(site)+"&title="+Uri.EscapeDataString(title)+"&urlvars="+Uri.EscapeDataString(urlVars);
                     onlineVideoBrowser.Navigate("http://www.videotools.example/software/videoconverters/" + GetProfileKey() + "/onlinevideo/download.php" + queryStr);
                 }
             }
@@ -450,7 +452,7 @@ namespace Zalnetra
             String myUrl = onlineVideoBrowser.Url.ToString();
             String myTitle = onlineVideoBrowser.DocumentTitle;
 
-            String qString = "?title=" + myTitle + "&url=" + myUrl;
+            String qString = "?title=" + Uri.EscapeDataString(myTitle) + "&url=" + Uri.EscapeDataString(myUrl);
             onlineVideoBrowser.Navigate("http://www.videotools.example/software/videoconverters/" + GetProfileKey() + "/onlinevideo/checkvideo.php" + qString);
         }
 

@@ -146,6 +146,15 @@ namespace Zalnetra.Tests
                 bridge.RemoveAt(2);
                 bridge.UpdateEntryById(0, "iPod", "Standard", "renamed");
                 Assert.Equal("renamed second", Titles(controller));
+                // Apply after a queue row was picked and then unpicked changes nothing.
+                TestApp.Handle(form, "ShowConvertTab");
+                Application.DoEvents();
+                ListView fileList = (ListView)TestApp.Field(form, "fileList");
+                fileList.Items[0].Selected = true;
+                Assert.Equal("Edit Queue Item", ((Control)TestApp.Field(form, "presetGroup")).Text);
+                fileList.Items[0].Selected = false;
+                TestApp.Handle(form, "ApplyQueueAction");
+                Assert.Equal("renamed second", Titles(controller));
 
                 TestApp.WaitFor(() => bar.Value > 0);
                 bridge.ClearAll();
